@@ -1,0 +1,40 @@
+using UnityEngine;
+ 
+public class CoreText : MonoBehaviour {
+ 
+    private UILabel   _lbl;
+	public int core = 999999;
+	
+	
+    void Awake()
+    {
+        // Fetched in Awake so Text and TextColor can be used from other objects' Start.
+        _lbl = GetComponent<UILabel>();
+ 
+        if(_lbl == null)
+            Debug.LogError("Could not find the UILabel for the floating text.");
+    }
+
+	// Use this for initialization
+	void Start () {
+		// Shows the inspector value (999999 by default) until something sets Text.
+		Text = "" + core;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+	
+    public Color TextColor
+    {
+        get { return _lbl.color; }
+        set { _lbl.color = value; }
+    }
+	
+    public string Text
+    {
+        get { return _lbl.text; }
+        set { _lbl.text = value; }
+    }
+   	
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class GameInfoFactory {
+    /// <summary>
+    /// The tutorial scene wins first. Next, an empty access token means a guest run, and otherwise
+    /// it is a normal stage run.
+    /// </summary>
+    public static GameInfo Create() {
+        if (Application.loadedLevelName == "TutorialGameScene")
+        {
+            return createTutorialGame();
+        }
+
+        if (string.IsNullOrEmpty(Global.AccountInfo.AccessToken))
+        {
+            return createGuestGame();
+        }
+
+        return createStageGame();
+    }
+
+    private static GameInfo createTutorialGame() {
+        Debug.Log("createTutorialGame");
+        GameInfo gameInfo = new GameInfo();
+
+        //튜토리얼은 앤젤로그렉 기본 무장
+        gameInfo.CurrentMainShip = new MainShipInfo(PlayerInfoHelper.CreateMainShip(0, MAIN_PLANE_TYPE.SkyWing2, 1, 1, 1));
+        Debug.Log("createTutorialGame : CurrentMainShip Set ");
+        
+        return gameInfo;
+    }
+
+    private static GameInfo createGuestGame() {
+        Debug.Log("createGuestGame");
+        GameInfo gameInfo = new GameInfo();
+
+        // Unlike the tutorial, the guest ship is assigned directly without a copy.
+        gameInfo.CurrentMainShip = PlayerInfoHelper.CreateMainShip(1, MAIN_PLANE_TYPE.Saver1, 1, 1, 1);
+
+        return gameInfo;
+    }
+
+    private static GameInfo createStageGame() { return new GameInfo(); }
+}

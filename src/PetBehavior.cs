@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class PetBehavior : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // Searched by tag every frame; if no Player exists the next line throws.
+        GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
+        base.gameObject.transform.position = gameObject.transform.position;
+	}
+}

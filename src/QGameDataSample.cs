@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no behaviour.
+/// </summary>
+public class QGameDataSample : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+}

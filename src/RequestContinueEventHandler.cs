@@ -1,0 +1,7 @@
+using LitJson;
+
+/// <summary>
+/// Has no members.
+/// </summary>
+public class RequestContinueEventHandler : UnityEngine.MonoBehaviour {
+}
