@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Protocol;
 
 public class CapabilityIncreasePanel : MonoBehaviour {
 	

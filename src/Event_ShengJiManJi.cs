@@ -1,5 +1,4 @@
 using UnityEngine;
-using QGame;
 
 public class Event_ShengJiManJi : MonoBehaviour {
     public enum ShengJiManJi

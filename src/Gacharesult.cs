@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Shows prize-draw rewards one at a time: each Update adds the next reward once the previous one's

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WarpMode;
 
 public class GameController : MonoBehaviour
 {

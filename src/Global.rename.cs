@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Text;
-using Com.GameVanilla.Core;
 
 public class Global
 {

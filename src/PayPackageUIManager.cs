@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Global;
 public class RewardItemInfo : MonoBehaviour
 {
     public enum REWARD_TYPE : int

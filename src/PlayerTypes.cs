@@ -56,25 +56,6 @@ public enum SUB_TYPE
 }
 
 /// <summary>
-/// None is zero, so a new player starts with no direction state.
-/// </summary>
-public enum PlayerDirectionState
-{
-    None = 0,
-    Start,
-    WarpStart,
-    Damaged,
-    tryTag,
-    WaitTag,
-    Out,
-    Destroy,
-    GameOver,
-    GhostMode,
-    HyperMode,
-    AnimationTest,
-}
-
-/// <summary>
 /// A struct, so copies are separate values, but targetObject still refers to the same shared
 /// object.
 /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic ;
 
-using NetWork;
 
 /// <summary>
 /// Puts the slow effect on one of three lanes chosen at random and picks again every changeTime

@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum MODE_LEVEL_TYPE
-{
-    EASY,
-    NORMAL,
-    HELL,
-}
-
 public class SpawnEnemyMgr : MonoBehaviour
 {
     //싱글톤

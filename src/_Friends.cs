@@ -1,5 +1,4 @@
 using System;
-using Common.Query;
 using LitJson;
 using UnityEngine;
 
