@@ -143,3 +143,49 @@ internal class SafeBoolean : SafeValue<bool, int, HeapValueInt, IntEncryptionAlg
         Set(oValue ? 1 : 0);
     }
 }
+
+/// <summary>
+/// Keeps a value XOR-encrypted with a fresh random key on every Set, beside the count of set bits
+/// of the plain value; a stored value changed from outside no longer matches that count, which
+/// IsHacked reports and GetSafty answers with the default value.
+/// </summary>
+internal class SafeValue<ValueType, StoreType, HeapType, AlgorithmType>
+    where StoreType : struct
+    where HeapType : HeapValue<StoreType>, new()
+    where AlgorithmType : EncryptionAlgorithm<StoreType>, new()
+{
+    private static readonly AlgorithmType algorithm = new AlgorithmType();
+    private static readonly Random random = new Random();
+    private readonly HeapType _heap = new HeapType();
+    private readonly Byte[] _key = new Byte[4];
+    private Byte _setBits;
+
+    public SafeValue()
+    {
+        Set(default(StoreType));
+    }
+
+    public void Set(StoreType value)
+    {
+        HeapType plain = new HeapType();
+        plain.Value = value;
+        random.NextBytes(_key);
+        _setBits = algorithm.NumberOfSetBits(plain.Bytes);
+        _heap.Bytes = algorithm.Encryption(plain.Bytes, _key);
+    }
+
+    public StoreType Get()
+    {
+        return algorithm.GetExpressionValue(algorithm.Decryption(_heap.Bytes, _key));
+    }
+
+    public StoreType GetSafty()
+    {
+        return IsHacked ? default(StoreType) : Get();
+    }
+
+    public bool IsHacked
+    {
+        get { return algorithm.NumberOfSetBits(algorithm.Decryption(_heap.Bytes, _key)) != _setBits; }
+    }
+}

@@ -1,0 +1,49 @@
+// The host's part of the engine: builds each scene the code loads, with the objects the code finds
+// there by name or tag and the scene's own components, each on an object named as the code expects.
+// No scene file and no layout beyond what the code looks up.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scenes
+{
+    /// <summary>Build order: index 0 is the logo scene, which loads index 1.</summary>
+    public static readonly string[] BuildOrder = { "LogoScene", "LoginScene", "RenewalLobbyScene", "MainGameScene", "TutorialGameScene" };
+
+    static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>
+    {
+        { "LogoScene", BuildLogo },
+    };
+
+    /// <summary>Joins the host to the engine: the build list and the scene builder.</summary>
+    public static void Install()
+    {
+        Engine.BuildScenes.Clear();
+        Engine.BuildScenes.AddRange(BuildOrder);
+        Engine.SceneBuilder = Build;
+    }
+
+    static void Build(string name)
+    {
+        Action builder;
+        if (s_builders.TryGetValue(name, out builder)) builder();
+    }
+
+    /// <summary>Creates an object under a parent (or at the root) with the given components.</summary>
+    public static GameObject Make(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent;
+        foreach (Type t in components) go.AddComponent(t);
+        return go;
+    }
+
+    // Scene 0: the logo splash, two child logos shown in turn.
+    static void BuildLogo()
+    {
+        GameObject logo = Make("LogoFadeOut", null, typeof(LogoFadeOut));
+        Make("Logo0", logo.transform);
+        Make("Logo1", logo.transform);
+        logo.GetComponent<LogoFadeOut>().audioClip = new AudioClip { name = "LogoSound" };
+    }
+}
