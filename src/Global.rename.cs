@@ -180,13 +180,26 @@ public class Global
     }
 
 
+    /// <summary>
+    /// Scheme, host and port of the game server. The environment variable GAME_SERVER_URL (e.g.
+    /// http://127.0.0.1:7777) replaces the built-in address.
+    /// </summary>
+    public static string GameServerBase
+    {
+        get
+        {
+            string sURL = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            return String.IsNullOrEmpty(sURL) ? "http://203.0.113.178:7777" : sURL.TrimEnd('/');
+        }
+    }
+
     // PC 버전 로그인 페이지 이동시에 사용 하는 URL
     public static string AuthURL_PC
     {
         get
         {
             string sURL = String.Empty;
-            sURL = "http://203.0.113.178:7777/raiders/auth.aspx";
+            sURL = GameServerBase + "/raiders/auth.aspx";
 
             return sURL;
         }
@@ -197,7 +210,7 @@ public class Global
         get
         {
             string sURL = String.Empty;
-            sURL = "http://203.0.113.178:7777/raiders/game.aspx";
+            sURL = GameServerBase + "/raiders/game.aspx";
 
             return sURL;
         }
@@ -211,7 +224,7 @@ public class Global
         get
         {
             string sURL = String.Empty;
-            sURL = "http://203.0.113.178:7777/raiders/auth.aspx";
+            sURL = GameServerBase + "/raiders/auth.aspx";
 
             return sURL;
         }
@@ -222,7 +235,7 @@ public class Global
         get
         {
             string sURL = String.Empty;
-            sURL = "http://203.0.113.178:7777/raiders/game.aspx";
+            sURL = GameServerBase + "/raiders/game.aspx";
 
             return sURL;
         }

@@ -377,3 +377,11 @@ public class GroupData
         }
     }
 }
+
+/// <summary>
+/// The group info reply: the server sends GroupData's fields by the same names, and SetGroupInfo
+/// copies them over, so the reply is a GroupData.
+/// </summary>
+public class RES_GROUP_INFO : GroupData
+{
+}
