@@ -29,7 +29,5 @@ public class SafeValueTests
         Assert.True(score.IsHacked);
         Assert.Equal(0L, score.GetSafty());
         Assert.NotEqual(5000L, score.Get());
-
-        var combo = new GameInfo();
     }
 }
