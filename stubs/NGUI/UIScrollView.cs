@@ -195,7 +195,7 @@ public class UICenterOnChild : MonoBehaviour
 	UIDraggablePanel mDrag;
 	GameObject mCenteredObject;
 
-	public GameObject centeredObject { get { return mCenteredObject; } }
+	public GameObject centeredObject { get { return mCenteredObject; } set { mCenteredObject = value; } }
 
 	void OnEnable() { Recenter(); }
 

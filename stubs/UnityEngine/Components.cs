@@ -7,6 +7,7 @@ namespace UnityEngine
 {
     public class Texture : Object { }
     public class Texture2D : Texture { }
+    public class RenderTexture : Texture { public RenderTexture(int width, int height, int depth) { } }
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
@@ -79,6 +80,7 @@ namespace UnityEngine
         public float pixelHeight { get { return Screen.height * rect.height; } }
         public float GetScreenWidth() { return Screen.width; }
         public float GetScreenHeight() { return Screen.height; }
+        public RenderTexture targetTexture { get; set; }
     }
 
     public class AudioClip : Object { public float length { get; set; } }
