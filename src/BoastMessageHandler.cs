@@ -35,7 +35,7 @@ public class BoastMessageHandler : MonoBehaviour
 	
 	void SetLabelData()
 	{
-		QDataMessage Message	= QGameDataMgr.Get.FindMessage(eMessage.MASSAGE_BoastMessage);
+		QDataMessage Message	= QGameDataMgr.Get.FindMessage((int)eMessage.MASSAGE_BoastMessage);
 		// The message text must contain a {0} slot for the friend name.
 		BoastLabel.text	= string.Format(Message.Context, friendname);
 	}

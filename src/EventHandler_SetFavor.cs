@@ -9,6 +9,7 @@ public class EventHandler_SetFavor : MonoBehaviour
     {
         eSet,       // 设置关注
         eClear,     // 取消关注
+        eState_None,    // the state FavorPanel's click handler acts on; Start puts the button in eSet
     }
 
     public UILabel Label;

@@ -13,6 +13,7 @@ public class Event_BuyAndUpgrade : MonoBehaviour
         Type_ClassUpgrade,   //변신
         Type_ClassUpgradeDisable, //변신-不可执行
         Type_ShengJi,//生级,
+        Type_Disable = Type_UpgradeDisable, // the name HangarUIManager uses for an upgrade button at max level
 	}
 
 	private BuyAndUpgrade ButtonType = BuyAndUpgrade.eNone;

@@ -13,15 +13,15 @@ public class LocalData
 {
 	public LocalData()
 	{
-		m_BaseInfo = new BaseInfo();
+		m_BaseInfo = new LocalBaseInfo();
 		m_partsDict = new Dictionary<string, int>();
 		m_StoryStageInfo = new StoryStageInfo[31];
 		for (int i=0; i<31; ++i)
 		{
 			m_StoryStageInfo[i] = new StoryStageInfo();
 		}
-		m_PlayerInfo = new _PlayerInfo();
-		m_GameInfo = new GameInfo();
+		m_PlayerInfo = new LocalPlayerInfo();
+		m_GameInfo = new LocalGameInfo();
 		m_SubFlightInfo = new SubFlightInfo[Enum.GetValues(typeof(SUB_TYPE)).Length];
 		m_MainFlightInfo = new MainFlightInfo[Enum.GetValues(typeof(MAIN_PLANE_TYPE)).Length];
 	}
@@ -35,9 +35,9 @@ public class LocalData
 	public SubFlightInfo[] m_SubFlightInfo;
 	public StoryStageInfo[] m_StoryStageInfo;
 	public Dictionary<string, int> m_partsDict;
-	public _PlayerInfo m_PlayerInfo;
-	public GameInfo m_GameInfo;
-	public BaseInfo m_BaseInfo;
+	public LocalPlayerInfo m_PlayerInfo;
+	public LocalGameInfo m_GameInfo;
+	public LocalBaseInfo m_BaseInfo;
 
 	//Key로 사용하는 배열
 	static byte[] Keys = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
@@ -45,17 +45,17 @@ public class LocalData
 	//암호화 키
 	public static string keyss = "CHANGEME";
 
-	public _PlayerInfo GetLocalPlayerInfo()
+	public LocalPlayerInfo GetLocalPlayerInfo()
 	{
 		return (m_PlayerInfo);
 	}
 
-	public GameInfo GetLocalGameInfo()
+	public LocalGameInfo GetLocalGameInfo()
 	{
 		return (m_GameInfo);
 	}
 
-	public BaseInfo GetLocalBaseInfo()
+	public LocalBaseInfo GetLocalBaseInfo()
 	{
 		return(m_BaseInfo);
 	}
@@ -92,8 +92,8 @@ public class LocalData
 
 	void InitDefault()
 	{
-		m_PlayerInfo = new _PlayerInfo();
-		m_GameInfo = new GameInfo();
+		m_PlayerInfo = new LocalPlayerInfo();
+		m_GameInfo = new LocalGameInfo();
 
 		m_PlayerInfo.Core = 1500;
 		m_PlayerInfo.Crystal = 0;
@@ -419,97 +419,9 @@ public class LocalData
 	}
 
 
-	public class _PlayerInfo
-	{
-		public string userid;
-		public int mainShipIdx;
-		public int subShipIdx;
-		public int subShipIdx_Equip;
-		public int Core;
-		public int Crystal;
-	}
-
-	public class GameInfo
-	{
-		public int score;
-		public int combo;
-		public int bossDestroyCount;
-		public int enemyIndex;
-
-		public int bossIndex;
-		public int stageLevel;
-		public int stageid;
-		public int stagemax;
-		public int MagneticRange;
-		public int SaveShield;
-		public int BombOn;
-		public int SlowTime;
-		public DateTime LastOpenBronzeTime;
-		public DateTime LastOpenSilverTime;
-		public DateTime LastOpenGoldTime;
-		public DateTime FirstLoginTime;
-		public DateTime LastLoginTime;
-		public bool IsHaveBronze;
-		public bool IsHaveSilver;
-		public bool IsHaveGold;
-		public bool IsHaveSupremePlane;
-		public int SuccessiveLoginDays;
-		public bool IsFirstGacha;
-
-		//튜토리얼 True: 튜토리얼 처리함. False : 튜토리얼 처리 안함
-		public bool isCompTiroTutorial;			//In게임 튜토리얼
-		public bool isCompUpgradeTutorial;		//Shop에서 업그레이드 튜토리얼
-		public bool isCompDemonstrationTut;		//게임시작: 데모 튜토리얼
-		public bool isCompQueueTut;
-		public bool isBuyBronzeForQueueTut;		//브론즈 박스 사고나서 튜토리얼 보여주기
-
-		//게임시작 Resume or Retart pay
-		public bool isCompSomeStagePopPayPackage;	
-
-		public bool isFirstBuy_MinCrystal;
-		public bool isFirstBuy_MidCrystal;
-		public bool isFirstBuy_MaxCrystal;
-
-		public bool isNov_DisCount_Crystal;
-		public bool isNov_DisCount_Gold;
-
-		public int vipLevel;
-
-		public int FightGuideStep;
-
-		public bool isFirstBeShoot;	//처음 비행기가 폭파당하였는지
-		public bool isCompDemonstrationTut_New;	//데모 시작시 비주얼 튜토리얼
-	}
-
-	public class MainFlightInfo
-	{
-		public int IDX;
-		public int FlightID;
-		public int WeaponLevelID;
-		public int AbilityLevelID;
-		public int BombLevelID;
-		public bool IsLocked;
-		public int leftparts;
-		public int rightparts;
-	}
-
-	public class SubFlightInfo
-	{
-		public int IDX;			
-		public int FlightID;
-		public int LevelID;
-		public bool IsLocked;
-	}
-
 	public class StoryStageInfo
 	{
 		public int nStageAwardStar; //-1 false, 0: Open, 1~ :Award Star
 	}
 
-	public class BaseInfo
-	{
-		public int nIsFirstLogin;
-		public DateTime LoginTime;
-		public DateTime LastOpenBoxTime;
-	}
 }

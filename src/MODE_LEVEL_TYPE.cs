@@ -12,4 +12,8 @@ public enum MODE_LEVEL_TYPE
 	/// MAX takes 3 and marks the count of difficulty levels, not a playable level.
 	/// </summary>
 	MAX,
+	/// <summary>
+	/// The classic (normal) mode under the name SpawnSystem uses; kept after MAX so MAX stays 3.
+	/// </summary>
+	CLASSIC = NORMAL,
 } //난이도 type

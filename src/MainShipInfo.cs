@@ -21,6 +21,10 @@ public class MainShipInfo
     /// Stays -1 unless set elsewhere; the copy constructor does not carry it over.
     /// </summary>
     public int FavorCount=-1;
+    /// <summary>
+    /// Which order slot the ship was put in (0, 1, 2), read by MainBuyAndLevelPanel.OnOrderSetting.
+    /// </summary>
+    public int OrderSetting;
 
     public MainShipInfo()
     {

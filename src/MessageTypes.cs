@@ -48,6 +48,7 @@ public enum eMessageType
     AllCubeTicket,
     GoldCubeTicket,
     WakeUpPackage,
+    Invite = GroupInvite,   // the party invite PlayerInfo counts apart from gifts
 }
 
 /// <summary>
@@ -262,6 +263,9 @@ public enum eMessage
     MSG_BuyVip3Success,
     MSG_PreBuyVip1Msg,
     MSG_PreBuyVip2Msg,
+    MASSAGE_BoastMessage,
+    MSG_086_StoreBuyConfirm,
+    MSG_GETREWARD,
     /// <summary>
     /// MSG_MAX must stay last because it counts the messages.
     /// </summary>

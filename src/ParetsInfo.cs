@@ -88,4 +88,5 @@ public enum PARTS_EFFECT_RESOURCE
     Parts_Rare_effect_Orange,   //3단계
     Parts_Rare_effect_Blue,     //5,10단계
     Max,
+    NONE = None,    // the spelling UtilFunc uses
 }

@@ -57,6 +57,7 @@ public enum STOREITEM_VALUETYPE
     BombOn,
     GigaBooster,
     SlowTime,
+    INVALIDVALUE = -1,  // no item type
 }
 
 public enum STORE_RETURN_TYPE
@@ -73,6 +74,7 @@ public enum STORE_UITYPE
     CoreBuy,
     StarBuy,
     CrystalBuy,
+    Store = StoreItem,  // the name ItemShopBtn uses for a store-item slot
 }
 
 public enum STEPUP_RESULT_TYPE
@@ -88,4 +90,6 @@ public enum STEPUP_TYPE
     None = 0,
     PowerUp,
     Transform,
+    none = None,    // spellings used by QUseNetworkHelper and ClassUpgradePanel
+    NONE = None,
 }

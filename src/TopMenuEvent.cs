@@ -550,7 +550,7 @@ public class TopMenuEvent : MonoBehaviour
 		}
 		if (flag && this.IsPlaneTutorialOpen())
 		{
-			CommonMessageBox.Get.SendMsg(eMessage.MSG_LobbyTutorialHelp4, -25f, CommonMessageBox.MessageType.Message_OK, new Action<bool>(this.OnPlaneTutorial), string.Empty);
+			CommonMessageBox.Get.SendMsg(eMessage.MSG_LobbyTutorialHelp4, -25f, CommonMessageBox.MessageType.Message_OK, new Action<bool>(this.OnPlaneTutorial));
 		}
 	}
 	private bool IsPlaneTutorialOpen()

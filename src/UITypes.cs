@@ -54,6 +54,8 @@ public enum eImageDownloadState
     Start = 0,
     Download,
     End,
+    None = Start,   // other names the code uses for the state before a download starts
+    Wait = Start,
 }
 
 public enum eMissionType
