@@ -690,35 +690,6 @@ public class RES_FINISHWARP
 
 #region parts of the replies
 
-/// <summary>
-/// A main plane as the server keeps it. LocalData.MainFlightInfo is the save file's own record of
-/// the same fields (without CreateTime); QUseNetworkHelper.SendInit copies one into the other.
-/// </summary>
-[Serializable]
-public class MainFlightInfo
-{
-    public int IDX;
-    public int FlightID;
-    public int WeaponLevelID;
-    public int AbilityLevelID;
-    public int BombLevelID;
-    public bool IsLocked;
-    public int leftparts;           // installed parts id, 0 = none
-    public int rightparts;
-    public DateTime CreateTime;
-}
-
-/// <summary>A sub plane as the server keeps it (see MainFlightInfo).</summary>
-[Serializable]
-public class SubFlightInfo
-{
-    public int IDX;
-    public int FlightID;
-    public int LevelID;
-    public bool IsLocked;
-    public DateTime CreateTime;
-}
-
 /// <summary>One gift box / invite message; MsgType is an eMessageType value.</summary>
 [Serializable]
 public class MsgData
