@@ -189,7 +189,7 @@ public class FavorItemInfo : MonoBehaviour
             QDataPlaneAbility mDataPlaneAbility = QGameDataMgr.Get.FindPlaneAbilityData(BaseGroup);
             if (mDataPlaneAbility != null)
             {
-                string Str = GetResourceNameByPlaneStep(mDataPlaneAbility.Step);
+                string Str = GetResourceNameByPlaneStep((CLASS_UPGRADE_STEP)mDataPlaneAbility.Step);
                 _BackgroundTextureName = Str;
             }
         }

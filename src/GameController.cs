@@ -99,7 +99,7 @@ public class GameController : MonoBehaviour
 
 	void Start () 
     {
-        activeMagneticRange = GaldeVioDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.MagneticRange).Value;
+        activeMagneticRange = QGameDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.MagneticRange).Value;
 
         Global.Variables<int>()["FastBulletCommander"] = 0;
         Global.Variables<float>()["FastBullet"] = 0;

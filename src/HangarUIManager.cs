@@ -937,7 +937,7 @@ public class HangarUIManager : MonoBehaviour
 					PriceAndLevelPanel.SetPanelState( MainPriceAndLevelPanel.ePanelState.eLevel, cur_ship.Detail.BuyScript, BUY_TYPE.None ) ;
 					BuyAndLevelPanel.SetPanelState( MainBuyAndLevelPanel.ePanelState.eLevel, cur_ship.Detail.BuyScript, BUY_TYPE.None ) ;
 				}
-				else if( cur_ship.Detail.Step != CLASS_UPGRADE_STEP.eFirst &&
+				else if( cur_ship.Detail.Step != (int)CLASS_UPGRADE_STEP.eFirst &&
 					 cur_ship.Detail.BasePlaneID != cur_ship.Id )
 				{					
 					MainShipInfo findShip = playerInfo.Inventory.FindMainShipByDataId( cur_ship.Detail.BasePlaneID );

@@ -31,7 +31,7 @@ public class PlaneItemUI : MonoBehaviour
 			
 			QDataPlaneAbility pData = QGameDataMgr.Get.FindPlaneAbilityData(BaseGroup);
 			if(pData != null){
-				string spriteName = GetResourceNameByPlaneStep(pData.Step);
+				string spriteName = GetResourceNameByPlaneStep((CLASS_UPGRADE_STEP)pData.Step);
 				_BackgroundTextureName = spriteName;
 			}
 		}
