@@ -148,6 +148,7 @@ public enum eMessage
     MSG_LoginGuestMassage,
     MSG_AllPlaneUpgradeComplete,
     MSG_GruoupItemBuy,
+    MSG_086_StoreBuyConfirm = MSG_GruoupItemBuy,
     MSG_LoginGuestFailed,
     MSG_GameQuitSucess,
     MSG_GiftGetAll,
@@ -264,7 +265,6 @@ public enum eMessage
     MSG_PreBuyVip1Msg,
     MSG_PreBuyVip2Msg,
     MASSAGE_BoastMessage,
-    MSG_086_StoreBuyConfirm,
     MSG_GETREWARD,
     /// <summary>
     /// MSG_MAX must stay last because it counts the messages.
