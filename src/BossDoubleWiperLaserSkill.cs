@@ -176,7 +176,7 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
                 DamageInfo laserDmg = gob.GetComponentInChildren<DamageInfo>();
                 if ((bool)laserDmg) 
                 {
-                    laserDmg.damage = (long)m_BossSkill.Damage;        
+                    laserDmg.damage = (int)m_BossSkill.Damage;        
                 }
                 // Beam lifetime matches the two-second sweep window set below.
                 Destroy(gob, 2.0f);

@@ -61,7 +61,7 @@ public class BossFireExplosionSkill : MonoBehaviour
            DamageInfo damageInfo = bullet.GetComponent<DamageInfo>();
            if (null != damageInfo)
            {
-               damageInfo.damage = (long)m_BossSkill.Damage;
+               damageInfo.damage = (int)m_BossSkill.Damage;
            }
        }     
    }

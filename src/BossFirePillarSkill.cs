@@ -62,7 +62,7 @@ public class BossFirePillarSkill : MonoBehaviour
             DamageInfo damageInfo = clone_bullet.GetComponent<DamageInfo>();
             if (null != damageInfo)
             {
-                damageInfo.damage = (long)(m_BossSkill.Damage);
+                damageInfo.damage = (int)(m_BossSkill.Damage);
             }
         }
         QSoundMgr.Get.Play("Sound/Sound/FireWall_Obj", false);

@@ -51,7 +51,7 @@ public class BossFlameShieldSkill : MonoBehaviour
             // runs out.
             damageInfo.CurrentHp = m_BossSkill.HP;
             damageInfo.MaxHp = m_BossSkill.HP;            
-            damageInfo.damage = (long)m_BossSkill.Damage;
+            damageInfo.damage = (int)m_BossSkill.Damage;
         }
 
         // AbnormalTime is in hundredths of a second, so 500 gives 5 seconds.

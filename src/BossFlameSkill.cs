@@ -47,7 +47,7 @@ public class BossFlameSkill : MonoBehaviour
                 DamageInfo damageInfo = clone_flame_bullet.GetComponent<DamageInfo>();
                 if (null != damageInfo)
                 {
-                    damageInfo.damage = (long)(m_BossSkill.Damage);
+                    damageInfo.damage = (int)(m_BossSkill.Damage);
                 }
 
                 QSoundMgr.Get.Play("Sound/Sound/FireRotation_Obj", false);

@@ -65,7 +65,7 @@ public class BossFourWayShotSkill : MonoBehaviour
                    DamageInfo damageInfo = bullet.GetComponent<DamageInfo>();
                    if (null != damageInfo)
                    {
-                       damageInfo.damage = (long)m_BossSkill.Damage;
+                       damageInfo.damage = (int)m_BossSkill.Damage;
                    }
                }
            }

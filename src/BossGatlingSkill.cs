@@ -85,7 +85,7 @@ public class BossGatlingSkill : MonoBehaviour
                     DamageInfo damageInfo = bullet.GetComponent<DamageInfo>();
                     if (null != damageInfo)
                     {
-                        damageInfo.damage = (long)(m_BossSkill.Damage);
+                        damageInfo.damage = (int)(m_BossSkill.Damage);
                     }
                 }
             }

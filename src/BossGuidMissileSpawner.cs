@@ -68,7 +68,7 @@ public class BossGuidMissileSpawner : MonoBehaviour
         DamageInfo damageInfo = shot.GetComponent<DamageInfo>();
         if (damageInfo)
         {
-            damageInfo.damage = (long)(m_BossSkill.Damage);
+            damageInfo.damage = (int)(m_BossSkill.Damage);
             // Missiles have HP, so they can be shot down.
             damageInfo.MaxHp = m_BossSkill.HP;
             damageInfo.CurrentHp = m_BossSkill.HP;

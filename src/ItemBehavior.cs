@@ -391,14 +391,14 @@ public class ItemBehavior : MonoBehaviour {
 	void RecoveryHp(GameObject target) {
 		var damageInfo = target.GetComponent<DamageInfo>();
 		if(damageInfo) {
-			damageInfo.CurrentHp += (float)IngameItemData.IntValue;
+			damageInfo.CurrentHp += IngameItemData.IntValue;
 		}
 		
 		Global.PrefabMgr.ParticleSpawn(Global.PrefabMgr.preloader.HPRecoveryTextEffect.transform, gameObject.transform.position, Quaternion.identity);
 		PlayTakeFx(this.transform.position, soundClipObj);
 	}
 	void ScoreUp() {
-		Global.PlayerInfo.GameInfo.CurrentScore += (float)IngameItemData.IntValue;
+		Global.PlayerInfo.GameInfo.CurrentScore += IngameItemData.IntValue;
 		PlayTakeFx(this.transform.position, soundClipObj);
 	}
 	void AttachDoubleCoreBuff(GameObject target) {

@@ -58,11 +58,11 @@ public class PlayerControlMgr : MonoBehaviour
             // Both branches set the same step.
             if ( stage == 1 )
             {
-                Global.PlayerInfo.FightGuideStep = GuideBootStep.Step.Done;
+                Global.PlayerInfo.FightGuideStep = (int)GuideBootStep.Step.Done;
             }
             else
             {
-                Global.PlayerInfo.FightGuideStep = GuideBootStep.Step.Done;
+                Global.PlayerInfo.FightGuideStep = (int)GuideBootStep.Step.Done;
             }
         }
 

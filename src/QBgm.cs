@@ -11,7 +11,7 @@ public class QBgm : MonoBehaviour
 		{
 			// Hell mode uses its own track only in the main game scene. If its clip is unassigned,
 			// PlayAudio stops the music.
-			if( SetupDataInfo.Get.ModeLevel == (int)MODE_LEVEL.HELL )	PlayAudio( m_hellMode_audioClip );
+			if( SetupDataInfo.Get.ModeLevel == (int)MODE_LEVEL_TYPE.HELL )	PlayAudio( m_hellMode_audioClip );
 			else														PlayAudio( m_audioClip );
 		}
 		else															PlayAudio( m_audioClip );

@@ -98,7 +98,7 @@ public class RewardInfo : MonoBehaviour {
 			else
 			{
 				//일반 
-				if( SetupDataInfo.Get.ModeLevel == (int)MODE_LEVEL.EASY )
+				if( SetupDataInfo.Get.ModeLevel == (int)MODE_LEVEL_TYPE.EASY )
 				{
 					// On Easy a plain slot drops a core only one time in three (rand1 is 0..2).
 					int rand1= Random.Range(0,3);
