@@ -48,6 +48,7 @@ public enum eMessageType
     AllCubeTicket,
     GoldCubeTicket,
     WakeUpPackage,
+    Invite = GroupInvite,   // the party invite PlayerInfo counts apart from gifts
 }
 
 /// <summary>
@@ -147,6 +148,7 @@ public enum eMessage
     MSG_LoginGuestMassage,
     MSG_AllPlaneUpgradeComplete,
     MSG_GruoupItemBuy,
+    MSG_086_StoreBuyConfirm = MSG_GruoupItemBuy,
     MSG_LoginGuestFailed,
     MSG_GameQuitSucess,
     MSG_GiftGetAll,
@@ -262,6 +264,8 @@ public enum eMessage
     MSG_BuyVip3Success,
     MSG_PreBuyVip1Msg,
     MSG_PreBuyVip2Msg,
+    MASSAGE_BoastMessage,
+    MSG_GETREWARD,
     /// <summary>
     /// MSG_MAX must stay last because it counts the messages.
     /// </summary>
