@@ -609,7 +609,7 @@ public class SpawnStageLeveling
     public void SetAllClearStageIndex(int idx)
     {
         //임시로 AllCLearStageIndex가 0일 때 1로 설정
-        if (idx == 0 && SetupDataInfo.Get.ModeLevel == (int)MODE_LEVEL_TYPE.CLASSIC)
+        if (idx == 0 && SetupDataInfo.Get.ModeLevel == (int)MODE_LEVEL_TYPE.NORMAL)
             idx = 1;
 
         AllClearStageIndex = idx;
