@@ -24,6 +24,12 @@ public class QDataBossAbility
 	public int		LootCount;
 	public int		LootItem;
 	public int		LootZem;
+	/// <summary>
+	/// The boss's own skills and its parts, three slots each (Skill..Skill3, Parts..Parts3); 0 is an
+	/// empty slot.
+	/// </summary>
+	public int[]	SkillIDs = new int[ 3 ];
+	public int[]	PartsIDs = new int[ 3 ];
 
 	public static QDataBossAbility Create( QGameDataTable dataTable, System.Collections.ArrayList arrayData )
 	{
@@ -38,6 +44,12 @@ public class QDataBossAbility
 		data.LootCount = dataTable.GetDataByInt( arrayData, "LootCount" );
 		data.LootItem = dataTable.GetDataByInt( arrayData, "LootItem" );
 		data.LootZem = dataTable.GetDataByInt( arrayData, "LootZem" );
+		data.SkillIDs[ 0 ] = dataTable.GetDataByInt( arrayData, "Skill" );
+		data.SkillIDs[ 1 ] = dataTable.GetDataByInt( arrayData, "Skill2" );
+		data.SkillIDs[ 2 ] = dataTable.GetDataByInt( arrayData, "Skill3" );
+		data.PartsIDs[ 0 ] = dataTable.GetDataByInt( arrayData, "Parts" );
+		data.PartsIDs[ 1 ] = dataTable.GetDataByInt( arrayData, "Parts2" );
+		data.PartsIDs[ 2 ] = dataTable.GetDataByInt( arrayData, "Parts3" );
 
 		return data;
 	}
