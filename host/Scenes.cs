@@ -38,6 +38,22 @@ public static class Scenes
         return go;
     }
 
+    /// <summary>The shared message box under the "CommonPanel" object, with the children it finds by name.</summary>
+    public static GameObject MessageBox(Transform parent)
+    {
+        GameObject box = Make("CommonMessageBox", parent, typeof(CommonMessageBox));
+        box.tag = "CommonMessageBox";
+        foreach (string name in new[] { "MBMessageBox", "EmptyMessageBox" })
+        {
+            Transform panel = Make(name, box.transform).transform;
+            Make("Message", panel, typeof(UILabel));
+            if (name == "MBMessageBox")
+                foreach (string button in new[] { "MBOkButton", "MBCancleButton", "OkButton" }) Make(button, panel, typeof(UIButton));
+        }
+        Make("Label", Make("Input", box.transform, typeof(UIInput)).transform, typeof(UILabel));
+        return box;
+    }
+
     // Scene 0: the logo splash, two child logos shown in turn.
     static void BuildLogo()
     {

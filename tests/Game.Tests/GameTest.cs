@@ -30,6 +30,19 @@ public abstract class GameTest : IDisposable
         if (Directory.Exists(m_dataDir)) Directory.Delete(m_dataDir, true);
     }
 
+    /// <summary>Runs frames until the condition holds, waiting in real time (for replies over HTTP).</summary>
+    protected static bool RunUntilReal(Func<bool> condition, double seconds)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!condition())
+        {
+            if (clock.Elapsed.TotalSeconds > seconds) return false;
+            Engine.Step();
+            System.Threading.Thread.Sleep(2);
+        }
+        return true;
+    }
+
     /// <summary>Runs frames until the condition holds (at most the given game seconds).</summary>
     protected static bool RunUntil(Func<bool> condition, float seconds = 10f)
     {
