@@ -50,7 +50,7 @@ namespace UnityEngine
 
         class Invocation { public MonoBehaviour target; public string method; public float at, rate; }
 
-        internal static void Register(GameObject go) { if (s_building >= 0) s_objects.Add(go); }
+        internal static void Register(GameObject go) { s_objects.Add(go); }
         internal static IEnumerable<GameObject> SceneObjects() { return s_objects.Where(g => !g.m_destroyed && !g.m_prefabAsset).ToArray(); }
 
         internal static void Log(LogType type, object message)
@@ -509,9 +509,5 @@ namespace UnityEngine
             }
             return value;
         }
-
-        /// <summary>Wakes the objects a builder made while the engine was told to wait (prefab loading).</summary>
-        internal static void BeginQuiet() { s_building++; }
-        internal static void EndQuiet() { s_building--; }
     }
 }
