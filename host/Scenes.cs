@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     /// <summary>Build order: index 0 is the logo scene, which loads index 1.</summary>
     public static readonly string[] BuildOrder = { "LogoScene", "LoginScene", "RenewalLobbyScene", "MainGameScene", "TutorialGameScene" };
@@ -13,6 +13,9 @@ public static class Scenes
     static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>
     {
         { "LogoScene", BuildLogo },
+        { "LoginScene", BuildLogin },
+        { "RenewalLobbyScene", BuildLobby },
+        { "MainGameScene", BuildMainGame },
     };
 
     /// <summary>Joins the host to the engine: the build list and the scene builder.</summary>
