@@ -5,7 +5,7 @@ public static partial class Scenes
 {
     static void BuildLogin()
     {
-        Make("QGameDataLoder", null, typeof(QGameDataLoder), typeof(TablesReport));
+        Make("QGameDataLoder", null, typeof(QGameDataLoder), typeof(LoadReport));
         Make("QKakaoDummyMgr", null, typeof(QKakaoDummyMgr));
         Transform ui = Make("Camera", Make("UIRoot", null).transform, typeof(UICamera)).transform;
 
@@ -64,15 +64,15 @@ public static partial class Scenes
         msg.functionName = function;
     }
 
-    /// <summary>The tables load in this scene without a log line of their own: the host prints how many did.</summary>
-    class TablesReport : MonoBehaviour
+    /// <summary>The tables and the profile load in this scene without a log line of their own: the host prints them.</summary>
+    class LoadReport : MonoBehaviour
     {
         void Update()
         {
             int count = 0;
             foreach (GAME_DATA_TYPE t in System.Enum.GetValues(typeof(GAME_DATA_TYPE)))
                 try { if (QGameDataMgr.Get.GetDataTable(t) != null) count++; } catch (System.NullReferenceException) { }
-            Debug.Log("host: QGameDataLoder: " + count + " game data tables loaded");
+            Debug.Log("host: QGameDataLoder: " + count + " game data tables loaded; profile: Core " + Global.PlayerInfo.Core + ", Crystal " + Global.PlayerInfo.Crystal);
             enabled = false;
         }
     }
