@@ -1,0 +1,171 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The lobby's store side: item store, bottom bar, pay packages, VIP, gacha, coupons, each through
+// its own handler in the built RenewalLobbyScene after the offline login.
+public class StoreTests : GameTest
+{
+    readonly PlayerInfo player;
+
+    public StoreTests()
+    {
+        Assert.NotNull(QGameDataMgr.Get);
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
+        Engine.LoadScene("RenewalLobbyScene");
+        Engine.Step();
+        player = Global.PlayerInfo;
+    }
+
+    public override void Dispose()
+    {
+        SkyNet.SetPaidForTest(false);
+        base.Dispose();
+    }
+
+    // The saved profile, read back as the next start would.
+    static LocalData Saved() { return LocalData.LoadGameData(); }
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); }
+
+    // The text of the message box's plain message.
+    static string Shown() { return GameObject.Find("CommonPanel/CommonMessageBox/EmptyMessageBox/Message").GetComponent<UILabel>().text; }
+
+    static CommonBottomMenu Menu() { return GameObject.FindWithTag("UI_CommonBottomMenu").GetComponent<CommonBottomMenu>(); }
+
+    static int Held(int storeItem)
+    {
+        ItemInfo item = Global.PlayerInfo.Inventory.FindStoreItem(storeItem);
+        return item == null ? 0 : item.Quantity;
+    }
+
+    [Fact]
+    public void TheItemStoreSellsForCoreAndCrystalAndSavesTheStack()
+    {
+        player.Core = 1000;
+        player.Crystal = 50;
+        int bombs = Held(107), boosters = Held(105);
+        Click("ItemStore/Item1/BuyButton");            // Bomb, 300 Core
+        Click("ItemStore/Item5/BuyButton");            // Hyper Booster, 10 Crystal
+        Assert.Equal(700, player.Core);
+        Assert.Equal(40, player.Crystal);
+        Assert.Equal(bombs + 1, Held(107));
+        Assert.Equal(boosters + 1, Held(105));
+        Assert.Equal("700", GameObject.Find("LobbyPanel/CommonBottomMenuPrefab/CoreLabel").GetComponent<UILabel>().text);
+        Assert.Equal(700, Saved().GetLocalPlayerInfo().Core);
+        Assert.Equal(40, Saved().GetLocalPlayerInfo().Crystal);
+    }
+
+    [Fact]
+    public void ShortMoneyBuysNothing()
+    {
+        player.Core = 100;
+        int bombs = Held(107);
+        Click("ItemStore/Item1/BuyButton");
+        Assert.Equal(100, player.Core);
+        Assert.Equal(bombs, Held(107));
+        Assert.Equal("Not enough Core. Open the Core shop?", Shown());
+        Assert.True(Menu().TotalShopPanel.activeSelf);
+    }
+
+    [Fact]
+    public void TheBottomBarOpensTheShopAndTheOptionsInTurn()
+    {
+        GameObject shop = Menu().TotalShopPanel;
+        GameObject option = Menu().OptionPanel;
+        Click("LobbyPanel/CommonBottomMenuPrefab/Event_CrystalBuy");
+        Assert.True(shop.activeSelf);
+        Click("LobbyPanel/CommonBottomMenuPrefab/Event_Option");
+        Assert.False(shop.activeSelf);
+        Assert.True(option.activeSelf);
+    }
+
+    [Fact]
+    public void VipTiersAreBoughtInOrderWithCrystal()
+    {
+        player.Crystal = 700;
+        GameObject.Find("VipPanelButton").GetComponent<VipPanelButton>().OnVipButtonClick();
+        Engine.Step();
+        Click("VipMainPanel/MainPanel/VipItem2/BuyButton"); // level 1 first: refused
+        Assert.Equal(0, player.vipLevel);
+        Assert.Equal("Buy VIP 1 first.", Shown());
+        Click("VipMainPanel/MainPanel/VipItem1/BuyButton");
+        Click("VipMainPanel/MainPanel/VipItem2/BuyButton");
+        Assert.Equal(2, player.vipLevel);
+        Assert.Equal(100, player.Crystal);
+        Assert.Equal(2, Saved().GetLocalGameInfo().vipLevel);
+        Click("VipMainPanel/MainPanel/VipItem3/BuyButton"); // 2000 Crystal: short
+        Assert.Equal(2, player.vipLevel);
+        Assert.Equal("Not enough Crystal. Open the Crystal shop?", Shown());
+    }
+
+    [Fact]
+    public void AGachaDrawOfTenGrantsCapsulesFromTheChanceTables()
+    {
+        player.Crystal = 300;
+        player.IsFirstGacha = false;
+        Log.Clear();
+        Click("GachaRun");
+        GachaResultBefor before = GameObject.Find("GachaResultBefor").GetComponent<GachaResultBefor>();
+        Click("GachaResultBefor/CubeResponse");
+        RES_GACHA result = before.m_GachaResult.m_Gacha;
+        Assert.Equal(10, result.CapsuleRewardList.Count);
+        Assert.All(result.CapsuleRewardList, r => Assert.NotNull(QGameDataMgr.Get.FindGoldCapsule(r.RewardID)));
+        int crystal = 300 - 200 + result.CapsuleRewardList.Count(r => r.RewardID == 6) * 10;
+        Assert.Equal(crystal, player.Crystal);
+        Assert.Equal(crystal, Saved().GetLocalPlayerInfo().Crystal);
+        Assert.Equal("", string.Join("\n", Log.Where(l => l.StartsWith("Exception"))));
+    }
+
+    [Fact]
+    public void AGachaRefillWithoutCrystalGoesToTheSdkAndAnUnpaidOneDrawsNothing()
+    {
+        player.Crystal = 0;
+        int core = player.Core, bombs = Held(107);
+        Click("GachaRun");
+        Engine.Step();
+        Click("GachaResultBefor/RestartButton");
+        Engine.Step();
+        Engine.Step();
+        Assert.Equal(0, player.Crystal);
+        Assert.Equal(core, player.Core);
+        Assert.Equal(bombs, Held(107));
+        Assert.Equal("The item could not be bought.   ", Shown());
+    }
+
+    [Fact]
+    public void AnUnpaidPackageGrantsNothingAndAPaidOneGrantsItsContents()
+    {
+        int core = player.Core, bombs = Held(107);
+        PayPackageUIManager packages = PayPackageUIManager.Get;
+        Assert.True(packages.SetPackage(PACKAGE_TYPE.Gold));
+        packages.OnPackageBuy();
+        Engine.Step();
+        Assert.Equal(core, player.Core);
+        Assert.False(player.IsHaveGold);
+        Assert.Equal("The item could not be bought.   ", Shown());
+
+        SkyNet.SetPaidForTest(true);
+        packages.OnPackageBuy();
+        Engine.Step();
+        Assert.True(player.IsHaveGold);
+        Assert.Equal(core + 12000, player.Core);
+        Assert.Equal(100, player.Crystal);
+        Assert.Equal(bombs + 2, Held(107));
+        Assert.True(Saved().GetLocalGameInfo().IsHaveGold);
+        Assert.True(GameObject.Find("RewardPopMgr").GetComponent<RewardPopMgr>().Panel_Prop.activeInHierarchy);
+    }
+
+    [Fact]
+    public void ACouponRedeemFailsAndGrantsNothing()
+    {
+        int core = player.Core, crystal = player.Crystal;
+        GameObject.Find("CouponManager").GetComponent<CouponManager>().OnCouponClick();
+        Engine.Step();
+        Engine.Step();
+        Assert.Equal(core, player.Core);
+        Assert.Equal(crystal, player.Crystal);
+        Assert.False(player.IsHaveGold);
+    }
+}
