@@ -7,19 +7,20 @@ public static partial class Scenes
     static void BuildLobbyStore()
     {
         // Shared with the hangar side: made here only when that side has not made them.
+        GameObject lobby = GameObject.Find("LobbyPanel") ?? Make("LobbyPanel", null);
         if (GameObject.FindWithTag("CommonPanel") == null)
         {
-            GameObject common = Make("CommonPanel", null);
+            GameObject common = Make("CommonPanel", lobby.transform);
             common.tag = "CommonPanel";
             MessageBox(common.transform);
         }
         QUseNetworkHelper net = UnityEngine.Object.FindObjectOfType(typeof(QUseNetworkHelper)) as QUseNetworkHelper;
         if (net == null) net = Make("UseNetworkHelper", null, typeof(QUseNetworkHelper)).GetComponent<QUseNetworkHelper>();
         if (GameObject.Find("RewardPopMgr") == null) BuildRewardPop();
-        GameObject lobby = GameObject.Find("LobbyPanel") ?? Make("LobbyPanel", null);
 
         BuildBottomMenu(lobby.transform);
         BuildItemStore();
+        BuildItemShop(lobby.transform);
         PayPackageUIManager packages = BuildPayPackages();
         BuildVip();
         net.GachaResult = BuildGacha();
@@ -81,6 +82,25 @@ public static partial class Scenes
             message.target = card;
             message.functionName = "OnBuy";
         }
+    }
+
+    // The shop list: checkable slots (one per store row id) and the buy button for the checked one.
+    static void BuildItemShop(Transform lobby)
+    {
+        GameObject shop = Make("ItemShop", lobby, typeof(ItemShopPanel));
+        GameObject grid = Make("Grid", shop.transform);
+        foreach (int storeId in new[] { 101, 121 })
+        {
+            GameObject slot = Make("Item" + storeId, grid.transform, typeof(UICheckbox), typeof(ItemShopBtn));
+            slot.tag = "UIShopItem";
+            slot.GetComponent<UICheckbox>().startsChecked = false;
+            ItemShopBtn btn = slot.GetComponent<ItemShopBtn>();
+            btn.Index = storeId;
+            btn.ParentObject = shop;
+        }
+        ItemShopBuyBtn buy = Child<ItemShopBuyBtn>("BuyButton", shop.transform);
+        buy.ParentGrid = grid;
+        Make("Label", buy.transform, typeof(UILabel));
     }
 
     // Pay packages: one panel per package with its contents (items as store item ids, plane, Core, Crystal).

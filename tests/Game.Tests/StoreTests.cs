@@ -30,7 +30,11 @@ public class StoreTests : GameTest
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); }
 
     // The text of the message box's plain message.
-    static string Shown() { return GameObject.Find("CommonPanel/CommonMessageBox/EmptyMessageBox/Message").GetComponent<UILabel>().text; }
+    static string Shown()
+    {
+        Transform box = GameObject.FindWithTag("CommonMessageBox").transform.FindChild("EmptyMessageBox");
+        return box.FindChild("Message").GetComponent<UILabel>().text;
+    }
 
     static CommonBottomMenu Menu() { return GameObject.FindWithTag("UI_CommonBottomMenu").GetComponent<CommonBottomMenu>(); }
 
@@ -167,5 +171,19 @@ public class StoreTests : GameTest
         Assert.Equal(core, player.Core);
         Assert.Equal(crystal, player.Crystal);
         Assert.False(player.IsHaveGold);
+    }
+
+    [Fact]
+    public void APeriodItemGoesOnlineAndAServerErrorReplyShowsItsMessage()
+    {
+        Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
+        int crystal = player.Crystal, held = Held(101);
+        player.UserID = "";                      // the server stand-in refuses a request without a user
+        GameObject.Find("LobbyPanel/ItemShop/Grid/Item121").GetComponent<UICheckbox>().isChecked = true;
+        Click("LobbyPanel/ItemShop/BuyButton");
+        Assert.True(RunUntilReal(() => GameObject.FindWithTag("CommonMessageBox").activeSelf && Shown().EndsWith("[400]"), 30));
+        Assert.Equal("The server refused the request. [400]", Shown());
+        Assert.Equal(crystal, player.Crystal);
+        Assert.Equal(held, Held(101));
     }
 }
