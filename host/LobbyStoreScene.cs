@@ -25,6 +25,20 @@ public static partial class Scenes
         BuildVip();
         net.GachaResult = BuildGacha();
 
+        ActivityPanelManager activity = Make("ActivityPanelManager", null).AddComponent<ActivityPanelManager>();
+        Transform a = activity.transform;
+        activity.mTexture = Child<UITexture>("Banner", a);
+        activity.PanelContent = Make("PanelContent", a);
+        activity.m_LabelContent = Child<UILabel>("Content", activity.PanelContent.transform);
+        activity.m_LabelTime = Child<UILabel>("Time", activity.PanelContent.transform);
+        activity.m_LabelTitle = Child<UILabel>("Title", activity.PanelContent.transform);
+        activity.m_LabelGetButton = Child<UILabel>("GetLabel", activity.PanelContent.transform);
+        activity.m_ButttonGet = Child<UIButton>("GetButton", activity.PanelContent.transform);
+        activity.m_ActivityProgress = Child<UILabel>("Progress", activity.PanelContent.transform);
+        activity.ActivityTip = Make("ActivityTip", a);
+        activity.VerifyPanel = Make("VerifyPanel", a);
+        activity.m_VerifyLabel = Child<UILabel>("Label", activity.VerifyPanel.transform);
+
         CouponManager coupon = Make("CouponManager", null, typeof(CouponManager)).GetComponent<CouponManager>();
         coupon.ItemsInfo = Make("ItemsInfo", coupon.transform);
         coupon.m_PayPackageUIManager = packages;

@@ -99,6 +99,12 @@ public class StoreTests : GameTest
         Assert.Equal(2, player.vipLevel);
         Assert.Equal(100, player.Crystal);
         Assert.Equal(2, Saved().GetLocalGameInfo().vipLevel);
+        // VIP 2 makes the first store card permanent: shown again, it can no longer be bought.
+        GameObject card = GameObject.Find("ItemStore/Item1");
+        card.SetActive(false);
+        card.SetActive(true);
+        Assert.False(GameObject.Find("ItemStore/Item1/BuyButton").GetComponent<UIButton>().isEnabled);
+        Assert.Equal("永久", GameObject.Find("ItemStore/Item1/BuyButton/Label").GetComponent<UILabel>().text);
         Click("VipMainPanel/MainPanel/VipItem3/BuyButton"); // 2000 Crystal: short
         Assert.Equal(2, player.vipLevel);
         Assert.Equal("Not enough Crystal. Open the Crystal shop?", Shown());
@@ -185,5 +191,17 @@ public class StoreTests : GameTest
         Assert.Equal("The server refused the request. [400]", Shown());
         Assert.Equal(crystal, player.Crystal);
         Assert.Equal(held, Held(101));
+    }
+
+    [Fact]
+    public void WithoutSdkActivitiesTheActivityButtonShowsTheNotice()
+    {
+        ActivityPanelManager activity = GameObject.Find("ActivityPanelManager").GetComponent<ActivityPanelManager>();
+        Assert.Empty(player.SDKActivityList);
+        activity.OnActivityClick();
+        Assert.True(activity.VerifyPanel.activeSelf);
+        Assert.Equal("暂无活动", activity.m_VerifyLabel.text);
+        Assert.False(activity.PanelContent.activeSelf);
+        Assert.False(activity.ActivityTip.activeSelf);
     }
 }
