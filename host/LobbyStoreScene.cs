@@ -67,7 +67,24 @@ public static partial class Scenes
         for (int i = 1; i <= 5; i++) Make("StarSlot" + i, menu.StarItemSlot.RootGrid.transform);
         menu.StarText = Make("StarText", go.transform, typeof(UILabel), typeof(CommonBottomStarText)).GetComponent<CommonBottomStarText>();
         menu.TotalShopPanel = Make("TotalShopPanel", go.transform);
-        Make("TopGrid", menu.TotalShopPanel.transform);
+        GameObject grid = Make("TopGrid", menu.TotalShopPanel.transform);
+        foreach (SHOP_KIND kind in Enum.GetValues(typeof(SHOP_KIND)))
+        {
+            ShopTopMenu tab = Make(kind + "Tab", grid.transform, typeof(UICheckbox), typeof(ShopTopMenu)).GetComponent<ShopTopMenu>();
+            tab.shop_kind = kind;
+            tab.ShopPanel = Make(kind + "Shop", menu.TotalShopPanel.transform);
+        }
+        // The crystal page: three bundles, billing rows 1-3, each bought through the SDK.
+        ShopItemBuy bundles = menu.TotalShopPanel.transform.FindChild("CrystalShop").gameObject.AddComponent<ShopItemBuy>();
+        bundles.ProductIDs = new[] { "Crystal_60", "Crystal_300", "Crystal_980" };
+        bundles.ItemObjs = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            bundles.ItemObjs[i] = Make("Item" + (i + 1), bundles.transform, typeof(UICheckbox), typeof(UIButtonMessage));
+            UIButtonMessage message = bundles.ItemObjs[i].GetComponent<UIButtonMessage>();
+            message.target = bundles.gameObject;
+            message.functionName = "Click_OBJ";
+        }
         Make("CouponButton", menu.TotalShopPanel.transform);
         Make("DirectBillButton", menu.TotalShopPanel.transform);
         menu.TotalShopPanel.SetActive(false);

@@ -80,6 +80,8 @@ public class StoreTests : GameTest
         GameObject option = Menu().OptionPanel;
         Click("LobbyPanel/CommonBottomMenuPrefab/Event_CrystalBuy");
         Assert.True(shop.activeSelf);
+        Assert.True(shop.transform.FindChild("CrystalShop").gameObject.activeSelf);
+        Assert.False(shop.transform.FindChild("CoreShop").gameObject.activeSelf);
         Click("LobbyPanel/CommonBottomMenuPrefab/Event_Option");
         Assert.False(shop.activeSelf);
         Assert.True(option.activeSelf);
@@ -203,5 +205,27 @@ public class StoreTests : GameTest
         Assert.Equal("暂无活动", activity.m_VerifyLabel.text);
         Assert.False(activity.PanelContent.activeSelf);
         Assert.False(activity.ActivityTip.activeSelf);
+    }
+
+    [Fact]
+    public void ACrystalBundleUnpaidGivesNothingAndPaidGivesTheFirstBuyAmountOnce()
+    {
+        player.Crystal = 0;
+        player.FirstBuy_MinCrystal = false;       // the first-buy bonus not yet taken
+        Click("LobbyPanel/CommonBottomMenuPrefab/Event_CrystalBuy");
+        string bundle = "LobbyPanel/CommonBottomMenuPrefab/TotalShopPanel/CrystalShop/Item1";
+        Click(bundle);
+        Engine.Step();
+        Assert.Equal(0, player.Crystal);
+        Assert.Equal("The item could not be bought.   ", Shown());
+
+        SkyNet.SetPaidForTest(true);
+        Click(bundle);
+        Engine.Step();
+        Click(bundle);
+        Engine.Step();
+        Assert.Equal(120 + 60, player.Crystal);
+        Assert.True(Saved().GetLocalGameInfo().isFirstBuy_MinCrystal);
+        Assert.Equal(180, Saved().GetLocalPlayerInfo().Crystal);
     }
 }
