@@ -131,7 +131,7 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void AGachaRefillWithoutCrystalGoesToTheSdkAndAnUnpaidOneDrawsNothing()
+    public void AGachaRefillWithoutCrystalGoesToTheSdkUnpaidDrawsNothingPaidDrawsFree()
     {
         player.Crystal = 0;
         int core = player.Core, bombs = Held(107);
@@ -144,6 +144,13 @@ public class StoreTests : GameTest
         Assert.Equal(core, player.Core);
         Assert.Equal(bombs, Held(107));
         Assert.Equal("The item could not be bought.   ", Shown());
+
+        SkyNet.SetPaidForTest(true);
+        Click("GachaResultBefor/RestartButton");
+        Engine.Step();
+        RES_GACHA result = GameObject.Find("GachaResultBefor").GetComponent<GachaResultBefor>().m_GachaResult.m_Gacha;
+        Assert.Equal(10, result.CapsuleRewardList.Count);
+        Assert.Equal(result.CapsuleRewardList.Count(r => r.RewardID == 6) * 10, player.Crystal);
     }
 
     [Fact]
