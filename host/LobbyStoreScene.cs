@@ -176,6 +176,10 @@ public static partial class Scenes
         pop.atlaslist = new[] { Child<UIAtlas>("CommonAtlas", go.transform), Child<UIAtlas>("ItemAtlas", go.transform) };
         pop.Plane_Effect = new ParticleSystem[0];
         pop.Prop_Effect = new ParticleSystem[0];
+        pop.MainPlane_Effect = Child<ParticleSystem>("MainPlane_Effect", pop.Panel_Plane.transform);
+        pop.SubPlane_Effect = Child<ParticleSystem>("SubPlane_Effect", pop.Panel_Plane.transform);
+        pop.L_RenderToTextureCamera = Child<Camera>("RenderToTextureCamera", go.transform);
+        pop.ClassUpgradeItemPrefab = PlaneItemPrefab();
         RewardPop_ItemPostionMgr slots = Child<RewardPop_ItemPostionMgr>("ItemPosition", pop.Panel_Prop.transform);
         slots.Item = new GameObject[5];
         for (int i = 0; i < 5; i++)
@@ -275,6 +279,24 @@ public static partial class Scenes
         run.m_iGachaCount = 10;
         run.m_iGachaType = 1;
         return go;
+    }
+
+    // The rewarded plane's card template, kept inactive under the "Prefabs" root.
+    static GameObject PlaneItemPrefab()
+    {
+        GameObject prefabs = GameObject.Find("Prefabs") ?? Make("Prefabs", null);
+        prefabs.SetActive(false);
+        ListItem_PlaneClassUpgrade item = Child<ListItem_PlaneClassUpgrade>("ListItem_PlaneClassUpgrade", prefabs.transform);
+        item.Label_PlaneName = Child<UILabel>("PlaneName", item.transform);
+        item.Label_Core = Child<UILabel>("Core", item.transform);
+        item.Label_SkillScript = Child<UILabel>("SkillScript", item.transform);
+        item.SlicedSprite_Bg = Child<UISlicedSprite>("Bg", item.transform);
+        item.ClassUpgradeButton_Core = Make("ClassUpgradeButton_Core", item.transform, typeof(UIButton));
+        item.Sprite_HaveMark = Make("HaveMark", item.transform);
+        item.Sprite_RenderTexture = Make("RenderTexture", item.transform, typeof(UITexture));
+        item.Panel_Core = Make("Panel_Core", item.transform);
+        item.Panel_Label = Make("Panel_Label", item.transform);
+        return item.gameObject;
     }
 
     // The revealed capsule's template, kept inactive under the "Prefabs" root.

@@ -174,6 +174,18 @@ public class StoreTests : GameTest
         Assert.Equal(bombs + 2, Held(107));
         Assert.True(Saved().GetLocalGameInfo().IsHaveGold);
         Assert.True(GameObject.Find("RewardPopMgr").GetComponent<RewardPopMgr>().Panel_Prop.activeInHierarchy);
+
+        // Bronze: its plane and VIP 1.
+        MainShipInfo plane = player.Inventory.FindMainShipByDataId(1101);
+        Assert.True(plane.IsLocked);
+        Log.Clear();
+        Assert.True(packages.SetPackage(PACKAGE_TYPE.Bronze));
+        packages.OnPackageBuy();
+        Engine.Step();
+        Assert.False(plane.IsLocked);
+        Assert.Equal(1, player.vipLevel);
+        Assert.True(Saved().GetLocalGameInfo().IsHaveBronze);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 
     [Fact]
