@@ -1,0 +1,250 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The lobby's store side: item store, bottom bar, pay packages, VIP, gacha, coupons, each through
+// its own handler in the built RenewalLobbyScene after the offline login.
+public class StoreTests : GameTest
+{
+    readonly PlayerInfo player;
+
+    public StoreTests()
+    {
+        Assert.NotNull(QGameDataMgr.Get);
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
+        Engine.LoadScene("RenewalLobbyScene");
+        Engine.Step();
+        player = Global.PlayerInfo;
+    }
+
+    public override void Dispose()
+    {
+        SkyNet.SetPaidForTest(false);
+        base.Dispose();
+    }
+
+    // The saved profile, read back as the next start would.
+    static LocalData Saved() { return LocalData.LoadGameData(); }
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); }
+
+    // The text of the message box's plain message.
+    static string Shown()
+    {
+        Transform box = GameObject.FindWithTag("CommonMessageBox").transform.FindChild("EmptyMessageBox");
+        return box.FindChild("Message").GetComponent<UILabel>().text;
+    }
+
+    static CommonBottomMenu Menu() { return GameObject.FindWithTag("UI_CommonBottomMenu").GetComponent<CommonBottomMenu>(); }
+
+    static int Held(int storeItem)
+    {
+        ItemInfo item = Global.PlayerInfo.Inventory.FindStoreItem(storeItem);
+        return item == null ? 0 : item.Quantity;
+    }
+
+    [Fact]
+    public void TheItemStoreSellsForCoreAndCrystalAndSavesTheStack()
+    {
+        player.Core = 1000;
+        player.Crystal = 50;
+        int bombs = Held(107), boosters = Held(105);
+        Click("ItemStore/Item1/BuyButton");            // Bomb, 300 Core
+        Click("ItemStore/Item5/BuyButton");            // Hyper Booster, 10 Crystal
+        Assert.Equal(700, player.Core);
+        Assert.Equal(40, player.Crystal);
+        Assert.Equal(bombs + 1, Held(107));
+        Assert.Equal(boosters + 1, Held(105));
+        Assert.Equal("700", GameObject.Find("LobbyPanel/CommonBottomMenuPrefab/CoreLabel").GetComponent<UILabel>().text);
+        Assert.Equal(700, Saved().GetLocalPlayerInfo().Core);
+        Assert.Equal(40, Saved().GetLocalPlayerInfo().Crystal);
+    }
+
+    [Fact]
+    public void ShortMoneyBuysNothing()
+    {
+        player.Core = 100;
+        int bombs = Held(107);
+        Click("ItemStore/Item1/BuyButton");
+        Assert.Equal(100, player.Core);
+        Assert.Equal(bombs, Held(107));
+        Assert.Equal("Not enough Core. Open the Core shop?", Shown());
+        Assert.True(Menu().TotalShopPanel.activeSelf);
+    }
+
+    [Fact]
+    public void TheBottomBarOpensTheShopAndTheOptionsInTurn()
+    {
+        GameObject shop = Menu().TotalShopPanel;
+        GameObject option = Menu().OptionPanel;
+        Click("LobbyPanel/CommonBottomMenuPrefab/Event_CrystalBuy");
+        Assert.True(shop.activeSelf);
+        Assert.True(shop.transform.FindChild("CrystalShop").gameObject.activeSelf);
+        Assert.False(shop.transform.FindChild("CoreShop").gameObject.activeSelf);
+        Click("LobbyPanel/CommonBottomMenuPrefab/Event_Option");
+        Assert.False(shop.activeSelf);
+        Assert.True(option.activeSelf);
+    }
+
+    [Fact]
+    public void VipTiersAreBoughtInOrderWithCrystal()
+    {
+        player.Crystal = 700;
+        GameObject.Find("VipPanelButton").GetComponent<VipPanelButton>().OnVipButtonClick();
+        Engine.Step();
+        Click("VipMainPanel/MainPanel/VipItem2/BuyButton"); // level 1 first: refused
+        Assert.Equal(0, player.vipLevel);
+        Assert.Equal("Buy VIP 1 first.", Shown());
+        Click("VipMainPanel/MainPanel/VipItem1/BuyButton");
+        Click("VipMainPanel/MainPanel/VipItem2/BuyButton");
+        Assert.Equal(2, player.vipLevel);
+        Assert.Equal(100, player.Crystal);
+        Assert.Equal(2, Saved().GetLocalGameInfo().vipLevel);
+        // VIP 2 makes the first store card permanent: shown again, it can no longer be bought.
+        GameObject card = GameObject.Find("ItemStore/Item1");
+        card.SetActive(false);
+        card.SetActive(true);
+        Assert.False(GameObject.Find("ItemStore/Item1/BuyButton").GetComponent<UIButton>().isEnabled);
+        Assert.Equal("永久", GameObject.Find("ItemStore/Item1/BuyButton/Label").GetComponent<UILabel>().text);
+        Click("VipMainPanel/MainPanel/VipItem3/BuyButton"); // 2000 Crystal: short
+        Assert.Equal(2, player.vipLevel);
+        Assert.Equal("Not enough Crystal. Open the Crystal shop?", Shown());
+    }
+
+    [Fact]
+    public void AGachaDrawOfTenGrantsCapsulesFromTheChanceTables()
+    {
+        player.Crystal = 300;
+        player.IsFirstGacha = false;
+        Log.Clear();
+        Click("GachaRun");
+        GachaResultBefor before = GameObject.Find("GachaResultBefor").GetComponent<GachaResultBefor>();
+        Click("GachaResultBefor/CubeResponse");
+        RES_GACHA result = before.m_GachaResult.m_Gacha;
+        Assert.Equal(10, result.CapsuleRewardList.Count);
+        Assert.All(result.CapsuleRewardList, r => Assert.NotNull(QGameDataMgr.Get.FindGoldCapsule(r.RewardID)));
+        int crystal = 300 - 200 + result.CapsuleRewardList.Count(r => r.RewardID == 6) * 10;
+        Assert.Equal(crystal, player.Crystal);
+        Assert.Equal(crystal, Saved().GetLocalPlayerInfo().Crystal);
+        Assert.Equal("", string.Join("\n", Log.Where(l => l.StartsWith("Exception"))));
+    }
+
+    [Fact]
+    public void AGachaRefillWithoutCrystalGoesToTheSdkUnpaidDrawsNothingPaidDrawsFree()
+    {
+        player.Crystal = 0;
+        int core = player.Core, bombs = Held(107);
+        Click("GachaRun");
+        Engine.Step();
+        Click("GachaResultBefor/RestartButton");
+        Engine.Step();
+        Engine.Step();
+        Assert.Equal(0, player.Crystal);
+        Assert.Equal(core, player.Core);
+        Assert.Equal(bombs, Held(107));
+        Assert.Equal("The item could not be bought.   ", Shown());
+
+        SkyNet.SetPaidForTest(true);
+        Click("GachaResultBefor/RestartButton");
+        Engine.Step();
+        RES_GACHA result = GameObject.Find("GachaResultBefor").GetComponent<GachaResultBefor>().m_GachaResult.m_Gacha;
+        Assert.Equal(10, result.CapsuleRewardList.Count);
+        Assert.Equal(result.CapsuleRewardList.Count(r => r.RewardID == 6) * 10, player.Crystal);
+    }
+
+    [Fact]
+    public void AnUnpaidPackageGrantsNothingAndAPaidOneGrantsItsContents()
+    {
+        int core = player.Core, bombs = Held(107);
+        PayPackageUIManager packages = PayPackageUIManager.Get;
+        Assert.True(packages.SetPackage(PACKAGE_TYPE.Gold));
+        packages.OnPackageBuy();
+        Engine.Step();
+        Assert.Equal(core, player.Core);
+        Assert.False(player.IsHaveGold);
+        Assert.Equal("The item could not be bought.   ", Shown());
+
+        SkyNet.SetPaidForTest(true);
+        packages.OnPackageBuy();
+        Engine.Step();
+        Assert.True(player.IsHaveGold);
+        Assert.Equal(core + 12000, player.Core);
+        Assert.Equal(100, player.Crystal);
+        Assert.Equal(bombs + 2, Held(107));
+        Assert.True(Saved().GetLocalGameInfo().IsHaveGold);
+        Assert.True(GameObject.Find("RewardPopMgr").GetComponent<RewardPopMgr>().Panel_Prop.activeInHierarchy);
+
+        // Bronze: its plane and VIP 1.
+        MainShipInfo plane = player.Inventory.FindMainShipByDataId(1101);
+        Assert.True(plane.IsLocked);
+        Log.Clear();
+        Assert.True(packages.SetPackage(PACKAGE_TYPE.Bronze));
+        packages.OnPackageBuy();
+        Engine.Step();
+        Assert.False(plane.IsLocked);
+        Assert.Equal(1, player.vipLevel);
+        Assert.True(Saved().GetLocalGameInfo().IsHaveBronze);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void ACouponRedeemFailsAndGrantsNothing()
+    {
+        int core = player.Core, crystal = player.Crystal;
+        GameObject.Find("CouponManager").GetComponent<CouponManager>().OnCouponClick();
+        Engine.Step();
+        Engine.Step();
+        Assert.Equal(core, player.Core);
+        Assert.Equal(crystal, player.Crystal);
+        Assert.False(player.IsHaveGold);
+    }
+
+    [Fact]
+    public void APeriodItemGoesOnlineAndAServerErrorReplyShowsItsMessage()
+    {
+        Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
+        int crystal = player.Crystal, held = Held(101);
+        player.UserID = "";                      // the server stand-in refuses a request without a user
+        GameObject.Find("LobbyPanel/ItemShop/Grid/Item121").GetComponent<UICheckbox>().isChecked = true;
+        Click("LobbyPanel/ItemShop/BuyButton");
+        Assert.True(RunUntilReal(() => GameObject.FindWithTag("CommonMessageBox").activeSelf && Shown().EndsWith("[400]"), 30));
+        Assert.Equal("The server refused the request. [400]", Shown());
+        Assert.Equal(crystal, player.Crystal);
+        Assert.Equal(held, Held(101));
+    }
+
+    [Fact]
+    public void WithoutSdkActivitiesTheActivityButtonShowsTheNotice()
+    {
+        ActivityPanelManager activity = GameObject.Find("ActivityPanelManager").GetComponent<ActivityPanelManager>();
+        Assert.Empty(player.SDKActivityList);
+        activity.OnActivityClick();
+        Assert.True(activity.VerifyPanel.activeSelf);
+        Assert.Equal("暂无活动", activity.m_VerifyLabel.text);
+        Assert.False(activity.PanelContent.activeSelf);
+        Assert.False(activity.ActivityTip.activeSelf);
+    }
+
+    [Fact]
+    public void ACrystalBundleUnpaidGivesNothingAndPaidGivesTheFirstBuyAmountOnce()
+    {
+        player.Crystal = 0;
+        player.FirstBuy_MinCrystal = false;       // the first-buy bonus not yet taken
+        Click("LobbyPanel/CommonBottomMenuPrefab/Event_CrystalBuy");
+        string bundle = "LobbyPanel/CommonBottomMenuPrefab/TotalShopPanel/CrystalShop/Item1";
+        Click(bundle);
+        Engine.Step();
+        Assert.Equal(0, player.Crystal);
+        Assert.Equal("The item could not be bought.   ", Shown());
+
+        SkyNet.SetPaidForTest(true);
+        Click(bundle);
+        Engine.Step();
+        Click(bundle);
+        Engine.Step();
+        Assert.Equal(120 + 60, player.Crystal);
+        Assert.True(Saved().GetLocalGameInfo().isFirstBuy_MinCrystal);
+        Assert.Equal(180, Saved().GetLocalPlayerInfo().Crystal);
+    }
+}
