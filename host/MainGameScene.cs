@@ -1,9 +1,107 @@
-// The host's MainGameScene: the objects the in-game code finds by name or tag, with the scene's own components.
+// The host's MainGameScene: the objects the in-game code finds by name or tag, with the scene's own components,
+// and the prefabs the code spawns from inspector fields, built from the project's components under an inactive
+// "Prefabs" root (art left blank).
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
 {
     static void BuildMainGame()
     {
+        GameObject cam = Make("MainCamera", null, typeof(Camera), typeof(QBgm));
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0f, 1000f, 0f);
+        cam.GetComponent<QBgm>().m_audioClip = new AudioClip { name = "MainGameBgm" };
+        Transform prefabs = Make("Prefabs", null).transform;
+        prefabs.gameObject.SetActive(false);
+        Make("ObjectPool", null, typeof(SpawnPool));
+        Preloader preloader = Make("preloader", null, typeof(Preloader)).GetComponent<Preloader>();
+        FillPreloader(preloader, prefabs);
+
+        // SpawnEnemyMgr first: GameController's Awake reads SpawnEnemyMgr.Get.
+        GameObject spawner = Make("SpawnEnemyMgr", null, typeof(SpawnEnemyMgr), typeof(EnemySweep));
+        spawner.GetComponent<SpawnEnemyMgr>().SweepMgr = spawner.GetComponent<EnemySweep>();
+        spawner.GetComponent<SpawnEnemyMgr>().AddShorkMissileCount = new[] { 1, 2, 3 };
+        var points = new List<string> { "AppearPoint", "AppearPointOnBoss", "BezierMax", "BezierMin", "BezierCenter" };
+        for (int i = 1; i <= 5; i++) points.Add("SpawnTop" + i);
+        for (int i = 1; i <= 4; i++) { points.Add("SpawnLeft" + i); points.Add("SpawnRight" + i); }
+        for (int i = 1; i <= 32; i++) points.Add(string.Format("DisappearPos{0:00}", i));
+        foreach (string p in points) Make(p, spawner.transform).transform.position = new Vector3(0f, 0f, 700f);
+        Make("GameController", null, typeof(GameController));
+        GameObject boss = Make("BossSpawner", null, typeof(BossSpawner));
+        boss.tag = "BossSpawner";
+        Make("PlayerSpawnPos", null).transform.position = new Vector3(0f, 0f, -300f);
+        PlayerControlMgr players = Make("PlayerControlMgr", null, typeof(PlayerControlMgr)).GetComponent<PlayerControlMgr>();
+        players.playerPrefabList = new List<GameObject>();
+        foreach (MAIN_PLANE_TYPE type in Enum.GetValues(typeof(MAIN_PLANE_TYPE)))
+            players.playerPrefabList.Add(PlayerPlane(type, prefabs));
+
+        Transform ui = Make("UIRoot", null).transform;
+        Transform uiCam = Make("MainUICamera", ui, typeof(Camera)).transform;
+        Transform hud = Make("HUD", Make("Stretch", uiCam).transform).transform;
+        Make("IngameWarpStartPanel", hud, typeof(WarpStartPanelHandler));
+    }
+
+    // A player plane prefab: the plane's own components as PlayerControlMgr, PlayerDirection and InputController find them.
+    static GameObject PlayerPlane(MAIN_PLANE_TYPE type, Transform prefabs)
+    {
+        GameObject plane = Make("Player_" + type, prefabs, typeof(BoxCollider), typeof(Rigidbody), typeof(DamageInfo),
+            typeof(PlayerBehavior), typeof(PlayerDirection), typeof(PlayerDamageHandler), typeof(WeaponEquip), typeof(SubWeaponEquip),
+            typeof(InputController), typeof(PlayerBomb), typeof(PlayerBombInfo));
+        plane.tag = "Player";
+        plane.GetComponent<BoxCollider>().isTrigger = true;
+        plane.GetComponent<BoxCollider>().size = new Vector3(40f, 40f, 40f);
+        plane.GetComponent<DamageInfo>().isPlayer = true;
+        plane.GetComponent<PlayerBehavior>().planeType = type;
+        WeaponEquip weapons = plane.GetComponent<WeaponEquip>();
+        weapons.WeaponObject = Make("Weapon", prefabs, typeof(Weapon));
+        weapons.WeaponPos = Make("WeaponPos", plane.transform).transform;
+        weapons.WeaponPos.localPosition = new Vector3(0f, 0f, 30f);
+        SubWeaponEquip subWeapons = plane.GetComponent<SubWeaponEquip>();
+        subWeapons.GunPos = Make("GunPos", plane.transform).transform;
+        subWeapons.SubGunPos = new Transform[4];
+        for (int i = 0; i < 4; i++) subWeapons.SubGunPos[i] = Make("SubGunPos" + i, plane.transform).transform;
+        subWeapons.Bullet = Bullet("SubBullet", prefabs);
+        return plane;
+    }
+
+    // A player bullet (tag Missile, as enemies take hits from): flies along its dir and carries its damage.
+    static GameObject Bullet(string name, Transform prefabs)
+    {
+        GameObject bullet = Make(name, prefabs, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo), typeof(PlayerSubBullet));
+        bullet.tag = "Missile";
+        bullet.GetComponent<SphereCollider>().isTrigger = true;
+        Make("Sprite", bullet.transform, typeof(tk2dSprite));
+        var visuals = new GameObject[4];
+        for (int i = 0; i < 4; i++) visuals[i] = Make(name + "Visual" + i, prefabs);
+        bullet.GetComponent<PlayerSubBullet>().BulletVisual = visuals;
+        return bullet;
+    }
+
+    // The preloader's prefabs the player side spawns: bullets, items, the entry and damage animations; the
+    // effects and sounds are blank objects. Enemy, boss and boss-skill prefabs are the enemy side's.
+    static void FillPreloader(Preloader p, Transform prefabs)
+    {
+        p.playerBullet = Bullet("PlayerBullet", prefabs);
+        p.superShotBullet = Bullet("SuperShotBullet", prefabs);
+        foreach (string item in new[] { "Zem1", "Zem2", "Zem3", "Zem4", "Core", "SuperShot", "DoubleCore", "PowerUp", "RecoveryHp",
+            "ChargeBp", "DoubleScore", "Shield", "CallBombard", "ScoreBronze", "ScoreSilver", "ScoreGold" })
+        {
+            GameObject go = Make(item, prefabs, typeof(SphereCollider), typeof(ItemBehavior));
+            go.GetComponent<SphereCollider>().isTrigger = true;
+            go.GetComponent<SphereCollider>().radius = 20f;
+            typeof(Preloader).GetField(item).SetValue(p, go);
+        }
+        foreach (string anim in new[] { "PlayerAppearanceAnimation", "PlayerDamagedAnimation" })
+        {
+            GameObject go = Make(anim, prefabs, typeof(Animation));
+            go.GetComponent<Animation>().clip = new AnimationClip { name = anim };
+            typeof(Preloader).GetField(anim).SetValue(p, go);
+        }
+        foreach (var field in typeof(Preloader).GetFields())
+            if (field.FieldType == typeof(GameObject) && field.GetValue(p) == null && !field.Name.StartsWith("Hyper")
+                && !field.Name.StartsWith("m_") && !field.Name.StartsWith("Stream"))
+                field.SetValue(p, Make(field.Name, prefabs));
     }
 }

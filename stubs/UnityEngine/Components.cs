@@ -111,7 +111,7 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
         float m_endTime;
         bool m_playing;
-        public AnimationClip clip { get; set; }
+        [field: SerializeField] public AnimationClip clip { get; set; }
         public WrapMode wrapMode { get; set; }
         public bool isPlaying
         {
