@@ -53,6 +53,7 @@ public static partial class Scenes
         plane.GetComponent<BoxCollider>().isTrigger = true;
         plane.GetComponent<BoxCollider>().size = new Vector3(40f, 40f, 40f);
         plane.GetComponent<DamageInfo>().isPlayer = true;
+        plane.GetComponent<DamageInfo>().maxHp = 100;
         plane.GetComponent<PlayerBehavior>().planeType = type;
         WeaponEquip weapons = plane.GetComponent<WeaponEquip>();
         weapons.WeaponObject = Make("Weapon", prefabs, typeof(Weapon));
@@ -62,17 +63,19 @@ public static partial class Scenes
         subWeapons.GunPos = Make("GunPos", plane.transform).transform;
         subWeapons.SubGunPos = new Transform[4];
         for (int i = 0; i < 4; i++) subWeapons.SubGunPos[i] = Make("SubGunPos" + i, plane.transform).transform;
-        subWeapons.Bullet = Bullet("SubBullet", prefabs);
+        subWeapons.Bullet = Bullet("SubBullet", prefabs, typeof(PlayerSubBullet));
         return plane;
     }
 
     // A player bullet (tag Missile, as enemies take hits from): flies along its dir and carries its damage.
-    static GameObject Bullet(string name, Transform prefabs)
+    static GameObject Bullet(string name, Transform prefabs, Type kind)
     {
-        GameObject bullet = Make(name, prefabs, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo), typeof(PlayerSubBullet));
+        GameObject bullet = Make(name, prefabs, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo), kind);
         bullet.tag = "Missile";
         bullet.GetComponent<SphereCollider>().isTrigger = true;
         Make("Sprite", bullet.transform, typeof(tk2dSprite));
+        if (bullet.GetComponent<MissileBullet>() != null) bullet.GetComponent<MissileBullet>().m_speed = 1500f;
+        if (bullet.GetComponent<PlayerSubBullet>() == null) return bullet;
         var visuals = new GameObject[4];
         for (int i = 0; i < 4; i++) visuals[i] = Make(name + "Visual" + i, prefabs);
         bullet.GetComponent<PlayerSubBullet>().BulletVisual = visuals;
@@ -83,8 +86,10 @@ public static partial class Scenes
     // effects and sounds are blank objects. Enemy, boss and boss-skill prefabs are the enemy side's.
     static void FillPreloader(Preloader p, Transform prefabs)
     {
-        p.playerBullet = Bullet("PlayerBullet", prefabs);
-        p.superShotBullet = Bullet("SuperShotBullet", prefabs);
+        p.playerBullet = Bullet("PlayerBullet", prefabs, typeof(MissileBullet));
+        p.superShotBullet = Bullet("SuperShotBullet", prefabs, typeof(MissileBullet));
+        p.InGameText = Make("InGameText", prefabs);
+        Make("Text", p.InGameText.transform, typeof(tk2dTextMesh));
         foreach (string item in new[] { "Zem1", "Zem2", "Zem3", "Zem4", "Core", "SuperShot", "DoubleCore", "PowerUp", "RecoveryHp",
             "ChargeBp", "DoubleScore", "Shield", "CallBombard", "ScoreBronze", "ScoreSilver", "ScoreGold" })
         {

@@ -5,23 +5,64 @@ using Xunit;
 
 public class GameSceneTests : GameTest
 {
-    static void StartGame()
+    // The offline login, then the warp start of story stage 1 as the lobby sends it; it loads MainGameScene.
+    static GameObject StartGame()
     {
         Assert.NotNull(QGameDataMgr.Get);
         QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
         Global.PlayerInfo.nCurrentSelectStoryStageID = 1;
         QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
             main = Global.PlayerInfo.MainShipIdx, sub = Global.PlayerInfo.SubShipIdx });
-        Engine.Step();
+        Engine.Run(2);
+        Assert.Equal("MainGameScene", Application.loadedLevelName);
+        return GameObject.FindWithTag("Player");
+    }
+
+    // An enemy as the spawner sets one up: its table row gives HP and score.
+    static GameObject Enemy(int enemyId, Vector3 pos)
+    {
+        GameObject enemy = Scenes.Make("Enemy", null, typeof(BoxCollider), typeof(Rigidbody), typeof(DamageInfo), typeof(EnemyInfo),
+            typeof(RewardInfo), typeof(EnemyBehavior), typeof(EnemyDamageHandler));
+        enemy.tag = "Enemy";
+        enemy.transform.position = pos;
+        enemy.GetComponent<BoxCollider>().isTrigger = true;
+        enemy.GetComponent<EnemyDamageHandler>().targetRenderers = new Renderer[0];
+        enemy.GetComponent<BoxCollider>().size = new Vector3(80f, 80f, 80f);
+        QDataEnemyAbility ability = QGameDataMgr.Get.FindEnemyAbilityData(enemyId);
+        enemy.GetComponent<EnemyInfo>().EnemyAbility = ability;
+        enemy.GetComponent<RewardInfo>().Score = enemy.GetComponent<RewardInfo>().OriginScore = ability.Score;
+        return enemy;
     }
 
     [Fact]
-    public void PlaneIsCreatedForTheChosenShip()
+    public void ThePlaneOfTheChosenShipEntersAndFires()
     {
-        StartGame();
+        GameObject plane = StartGame();
         Engine.RunFor(3f);
         System.IO.File.WriteAllLines("/tmp/game10.log", Log);
-        GameObject plane = GameObject.FindWithTag("Player");
         Assert.NotNull(plane);
+        Assert.Equal(Global.PlayerInfo.CurrentMainShip.Detail.PlaneType, plane.GetComponent<PlayerBehavior>().planeType);
+        Assert.Null(plane.transform.parent);
+        Assert.Equal(Global.PlayerInfo.GameInfo.CurrentMainShip.Weapon.Detail, plane.GetComponentInChildren<Weapon>().CurrentWeaponInfo);
+    }
+
+    [Fact]
+    public void AShotTakesTheTableDamageAndAKillAddsScoreAndCombo()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        int damage = Global.PlayerInfo.GameInfo.CurrentMainShip.Weapon.Detail.BulletDamage;
+        GameObject enemy = Enemy(201, plane.transform.position + new Vector3(0f, 0f, 300f));
+        DamageInfo hp = enemy.GetComponent<DamageInfo>();
+        Engine.Step();
+        long score = Global.PlayerInfo.GameInfo.CurrentScore;
+        int maxHp = hp.MaxHp, combo = Global.PlayerInfo.GameInfo.Combo;
+        Assert.True(RunUntil(() => hp.CurrentHp < maxHp, 2f));
+        System.IO.File.WriteAllLines("/tmp/game10.log", Log);
+        Assert.Equal(maxHp - damage, hp.CurrentHp);
+        Assert.True(RunUntil(() => hp.CurrentHp <= 0, 5f));
+        Engine.Step();
+        Assert.Equal(score + 100, Global.PlayerInfo.GameInfo.CurrentScore);
+        Assert.Equal(combo + 1, Global.PlayerInfo.GameInfo.Combo);
     }
 }
