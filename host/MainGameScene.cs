@@ -41,6 +41,24 @@ public static partial class Scenes
         Transform uiCam = Make("MainUICamera", ui, typeof(Camera)).transform;
         Transform hud = Make("HUD", Make("Stretch", uiCam).transform).transform;
         Make("IngameWarpStartPanel", hud, typeof(WarpStartPanelHandler));
+        Transform stretch = hud.parent;
+        GameObject common = Make("CommonPanel", uiCam);
+        common.tag = "CommonPanel";
+        MessageBox(common.transform);
+        Make("UseNetworkHelper", null, typeof(QUseNetworkHelper));
+
+        // The bomb buttons: the plane's super bomb (DaZhao) and the air bomb, with their counters and buy panels.
+        PlayerBombEventHandler daZhao = Make("DaZhao", stretch, typeof(PlayerBombEventHandler)).GetComponent<PlayerBombEventHandler>();
+        daZhao.CountDown_Num = Make("CountDown_Num", daZhao.transform, typeof(UILabel)).GetComponent<UILabel>();
+        daZhao.HasCount = Make("HasCount", daZhao.transform, typeof(UILabel)).GetComponent<UILabel>();
+        daZhao.m_pDaZhaodisableImg = Make("DisableImg", daZhao.transform);
+        daZhao.m_pDaZhaoEnableHintImgRoot = Make("EnableHint", daZhao.transform);
+        daZhao.Panel_BuyBomb = Make("Panel_BuyBomb", daZhao.transform);
+        AHNormalBoom airBomb = Make("AirBomb", stretch, typeof(AHNormalBoom)).GetComponent<AHNormalBoom>();
+        airBomb.CountDown_Num = Make("CountDown_Num", airBomb.transform, typeof(UILabel)).GetComponent<UILabel>();
+        airBomb.HasCount = Make("HasCount", airBomb.transform, typeof(UILabel)).GetComponent<UILabel>();
+        airBomb.m_pDaZhaoDisableImg = Make("DisableImg", airBomb.transform);
+        airBomb.Panel_Buy = Make("Panel_Buy", airBomb.transform);
     }
 
     // A player plane prefab: the plane's own components as PlayerControlMgr, PlayerDirection and InputController find them.

@@ -65,4 +65,34 @@ public class GameSceneTests : GameTest
         Assert.Equal(score + 100, Global.PlayerInfo.GameInfo.CurrentScore);
         Assert.Equal(combo + 1, Global.PlayerInfo.GameInfo.Combo);
     }
+
+    [Fact]
+    public void TheAirBombClearsEnemyBulletsAndSpendsStockThenAsksToBuy()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        Global.PlayerInfo.GameInfo.SetSlowChance(1);
+        GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+        shot.tag = "EnemyBullet";
+        shot.transform.position = new Vector3(200f, 0f, 400f);
+        shot.GetComponent<MissileBullet>().m_speed = 0f;
+        Engine.Step();
+
+        GameObject button = GameObject.Find("UIRoot/MainUICamera/Stretch/AirBomb");
+        UICamera.Notify(button, "OnClick", null);
+        Engine.Step();
+        Assert.True(shot == null || !shot.activeInHierarchy);
+        Assert.Equal(0, Global.PlayerInfo.GameInfo.GetSlowChance());
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.RiskShield));
+        Assert.Contains(Object.FindObjectsOfType<ItemBehavior>(), i => i.gameObject.activeInHierarchy);
+
+        // None left: after the cooldown a click asks the SDK, which answers unpaid, and no bomb is given.
+        Engine.RunFor(10.5f);
+        UICamera.Notify(button, "OnClick", null);
+        Engine.Run(3);
+        System.IO.File.WriteAllLines("/tmp/game10.log", Log);
+        Assert.Equal(0, Global.PlayerInfo.GameInfo.GetSlowChance());
+        Assert.False(button.GetComponent<AHNormalBoom>().m_bLockNormalBoomClick);
+        Assert.StartsWith("The item could not be bought.", GameObject.Find("UIRoot/MainUICamera/CommonPanel/CommonMessageBox/EmptyMessageBox/Message").GetComponent<UILabel>().text);
+    }
 }
