@@ -6,7 +6,7 @@ using UnityEngine;
 /// holds it; once let go it PLAYs: GameInfo.OnPlayerPlay starts weapons, input and spawning, and the
 /// sub weapons and wing guns get STATE_PLAY. PlayerDamageHandler reports its death through
 /// SetState(STATE_DEAD), which raises GameInfo.OnPlayerDied (a ghost plane first flies on for its ghost
-/// time). It also spawns the wingmen, answers the stun and slow zone hits, stops and resumes the
+/// time). It also spawns the wingmen, answers the stun and slow zone hits and the save shield, stops and resumes the
 /// shots, sweeps the enemies when a boss falls, and wins a story stage when its last boss is gone.
 /// </summary>
 public class PlayerBehavior : MonoBehaviour
@@ -226,6 +226,26 @@ public class PlayerBehavior : MonoBehaviour
 				return zone;
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// DamageInfo turns a hit away while the carried save shield is up (the CrisisManagement buff
+	/// GameController gives a plane that plays with save shields in stock): one save shield is spent,
+	/// the buff goes, and a control shield covers the plane for its hit safety time.
+	/// </summary>
+	void OnCrisisAvoid()
+	{
+		if (!BuffInfo.HasBuff(gameObject, BuffInfo.Buff_Type.CrisisManagement))
+			return;
+
+		BuffInfo.RemoveBuff(gameObject, BuffInfo.Buff_Type.CrisisManagement);
+
+		GameInfo gameInfo = Global.PlayerInfo.GameInfo;
+		gameInfo.SetShieldChance(Mathf.Max(0, gameInfo.SaveShieldChance - 1));
+
+		BuffInfo shield = BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.RiskControlShield);
+		if (null != gameInfo.CurrentMainShip)
+			shield.duration = gameInfo.CurrentMainShip.Detail.HitSafetyTime * 0.001f;
 	}
 
 	/// <summary>

@@ -1,5 +1,4 @@
 // In game, part 1: the game scene as the lobby's warp start opens it; the plane, shots, bombs, items, damage.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -39,7 +38,6 @@ public class GameSceneTests : GameTest
     {
         GameObject plane = StartGame();
         Engine.RunFor(3f);
-        System.IO.File.WriteAllLines("/tmp/game10.log", Log);
         Assert.NotNull(plane);
         Assert.Equal(Global.PlayerInfo.CurrentMainShip.Detail.PlaneType, plane.GetComponent<PlayerBehavior>().planeType);
         Assert.Null(plane.transform.parent);
@@ -58,7 +56,6 @@ public class GameSceneTests : GameTest
         long score = Global.PlayerInfo.GameInfo.CurrentScore;
         int maxHp = hp.MaxHp, combo = Global.PlayerInfo.GameInfo.Combo;
         Assert.True(RunUntil(() => hp.CurrentHp < maxHp, 2f));
-        System.IO.File.WriteAllLines("/tmp/game10.log", Log);
         Assert.Equal(maxHp - damage, hp.CurrentHp);
         Assert.True(RunUntil(() => hp.CurrentHp <= 0, 5f));
         Engine.Step();
@@ -90,9 +87,83 @@ public class GameSceneTests : GameTest
         Engine.RunFor(10.5f);
         UICamera.Notify(button, "OnClick", null);
         Engine.Run(3);
-        System.IO.File.WriteAllLines("/tmp/game10.log", Log);
         Assert.Equal(0, Global.PlayerInfo.GameInfo.GetSlowChance());
         Assert.False(button.GetComponent<AHNormalBoom>().m_bLockNormalBoomClick);
         Assert.StartsWith("The item could not be bought.", GameObject.Find("UIRoot/MainUICamera/CommonPanel/CommonMessageBox/EmptyMessageBox/Message").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void APickedUpItemAppliesItsEffectUntilItsTimeEnds()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        float time = QGameDataMgr.Get.FindInGameItemData((int)INGAME_ITEM_ID.DoubleScore).BuffTime * 0.001f;
+        GameObject item = TakeItem(plane, INGAME_ITEM_ID.DoubleScore);
+        Assert.True(item == null);
+        Assert.True(Global.PlayerInfo.GameInfo.IsActive(LootItemType.DoubleScore));
+
+        Engine.RunFor(time - 0.5f);
+        Assert.True(Global.PlayerInfo.GameInfo.IsActive(LootItemType.DoubleScore));
+        Engine.RunFor(1f);
+        Assert.False(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.DoubleScore));
+        Assert.False(Global.PlayerInfo.GameInfo.IsActive(LootItemType.DoubleScore));
+    }
+
+    // A dropped item, which the player flies onto once it can be taken.
+    static GameObject TakeItem(GameObject plane, INGAME_ITEM_ID id)
+    {
+        GameObject item = RewardInfo.CreateItem(plane.transform.position + new Vector3(0f, 0f, 100f), id);
+        Engine.RunFor(0.8f);
+        Vector3 back = plane.transform.position;
+        plane.transform.position = item.transform.position;
+        Engine.Run(2);
+        plane.transform.position = back;
+        Engine.Step();
+        return item;
+    }
+
+    // An enemy shot flying down at the plane, with the damage of the enemy's table row.
+    static int EnemyShot(GameObject plane, int enemyId)
+    {
+        GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+        shot.tag = "EnemyBullet";
+        shot.GetComponent<SphereCollider>().isTrigger = true;
+        shot.GetComponent<SphereCollider>().radius = 10f;
+        shot.transform.position = plane.transform.position + new Vector3(0f, 0f, 150f);
+        shot.GetComponent<MissileBullet>().dir = new Vector3(0f, 0f, -1f);
+        shot.GetComponent<MissileBullet>().m_speed = 300f;
+        int damage = shot.GetComponent<DamageInfo>().damage = QGameDataMgr.Get.FindEnemyAbilityData(enemyId).Attack;
+        Engine.RunFor(1f);
+        Assert.True(shot == null);
+        return damage;
+    }
+
+    [Fact]
+    public void AnEnemyShotTakesThePlanesHpAndAShieldStopsIt()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        DamageInfo hp = plane.GetComponent<DamageInfo>();
+        int full = hp.CurrentHp, saveShields = Global.PlayerInfo.GameInfo.SaveShieldChance;
+        Assert.True(saveShields > 0);
+        Global.PlayerInfo.GameInfo.Combo = 5;
+
+        // The first hit spends a carried save shield instead of HP.
+        EnemyShot(plane, 201);
+        Assert.Equal(full, hp.CurrentHp);
+        Assert.Equal(saveShields - 1, Global.PlayerInfo.GameInfo.SaveShieldChance);
+        Engine.RunFor(2f);
+
+        Assert.Equal(full - EnemyShot(plane, 201), hp.CurrentHp);
+        Assert.Equal(0, Global.PlayerInfo.GameInfo.Combo);
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.BeHurt_Shield));
+
+        // Once the hit's own safety time is over, a shield item keeps the next shot off.
+        Engine.RunFor(2f);
+        TakeItem(plane, INGAME_ITEM_ID.Shield);
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.ItemShield));
+        int left = hp.CurrentHp;
+        EnemyShot(plane, 201);
+        Assert.Equal(left, hp.CurrentHp);
     }
 }
