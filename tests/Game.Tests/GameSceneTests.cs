@@ -64,6 +64,23 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
+    public void AnAddShotTakesItsTableDamage()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        MainShipInfo ship = Global.PlayerInfo.GameInfo.CurrentMainShip;
+        int damage = QGameDataMgr.Get.FindWeaponAddShotData(ship.Id, ship.Weapon.Detail.PartsLevel).ShotDamage;
+        // Off the main shot's line, in the right-hand side shot's path.
+        GameObject enemy = Enemy(201, plane.transform.position + new Vector3(60f, 0f, 300f));
+        enemy.GetComponent<BoxCollider>().size = new Vector3(40f, 40f, 40f);
+        DamageInfo hp = enemy.GetComponent<DamageInfo>();
+        Engine.Step();
+        int maxHp = hp.MaxHp;
+        Assert.True(RunUntil(() => hp.CurrentHp < maxHp, 2f));
+        Assert.Equal(maxHp - damage, hp.CurrentHp);
+    }
+
+    [Fact]
     public void TheAirBombClearsEnemyBulletsAndSpendsStockThenAsksToBuy()
     {
         GameObject plane = StartGame();
