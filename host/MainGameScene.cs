@@ -34,8 +34,11 @@ public static partial class Scenes
         Make("PlayerSpawnPos", null).transform.position = new Vector3(0f, 0f, -300f);
         PlayerControlMgr players = Make("PlayerControlMgr", null, typeof(PlayerControlMgr)).GetComponent<PlayerControlMgr>();
         players.playerPrefabList = new List<GameObject>();
+        // The plane's bomb: an explosion that hits the enemies and clears the enemy shots around the plane.
+        GameObject bomb = Make("PlayerBomb", prefabs, typeof(DamageInfo), typeof(InstantBombDamage), typeof(PlayerBombExplosion));
+        bomb.GetComponent<InstantBombDamage>().radius = 1000f;
         foreach (MAIN_PLANE_TYPE type in Enum.GetValues(typeof(MAIN_PLANE_TYPE)))
-            players.playerPrefabList.Add(PlayerPlane(type, prefabs));
+            players.playerPrefabList.Add(PlayerPlane(type, prefabs, bomb));
 
         Transform ui = Make("UIRoot", null).transform;
         Transform uiCam = Make("MainUICamera", ui, typeof(Camera)).transform;
@@ -62,7 +65,7 @@ public static partial class Scenes
     }
 
     // A player plane prefab: the plane's own components as PlayerControlMgr, PlayerDirection and InputController find them.
-    static GameObject PlayerPlane(MAIN_PLANE_TYPE type, Transform prefabs)
+    static GameObject PlayerPlane(MAIN_PLANE_TYPE type, Transform prefabs, GameObject bomb)
     {
         GameObject plane = Make("Player_" + type, prefabs, typeof(BoxCollider), typeof(Rigidbody), typeof(DamageInfo),
             typeof(PlayerBehavior), typeof(PlayerDirection), typeof(PlayerDamageHandler), typeof(WeaponEquip), typeof(SubWeaponEquip),
@@ -73,6 +76,8 @@ public static partial class Scenes
         plane.GetComponent<DamageInfo>().isPlayer = true;
         plane.GetComponent<DamageInfo>().maxHp = 100;
         plane.GetComponent<PlayerBehavior>().planeType = type;
+        PlayerBomb bombs = plane.GetComponent<PlayerBomb>();
+        bombs.bombEffect = bombs.bombLazer = bombs.bombClaymore = bomb;
         WeaponEquip weapons = plane.GetComponent<WeaponEquip>();
         weapons.WeaponObject = Make("Weapon", prefabs, typeof(Weapon));
         weapons.WeaponPos = Make("WeaponPos", plane.transform).transform;

@@ -4,12 +4,14 @@ using Xunit;
 
 public class GameSceneTests : GameTest
 {
-    // The offline login, then the warp start of story stage 1 as the lobby sends it; it loads MainGameScene.
+    // The offline login, then the story stage 1 warp start as the lobby sends it (with the stage's hurt ratio);
+    // it loads MainGameScene.
     static GameObject StartGame()
     {
         Assert.NotNull(QGameDataMgr.Get);
         QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
         Global.PlayerInfo.nCurrentSelectStoryStageID = 1;
+        Global.PlayerInfo.OnUpdateHurtRatio(Global.PlayerInfo.CurrentMainShip.Idx);
         QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
             main = Global.PlayerInfo.MainShipIdx, sub = Global.PlayerInfo.SubShipIdx });
         Engine.Run(2);
@@ -78,6 +80,31 @@ public class GameSceneTests : GameTest
         int maxHp = hp.MaxHp;
         Assert.True(RunUntil(() => hp.CurrentHp < maxHp, 2f));
         Assert.Equal(maxHp - damage, hp.CurrentHp);
+    }
+
+    [Fact]
+    public void AFullGaugeFiresThePlanesBombOnEnemiesAndTheirShots()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        PlayerBombInfo gauge = plane.GetComponent<PlayerBombInfo>();
+        gauge.Increase(gauge.maxBombPoint);
+        Assert.True(gauge.IsFull);
+        GameObject enemy = Enemy(201, plane.transform.position + new Vector3(-200f, 0f, 500f));
+        GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+        shot.tag = "EnemyBullet";
+        shot.GetComponent<MissileBullet>().m_speed = 0f;
+        shot.transform.position = new Vector3(200f, 0f, 300f);
+        int kills = Global.PlayerInfo.GameInfo.Kill;
+        Engine.Step();
+
+        UICamera.Notify(GameObject.Find("UIRoot/MainUICamera/Stretch/DaZhao"), "OnClick", null);
+        Engine.Run(3);
+        Assert.True(shot == null);
+        Assert.True(enemy == null);
+        Assert.Equal(kills + 1, Global.PlayerInfo.GameInfo.Kill);
+        Assert.Equal(0, gauge.Current);
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.RiskShield));
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class ScratchTests : GameTest
         Engine.Run(2);
         GameObject plane = GameObject.FindWithTag("Player");
         var lines = new System.Collections.Generic.List<string>();
-        for (int i = 0; i < 200; i++) { Engine.Step(); var sb = Object.FindObjectsOfType<PlayerSubBullet>(); lines.Add((sb.Length > 0 ? sb[sb.Length-1].transform.position + " " + sb[sb.Length-1].gameObject.activeInHierarchy + " " + sb[sb.Length-1].dir + " " + sb[sb.Length-1].name + " sp " + sb[sb.Length-1].m_speed + " en " + sb[sb.Length-1].enabled + " sdt " + Time.smoothDeltaTime + " par " + sb[sb.Length-1].transform.parent: "") + " " + sb.Length + " " + Object.FindObjectsOfType<MissileBullet>().Length + " " + plane.transform.position); }
+        for (int i = 0; i < 60; i++) { Engine.Step(); lines.Add(Time.time + " " + plane.transform.parent + " " + plane.GetComponent<PlayerBombInfo>().EnableBomb); }
         Log.AddRange(lines);
         System.IO.File.WriteAllLines("/tmp/scratch.log", Log);
     }
