@@ -82,6 +82,11 @@ public static partial class Scenes
         weapons.WeaponObject = Make("Weapon", prefabs, typeof(Weapon));
         weapons.WeaponPos = Make("WeaponPos", plane.transform).transform;
         weapons.WeaponPos.localPosition = new Vector3(0f, 0f, 30f);
+        // The risk area: enemies and their shots inside it switch the main weapon to the risk shot (the
+        // table's radius is in the plane model's units, a hundredth of the field's).
+        GameObject risk = Make("RiskArea", plane.transform, typeof(SphereCollider), typeof(RiskArea));
+        risk.GetComponent<SphereCollider>().isTrigger = true;
+        risk.transform.localScale = new Vector3(100f, 100f, 100f);
         SubWeaponEquip subWeapons = plane.GetComponent<SubWeaponEquip>();
         subWeapons.GunPos = Make("GunPos", plane.transform).transform;
         subWeapons.SubGunPos = new Transform[4];

@@ -87,6 +87,30 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
+    public void AnEnemyCloseByTurnsTheMainShotIntoTheStrongerRiskShot()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        QDataUpGradeWeapon weapon = Global.PlayerInfo.GameInfo.CurrentMainShip.Weapon.Detail;
+        MAIN_PLANE_TYPE type = Global.PlayerInfo.GameInfo.CurrentMainShip.Detail.PlaneType;
+        int riskBonus = QGameDataMgr.Get.FindPlaneAbilityData(type).RiskShotDamage + QGameDataMgr.Get.FindUpgradeAbilityData(type, Global.PlayerInfo.GameInfo.CurrentMainShip.Ability.Detail.PartsLevel).AddRiskDamage;
+        int riskDamage = weapon.BulletDamage + (int)(weapon.BulletDamage * riskBonus * 0.01f);
+        // Narrow, off the add-shots' paths, and deep enough that no shot steps over it.
+        GameObject enemy = Enemy(201, plane.transform.position + new Vector3(0f, 0f, 120f));
+        enemy.GetComponent<BoxCollider>().size = new Vector3(20f, 20f, 100f);
+        Engine.Step();
+        enemy.GetComponent<DamageInfo>().MaxHp = 1000;
+        Assert.True(RunUntil(() => plane.GetComponent<WeaponEquip>().RiskShot, 1f));
+        Assert.Equal(Weapon.WEAPON_ATTACK_TYPE.RiskShot, plane.GetComponentInChildren<Weapon>().WeaponAttackType);
+        Engine.RunFor(0.3f);
+
+        DamageInfo hp = enemy.GetComponent<DamageInfo>();
+        int last = hp.CurrentHp;
+        Assert.True(RunUntil(() => hp.CurrentHp < last, 2f));
+        Assert.Equal(last - riskDamage, hp.CurrentHp);
+    }
+
+    [Fact]
     public void AnAddShotTakesItsTableDamage()
     {
         GameObject plane = StartGame();

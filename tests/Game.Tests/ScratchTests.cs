@@ -12,8 +12,13 @@ public class ScratchTests : GameTest
             main = Global.PlayerInfo.MainShipIdx, sub = Global.PlayerInfo.SubShipIdx });
         Engine.Run(2);
         GameObject plane = GameObject.FindWithTag("Player");
+        Engine.RunFor(1.5f);
+        GameObject enemy = Scenes.Make("Enemy", null, typeof(BoxCollider), typeof(Rigidbody));
+        enemy.tag = "Enemy"; enemy.GetComponent<BoxCollider>().isTrigger = true;
+        enemy.transform.position = plane.transform.position + new Vector3(0f, 0f, 100f);
         var lines = new System.Collections.Generic.List<string>();
-        for (int i = 0; i < 60; i++) { Engine.Step(); lines.Add(Time.time + " " + plane.transform.parent + " " + plane.GetComponent<PlayerBombInfo>().EnableBomb); }
+        var risk = plane.GetComponentInChildren<RiskArea>();
+        for (int i = 0; i < 10; i++) { Engine.Step(); lines.Add(risk + " " + risk.IsInRisk + " " + risk.transform.lossyScale + " " + risk.GetComponent<SphereCollider>().radius + " " + risk.transform.position + " " + plane.GetComponent<WeaponEquip>().WeaponActive + " " + plane.GetComponent<WeaponEquip>().RiskShot); }
         Log.AddRange(lines);
         System.IO.File.WriteAllLines("/tmp/scratch.log", Log);
     }
