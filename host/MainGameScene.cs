@@ -44,20 +44,29 @@ public static partial class Scenes
         Transform uiCam = Make("MainUICamera", ui, typeof(Camera)).transform;
         Transform hud = Make("HUD", Make("Stretch", uiCam).transform).transform;
         Make("IngameWarpStartPanel", hud, typeof(WarpStartPanelHandler));
-        Transform stretch = hud.parent;
         GameObject common = Make("CommonPanel", uiCam);
         common.tag = "CommonPanel";
         MessageBox(common.transform);
         Make("UseNetworkHelper", null, typeof(QUseNetworkHelper));
 
-        // The bomb buttons: the plane's super bomb (DaZhao) and the air bomb, with their counters and buy panels.
-        PlayerBombEventHandler daZhao = Make("DaZhao", stretch, typeof(PlayerBombEventHandler)).GetComponent<PlayerBombEventHandler>();
+        // The bomb buttons at the bottom of the HUD: the plane's super bomb (DaZhao, with DaZhaoMgr and the slow-time
+        // panel it can switch to) and the air bomb, with their counters and buy panels.
+        Transform bottom = Make("Anchor -Bottom", hud).transform;
+        GameObject daZhaoObj = Make("DaZhao", bottom, typeof(PlayerBombEventHandler), typeof(DaZhaoMgr));
+        PlayerBombEventHandler daZhao = daZhaoObj.GetComponent<PlayerBombEventHandler>();
         daZhao.CountDown_Num = Make("CountDown_Num", daZhao.transform, typeof(UILabel)).GetComponent<UILabel>();
         daZhao.HasCount = Make("HasCount", daZhao.transform, typeof(UILabel)).GetComponent<UILabel>();
         daZhao.m_pDaZhaodisableImg = Make("DisableImg", daZhao.transform);
         daZhao.m_pDaZhaoEnableHintImgRoot = Make("EnableHint", daZhao.transform);
         daZhao.Panel_BuyBomb = Make("Panel_BuyBomb", daZhao.transform);
-        AHNormalBoom airBomb = Make("AirBomb", stretch, typeof(AHNormalBoom)).GetComponent<AHNormalBoom>();
+        ItemEventHandler slow = Make("ItemEventPanel", bottom, typeof(ItemEventHandler)).GetComponent<ItemEventHandler>();
+        slow.Slow_Button = Make("Slow_Button", slow.transform, typeof(UIButton));
+        slow.Slow_Count = Make("Slow_Count", slow.transform);
+        Make("SlowTimeCount", slow.Slow_Count.transform, typeof(UISlicedSprite));
+        Make("SlowRemainTime", slow.Slow_Count.transform, typeof(UIFilledSprite));
+        daZhaoObj.GetComponent<DaZhaoMgr>().BombButton = daZhaoObj;
+        daZhaoObj.GetComponent<DaZhaoMgr>().ItemEventPanel = slow.gameObject;
+        AHNormalBoom airBomb = Make("AirBomb", bottom, typeof(AHNormalBoom)).GetComponent<AHNormalBoom>();
         airBomb.CountDown_Num = Make("CountDown_Num", airBomb.transform, typeof(UILabel)).GetComponent<UILabel>();
         airBomb.HasCount = Make("HasCount", airBomb.transform, typeof(UILabel)).GetComponent<UILabel>();
         airBomb.m_pDaZhaoDisableImg = Make("DisableImg", airBomb.transform);

@@ -143,7 +143,7 @@ public class GameSceneTests : GameTest
         int kills = Global.PlayerInfo.GameInfo.Kill;
         Engine.Step();
 
-        UICamera.Notify(GameObject.Find("UIRoot/MainUICamera/Stretch/DaZhao"), "OnClick", null);
+        UICamera.Notify(GameObject.Find("UIRoot/MainUICamera/Stretch/HUD/Anchor -Bottom/DaZhao"), "OnClick", null);
         Engine.Run(3);
         Assert.True(shot == null);
         Assert.True(enemy == null);
@@ -164,7 +164,7 @@ public class GameSceneTests : GameTest
         shot.GetComponent<MissileBullet>().m_speed = 0f;
         Engine.Step();
 
-        GameObject button = GameObject.Find("UIRoot/MainUICamera/Stretch/AirBomb");
+        GameObject button = GameObject.Find("UIRoot/MainUICamera/Stretch/HUD/Anchor -Bottom/AirBomb");
         UICamera.Notify(button, "OnClick", null);
         Engine.Step();
         Assert.True(shot == null || !shot.activeInHierarchy);
