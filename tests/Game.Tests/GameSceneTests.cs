@@ -1,4 +1,5 @@
 // In game, part 1: the game scene as the lobby's warp start opens it; the plane, shots, bombs, items, damage.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -19,7 +20,8 @@ public class GameSceneTests : GameTest
         return GameObject.FindWithTag("Player");
     }
 
-    // An enemy as the spawner sets one up: its table row gives HP and score.
+    // An enemy as the spawner sets one up: its table row gives HP, score and loot slots (no gem or item roll here,
+    // so a slot drops a core).
     static GameObject Enemy(int enemyId, Vector3 pos)
     {
         GameObject enemy = Scenes.Make("Enemy", null, typeof(BoxCollider), typeof(Rigidbody), typeof(DamageInfo), typeof(EnemyInfo),
@@ -32,6 +34,7 @@ public class GameSceneTests : GameTest
         QDataEnemyAbility ability = QGameDataMgr.Get.FindEnemyAbilityData(enemyId);
         enemy.GetComponent<EnemyInfo>().EnemyAbility = ability;
         enemy.GetComponent<RewardInfo>().Score = enemy.GetComponent<RewardInfo>().OriginScore = ability.Score;
+        enemy.GetComponent<RewardInfo>().lootCount = ability.LootCount;
         return enemy;
     }
 
@@ -84,6 +87,12 @@ public class GameSceneTests : GameTest
         Engine.Step();
         Assert.Equal(score + 100, Global.PlayerInfo.GameInfo.CurrentScore);
         Assert.Equal(combo + 1, Global.PlayerInfo.GameInfo.Combo);
+
+        // It drops a core; flying onto it adds the core item's value.
+        ItemBehavior core = Object.FindObjectsOfType<ItemBehavior>().Single(i => i.gameObject.activeInHierarchy);
+        int cores = Global.PlayerInfo.GameInfo.TakeCore;
+        FlyOnto(plane, core.gameObject);
+        Assert.Equal(cores + QGameDataMgr.Get.FindInGameItemData((int)INGAME_ITEM_ID.Core).IntValue, Global.PlayerInfo.GameInfo.TakeCore);
     }
 
     [Fact]
@@ -202,13 +211,18 @@ public class GameSceneTests : GameTest
     static GameObject TakeItem(GameObject plane, INGAME_ITEM_ID id)
     {
         GameObject item = RewardInfo.CreateItem(plane.transform.position + new Vector3(0f, 0f, 100f), id);
+        FlyOnto(plane, item);
+        return item;
+    }
+
+    static void FlyOnto(GameObject plane, GameObject item)
+    {
         Engine.RunFor(0.8f);
         Vector3 back = plane.transform.position;
         plane.transform.position = item.transform.position;
         Engine.Run(2);
         plane.transform.position = back;
         Engine.Step();
-        return item;
     }
 
     // An enemy shot flying down at the plane, with the damage of the enemy's table row.
