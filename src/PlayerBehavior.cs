@@ -6,8 +6,9 @@ using UnityEngine;
 /// holds it; once let go it PLAYs: GameInfo.OnPlayerPlay starts weapons, input and spawning, and the
 /// sub weapons and wing guns get STATE_PLAY. PlayerDamageHandler reports its death through
 /// SetState(STATE_DEAD), which raises GameInfo.OnPlayerDied (a ghost plane first flies on for its ghost
-/// time). It also spawns the wingmen, answers the stun and slow zone hits and the save shield, stops and resumes the
-/// shots, sweeps the enemies when a boss falls, and wins a story stage when its last boss is gone.
+/// time). It also spawns the wingmen, answers the stun and slow zone hits and the save shield, stops
+/// and resumes the shots, sweeps the enemies when a boss falls, and wins a story stage when its last
+/// boss is gone.
 /// </summary>
 public class PlayerBehavior : MonoBehaviour
 {
