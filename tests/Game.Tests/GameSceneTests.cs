@@ -1,0 +1,272 @@
+// In game, part 1: the game scene as the lobby's warp start opens it; the plane, shots, bombs, items, damage.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameSceneTests : GameTest
+{
+    // The offline login, then the story stage 1 warp start as the lobby sends it (with the stage's hurt ratio);
+    // it loads MainGameScene.
+    static GameObject StartGame()
+    {
+        Assert.NotNull(QGameDataMgr.Get);
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
+        Global.PlayerInfo.nCurrentSelectStoryStageID = 1;
+        Global.PlayerInfo.OnUpdateHurtRatio(Global.PlayerInfo.CurrentMainShip.Idx);
+        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
+            main = Global.PlayerInfo.MainShipIdx, sub = Global.PlayerInfo.SubShipIdx });
+        Engine.Run(2);
+        Assert.Equal("MainGameScene", Application.loadedLevelName);
+        return GameObject.FindWithTag("Player");
+    }
+
+    // An enemy as the spawner sets one up: its table row gives HP, score and loot slots (no gem or item roll here,
+    // so a slot drops a core).
+    static GameObject Enemy(int enemyId, Vector3 pos)
+    {
+        GameObject enemy = Scenes.Make("Enemy", null, typeof(BoxCollider), typeof(Rigidbody), typeof(DamageInfo), typeof(EnemyInfo),
+            typeof(RewardInfo), typeof(EnemyBehavior), typeof(EnemyDamageHandler));
+        enemy.tag = "Enemy";
+        enemy.transform.position = pos;
+        enemy.GetComponent<BoxCollider>().isTrigger = true;
+        enemy.GetComponent<EnemyDamageHandler>().targetRenderers = new Renderer[0];
+        enemy.GetComponent<BoxCollider>().size = new Vector3(80f, 80f, 80f);
+        QDataEnemyAbility ability = QGameDataMgr.Get.FindEnemyAbilityData(enemyId);
+        enemy.GetComponent<EnemyInfo>().EnemyAbility = ability;
+        enemy.GetComponent<RewardInfo>().Score = enemy.GetComponent<RewardInfo>().OriginScore = ability.Score;
+        enemy.GetComponent<RewardInfo>().lootCount = ability.LootCount;
+        return enemy;
+    }
+
+    [Fact]
+    public void ThePlaneOfTheChosenShipEntersAndFires()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(3f);
+        Assert.NotNull(plane);
+        Assert.Equal(Global.PlayerInfo.CurrentMainShip.Detail.PlaneType, plane.GetComponent<PlayerBehavior>().planeType);
+        Assert.Null(plane.transform.parent);
+        Assert.Equal(Global.PlayerInfo.GameInfo.CurrentMainShip.Weapon.Detail, plane.GetComponentInChildren<Weapon>().CurrentWeaponInfo);
+    }
+
+    [Fact]
+    public void ThePlaneIsHeldByItsEntryThenFollowsADrag()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(0.5f);
+        Assert.NotNull(plane.transform.parent);
+        Assert.True(RunUntil(() => plane.transform.parent == null, 1f));
+        Engine.Step();
+
+        Vector3 start = plane.transform.position;
+        Input.Touches.Add(new Touch { fingerId = 1, position = new Vector2(100f, 100f), phase = TouchPhase.Began });
+        Engine.Step();
+        Input.Touches[0] = new Touch { fingerId = 1, position = new Vector2(150f, 130f), phase = TouchPhase.Moved };
+        Engine.Step();
+        Input.Touches.Clear();
+        Engine.Step();
+        float speed = SetupDataInfo.Get.GetSpeed();
+        Assert.Equal(start.x + 50f * 720f / Camera.mainCamera.pixelWidth * speed, plane.transform.position.x, 2);
+        Assert.Equal(start.z + 30f * 1280f / Camera.mainCamera.pixelHeight * speed, plane.transform.position.z, 2);
+    }
+
+    [Fact]
+    public void AShotTakesTheTableDamageAndAKillAddsScoreAndCombo()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        int damage = Global.PlayerInfo.GameInfo.CurrentMainShip.Weapon.Detail.BulletDamage;
+        GameObject enemy = Enemy(201, plane.transform.position + new Vector3(0f, 0f, 300f));
+        DamageInfo hp = enemy.GetComponent<DamageInfo>();
+        Engine.Step();
+        long score = Global.PlayerInfo.GameInfo.CurrentScore;
+        int maxHp = hp.MaxHp, combo = Global.PlayerInfo.GameInfo.Combo;
+        Assert.True(RunUntil(() => hp.CurrentHp < maxHp, 2f));
+        Assert.Equal(maxHp - damage, hp.CurrentHp);
+        Assert.True(RunUntil(() => hp.CurrentHp <= 0, 5f));
+        Engine.Step();
+        Assert.Equal(score + 100, Global.PlayerInfo.GameInfo.CurrentScore);
+        Assert.Equal(combo + 1, Global.PlayerInfo.GameInfo.Combo);
+
+        // It drops a core; flying onto it adds the core item's value.
+        ItemBehavior core = Object.FindObjectsOfType<ItemBehavior>().Single(i => i.gameObject.activeInHierarchy);
+        int cores = Global.PlayerInfo.GameInfo.TakeCore;
+        FlyOnto(plane, core.gameObject);
+        Assert.Equal(cores + QGameDataMgr.Get.FindInGameItemData((int)INGAME_ITEM_ID.Core).IntValue, Global.PlayerInfo.GameInfo.TakeCore);
+    }
+
+    [Fact]
+    public void AnEnemyCloseByTurnsTheMainShotIntoTheStrongerRiskShot()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        QDataUpGradeWeapon weapon = Global.PlayerInfo.GameInfo.CurrentMainShip.Weapon.Detail;
+        MAIN_PLANE_TYPE type = Global.PlayerInfo.GameInfo.CurrentMainShip.Detail.PlaneType;
+        int riskBonus = QGameDataMgr.Get.FindPlaneAbilityData(type).RiskShotDamage + QGameDataMgr.Get.FindUpgradeAbilityData(type, Global.PlayerInfo.GameInfo.CurrentMainShip.Ability.Detail.PartsLevel).AddRiskDamage;
+        int riskDamage = weapon.BulletDamage + (int)(weapon.BulletDamage * riskBonus * 0.01f);
+        // Narrow, off the add-shots' paths, and deep enough that no shot steps over it.
+        GameObject enemy = Enemy(201, plane.transform.position + new Vector3(0f, 0f, 120f));
+        enemy.GetComponent<BoxCollider>().size = new Vector3(20f, 20f, 100f);
+        Engine.Step();
+        enemy.GetComponent<DamageInfo>().MaxHp = 1000;
+        Assert.True(RunUntil(() => plane.GetComponent<WeaponEquip>().RiskShot, 1f));
+        Assert.Equal(Weapon.WEAPON_ATTACK_TYPE.RiskShot, plane.GetComponentInChildren<Weapon>().WeaponAttackType);
+        Engine.RunFor(0.3f);
+
+        DamageInfo hp = enemy.GetComponent<DamageInfo>();
+        int last = hp.CurrentHp;
+        Assert.True(RunUntil(() => hp.CurrentHp < last, 2f));
+        Assert.Equal(last - riskDamage, hp.CurrentHp);
+    }
+
+    [Fact]
+    public void AnAddShotTakesItsTableDamage()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        MainShipInfo ship = Global.PlayerInfo.GameInfo.CurrentMainShip;
+        int damage = QGameDataMgr.Get.FindWeaponAddShotData(ship.Id, ship.Weapon.Detail.PartsLevel).ShotDamage;
+        // Off the main shot's line, in the right-hand side shot's path.
+        GameObject enemy = Enemy(201, plane.transform.position + new Vector3(60f, 0f, 300f));
+        enemy.GetComponent<BoxCollider>().size = new Vector3(40f, 40f, 40f);
+        DamageInfo hp = enemy.GetComponent<DamageInfo>();
+        Engine.Step();
+        int maxHp = hp.MaxHp;
+        Assert.True(RunUntil(() => hp.CurrentHp < maxHp, 2f));
+        Assert.Equal(maxHp - damage, hp.CurrentHp);
+    }
+
+    [Fact]
+    public void AFullGaugeFiresThePlanesBombOnEnemiesAndTheirShots()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        PlayerBombInfo gauge = plane.GetComponent<PlayerBombInfo>();
+        gauge.Increase(gauge.maxBombPoint);
+        Assert.True(gauge.IsFull);
+        GameObject enemy = Enemy(201, plane.transform.position + new Vector3(-200f, 0f, 500f));
+        GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+        shot.tag = "EnemyBullet";
+        shot.GetComponent<MissileBullet>().m_speed = 0f;
+        shot.transform.position = new Vector3(200f, 0f, 300f);
+        int kills = Global.PlayerInfo.GameInfo.Kill;
+        Engine.Step();
+
+        UICamera.Notify(GameObject.Find("UIRoot/MainUICamera/Stretch/HUD/Anchor -Bottom/DaZhao"), "OnClick", null);
+        Engine.Run(3);
+        Assert.True(shot == null);
+        Assert.True(enemy == null);
+        Assert.Equal(kills + 1, Global.PlayerInfo.GameInfo.Kill);
+        Assert.Equal(0, gauge.Current);
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.RiskShield));
+    }
+
+    [Fact]
+    public void TheAirBombClearsEnemyBulletsAndSpendsStockThenAsksToBuy()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        Global.PlayerInfo.GameInfo.SetSlowChance(1);
+        GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+        shot.tag = "EnemyBullet";
+        shot.transform.position = new Vector3(200f, 0f, 400f);
+        shot.GetComponent<MissileBullet>().m_speed = 0f;
+        Engine.Step();
+
+        GameObject button = GameObject.Find("UIRoot/MainUICamera/Stretch/HUD/Anchor -Bottom/AirBomb");
+        UICamera.Notify(button, "OnClick", null);
+        Engine.Step();
+        Assert.True(shot == null || !shot.activeInHierarchy);
+        Assert.Equal(0, Global.PlayerInfo.GameInfo.GetSlowChance());
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.RiskShield));
+        Assert.Contains(Object.FindObjectsOfType<ItemBehavior>(), i => i.gameObject.activeInHierarchy);
+
+        // None left: after the cooldown a click asks the SDK, which answers unpaid, and no bomb is given.
+        Engine.RunFor(10.5f);
+        UICamera.Notify(button, "OnClick", null);
+        Engine.Run(3);
+        Assert.Equal(0, Global.PlayerInfo.GameInfo.GetSlowChance());
+        Assert.False(button.GetComponent<AHNormalBoom>().m_bLockNormalBoomClick);
+        Assert.StartsWith("The item could not be bought.", GameObject.Find("UIRoot/MainUICamera/CommonPanel/CommonMessageBox/EmptyMessageBox/Message").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void APickedUpItemAppliesItsEffectUntilItsTimeEnds()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        float time = QGameDataMgr.Get.FindInGameItemData((int)INGAME_ITEM_ID.DoubleScore).BuffTime * 0.001f;
+        GameObject item = TakeItem(plane, INGAME_ITEM_ID.DoubleScore);
+        Assert.True(item == null);
+        Assert.True(Global.PlayerInfo.GameInfo.IsActive(LootItemType.DoubleScore));
+
+        Engine.RunFor(time - 0.5f);
+        Assert.True(Global.PlayerInfo.GameInfo.IsActive(LootItemType.DoubleScore));
+        Engine.RunFor(1f);
+        Assert.False(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.DoubleScore));
+        Assert.False(Global.PlayerInfo.GameInfo.IsActive(LootItemType.DoubleScore));
+    }
+
+    // A dropped item, which the player flies onto once it can be taken.
+    static GameObject TakeItem(GameObject plane, INGAME_ITEM_ID id)
+    {
+        GameObject item = RewardInfo.CreateItem(plane.transform.position + new Vector3(0f, 0f, 100f), id);
+        FlyOnto(plane, item);
+        return item;
+    }
+
+    static void FlyOnto(GameObject plane, GameObject item)
+    {
+        Engine.RunFor(0.8f);
+        Vector3 back = plane.transform.position;
+        plane.transform.position = item.transform.position;
+        Engine.Run(2);
+        plane.transform.position = back;
+        Engine.Step();
+    }
+
+    // An enemy shot flying down at the plane, with the damage of the enemy's table row.
+    static int EnemyShot(GameObject plane, int enemyId)
+    {
+        GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+        shot.tag = "EnemyBullet";
+        shot.GetComponent<SphereCollider>().isTrigger = true;
+        shot.GetComponent<SphereCollider>().radius = 10f;
+        shot.transform.position = plane.transform.position + new Vector3(0f, 0f, 150f);
+        shot.GetComponent<MissileBullet>().dir = new Vector3(0f, 0f, -1f);
+        shot.GetComponent<MissileBullet>().m_speed = 300f;
+        int damage = shot.GetComponent<DamageInfo>().damage = QGameDataMgr.Get.FindEnemyAbilityData(enemyId).Attack;
+        Engine.RunFor(1f);
+        Assert.True(shot == null);
+        return damage;
+    }
+
+    [Fact]
+    public void AnEnemyShotTakesThePlanesHpAndAShieldStopsIt()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        DamageInfo hp = plane.GetComponent<DamageInfo>();
+        int full = hp.CurrentHp, saveShields = Global.PlayerInfo.GameInfo.SaveShieldChance;
+        Assert.True(saveShields > 0);
+        Global.PlayerInfo.GameInfo.Combo = 5;
+
+        // The first hit spends a carried save shield instead of HP.
+        EnemyShot(plane, 201);
+        Assert.Equal(full, hp.CurrentHp);
+        Assert.Equal(saveShields - 1, Global.PlayerInfo.GameInfo.SaveShieldChance);
+        Engine.RunFor(2f);
+
+        Assert.Equal(full - EnemyShot(plane, 201), hp.CurrentHp);
+        Assert.Equal(0, Global.PlayerInfo.GameInfo.Combo);
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.BeHurt_Shield));
+
+        // Once the hit's own safety time is over, a shield item keeps the next shot off.
+        Engine.RunFor(2f);
+        TakeItem(plane, INGAME_ITEM_ID.Shield);
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.ItemShield));
+        int left = hp.CurrentHp;
+        EnemyShot(plane, 201);
+        Assert.Equal(left, hp.CurrentHp);
+    }
+}
