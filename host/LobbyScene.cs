@@ -1,10 +1,228 @@
 // The host's RenewalLobbyScene: the objects the lobby code finds by name or tag, with the scene's own components.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
 {
     static void BuildLobby()
     {
+        Transform lobby = Make("LobbyPanel", null).transform;
+        GameObject common = Make("CommonPanel", lobby);
+        common.tag = "CommonPanel";
+        MessageBox(common.transform);
+        Make("UILoadingView", lobby, typeof(UILoadingView));
+
+        // The top menu: tabs under ControlGrid, checked as radio buttons, reporting to TopMenuEvent.OnActivate.
+        GameObject top = Make("CommonTopMenuPrefab", lobby, typeof(TopMenuEvent));
+        top.tag = "TopMenuPanel";
+        var menu = top.GetComponent<TopMenuEvent>();
+        Transform grid = Make("ControlGrid", top.transform).transform;
+        menu.RadioRoot = grid.gameObject;
+        var tabs = new[] {
+            ("00_Ranking", TopMenuEvent.TopMenuPanelType.Panel_Ranking), ("01_Hanger", TopMenuEvent.TopMenuPanelType.Panel_Hanger),
+            ("02_Store", TopMenuEvent.TopMenuPanelType.Panel_Store), ("03_Community", TopMenuEvent.TopMenuPanelType.Panel_Community),
+            ("04_Formation", TopMenuEvent.TopMenuPanelType.Panel_Formation), ("StoryModeButton", TopMenuEvent.TopMenuPanelType.Panel_StoryMode),
+            ("HurntingModeButton", TopMenuEvent.TopMenuPanelType.Panel_HurntingMode) };
+        foreach (var (name, type) in tabs)
+        {
+            GameObject tab = Make(name, grid, typeof(UICheckbox), typeof(TopMenuTab));
+            tab.GetComponent<TopMenuTab>().panelType = type;
+            var box = tab.GetComponent<UICheckbox>();
+            box.startsChecked = false;
+            box.radioButtonRoot = grid;
+            box.eventReceiver = top;
+        }
+
+        // The scene's own managers, each on the object its finders name.
+        var made = new Dictionary<Type, Component>();
+        Component Own(string name, Type type, Transform parent = null)
+        {
+            Component c = Make(name, parent ?? lobby, type).GetComponent(type);
+            made[type] = c;
+            return c;
+        }
+        Own("UseNetworkHelper", typeof(QUseNetworkHelper));
+        Own("WaitNetworkMgr", typeof(WaitNetworkMgr));
+        Own("RewardPopMgr", typeof(RewardPopMgr));
+        Own("PanelStoryRoot", typeof(storyintroctrl));
+        Own("QDataStoryRewardItem_DataMgr", typeof(QDataStoryRewardItem), Make("DataRoot", null).transform);
+        Own("SelectModeLevelPanel", typeof(SelectModeLevel));
+        Own("Button_StartAndHangar", typeof(EventStartAndReady));
+        Own("HangarUIManager", typeof(HangarUIManager));
+        Own("HurntingModeCtrl", typeof(HurntingModeCtrl));
+        var setup = (SetupPanel)Own("SetupPanel", typeof(SetupPanel));
+        setup.m_chkSound = Make("Sound_Effect_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
+        setup.m_chkBGM = Make("Sound_Bgm_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
+        setup.m_chkSound.eventReceiver = setup.m_chkBGM.eventReceiver = setup.gameObject;
+        foreach (string name in new[] { "Button_Close", "Drop_Button", "Logout_Button" })
+        {
+            var button = Make(name, setup.transform, typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
+            button.target = setup.gameObject;
+            button.functionName = "OnEventClick";
+        }
+        made[typeof(TopMenuEvent)] = menu;
+        made[typeof(CommonMessageBox)] = common.GetComponentInChildren<CommonMessageBox>();
+        made[typeof(UILoadingView)] = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+        GameObject.Find("UILoadingView").AddComponent<BoxCollider>();
+        // The plane view draws the current ship's add-shot from the pool's preloader.
+        Make("ObjectPool", lobby, typeof(SpawnPool));
+        Make("preloader", lobby, typeof(Preloader));
+        // The story map: 31 stage nodes, each with its info and its follow marker.
+        Transform story = made[typeof(storyintroctrl)].transform;
+        var follows = new List<follow>();
+        for (int i = 1; i <= 31; i++)
+        {
+            GameObject node = Make("story" + i.ToString("00"), story, typeof(StoryCGInfoNode));
+            follows.Add(Make("Cube_1", node.transform, typeof(follow), typeof(LineRenderer)).GetComponent<follow>());
+            if (i > 1) follows[i - 2].m_DstObj = node;
+        }
+        follows[30].m_bIsEndStage = true;
+
+        foreach (Component c in new List<Component>(made.Values)) Wire(c, made, 2);
+        foreach (follow f in follows) { Wire(f, made, 0); f.m_CB.gameObject.AddComponent<BoxCollider>(); }
+        // What the wired parts look up on their own objects.
+        foreach (SyncBG bg in lobby.GetComponentsInChildren<SyncBG>(true)) bg.m_dragablePanelObjHandler.AddComponent<UIDraggablePanel>();
+        foreach (Event_BuyAndUpgrade b in lobby.GetComponentsInChildren<Event_BuyAndUpgrade>(true)) { b.gameObject.AddComponent<UIButton>(); b.gameObject.AddComponent<UISprite>(); }
+        foreach (EventStartAndReady b in lobby.GetComponentsInChildren<EventStartAndReady>(true))
+            foreach (Type t in new[] { typeof(UIButton), typeof(UISprite), typeof(UIButtonSound) }) b.gameObject.AddComponent(t);
+        foreach (HurntingModeCtrl h in lobby.GetComponentsInChildren<HurntingModeCtrl>(true))
+        {
+            // The three boss levels' hint, description and particle.
+            h.m_Level_HintDescrib = new List<GameObject>();
+            h.m_Level_Describs = new List<UILabel>();
+            h.m_Level_Particle = new List<GameObject>();
+            for (int i = 0; i < 3; i++)
+            {
+                h.m_Level_HintDescrib.Add(Make("Hint" + i, h.transform));
+                h.m_Level_Describs.Add(Make("Describ" + i, h.transform, typeof(UILabel)).GetComponent<UILabel>());
+                h.m_Level_Particle.Add(Make("Particle" + i, h.transform));
+            }
+        }
+        // The plane lists: a grid centred on one item, inside a panel, filled from an item template.
+        GameObject prefabs = Make("Prefabs", null);
+        prefabs.SetActive(false);
+        GameObject Item(string name, Type type)
+        {
+            GameObject item = Make(name, prefabs.transform, type);
+            Wire(item.GetComponent(type), made, 0);
+            ((PlaneItemUI)item.GetComponent(type)).FavorSprite.AddComponent<UISprite>();
+            return item;
+        }
+        foreach (PlaneItemGrid g in lobby.GetComponentsInChildren<PlaneItemGrid>(true))
+        {
+            g.gameObject.AddComponent<UIPanel>();
+            g.DraggablePanel.gameObject.AddComponent<UIPanel>();
+            g.RootGrid.transform.parent = g.DraggablePanel.transform;
+            foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) g.RootGrid.AddComponent(t);
+            g.ItemPref_MainPlane = Item("ItemPref_MainPlane", typeof(PlaneItemUI));
+        }
+        foreach (SubPlaneItemGrid g in lobby.GetComponentsInChildren<SubPlaneItemGrid>(true))
+        {
+            g.gameObject.AddComponent<UIPanel>();
+            g.DraggablePanel.gameObject.AddComponent<UIPanel>();
+            g.RootGrid.transform.parent = g.DraggablePanel.transform;
+            foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) g.RootGrid.AddComponent(t);
+            g.ItemPref_SubPlane = Item("ItemPref_SubPlane", typeof(PlaneItemUI));
+        }
+        foreach (ClassUpgradePanel panel in lobby.GetComponentsInChildren<ClassUpgradePanel>(true))
+        {
+            GameObject item = Make("ClassUpgradeItemPrefab", prefabs.transform, typeof(ListItem_PlaneClassUpgrade));
+            Wire(item.GetComponent<ListItem_PlaneClassUpgrade>(), made, 0);
+            panel.ClassUpgradeItemPrefab = item;
+        }
+        foreach (PianTouMgr p in lobby.GetComponentsInChildren<PianTouMgr>(true)) p.Spr_Step.gameObject.AddComponent<TweenAlpha>();
+        foreach (Plane3D view in lobby.GetComponentsInChildren<Plane3D>(true))
+        {
+            // No ship models: each plane type's prefab slot is empty, so the view shows no model.
+            view.MainPlaneList = new List<GameObject>(new GameObject[64]);
+            view.SubPlanesList = new List<GameObject>(new GameObject[64]);
+            foreach (GameObject go in new[] { view.MainPlaneObject, view.SubPlaneObject_L, view.SubPlaneObject_R, view.MainPlane_Stand,
+                view.SubPlane_Stand_L, view.SubPlane_Stand_R, view.MainCamera.gameObject }) go.AddComponent<Animation>();
+        }
+
         BuildLobbyStore();
+        // The bottom bar (currency labels, option panel), unless the store side has built it.
+        if (GameObject.FindWithTag("UI_CommonBottomMenu") == null)
+        {
+            GameObject bar = Make("CommonBottomMenuPrefab", lobby, typeof(CommonBottomMenu));
+            bar.tag = "UI_CommonBottomMenu";
+            bar.GetComponent<CommonBottomMenu>().OptionPanel = setup.gameObject;
+            Wire(bar.GetComponent<CommonBottomMenu>(), made, 1);
+            for (int i = 1; i <= 5; i++) Make("StarSlot" + i, bar.GetComponent<CommonBottomMenu>().StarItemSlot.RootGrid.transform);
+        }
+    }
+
+    // Object fields whose holder the code reads components from, by field name.
+    static readonly Dictionary<string, Type[]> s_fieldParts = new Dictionary<string, Type[]>
+    {
+        { "UpgradePanel", new[] { typeof(PartsUpgradePanel), typeof(ClassUpgradePanel) } },
+        { "SubUpgradePanel", new[] { typeof(SubPartsUpgradePanel), typeof(ClassUpgradePanel) } },
+        { "MainGrid", new[] { typeof(PlaneItemGrid) } }, { "SubGrid", new[] { typeof(SubPlaneItemGrid) } },
+        { "Button_ShengJiManJi", new[] { typeof(Event_ShengJiManJi) } }, { "m_objSystemMassage", new[] { typeof(CommonMessageBox) } },
+        { "HomeSliderPanel", new[] { typeof(HomeSliderPanel), typeof(BoxCollider) } },
+        { "SelectModeLevelPanel", new[] { typeof(SelectModeLevel) } },
+        { "HellModeGrid", new[] { typeof(UIGrid), typeof(UICenterOnChild) } },
+        { "CheckBoxHell", new[] { typeof(UICheckbox), typeof(UIButtonScale) } }, { "CheckBoxNormal", new[] { typeof(UICheckbox), typeof(UIButtonScale) } },
+        { "CheckBoxEasy", new[] { typeof(UICheckbox), typeof(UIButtonScale) } },
+    };
+
+    // Arrays the component fills itself in Awake (the story map's nodes).
+    static readonly HashSet<string> s_selfFilled = new HashSet<string> { "m_StoryObjNode", "m_StoryCGInfoNode", "m_followCtrl" };
+
+    static readonly HashSet<string> s_leafTypes = new HashSet<string>(("UICamera UIEventListener UIButton UIButtonMessage UIButtonScale UIButtonSound " +
+        "UIImageButton UICheckbox UISlider UIInput UIGrid UIDraggablePanel UIDragPanelContents SpringPanel UICenterOnChild TweenPosition TweenScale " +
+        "TweenRotation TweenAlpha UIWidget UILabel UISprite UISlicedSprite UIFilledSprite UITexture UIAtlas UIPanel tk2dSpriteCollectionData " +
+        "tk2dSprite tk2dTextMesh iTween SpawnPool TypewriterEffect").Split(' '));
+
+    /// <summary>
+    /// Sets the inspector fields a component leaves empty: a child object named after the field, carrying the field's
+    /// component; the scene's own managers are shared, other project components are wired in turn down to the given depth.
+    /// </summary>
+    static void Wire(Component c, Dictionary<Type, Component> made, int depth)
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            Type t = f.FieldType;
+            if (f.GetValue(c) != null && !t.IsArray || s_selfFilled.Contains(f.Name)) continue;
+            else if (t.IsArray && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+            else if (t.IsArray)
+            {
+                var items = (Array)f.GetValue(c);
+                for (int i = 0; i < items.Length; i++)
+                    if (items.GetValue(i) == null) items.SetValue(Part(c, f.Name + i, t.GetElementType(), made, depth), i);
+            }
+            else f.SetValue(c, Part(c, f.Name, t, made, depth));
+        }
+    }
+
+    static bool Project(Type t) { return typeof(MonoBehaviour).IsAssignableFrom(t) && !s_leafTypes.Contains(t.Name); }
+
+    // Below depth 0 only plain objects and widgets are made; project components stop the descent.
+    static object Part(Component owner, string name, Type t, Dictionary<Type, Component> made, int depth)
+    {
+        if (t == typeof(GameObject) && depth >= 0 && s_fieldParts.TryGetValue(name, out Type[] parts))
+        {
+            if (made.TryGetValue(parts[0], out Component known)) return known.gameObject;
+            GameObject holder = Make(name, owner.transform, parts);
+            foreach (Type p in parts)
+                if (Project(p)) Wire(holder.GetComponent(p), made, depth - 1);
+            return holder;
+        }
+        if (t == typeof(GameObject))
+        {
+            // An object field named after a project component carries that component (RewardPanel, ...).
+            Type named = typeof(HangarUIManager).Assembly.GetType(name);
+            if (depth < 0 || named == null || !typeof(MonoBehaviour).IsAssignableFrom(named) || named.IsAbstract) return Make(name, owner.transform);
+            return ((Component)Part(owner, name, named, made, depth)).gameObject;
+        }
+        if (t == typeof(Transform)) return Make(name, owner.transform).transform;
+        if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract || t == typeof(MonoBehaviour) || t == typeof(Component)) return null;
+        if (made.TryGetValue(t, out Component shared)) return shared;
+        if (depth < 0 && Project(t)) return null;
+        Component part = Make(name, owner.transform, t).GetComponent(t);
+        if (Project(t)) Wire(part, made, depth - 1);
+        return part;
     }
 }
