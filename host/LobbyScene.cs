@@ -48,6 +48,14 @@ public static partial class Scenes
         Own("RewardPopMgr", typeof(RewardPopMgr));
         Own("PanelStoryRoot", typeof(storyintroctrl));
         Own("QDataStoryRewardItem_DataMgr", typeof(QDataStoryRewardItem), Make("DataRoot", null).transform);
+        // The story rewards: one (empty) entry per stage.
+        var rewards = (QDataStoryRewardItem)made[typeof(QDataStoryRewardItem)];
+        rewards.m_StoryRewardItem = new StoryRewardItem[31];
+        for (int i = 0; i < 31; i++)
+        {
+            rewards.m_StoryRewardItem[i] = Make("StoryReward" + i, rewards.transform, typeof(StoryRewardItem)).GetComponent<StoryRewardItem>();
+            rewards.m_StoryRewardItem[i].Stroy_ID = i;
+        }
         Own("SelectModeLevelPanel", typeof(SelectModeLevel));
         Own("Button_StartAndHangar", typeof(EventStartAndReady));
         Own("HangarUIManager", typeof(HangarUIManager));
@@ -85,6 +93,17 @@ public static partial class Scenes
         // What the wired parts look up on their own objects.
         foreach (SyncBG bg in lobby.GetComponentsInChildren<SyncBG>(true)) bg.m_dragablePanelObjHandler.AddComponent<UIDraggablePanel>();
         foreach (Event_BuyAndUpgrade b in lobby.GetComponentsInChildren<Event_BuyAndUpgrade>(true)) { b.gameObject.AddComponent<UIButton>(); b.gameObject.AddComponent<UISprite>(); }
+        foreach (Panel_Shadow shadow in lobby.GetComponentsInChildren<Panel_Shadow>(true))
+            foreach (GameObject go in shadow.m_Shadow) go.AddComponent<UISprite>();
+        // The plane's ATK, bomb and ability bars.
+        foreach (MainBuyAndLevelPanel panel in lobby.GetComponentsInChildren<MainBuyAndLevelPanel>(true))
+            foreach (GameObject bar in new[] { panel.gameobj_ATK, panel.gameobj_Bomb, panel.gameobj_Ability })
+                Make("Background", Make("Progress Bar", bar.transform, typeof(UISlider)).transform);
+        // The hangar's buy/upgrade button reports to the hangar.
+        var hangar = (HangarUIManager)made[typeof(HangarUIManager)];
+        var buy = hangar.UpgradeAndBuyButton.gameObject.AddComponent<UIButtonMessage>();
+        buy.target = hangar.gameObject;
+        buy.functionName = "EventUpgradeAndBuy";
         foreach (EventStartAndReady b in lobby.GetComponentsInChildren<EventStartAndReady>(true))
             foreach (Type t in new[] { typeof(UIButton), typeof(UISprite), typeof(UIButtonSound) }) b.gameObject.AddComponent(t);
         foreach (HurntingModeCtrl h in lobby.GetComponentsInChildren<HurntingModeCtrl>(true))
@@ -126,12 +145,22 @@ public static partial class Scenes
             foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) g.RootGrid.AddComponent(t);
             g.ItemPref_SubPlane = Item("ItemPref_SubPlane", typeof(PlaneItemUI));
         }
-        foreach (ClassUpgradePanel panel in lobby.GetComponentsInChildren<ClassUpgradePanel>(true))
-        {
-            GameObject item = Make("ClassUpgradeItemPrefab", prefabs.transform, typeof(ListItem_PlaneClassUpgrade));
-            Wire(item.GetComponent<ListItem_PlaneClassUpgrade>(), made, 0);
-            panel.ClassUpgradeItemPrefab = item;
-        }
+        // The plane card shown by the class upgrade panels and the reward pop-up.
+        GameObject card = Make("ClassUpgradeItemPrefab", prefabs.transform, typeof(ListItem_PlaneClassUpgrade));
+        Wire(card.GetComponent<ListItem_PlaneClassUpgrade>(), made, 0);
+        foreach (ClassUpgradePanel panel in lobby.GetComponentsInChildren<ClassUpgradePanel>(true)) panel.ClassUpgradeItemPrefab = card;
+        ((RewardPopMgr)made[typeof(RewardPopMgr)]).ClassUpgradeItemPrefab = card;
+        // The main plane's three upgrade rows (weapon, bomb, ability), each with its upgrade button.
+        foreach (PartsUpgradePanel panel in lobby.GetComponentsInChildren<PartsUpgradePanel>(true))
+            for (int i = 0; i < 3; i++)
+            {
+                var row = Make("UpgradePartsItem" + i, panel.Grid_PartsUpgrade.transform, typeof(ListItem_Upgrade)).GetComponent<ListItem_Upgrade>();
+                Wire(row, made, 0);
+                row.UpgradeButtonTM = Make("UpgradeButton", row.transform, typeof(UIButton), typeof(UISprite), typeof(UIButtonMessage)).transform;
+                var message = row.UpgradeButtonTM.GetComponent<UIButtonMessage>();
+                message.target = row.gameObject;
+                message.functionName = "UpgradeClick";
+            }
         foreach (PianTouMgr p in lobby.GetComponentsInChildren<PianTouMgr>(true)) p.Spr_Step.gameObject.AddComponent<TweenAlpha>();
         foreach (Plane3D view in lobby.GetComponentsInChildren<Plane3D>(true))
         {
@@ -143,14 +172,23 @@ public static partial class Scenes
         }
 
         BuildLobbyStore();
+        // The store side's managers the lobby tabs call, unless the store side has built them.
+        foreach (Type t in new[] { typeof(PayPackageUIManager) })
+            if (UnityEngine.Object.FindObjectOfType(t) == null) Wire(Own(t.Name, t), made, 1);
         // The bottom bar (currency labels, option panel), unless the store side has built it.
         if (GameObject.FindWithTag("UI_CommonBottomMenu") == null)
         {
-            GameObject bar = Make("CommonBottomMenuPrefab", lobby, typeof(CommonBottomMenu));
+            GameObject bar = Make("CommonBottomMenuPrefab", lobby);
             bar.tag = "UI_CommonBottomMenu";
-            bar.GetComponent<CommonBottomMenu>().OptionPanel = setup.gameObject;
-            Wire(bar.GetComponent<CommonBottomMenu>(), made, 1);
-            for (int i = 1; i <= 5; i++) Make("StarSlot" + i, bar.GetComponent<CommonBottomMenu>().StarItemSlot.RootGrid.transform);
+            // The star slots start before the bar, which fills them on its start.
+            var slot = Make("StarItemSlot", bar.transform, typeof(CommonBottomStarSlot)).GetComponent<CommonBottomStarSlot>();
+            slot.RootGrid = Make("RootGrid", slot.transform);
+            for (int i = 1; i <= 5; i++) Make("StarSlot" + i, slot.RootGrid.transform);
+            var menuBar = bar.AddComponent<CommonBottomMenu>();
+            menuBar.StarItemSlot = slot;
+            menuBar.StarText = Make("StarText", bar.transform, typeof(UILabel), typeof(CommonBottomStarText)).GetComponent<CommonBottomStarText>();
+            menuBar.OptionPanel = setup.gameObject;
+            Wire(menuBar, made, 1);
         }
     }
 

@@ -1,0 +1,171 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The lobby jobs: the offline login chain, then RenewalLobbyScene as the host builds it, driven through
+// the panels' own handlers (clicks, or the calls the engine and the message box make).
+public class LobbyTests : GameTest
+{
+    PlayerInfo Player { get { return Global.PlayerInfo; } }
+
+    void EnterLobby()
+    {
+        Assert.NotNull(QGameDataMgr.Get);
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
+        Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.Panel_None;
+        Engine.LoadScene("RenewalLobbyScene");
+        RunUntil(() => false, 1f);
+    }
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Step(); }
+
+    // The profile as the next start reads it back.
+    int SavedCore() { Player.Core = -1; Player.SyncLocalData(); return Player.Core; }
+
+    string MessageText { get { return GameObject.Find("CommonPanel").GetComponentInChildren<CommonMessageBox>().transform.Find("EmptyMessageBox/Message").GetComponent<UILabel>().text; } }
+
+    [Fact]
+    public void TheTopMenuTabsSwitchBetweenHangarStoryAndHunting()
+    {
+        EnterLobby();
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Hanger, Global.LobbyPanelType);
+        Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, Global.LobbyPanelType);
+        Assert.Equal(1, SetupDataInfo.Get.ModeLevel);
+        Click("CommonTopMenuPrefab/ControlGrid/HurntingModeButton");
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_HurntingMode, Global.LobbyPanelType);
+        Assert.Equal(2, SetupDataInfo.Get.ModeLevel);
+        Click("CommonTopMenuPrefab/ControlGrid/01_Hanger");
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Hanger, Global.LobbyPanelType);
+        Assert.True(HangarUIManager.Get.TopMenu.HangerPanel.activeInHierarchy);
+    }
+
+    [Fact]
+    public void UnlockingAMainPlaneChargesItsPriceAndSavesIt()
+    {
+        EnterLobby();
+        MainShipInfo ship = Player.Inventory.FindMainShipByDataId(1101);
+        Player.CurrentMainShip = ship;
+        int price = Player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.MainBuy, ship.Id);
+        Player.Core = price + 5;
+        HangarUIManager.Get.SendMessage("ReveMainPlane", true);   // the buy confirmation
+        Assert.False(ship.IsLocked);
+        Assert.Same(ship, Player.CurrentMainShip);
+        Assert.Equal("5", GameObject.FindWithTag("UI_CommonBottomMenu").GetComponent<CommonBottomMenu>().CoreLabel.text);
+        Assert.Equal(5, SavedCore());
+        Assert.False(Player.Inventory.FindMainShipByDataId(1101).IsLocked);
+    }
+
+    [Fact]
+    public void AnUnlockShortOfCoreLeavesThePlaneLockedAndSaysSo()
+    {
+        EnterLobby();
+        MainShipInfo ship = Player.Inventory.FindMainShipByDataId(1101);
+        Player.CurrentMainShip = ship;
+        Player.Core = Player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.MainBuy, ship.Id) - 1;
+        HangarUIManager.Get.SendMessage("ReveMainPlane", true);
+        Assert.True(ship.IsLocked);
+        Assert.Equal(QGameDataMgr.Get.FindMessage(12).Context, MessageText);
+    }
+
+    [Fact]
+    public void TheWeaponUpgradeButtonRaisesTheWeaponForCore()
+    {
+        EnterLobby();
+        MainShipInfo ship = Player.CurrentMainShip;
+        int weapon = ship.Weapon.Id;
+        Player.Core = 100000;
+        HangarUIManager.Get.OnHangarChange();
+        RunUntil(() => false, 1f);
+        Click("UpgradeAndBuyButton");
+        Click("UpgradePartsItem0/UpgradeButton");
+        Assert.Equal(weapon + 1, Player.CurrentMainShip.Weapon.Id);
+        Assert.True(Player.Core < 100000);
+        int left = Player.Core;
+        Assert.Equal(left, SavedCore());
+    }
+
+    [Fact]
+    public void AnUpgradeWithoutEnoughCoreChangesNothing()
+    {
+        EnterLobby();
+        int weapon = Player.CurrentMainShip.Weapon.Id;
+        Player.Core = 0;
+        HangarUIManager.Get.MainUpgradePanelOnOff(true);
+        Engine.Step();
+        Click("UpgradePartsItem0/UpgradeButton");
+        Assert.Equal(weapon, Player.CurrentMainShip.Weapon.Id);
+        Assert.Equal(0, Player.Core);
+    }
+
+    [Fact]
+    public void BuyingASubPlaneUnlocksItAndMakesItCurrent()
+    {
+        EnterLobby();
+        SubShipInfo sub = Player.Inventory.SubShipList.First(s => s.IsLocked);
+        Player.CurrentSub = sub;
+        Player.Core = Player.Crystal = 100000;
+        HangarUIManager.Get.SendMessage("ReveSubPlane", true);
+        Assert.False(sub.IsLocked);
+        Assert.Same(sub, Player.CurrentSub);
+        Assert.True(Player.Core < 100000 || Player.Crystal < 100000);
+    }
+
+    [Fact]
+    public void AClassUpgradeNeedsThePlaneAtMaxLevel()
+    {
+        EnterLobby();
+        MainShipInfo ship = Player.CurrentMainShip;
+        Assert.False(ship.IsMaxLevel);
+        Player.Crystal = 100000;
+        QUseNetworkHelper.Get.SendChangeMain(new REQ_CHANGE_MAIN { flight_idx = ship.Idx, change_id = ship.Detail.StepUpPlane[0] });
+        Assert.Same(ship, Player.CurrentMainShip);
+        Assert.Equal(100000, Player.Crystal);
+    }
+
+    [Fact]
+    public void SettingsCheckboxesAndCloseSaveTheOptions()
+    {
+        EnterLobby();
+        GameObject panel = GameObject.FindObjectOfType<SetupPanel>().gameObject;
+        bool bgm = SetupDataInfo.Get.IsBgmEnable();
+        Click("SetupPanel/Sound_Bgm_checkbox");
+        Assert.Equal(!bgm, SetupDataInfo.Get.IsBgmEnable());
+        panel.GetComponent<SetupPanel>().m_sliderSpeed.sliderValue = 1f;
+        panel.SendMessage("OnSliderChange", 1f);
+        Click("SetupPanel/Button_Close");
+        Assert.False(panel.activeSelf);
+        PlayerPrefs.Reload();
+        var saved = new SetupDataInfo();
+        saved.LoadInfo();
+        Assert.Equal(!bgm, saved.IsBgmEnable());
+        Assert.Equal(2f, saved.GetSpeed());
+    }
+
+    [Fact]
+    public void StartingAStoryStageLoadsTheBattle()
+    {
+        EnterLobby();
+        Player.isCompDemonstrationTut = Player.isCompDemonstrationTut_New = true;
+        Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
+        var story = GameObject.FindObjectOfType<storyintroctrl>();
+        story.OnStoryClick(GameObject.Find("story01/Cube_1"));
+        story.OnStoryMsgBoxPressed();
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Store, Global.LobbyPanelType);
+        UICamera.Notify(GameObject.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
+        Assert.Equal(1, Player.nCurrentSelectStoryStageID);
+    }
+
+    [Fact]
+    public void ALockedPlaneCannotStartABattle()
+    {
+        EnterLobby();
+        MainShipInfo locked = Player.Inventory.FindMainShipByDataId(1101);
+        Player.CurrentMainShip = locked;
+        Global.FavorDataMng.SetFavor(0, locked.Idx);
+        Assert.False(GameObject.FindObjectOfType<EventStartAndReady>().StartEvent());
+        Assert.Equal(QGameDataMgr.Get.FindMessage(42).Context, MessageText);
+    }
+}
