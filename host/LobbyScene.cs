@@ -74,6 +74,7 @@ public static partial class Scenes
         made[typeof(CommonMessageBox)] = common.GetComponentInChildren<CommonMessageBox>();
         made[typeof(UILoadingView)] = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
         GameObject.Find("UILoadingView").AddComponent<BoxCollider>();
+        ((UILoadingView)made[typeof(UILoadingView)]).LoadingSprite = new UISprite[3];   // main, ad, tip banners
         // The plane view draws the current ship's add-shot from the pool's preloader.
         Make("ObjectPool", lobby, typeof(SpawnPool));
         Make("preloader", lobby, typeof(Preloader));
@@ -89,10 +90,19 @@ public static partial class Scenes
         follows[30].m_bIsEndStage = true;
 
         foreach (Component c in new List<Component>(made.Values)) Wire(c, made, 2);
-        foreach (follow f in follows) { Wire(f, made, 0); f.m_CB.gameObject.AddComponent<BoxCollider>(); }
+        foreach (follow f in follows) { Wire(f, made, 0); f.m_CB.gameObject.AddComponent<BoxCollider>(); Make("Background", f.m_CB.transform); }
         // What the wired parts look up on their own objects.
         foreach (SyncBG bg in lobby.GetComponentsInChildren<SyncBG>(true)) bg.m_dragablePanelObjHandler.AddComponent<UIDraggablePanel>();
         foreach (Event_BuyAndUpgrade b in lobby.GetComponentsInChildren<Event_BuyAndUpgrade>(true)) { b.gameObject.AddComponent<UIButton>(); b.gameObject.AddComponent<UISprite>(); }
+        // The story reward preview's three item slots.
+        foreach (Show_StroyRWMgr preview in lobby.GetComponentsInChildren<Show_StroyRWMgr>(true))
+        {
+            preview.OBJ_Item = new GameObject[3];
+            preview.Spr_Icon = new UISprite[3];
+            preview.Name = new UILabel[3];
+            preview.Count = new UILabel[3];
+            Wire(preview, made, 0);
+        }
         foreach (Panel_Shadow shadow in lobby.GetComponentsInChildren<Panel_Shadow>(true))
             foreach (GameObject go in shadow.m_Shadow) go.AddComponent<UISprite>();
         // The plane's ATK, bomb and ability bars.
