@@ -9,6 +9,9 @@ public static partial class Scenes
     static void BuildLobby()
     {
         Transform lobby = Make("LobbyPanel", null).transform;
+        // Prefabs: templates kept under an inactive root.
+        GameObject prefabs = Make("Prefabs", null);
+        prefabs.SetActive(false);
         GameObject common = Make("CommonPanel", lobby);
         common.tag = "CommonPanel";
         MessageBox(common.transform);
@@ -60,6 +63,10 @@ public static partial class Scenes
         Own("Button_StartAndHangar", typeof(EventStartAndReady));
         Own("HangarUIManager", typeof(HangarUIManager));
         Own("HurntingModeCtrl", typeof(HurntingModeCtrl));
+        Own("ChangeSubPlaneBoxMgr", typeof(ChangeSubPlaneBoxMgr));
+        var favor = (FavorPanel)Own("FavorPanel", typeof(FavorPanel));
+        favor.OrderItemTexture = new GameObject[3];   // the sortie queue's three slots
+        favor.OrderLockList = new GameObject[3];
         var setup = (SetupPanel)Own("SetupPanel", typeof(SetupPanel));
         setup.m_chkSound = Make("Sound_Effect_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
         setup.m_chkBGM = Make("Sound_Bgm_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
@@ -103,6 +110,25 @@ public static partial class Scenes
             preview.Count = new UILabel[3];
             Wire(preview, made, 0);
         }
+        // The wingman box: one card per sub plane the player has.
+        foreach (ChangeSubPlaneBoxMgr box in lobby.GetComponentsInChildren<ChangeSubPlaneBoxMgr>(true))
+        {
+            box.Content.AddComponent<UIDraggablePanel>();
+            box.Arr_UIGridMySelf = new ChangeSubPlaneBoxInfoMgr[Global.PlayerInfo.Inventory.SubShipList.Count];
+            for (int i = 0; i < box.Arr_UIGridMySelf.Length; i++)
+            {
+                box.Arr_UIGridMySelf[i] = Make("SubCard" + i, box.OBJ_UIGrid.transform, typeof(ChangeSubPlaneBoxInfoMgr)).GetComponent<ChangeSubPlaneBoxInfoMgr>();
+                Wire(box.Arr_UIGridMySelf[i], made, 0);
+                box.Arr_UIGridMySelf[i].SubPlane.AddComponent<UISprite>();
+            }
+        }
+        foreach (GameObject slot in favor.OrderItemTexture) slot.AddComponent<UISprite>();
+        // The sortie queue's plane list: a grid in a panel, one clickable card per unlocked plane.
+        favor.gameObject.AddComponent<UIPanel>();
+        favor.RootGrid.AddComponent<UIGrid>();
+        favor.ItemPref_MainPlane = Make("ItemPref_FavorPlane", prefabs.transform, typeof(FavorItemInfo), typeof(UIButtonMessage));
+        Wire(favor.ItemPref_MainPlane.GetComponent<FavorItemInfo>(), made, 0);
+        favor.ItemPref_MainPlane.GetComponent<FavorItemInfo>().FavorSprite.AddComponent<UISprite>();
         foreach (Panel_Shadow shadow in lobby.GetComponentsInChildren<Panel_Shadow>(true))
             foreach (GameObject go in shadow.m_Shadow) go.AddComponent<UISprite>();
         // The plane's ATK, bomb and ability bars.
@@ -130,8 +156,6 @@ public static partial class Scenes
             }
         }
         // The plane lists: a grid centred on one item, inside a panel, filled from an item template.
-        GameObject prefabs = Make("Prefabs", null);
-        prefabs.SetActive(false);
         GameObject Item(string name, Type type)
         {
             GameObject item = Make(name, prefabs.transform, type);
@@ -158,7 +182,12 @@ public static partial class Scenes
         // The plane card shown by the class upgrade panels and the reward pop-up.
         GameObject card = Make("ClassUpgradeItemPrefab", prefabs.transform, typeof(ListItem_PlaneClassUpgrade));
         Wire(card.GetComponent<ListItem_PlaneClassUpgrade>(), made, 0);
-        foreach (ClassUpgradePanel panel in lobby.GetComponentsInChildren<ClassUpgradePanel>(true)) panel.ClassUpgradeItemPrefab = card;
+        card.GetComponent<ListItem_PlaneClassUpgrade>().ClassUpgradeButton_Core.AddComponent<UIButton>();
+        foreach (ClassUpgradePanel panel in lobby.GetComponentsInChildren<ClassUpgradePanel>(true))
+        {
+            panel.ClassUpgradeItemPrefab = card;
+            foreach (GameObject arrow in new[] { panel.SingleArrow, panel.DoubleArrow }) Make("Sprite_Icon", arrow.transform, typeof(UISprite));
+        }
         ((RewardPopMgr)made[typeof(RewardPopMgr)]).ClassUpgradeItemPrefab = card;
         // The main plane's three upgrade rows (weapon, bomb, ability), each with its upgrade button.
         foreach (PartsUpgradePanel panel in lobby.GetComponentsInChildren<PartsUpgradePanel>(true))

@@ -14,9 +14,12 @@ public class LobbyTests : GameTest
         Assert.NotNull(QGameDataMgr.Get);
         QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
         Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.Panel_None;
+        Global.FavorDataMng.GetData();   // the sortie queue as this test's profile holds it
         Engine.LoadScene("RenewalLobbyScene");
         RunUntil(() => false, 1f);
     }
+
+    static T InScene<T>() where T : Component { return GameObject.Find("LobbyPanel").GetComponentsInChildren<T>(true).First(); }
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Step(); }
 
@@ -167,5 +170,81 @@ public class LobbyTests : GameTest
         Global.FavorDataMng.SetFavor(0, locked.Idx);
         Assert.False(GameObject.FindObjectOfType<EventStartAndReady>().StartEvent());
         Assert.Equal(QGameDataMgr.Get.FindMessage(42).Context, MessageText);
+    }
+
+    [Fact]
+    public void EquippingASubPlaneFromTheWingmanBox()
+    {
+        EnterLobby();
+        var box = InScene<ChangeSubPlaneBoxMgr>();
+        box.Open();
+        SubShipInfo before = Player.CurrentSub;
+        box.SendMessage("OnButton_confirmOrUnLoad");
+        Assert.NotSame(before, Player.CurrentSub);
+        Assert.Equal(Player.CurrentSub == null ? 0 : Player.SubShipIdx, Player.SubShipIdx_Equip);
+    }
+
+    [Fact]
+    public void TheSortieQueueTakesAPlaneIntoAFreeSlotAndRefusesWhenFull()
+    {
+        EnterLobby();
+        var panel = InScene<FavorPanel>();
+        panel._IsVisible = true;
+        FavorItemInfo item = panel.RootGrid.GetComponentsInChildren<FavorItemInfo>().First(i => i._Index == Player.CurrentMainShip.Idx);
+        int[] queue = Global.FavorDataMng.GetDataArr();
+        queue[0] = queue[1] = queue[2] = -1;
+        UICamera.Notify(item.gameObject, "OnClick", null);
+        Assert.Equal(item._Index, queue[0]);
+        Assert.Equal(0, Player.CurrentMainShip.FavorCount);
+
+        queue[0] = 9001; queue[1] = 9002; queue[2] = 9003;
+        UICamera.Notify(item.gameObject, "OnClick", null);
+        Assert.Equal(new[] { 9001, 9002, 9003 }, queue);
+        Assert.Equal("出击队列已满", MessageText);
+    }
+
+    [Fact]
+    public void MaxingOutAPlaneThenStepsItUpToTheNextClassForCrystal()
+    {
+        EnterLobby();
+        Player.Core = Player.Crystal = 10000000;
+        HangarUIManager.Get.OnHangarChange();
+        RunUntil(() => false, 1f);
+        Click("UpgradeAndBuyButton");
+        var parts = InScene<PartsUpgradePanel>();
+        parts.OnShengJiManJi();
+        CommonMessageBox.Get.Receive(true);
+        MainShipInfo ship = Player.CurrentMainShip;
+        Assert.True(ship.IsMaxLevel);
+        Assert.True(Player.Core < 10000000);
+
+        int target = ship.Detail.StepUpPlane[0];
+        parts.OnShengJiManJi();
+        ListItem_PlaneClassUpgrade card = parts.GetComponentsInChildren<ListItem_PlaneClassUpgrade>().First(c => c._Id == target);
+        card.OnClassUpgrade_Core(null);
+        CommonMessageBox.Get.Receive(true);
+        Assert.Equal(target, Player.CurrentMainShip.Id);
+        Assert.True(Player.Crystal < 10000000);
+    }
+
+    [Fact]
+    public void TheHuntingMapRefusesAPlaneBelowTheBossPower()
+    {
+        EnterLobby();
+        Click("CommonTopMenuPrefab/ControlGrid/HurntingModeButton");
+        GameObject.FindObjectOfType<HurntingModeCtrl>().SendMessage("OnHurntingReadyPress");
+        Assert.Equal("您的战斗力不足关卡最低战斗力，请提升战斗力至相应要求", MessageText);
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_HurntingMode, Global.LobbyPanelType);
+    }
+
+    [Fact]
+    public void StartingFromTheStoreAfterTheHuntingMapStartsAHunt()
+    {
+        EnterLobby();
+        Click("CommonTopMenuPrefab/ControlGrid/HurntingModeButton");
+        Click("CommonTopMenuPrefab/ControlGrid/02_Store");
+        UICamera.Notify(GameObject.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
+        Assert.Equal(2, SetupDataInfo.Get.ModeLevel);
     }
 }
