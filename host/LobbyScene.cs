@@ -140,6 +140,14 @@ public static partial class Scenes
         var buy = hangar.UpgradeAndBuyButton.gameObject.AddComponent<UIButtonMessage>();
         buy.target = hangar.gameObject;
         buy.functionName = "EventUpgradeAndBuy";
+        // Next/previous plane arrows, told apart by name.
+        foreach (var (arrow, name) in new[] { (hangar.BtnNext, "Button_Next"), (hangar.BtnPrev, "Button_Prev") })
+        {
+            arrow.name = name;
+            var message = arrow.AddComponent<UIButtonMessage>();
+            message.target = hangar.gameObject;
+            message.functionName = "OnEventChange";
+        }
         foreach (EventStartAndReady b in lobby.GetComponentsInChildren<EventStartAndReady>(true))
             foreach (Type t in new[] { typeof(UIButton), typeof(UISprite), typeof(UIButtonSound) }) b.gameObject.AddComponent(t);
         foreach (HurntingModeCtrl h in lobby.GetComponentsInChildren<HurntingModeCtrl>(true))
@@ -165,9 +173,10 @@ public static partial class Scenes
         }
         foreach (PlaneItemGrid g in lobby.GetComponentsInChildren<PlaneItemGrid>(true))
         {
-            g.gameObject.AddComponent<UIPanel>();
+            // The clipped panel holds the list, which slides inside it to centre the selected plane.
             g.DraggablePanel.gameObject.AddComponent<UIPanel>();
-            g.RootGrid.transform.parent = g.DraggablePanel.transform;
+            g.DraggablePanel.transform.parent = g.transform.parent;
+            g.transform.parent = g.DraggablePanel.transform;
             foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) g.RootGrid.AddComponent(t);
             g.ItemPref_MainPlane = Item("ItemPref_MainPlane", typeof(PlaneItemUI));
         }
@@ -291,6 +300,8 @@ public static partial class Scenes
         {
             // An object field named after a project component carries that component (RewardPanel, ...).
             Type named = typeof(HangarUIManager).Assembly.GetType(name);
+            // A sprite object ("Sprite_Core", ...) carries its sprite.
+            if (name.StartsWith("Sprite_")) return Make(name, owner.transform, typeof(UISprite));
             if (depth < 0 || named == null || !typeof(MonoBehaviour).IsAssignableFrom(named) || named.IsAbstract) return Make(name, owner.transform);
             return ((Component)Part(owner, name, named, made, depth)).gameObject;
         }

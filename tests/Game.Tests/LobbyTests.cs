@@ -45,19 +45,24 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void UnlockingAMainPlaneChargesItsPriceAndSavesIt()
+    public void BrowsingToALockedPlaneAndPressingBuyUnlocksIt()
     {
         EnterLobby();
-        MainShipInfo ship = Player.Inventory.FindMainShipByDataId(1101);
-        Player.CurrentMainShip = ship;
-        int price = Player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.MainBuy, ship.Id);
-        Player.Core = price + 5;
-        HangarUIManager.Get.SendMessage("ReveMainPlane", true);   // the buy confirmation
+        HangarUIManager.Get.OnHangarChange();
+        RunUntil(() => false, 1f);
+        MainShipInfo first = Player.CurrentMainShip;
+        Click("Button_Next");
+        RunUntil(() => false, 2f);
+        MainShipInfo ship = Player.CurrentMainShip;
+        Assert.NotSame(first, ship);
+        Assert.True(ship.IsLocked);
+        Assert.Equal(BUY_TYPE.Core, ship.Detail.BuyType);
+        Player.Core = Player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.MainBuy, ship.Id) + 5;
+        Click("UpgradeAndBuyButton");
         Assert.False(ship.IsLocked);
-        Assert.Same(ship, Player.CurrentMainShip);
         Assert.Equal("5", GameObject.FindWithTag("UI_CommonBottomMenu").GetComponent<CommonBottomMenu>().CoreLabel.text);
         Assert.Equal(5, SavedCore());
-        Assert.False(Player.Inventory.FindMainShipByDataId(1101).IsLocked);
+        Assert.False(Player.Inventory.FindMainShip(ship.Idx).IsLocked);
     }
 
     [Fact]
