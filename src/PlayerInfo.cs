@@ -1310,7 +1310,7 @@ public class PlayerInfo
 	public int InviteCount { get; set; }
 
 	public List<ActiveStatusData> FriendStatusList { get; set; }
-	public List<MsgData> MsgList { get; set; }
+	public List<MsgData> MsgList { get; set; } = new List<MsgData>();
 
 	public int Rank { get; set; }
 

@@ -252,4 +252,17 @@ public class LobbyTests : GameTest
         Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
         Assert.Equal(2, SetupDataInfo.Get.ModeLevel);
     }
+
+    [Fact]
+    public void LeavingTheGameFromSettingsGoesThroughTheServerBackToLogin()
+    {
+        Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
+        EnterLobby();
+        Click("SetupPanel/Drop_Button");
+        Assert.Equal(QGameDataMgr.Get.FindMessageString(eMessage.MSG_GameQuit), GameObject.Find("MBMessageBox/Message").GetComponent<UILabel>().text);
+        CommonMessageBox.Get.Receive(true);
+        Assert.True(RunUntilReal(() => GameObject.Find("MBMessageBox/Message").GetComponent<UILabel>().text == QGameDataMgr.Get.FindMessageString(eMessage.MSG_GameQuitSucess), 30));
+        CommonMessageBox.Get.Receive(true);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "LoginScene", 5f));
+    }
 }
