@@ -199,10 +199,14 @@ public static partial class Scenes
         }
         ((RewardPopMgr)made[typeof(RewardPopMgr)]).ClassUpgradeItemPrefab = card;
         // The main plane's three upgrade rows (weapon, bomb, ability), each with its upgrade button.
-        foreach (PartsUpgradePanel panel in lobby.GetComponentsInChildren<PartsUpgradePanel>(true))
-            for (int i = 0; i < 3; i++)
+        // The sub plane's single upgrade row likewise.
+        var grids = new List<(GameObject, int)>();
+        foreach (PartsUpgradePanel panel in lobby.GetComponentsInChildren<PartsUpgradePanel>(true)) grids.Add((panel.Grid_PartsUpgrade, 3));
+        foreach (SubPartsUpgradePanel panel in lobby.GetComponentsInChildren<SubPartsUpgradePanel>(true)) grids.Add((panel.Grid_PartsUpgrade, 1));
+        foreach (var (rowGrid, rows) in grids)
+            for (int i = 0; i < rows; i++)
             {
-                var row = Make("UpgradePartsItem" + i, panel.Grid_PartsUpgrade.transform, typeof(ListItem_Upgrade)).GetComponent<ListItem_Upgrade>();
+                var row = Make("UpgradePartsItem" + i, rowGrid.transform, typeof(ListItem_Upgrade)).GetComponent<ListItem_Upgrade>();
                 Wire(row, made, 0);
                 row.UpgradeButtonTM = Make("UpgradeButton", row.transform, typeof(UIButton), typeof(UISprite), typeof(UIButtonMessage)).transform;
                 var message = row.UpgradeButtonTM.GetComponent<UIButtonMessage>();

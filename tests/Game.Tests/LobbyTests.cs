@@ -121,6 +121,22 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void TheSubPlaneUpgradeButtonRaisesItsLevelForCore()
+    {
+        EnterLobby();
+        Player.CurrentSub = Player.Inventory.SubShipList.First(s => !s.IsLocked);
+        int level = Player.CurrentSub.LevelId;
+        Player.Core = 100000;
+        HangarUIManager.Get.OnHangarChange();
+        HangarUIManager.Get._ViewType = HangarUIManager.UI_PLANETYPE.SUBPLANE;
+        RunUntil(() => false, 1f);
+        Click("UpgradeAndBuyButton");
+        Click("SubUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem0/UpgradeButton");
+        Assert.Equal(level + 1, Player.CurrentSub.LevelId);
+        Assert.True(Player.Core < 100000);
+    }
+
+    [Fact]
     public void AClassUpgradeNeedsThePlaneAtMaxLevel()
     {
         EnterLobby();
