@@ -45,6 +45,17 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void TheFirstVisitPlaysTheIntroAndSkippingItMarksItSeen()
+    {
+        EnterLobby();
+        Assert.False(Player.isCompDemonstrationTut_New);
+        var intro = InScene<PianTouMgr>();
+        Assert.True(intro.bg.activeSelf);
+        intro.SendMessage("Btn_Jump");
+        Assert.True(Player.isCompDemonstrationTut_New);
+    }
+
+    [Fact]
     public void BrowsingToALockedPlaneAndPressingBuyUnlocksIt()
     {
         EnterLobby();
