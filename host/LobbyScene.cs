@@ -230,10 +230,11 @@ public static partial class Scenes
         // The bottom bar (currency labels, option panel), unless the store side has built it.
         if (GameObject.FindWithTag("UI_CommonBottomMenu") == null)
         {
+            // The star slots start before the bar, which fills them on its start.
+            var slot = Make("StarItemSlot", lobby, typeof(CommonBottomStarSlot)).GetComponent<CommonBottomStarSlot>();
             GameObject bar = Make("CommonBottomMenuPrefab", lobby);
             bar.tag = "UI_CommonBottomMenu";
-            // The star slots start before the bar, which fills them on its start.
-            var slot = Make("StarItemSlot", bar.transform, typeof(CommonBottomStarSlot)).GetComponent<CommonBottomStarSlot>();
+            slot.transform.parent = bar.transform;
             slot.RootGrid = Make("RootGrid", slot.transform);
             for (int i = 1; i <= 5; i++) Make("StarSlot" + i, slot.RootGrid.transform);
             var menuBar = bar.AddComponent<CommonBottomMenu>();
