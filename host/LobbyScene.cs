@@ -129,6 +129,23 @@ public static partial class Scenes
         favor.ItemPref_MainPlane = Make("ItemPref_FavorPlane", prefabs.transform, typeof(FavorItemInfo), typeof(UIButtonMessage));
         Wire(favor.ItemPref_MainPlane.GetComponent<FavorItemInfo>(), made, 0);
         favor.ItemPref_MainPlane.GetComponent<FavorItemInfo>().FavorSprite.AddComponent<UISprite>();
+        // The parts manager: a scrolled list of part cards (one per part the plane takes), two slots, install button.
+        foreach (PanelPartsManage parts in lobby.GetComponentsInChildren<PanelPartsManage>(true))
+        {
+            GameObject scroll = Make("PartsScroll", parts.transform.parent, typeof(UIDraggablePanel));
+            parts.transform.parent = scroll.transform;
+            foreach (GameObject button in new[] { parts.btnInstall, parts.btnCombination }) Make("Label", button.transform, typeof(UILabel));
+            foreach (GameObject slot in new[] { parts.installedLeftParts, parts.installedRightParts })
+            {
+                Make("Slot", slot.transform, typeof(UISlicedSprite));
+                slot.AddComponent<UIButtonMessage>();
+            }
+            GameObject item = Make("PartsListItem", prefabs.transform, typeof(PartsListItem), typeof(UIButtonMessage), typeof(UIDragPanelContents));
+            Wire(item.GetComponent<PartsListItem>(), made, 0);
+            Make("Count", item.transform, typeof(UILabel));
+            Make("Parts", item.transform, typeof(UISprite));
+            parts.partsListItem = item;
+        }
         foreach (Panel_Shadow shadow in lobby.GetComponentsInChildren<Panel_Shadow>(true))
             foreach (GameObject go in shadow.m_Shadow) go.AddComponent<UISprite>();
         // The plane's ATK, bomb and ability bars.
@@ -254,6 +271,8 @@ public static partial class Scenes
         { "Button_ShengJiManJi", new[] { typeof(Event_ShengJiManJi) } }, { "m_objSystemMassage", new[] { typeof(CommonMessageBox) } },
         { "HomeSliderPanel", new[] { typeof(HomeSliderPanel), typeof(BoxCollider) } },
         { "SelectModeLevelPanel", new[] { typeof(SelectModeLevel) } },
+        { "PartsManagePanel", new[] { typeof(PanelPartsManage) } }, { "panelPartsManager", new[] { typeof(PanelPartsManage) } },
+        { "currentMainShip", new[] { typeof(UISprite) } }, { "panelPartsList", new[] { typeof(UIPanel) } },
         { "HellModeGrid", new[] { typeof(UIGrid), typeof(UICenterOnChild) } },
         { "CheckBoxHell", new[] { typeof(UICheckbox), typeof(UIButtonScale) } }, { "CheckBoxNormal", new[] { typeof(UICheckbox), typeof(UIButtonScale) } },
         { "CheckBoxEasy", new[] { typeof(UICheckbox), typeof(UIButtonScale) } },
@@ -297,6 +316,7 @@ public static partial class Scenes
         {
             if (made.TryGetValue(parts[0], out Component known)) return known.gameObject;
             GameObject holder = Make(name, owner.transform, parts);
+            if (Project(parts[0])) made[parts[0]] = holder.GetComponent(parts[0]);
             foreach (Type p in parts)
                 if (Project(p)) Wire(holder.GetComponent(p), made, depth - 1);
             return holder;
@@ -307,6 +327,7 @@ public static partial class Scenes
             Type named = typeof(HangarUIManager).Assembly.GetType(name);
             // A sprite object ("Sprite_Core", ...) carries its sprite.
             if (name.StartsWith("Sprite_")) return Make(name, owner.transform, typeof(UISprite));
+            if (name.EndsWith("Label")) return Make(name, owner.transform, typeof(UILabel));   // a label object ("gradeLabel", ...)
             if (depth < 0 || named == null || !typeof(MonoBehaviour).IsAssignableFrom(named) || named.IsAbstract) return Make(name, owner.transform);
             return ((Component)Part(owner, name, named, made, depth)).gameObject;
         }

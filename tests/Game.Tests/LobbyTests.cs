@@ -292,4 +292,18 @@ public class LobbyTests : GameTest
         CommonMessageBox.Get.Receive(true);
         Assert.True(RunUntil(() => Application.loadedLevelName == "LoginScene", 5f));
     }
+
+    [Fact]
+    public void EquippingAPartGoesThroughTheServerIntoTheFirstSlot()
+    {
+        Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
+        EnterLobby();
+        var part = (QDataPartsAbility)QGameDataMgr.Get.CompatiablePartsList(Player.CurrentMainShip.Detail.BaseGroup)[0];
+        Player.Inventory.AddParts(part.PartsID);   // a part the player has looted
+        HangarUIManager.Get.SendMessage("EventPartsEquip");
+        Click(part.PartsID.ToString());
+        var manager = InScene<PanelPartsManage>();
+        manager.onTouchedBtnInstall();
+        Assert.True(RunUntilReal(() => Player.CurrentMainShip.ContainParts(part.PartsID), 30));
+    }
 }
