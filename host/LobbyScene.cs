@@ -146,6 +146,14 @@ public static partial class Scenes
             Make("Parts", item.transform, typeof(UISprite));
             parts.partsListItem = item;
         }
+        foreach (AlphaTween blend in lobby.GetComponentsInChildren<AlphaTween>(true))
+            if (blend.GetComponent<UIWidget>() == null) blend.gameObject.AddComponent<UISprite>();
+        // The hunting levels' grid scrolls inside its own panel.
+        foreach (SelectModeLevel select in lobby.GetComponentsInChildren<SelectModeLevel>(true))
+        {
+            GameObject scroll = Make("HellScroll", select.transform, typeof(UIPanel), typeof(UIDraggablePanel));
+            select.HellModeGrid.transform.parent = scroll.transform;
+        }
         foreach (Panel_Shadow shadow in lobby.GetComponentsInChildren<Panel_Shadow>(true))
             foreach (GameObject go in shadow.m_Shadow) go.AddComponent<UISprite>();
         // The plane's ATK, bomb and ability bars.
