@@ -253,6 +253,12 @@ public class LobbyTests : GameTest
         int target = ship.Detail.StepUpPlane[0];
         parts.OnShengJiManJi();
         ListItem_PlaneClassUpgrade card = parts.GetComponentsInChildren<ListItem_PlaneClassUpgrade>().First(c => c._Id == target);
+        Player.Crystal = 0;   // without the Crystal price nothing changes
+        card.OnClassUpgrade_Core(null);
+        CommonMessageBox.Get.Receive(true);
+        Assert.Same(ship, Player.CurrentMainShip);
+        Assert.Equal(0, Player.Crystal);
+        Player.Crystal = 10000000;
         card.OnClassUpgrade_Core(null);
         CommonMessageBox.Get.Receive(true);
         Assert.Equal(target, Player.CurrentMainShip.Id);
