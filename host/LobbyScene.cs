@@ -1,10 +1,350 @@
 // The host's RenewalLobbyScene: the objects the lobby code finds by name or tag, with the scene's own components.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
 {
     static void BuildLobby()
     {
+        Transform lobby = Make("LobbyPanel", null).transform;
+        // Prefabs: templates kept under an inactive root.
+        GameObject prefabs = Make("Prefabs", null);
+        prefabs.SetActive(false);
+        GameObject common = Make("CommonPanel", lobby);
+        common.tag = "CommonPanel";
+        MessageBox(common.transform);
+        Make("UILoadingView", lobby, typeof(UILoadingView));
+
+        // The top menu: tabs under ControlGrid, checked as radio buttons, reporting to TopMenuEvent.OnActivate.
+        GameObject top = Make("CommonTopMenuPrefab", lobby, typeof(TopMenuEvent));
+        top.tag = "TopMenuPanel";
+        var menu = top.GetComponent<TopMenuEvent>();
+        Transform grid = Make("ControlGrid", top.transform).transform;
+        menu.RadioRoot = grid.gameObject;
+        var tabs = new[] {
+            ("00_Ranking", TopMenuEvent.TopMenuPanelType.Panel_Ranking), ("01_Hanger", TopMenuEvent.TopMenuPanelType.Panel_Hanger),
+            ("02_Store", TopMenuEvent.TopMenuPanelType.Panel_Store), ("03_Community", TopMenuEvent.TopMenuPanelType.Panel_Community),
+            ("04_Formation", TopMenuEvent.TopMenuPanelType.Panel_Formation), ("StoryModeButton", TopMenuEvent.TopMenuPanelType.Panel_StoryMode),
+            ("HurntingModeButton", TopMenuEvent.TopMenuPanelType.Panel_HurntingMode) };
+        foreach (var (name, type) in tabs)
+        {
+            GameObject tab = Make(name, grid, typeof(UICheckbox), typeof(TopMenuTab));
+            tab.GetComponent<TopMenuTab>().panelType = type;
+            var box = tab.GetComponent<UICheckbox>();
+            box.startsChecked = false;
+            box.radioButtonRoot = grid;
+            box.eventReceiver = top;
+        }
+
+        // The scene's own managers, each on the object its finders name.
+        var made = new Dictionary<Type, Component>();
+        Component Own(string name, Type type, Transform parent = null)
+        {
+            Component c = Make(name, parent ?? lobby, type).GetComponent(type);
+            made[type] = c;
+            return c;
+        }
+        Own("UseNetworkHelper", typeof(QUseNetworkHelper));
+        Own("WaitNetworkMgr", typeof(WaitNetworkMgr));
+        Own("RewardPopMgr", typeof(RewardPopMgr));
+        Own("PanelStoryRoot", typeof(storyintroctrl));
+        Own("QDataStoryRewardItem_DataMgr", typeof(QDataStoryRewardItem), Make("DataRoot", null).transform);
+        // The story rewards: one (empty) entry per stage.
+        var rewards = (QDataStoryRewardItem)made[typeof(QDataStoryRewardItem)];
+        rewards.m_StoryRewardItem = new StoryRewardItem[31];
+        for (int i = 0; i < 31; i++)
+        {
+            rewards.m_StoryRewardItem[i] = Make("StoryReward" + i, rewards.transform, typeof(StoryRewardItem)).GetComponent<StoryRewardItem>();
+            rewards.m_StoryRewardItem[i].Stroy_ID = i;
+        }
+        Own("SelectModeLevelPanel", typeof(SelectModeLevel));
+        Own("Button_StartAndHangar", typeof(EventStartAndReady));
+        Own("HangarUIManager", typeof(HangarUIManager));
+        Own("HurntingModeCtrl", typeof(HurntingModeCtrl));
+        Own("ChangeSubPlaneBoxMgr", typeof(ChangeSubPlaneBoxMgr));
+        var favor = (FavorPanel)Own("FavorPanel", typeof(FavorPanel));
+        favor.OrderItemTexture = new GameObject[3];   // the sortie queue's three slots
+        favor.OrderLockList = new GameObject[3];
+        var setup = (SetupPanel)Own("SetupPanel", typeof(SetupPanel));
+        setup.m_chkSound = Make("Sound_Effect_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
+        setup.m_chkBGM = Make("Sound_Bgm_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
+        setup.m_chkSound.eventReceiver = setup.m_chkBGM.eventReceiver = setup.gameObject;
+        foreach (string name in new[] { "Button_Close", "Drop_Button", "Logout_Button" })
+        {
+            var button = Make(name, setup.transform, typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
+            button.target = setup.gameObject;
+            button.functionName = "OnEventClick";
+        }
+        made[typeof(TopMenuEvent)] = menu;
+        made[typeof(CommonMessageBox)] = common.GetComponentInChildren<CommonMessageBox>();
+        made[typeof(UILoadingView)] = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
+        GameObject.Find("UILoadingView").AddComponent<BoxCollider>();
+        ((UILoadingView)made[typeof(UILoadingView)]).LoadingSprite = new UISprite[3];   // main, ad, tip banners
+        // The plane view draws the current ship's add-shot from the pool's preloader.
+        Make("ObjectPool", lobby, typeof(SpawnPool));
+        Make("preloader", lobby, typeof(Preloader));
+        // The story map: 31 stage nodes, each with its info and its follow marker.
+        Transform story = made[typeof(storyintroctrl)].transform;
+        var follows = new List<follow>();
+        for (int i = 1; i <= 31; i++)
+        {
+            GameObject node = Make("story" + i.ToString("00"), story, typeof(StoryCGInfoNode));
+            follows.Add(Make("Cube_1", node.transform, typeof(follow), typeof(LineRenderer)).GetComponent<follow>());
+            if (i > 1) follows[i - 2].m_DstObj = node;
+        }
+        follows[30].m_bIsEndStage = true;
+
+        foreach (Component c in new List<Component>(made.Values)) Wire(c, made, 2);
+        foreach (follow f in follows) { Wire(f, made, 0); f.m_CB.gameObject.AddComponent<BoxCollider>(); Make("Background", f.m_CB.transform); }
+        // What the wired parts look up on their own objects.
+        foreach (SyncBG bg in lobby.GetComponentsInChildren<SyncBG>(true)) bg.m_dragablePanelObjHandler.AddComponent<UIDraggablePanel>();
+        foreach (Event_BuyAndUpgrade b in lobby.GetComponentsInChildren<Event_BuyAndUpgrade>(true)) { b.gameObject.AddComponent<UIButton>(); b.gameObject.AddComponent<UISprite>(); }
+        // The story reward preview's three item slots.
+        foreach (Show_StroyRWMgr preview in lobby.GetComponentsInChildren<Show_StroyRWMgr>(true))
+        {
+            preview.OBJ_Item = new GameObject[3];
+            preview.Spr_Icon = new UISprite[3];
+            preview.Name = new UILabel[3];
+            preview.Count = new UILabel[3];
+            Wire(preview, made, 0);
+        }
+        // The wingman box: one card per sub plane the player has.
+        foreach (ChangeSubPlaneBoxMgr box in lobby.GetComponentsInChildren<ChangeSubPlaneBoxMgr>(true))
+        {
+            box.Content.AddComponent<UIDraggablePanel>();
+            box.Arr_UIGridMySelf = new ChangeSubPlaneBoxInfoMgr[Global.PlayerInfo.Inventory.SubShipList.Count];
+            for (int i = 0; i < box.Arr_UIGridMySelf.Length; i++)
+            {
+                box.Arr_UIGridMySelf[i] = Make("SubCard" + i, box.OBJ_UIGrid.transform, typeof(ChangeSubPlaneBoxInfoMgr)).GetComponent<ChangeSubPlaneBoxInfoMgr>();
+                Wire(box.Arr_UIGridMySelf[i], made, 0);
+                box.Arr_UIGridMySelf[i].SubPlane.AddComponent<UISprite>();
+            }
+        }
+        foreach (GameObject slot in favor.OrderItemTexture) slot.AddComponent<UISprite>();
+        // The sortie queue's plane list: a grid in a panel, one clickable card per unlocked plane.
+        favor.gameObject.AddComponent<UIPanel>();
+        favor.RootGrid.AddComponent<UIGrid>();
+        favor.ItemPref_MainPlane = Make("ItemPref_FavorPlane", prefabs.transform, typeof(FavorItemInfo), typeof(UIButtonMessage));
+        Wire(favor.ItemPref_MainPlane.GetComponent<FavorItemInfo>(), made, 0);
+        favor.ItemPref_MainPlane.GetComponent<FavorItemInfo>().FavorSprite.AddComponent<UISprite>();
+        // The parts manager: a scrolled list of part cards (one per part the plane takes), two slots, install button.
+        foreach (PanelPartsManage parts in lobby.GetComponentsInChildren<PanelPartsManage>(true))
+        {
+            GameObject scroll = Make("PartsScroll", parts.transform.parent, typeof(UIDraggablePanel));
+            parts.transform.parent = scroll.transform;
+            foreach (GameObject button in new[] { parts.btnInstall, parts.btnCombination }) Make("Label", button.transform, typeof(UILabel));
+            foreach (GameObject slot in new[] { parts.installedLeftParts, parts.installedRightParts })
+            {
+                Make("Slot", slot.transform, typeof(UISlicedSprite));
+                slot.AddComponent<UIButtonMessage>();
+            }
+            GameObject item = Make("PartsListItem", prefabs.transform, typeof(PartsListItem), typeof(UIButtonMessage), typeof(UIDragPanelContents));
+            Wire(item.GetComponent<PartsListItem>(), made, 0);
+            Make("Count", item.transform, typeof(UILabel));
+            Make("Parts", item.transform, typeof(UISprite));
+            parts.partsListItem = item;
+        }
+        foreach (AlphaTween blend in lobby.GetComponentsInChildren<AlphaTween>(true))
+            if (blend.GetComponent<UIWidget>() == null) blend.gameObject.AddComponent<UISprite>();
+        // The hunting levels' grid scrolls inside its own panel.
+        foreach (SelectModeLevel select in lobby.GetComponentsInChildren<SelectModeLevel>(true))
+        {
+            GameObject scroll = Make("HellScroll", select.transform, typeof(UIPanel), typeof(UIDraggablePanel));
+            select.HellModeGrid.transform.parent = scroll.transform;
+        }
+        foreach (Panel_Shadow shadow in lobby.GetComponentsInChildren<Panel_Shadow>(true))
+            foreach (GameObject go in shadow.m_Shadow) go.AddComponent<UISprite>();
+        // The plane's ATK, bomb and ability bars.
+        foreach (MainBuyAndLevelPanel panel in lobby.GetComponentsInChildren<MainBuyAndLevelPanel>(true))
+            foreach (GameObject bar in new[] { panel.gameobj_ATK, panel.gameobj_Bomb, panel.gameobj_Ability })
+                Make("Background", Make("Progress Bar", bar.transform, typeof(UISlider)).transform);
+        // The hangar's buy/upgrade button reports to the hangar.
+        var hangar = (HangarUIManager)made[typeof(HangarUIManager)];
+        var buy = hangar.UpgradeAndBuyButton.gameObject.AddComponent<UIButtonMessage>();
+        buy.target = hangar.gameObject;
+        buy.functionName = "EventUpgradeAndBuy";
+        // Next/previous plane arrows, told apart by name.
+        foreach (var (arrow, name) in new[] { (hangar.BtnNext, "Button_Next"), (hangar.BtnPrev, "Button_Prev") })
+        {
+            arrow.name = name;
+            var message = arrow.AddComponent<UIButtonMessage>();
+            message.target = hangar.gameObject;
+            message.functionName = "OnEventChange";
+        }
+        foreach (EventStartAndReady b in lobby.GetComponentsInChildren<EventStartAndReady>(true))
+            foreach (Type t in new[] { typeof(UIButton), typeof(UISprite), typeof(UIButtonSound) }) b.gameObject.AddComponent(t);
+        foreach (HurntingModeCtrl h in lobby.GetComponentsInChildren<HurntingModeCtrl>(true))
+        {
+            // The three boss levels' hint, description and particle.
+            h.m_Level_HintDescrib = new List<GameObject>();
+            h.m_Level_Describs = new List<UILabel>();
+            h.m_Level_Particle = new List<GameObject>();
+            for (int i = 0; i < 3; i++)
+            {
+                h.m_Level_HintDescrib.Add(Make("Hint" + i, h.transform));
+                h.m_Level_Describs.Add(Make("Describ" + i, h.transform, typeof(UILabel)).GetComponent<UILabel>());
+                h.m_Level_Particle.Add(Make("Particle" + i, h.transform));
+            }
+        }
+        // The plane lists: a grid centred on one item, inside a panel, filled from an item template.
+        GameObject Item(string name, Type type)
+        {
+            GameObject item = Make(name, prefabs.transform, type);
+            Wire(item.GetComponent(type), made, 0);
+            ((PlaneItemUI)item.GetComponent(type)).FavorSprite.AddComponent<UISprite>();
+            return item;
+        }
+        foreach (PlaneItemGrid g in lobby.GetComponentsInChildren<PlaneItemGrid>(true))
+        {
+            // The clipped panel holds the list, which slides inside it to centre the selected plane.
+            g.DraggablePanel.gameObject.AddComponent<UIPanel>();
+            g.DraggablePanel.transform.parent = g.transform.parent;
+            g.transform.parent = g.DraggablePanel.transform;
+            foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) g.RootGrid.AddComponent(t);
+            g.ItemPref_MainPlane = Item("ItemPref_MainPlane", typeof(PlaneItemUI));
+        }
+        foreach (SubPlaneItemGrid g in lobby.GetComponentsInChildren<SubPlaneItemGrid>(true))
+        {
+            g.gameObject.AddComponent<UIPanel>();
+            g.DraggablePanel.gameObject.AddComponent<UIPanel>();
+            g.RootGrid.transform.parent = g.DraggablePanel.transform;
+            foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) g.RootGrid.AddComponent(t);
+            g.ItemPref_SubPlane = Item("ItemPref_SubPlane", typeof(PlaneItemUI));
+        }
+        // The plane card shown by the class upgrade panels and the reward pop-up.
+        GameObject card = Make("ClassUpgradeItemPrefab", prefabs.transform, typeof(ListItem_PlaneClassUpgrade));
+        Wire(card.GetComponent<ListItem_PlaneClassUpgrade>(), made, 0);
+        card.GetComponent<ListItem_PlaneClassUpgrade>().ClassUpgradeButton_Core.AddComponent<UIButton>();
+        foreach (ClassUpgradePanel panel in lobby.GetComponentsInChildren<ClassUpgradePanel>(true))
+        {
+            panel.ClassUpgradeItemPrefab = card;
+            foreach (GameObject arrow in new[] { panel.SingleArrow, panel.DoubleArrow }) Make("Sprite_Icon", arrow.transform, typeof(UISprite));
+        }
+        ((RewardPopMgr)made[typeof(RewardPopMgr)]).ClassUpgradeItemPrefab = card;
+        // The main plane's three upgrade rows (weapon, bomb, ability), each with its upgrade button.
+        // The sub plane's single upgrade row likewise.
+        var grids = new List<(GameObject, int)>();
+        foreach (PartsUpgradePanel panel in lobby.GetComponentsInChildren<PartsUpgradePanel>(true)) grids.Add((panel.Grid_PartsUpgrade, 3));
+        foreach (SubPartsUpgradePanel panel in lobby.GetComponentsInChildren<SubPartsUpgradePanel>(true)) grids.Add((panel.Grid_PartsUpgrade, 1));
+        foreach (var (rowGrid, rows) in grids)
+            for (int i = 0; i < rows; i++)
+            {
+                var row = Make("UpgradePartsItem" + i, rowGrid.transform, typeof(ListItem_Upgrade)).GetComponent<ListItem_Upgrade>();
+                Wire(row, made, 0);
+                row.UpgradeButtonTM = Make("UpgradeButton", row.transform, typeof(UIButton), typeof(UISprite), typeof(UIButtonMessage)).transform;
+                var message = row.UpgradeButtonTM.GetComponent<UIButtonMessage>();
+                message.target = row.gameObject;
+                message.functionName = "UpgradeClick";
+            }
+        foreach (PianTouMgr p in lobby.GetComponentsInChildren<PianTouMgr>(true)) p.Spr_Step.gameObject.AddComponent<TweenAlpha>();
+        foreach (Plane3D view in lobby.GetComponentsInChildren<Plane3D>(true))
+        {
+            // No ship models: each plane type's prefab slot is empty, so the view shows no model.
+            view.MainPlaneList = new List<GameObject>(new GameObject[64]);
+            view.SubPlanesList = new List<GameObject>(new GameObject[64]);
+            foreach (GameObject go in new[] { view.MainPlaneObject, view.SubPlaneObject_L, view.SubPlaneObject_R, view.MainPlane_Stand,
+                view.SubPlane_Stand_L, view.SubPlane_Stand_R, view.MainCamera.gameObject }) go.AddComponent<Animation>();
+        }
+
         BuildLobbyStore();
+        // The store side's managers the lobby tabs call, unless the store side has built them.
+        foreach (Type t in new[] { typeof(PayPackageUIManager) })
+            if (UnityEngine.Object.FindObjectOfType(t) == null) Wire(Own(t.Name, t), made, 1);
+        // The bottom bar (currency labels, option panel), unless the store side has built it.
+        if (GameObject.FindWithTag("UI_CommonBottomMenu") == null)
+        {
+            // The star slots start before the bar, which fills them on its start.
+            var slot = Make("StarItemSlot", lobby, typeof(CommonBottomStarSlot)).GetComponent<CommonBottomStarSlot>();
+            GameObject bar = Make("CommonBottomMenuPrefab", lobby);
+            bar.tag = "UI_CommonBottomMenu";
+            slot.transform.parent = bar.transform;
+            slot.RootGrid = Make("RootGrid", slot.transform);
+            for (int i = 1; i <= 5; i++) Make("StarSlot" + i, slot.RootGrid.transform);
+            var menuBar = bar.AddComponent<CommonBottomMenu>();
+            menuBar.StarItemSlot = slot;
+            menuBar.StarText = Make("StarText", bar.transform, typeof(UILabel), typeof(CommonBottomStarText)).GetComponent<CommonBottomStarText>();
+            menuBar.OptionPanel = setup.gameObject;
+            Wire(menuBar, made, 1);
+        }
+    }
+
+    // Object fields whose holder the code reads components from, by field name.
+    static readonly Dictionary<string, Type[]> s_fieldParts = new Dictionary<string, Type[]>
+    {
+        { "UpgradePanel", new[] { typeof(PartsUpgradePanel), typeof(ClassUpgradePanel) } },
+        { "SubUpgradePanel", new[] { typeof(SubPartsUpgradePanel), typeof(ClassUpgradePanel) } },
+        { "MainGrid", new[] { typeof(PlaneItemGrid) } }, { "SubGrid", new[] { typeof(SubPlaneItemGrid) } },
+        { "Button_ShengJiManJi", new[] { typeof(Event_ShengJiManJi) } }, { "m_objSystemMassage", new[] { typeof(CommonMessageBox) } },
+        { "HomeSliderPanel", new[] { typeof(HomeSliderPanel), typeof(BoxCollider) } },
+        { "SelectModeLevelPanel", new[] { typeof(SelectModeLevel) } },
+        { "PartsManagePanel", new[] { typeof(PanelPartsManage) } }, { "panelPartsManager", new[] { typeof(PanelPartsManage) } },
+        { "currentMainShip", new[] { typeof(UISprite) } }, { "panelPartsList", new[] { typeof(UIPanel) } },
+        { "HellModeGrid", new[] { typeof(UIGrid), typeof(UICenterOnChild) } },
+        { "CheckBoxHell", new[] { typeof(UICheckbox), typeof(UIButtonScale) } }, { "CheckBoxNormal", new[] { typeof(UICheckbox), typeof(UIButtonScale) } },
+        { "CheckBoxEasy", new[] { typeof(UICheckbox), typeof(UIButtonScale) } },
+    };
+
+    // Arrays the component fills itself in Awake (the story map's nodes).
+    static readonly HashSet<string> s_selfFilled = new HashSet<string> { "m_StoryObjNode", "m_StoryCGInfoNode", "m_followCtrl" };
+
+    static readonly HashSet<string> s_leafTypes = new HashSet<string>(("UICamera UIEventListener UIButton UIButtonMessage UIButtonScale UIButtonSound " +
+        "UIImageButton UICheckbox UISlider UIInput UIGrid UIDraggablePanel UIDragPanelContents SpringPanel UICenterOnChild TweenPosition TweenScale " +
+        "TweenRotation TweenAlpha UIWidget UILabel UISprite UISlicedSprite UIFilledSprite UITexture UIAtlas UIPanel tk2dSpriteCollectionData " +
+        "tk2dSprite tk2dTextMesh iTween SpawnPool TypewriterEffect").Split(' '));
+
+    /// <summary>
+    /// Sets the inspector fields a component leaves empty: a child object named after the field, carrying the field's
+    /// component; the scene's own managers are shared, other project components are wired in turn down to the given depth.
+    /// </summary>
+    static void Wire(Component c, Dictionary<Type, Component> made, int depth)
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            Type t = f.FieldType;
+            if (f.GetValue(c) != null && !t.IsArray || s_selfFilled.Contains(f.Name)) continue;
+            else if (t.IsArray && f.GetValue(c) == null) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+            else if (t.IsArray)
+            {
+                var items = (Array)f.GetValue(c);
+                for (int i = 0; i < items.Length; i++)
+                    if (items.GetValue(i) == null) items.SetValue(Part(c, f.Name + i, t.GetElementType(), made, depth), i);
+            }
+            else f.SetValue(c, Part(c, f.Name, t, made, depth));
+        }
+    }
+
+    static bool Project(Type t) { return typeof(MonoBehaviour).IsAssignableFrom(t) && !s_leafTypes.Contains(t.Name); }
+
+    // Below depth 0 only plain objects and widgets are made; project components stop the descent.
+    static object Part(Component owner, string name, Type t, Dictionary<Type, Component> made, int depth)
+    {
+        if (t == typeof(GameObject) && depth >= 0 && s_fieldParts.TryGetValue(name, out Type[] parts))
+        {
+            if (made.TryGetValue(parts[0], out Component known)) return known.gameObject;
+            GameObject holder = Make(name, owner.transform, parts);
+            if (Project(parts[0])) made[parts[0]] = holder.GetComponent(parts[0]);
+            foreach (Type p in parts)
+                if (Project(p)) Wire(holder.GetComponent(p), made, depth - 1);
+            return holder;
+        }
+        if (t == typeof(GameObject))
+        {
+            // An object field named after a project component carries that component (RewardPanel, ...).
+            Type named = typeof(HangarUIManager).Assembly.GetType(name);
+            // A sprite object ("Sprite_Core", ...) carries its sprite.
+            if (name.StartsWith("Sprite_")) return Make(name, owner.transform, typeof(UISprite));
+            if (name.EndsWith("Label")) return Make(name, owner.transform, typeof(UILabel));   // a label object ("gradeLabel", ...)
+            if (depth < 0 || named == null || !typeof(MonoBehaviour).IsAssignableFrom(named) || named.IsAbstract) return Make(name, owner.transform);
+            return ((Component)Part(owner, name, named, made, depth)).gameObject;
+        }
+        if (t == typeof(Transform)) return Make(name, owner.transform).transform;
+        if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract || t == typeof(MonoBehaviour) || t == typeof(Component)) return null;
+        if (made.TryGetValue(t, out Component shared)) return shared;
+        if (depth < 0 && Project(t)) return null;
+        Component part = Make(name, owner.transform, t).GetComponent(t);
+        if (Project(t)) Wire(part, made, depth - 1);
+        return part;
     }
 }
