@@ -48,7 +48,7 @@ public static partial class Scenes
         }
         Own("UseNetworkHelper", typeof(QUseNetworkHelper));
         Own("WaitNetworkMgr", typeof(WaitNetworkMgr));
-        Own("RewardPopMgr", typeof(RewardPopMgr));
+        made[typeof(RewardPopMgr)] = BuildRewardPop();
         Own("PanelStoryRoot", typeof(storyintroctrl));
         Own("QDataStoryRewardItem_DataMgr", typeof(QDataStoryRewardItem), Make("DataRoot", null).transform);
         // The story rewards: one (empty) entry per stage.

@@ -165,7 +165,7 @@ public static partial class Scenes
     }
 
     // The reward popup: a plane panel and a prop panel of five item slots; two placeholder atlases.
-    static void BuildRewardPop()
+    static RewardPopMgr BuildRewardPop()
     {
         GameObject go = Make("RewardPopMgr", null);
         go.SetActive(false);
@@ -192,6 +192,7 @@ public static partial class Scenes
         pop.CS_Prop_RewardPop_ItemPostionMgr = slots;
         pop.AllChild.SetActive(false);
         go.SetActive(true);
+        return pop;
     }
 
     // VIP: the panel with its three tiers, opened by the VIP button.
