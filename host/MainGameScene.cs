@@ -71,6 +71,8 @@ public static partial class Scenes
         airBomb.HasCount = Make("HasCount", airBomb.transform, typeof(UILabel)).GetComponent<UILabel>();
         airBomb.m_pDaZhaoDisableImg = Make("DisableImg", airBomb.transform);
         airBomb.Panel_Buy = Make("Panel_Buy", airBomb.transform);
+        BuildMainGameEnemies();
+        BuildMainGameResult();
     }
 
     // A player plane prefab: the plane's own components as PlayerControlMgr, PlayerDirection and InputController find them.

@@ -64,7 +64,7 @@ public static class Program
     /// <summary>A click as the UI kit delivers it: OnClick to the object's scripts.</summary>
     public static void Click(GameObject target)
     {
-        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        UICamera.Notify(target, "OnClick", null);
     }
 
     static void Tree(string path)
