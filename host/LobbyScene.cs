@@ -173,6 +173,23 @@ public static partial class Scenes
             message.target = hangar.gameObject;
             message.functionName = "OnEventChange";
         }
+        // The home page's plane card: its setting button opens the plane box for the selected sortie slot, a
+        // scrolled row of cards (each four levels below the box); the box's buttons equip, close, or jump to the hangar.
+        foreach (PanelHomeInfo home in lobby.GetComponentsInChildren<PanelHomeInfo>(true))
+        {
+            home.transform.parent = hangar.HomePage.transform;
+            Message(home.SettingButton.gameObject.AddComponent<UIButtonMessage>().gameObject, home.gameObject, "OnSeting");
+            ChangePlaneBoxMgr box = home.MainBoxMgr;
+            box.DraggablePanel.transform.parent = box.AllChild.transform;
+            box.UIGrid_Self.transform.parent = box.DraggablePanel.transform;
+            foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) box.UIGrid_Self.AddComponent(t);
+            UnityEngine.Object.Destroy(box.OBJ_ChangePlaneBoxInfo);
+            box.OBJ_ChangePlaneBoxInfo = Make("ChangePlaneBoxInfo", prefabs.transform, typeof(ChangePlaneBoxInfo));
+            Wire(box.OBJ_ChangePlaneBoxInfo.GetComponent<ChangePlaneBoxInfo>(), made, 0);
+            foreach (var (name, function) in new[] { ("Button_confirmOrUnLoad", "ClickButton"), ("Button_Close", "Close"), ("Button_GuanLiJiKu", "Jump_GuanLiJiKu") })
+                Message(Make(name, box.AllChild.transform, typeof(UIButtonMessage)), box.gameObject, function);
+            box.AllChild.SetActive(false);
+        }
         foreach (EventStartAndReady b in lobby.GetComponentsInChildren<EventStartAndReady>(true))
             foreach (Type t in new[] { typeof(UIButton), typeof(UISprite), typeof(UIButtonSound) }) b.gameObject.AddComponent(t);
         foreach (HurntingModeCtrl h in lobby.GetComponentsInChildren<HurntingModeCtrl>(true))

@@ -23,6 +23,14 @@ public class LobbyTests : GameTest
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Step(); }
 
+    // From the home page: the plane card's setting button opens the plane box, whose jump button opens the hangar's plane view.
+    void ToHangar()
+    {
+        Click("HomePage/m_PanelHomeInfo/SettingButton");
+        Click("MainBoxMgr/AllChild/Button_GuanLiJiKu");
+        RunUntil(() => false, 1f);
+    }
+
     // The profile as the next start reads it back.
     int SavedCore() { Player.Core = -1; Player.SyncLocalData(); return Player.Core; }
 
@@ -56,14 +64,11 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void BrowsingToALockedPlaneAndPressingBuyUnlocksIt()
+    public void TheHangarOpensOnALockedPlaneAndPressingBuyUnlocksIt()
     {
         EnterLobby();
-        HangarUIManager.Get.OnHangarChange();
-        RunUntil(() => false, 1f);
         MainShipInfo first = Player.CurrentMainShip;
-        Click("Button_Next");
-        RunUntil(() => false, 2f);
+        ToHangar();
         MainShipInfo ship = Player.CurrentMainShip;
         Assert.NotSame(first, ship);
         Assert.True(ship.IsLocked);
@@ -95,7 +100,8 @@ public class LobbyTests : GameTest
         MainShipInfo ship = Player.CurrentMainShip;
         int weapon = ship.Weapon.Id;
         Player.Core = 100000;
-        HangarUIManager.Get.OnHangarChange();
+        ToHangar();
+        Click("Button_Next");   // from the plane on sale back to the player's own
         RunUntil(() => false, 1f);
         Click("UpgradeAndBuyButton");
         Click("UpgradePartsItem0/UpgradeButton");
@@ -240,7 +246,8 @@ public class LobbyTests : GameTest
     {
         EnterLobby();
         Player.Core = Player.Crystal = 10000000;
-        HangarUIManager.Get.OnHangarChange();
+        ToHangar();
+        Click("Button_Next");
         RunUntil(() => false, 1f);
         Click("UpgradeAndBuyButton");
         var parts = InScene<PartsUpgradePanel>();
