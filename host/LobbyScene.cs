@@ -190,6 +190,33 @@ public static partial class Scenes
                 Message(Make(name, box.AllChild.transform, typeof(UIButtonMessage)), box.gameObject, function);
             box.AllChild.SetActive(false);
         }
+        // The 7-day login reward, hidden until the home page shows it: one entry per day with its "received" overlay
+        // (Core on the days the preview shows money, store items on its package days), the receive button and the
+        // verify pop-up with its close button.
+        foreach (RewardPanel reward in lobby.GetComponentsInChildren<RewardPanel>(true))
+        {
+            var days = new (RewardItemInfo.REWARD_TYPE, int, int[])[] { (RewardItemInfo.REWARD_TYPE.RewardCore, 2000, null),
+                (RewardItemInfo.REWARD_TYPE.RewardItemOne, 3, new[] { 107 }), (RewardItemInfo.REWARD_TYPE.RewardCore, 2500, null),
+                (RewardItemInfo.REWARD_TYPE.RewardCore, 3000, null), (RewardItemInfo.REWARD_TYPE.RewardItemRandom, 1, new[] { 105, 106, 108 }),
+                (RewardItemInfo.REWARD_TYPE.RewardCore, 4000, null), (RewardItemInfo.REWARD_TYPE.RewardItemRandom, 3, new[] { 105, 106, 108 }) };
+            reward.ItemArray = new GameObject[days.Length];
+            for (int i = 0; i < days.Length; i++)
+            {
+                var info = Make("Day" + (i + 1), reward.transform, typeof(RewardItemInfo)).GetComponent<RewardItemInfo>();
+                (info.Reward_Type, info.item_count, info.RandomItemIndex) = days[i];
+                info.item_index = info.RandomItemIndex == null ? 0 : info.RandomItemIndex[0];
+                Make("ReceivePanel", info.transform);
+                reward.ItemArray[i] = info.gameObject;
+            }
+            UnityEngine.Object.Destroy(reward.ButtonReceive.gameObject);
+            reward.ButtonReceive = reward.ReceiveButton.AddComponent<BoxCollider>();
+            Message(reward.ReceiveButton.AddComponent<UIButtonMessage>().gameObject, reward.gameObject, "OnReceiveClick");
+            var verify = reward.VerifyPanel.AddComponent<RewardVerify>();
+            verify.atlaslist = new UIAtlas[3];   // lobby, common and plane icons
+            Wire(verify, made, 0);
+            Message(Make("Button_Close", verify.transform, typeof(UIButtonMessage)), reward.gameObject, "OnCloseRewardPanel");
+            reward.gameObject.SetActive(false);
+        }
         foreach (EventStartAndReady b in lobby.GetComponentsInChildren<EventStartAndReady>(true))
             foreach (Type t in new[] { typeof(UIButton), typeof(UISprite), typeof(UIButtonSound) }) b.gameObject.AddComponent(t);
         foreach (HurntingModeCtrl h in lobby.GetComponentsInChildren<HurntingModeCtrl>(true))

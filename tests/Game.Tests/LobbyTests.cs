@@ -9,10 +9,11 @@ public class LobbyTests : GameTest
 {
     PlayerInfo Player { get { return Global.PlayerInfo; } }
 
-    void EnterLobby()
+    void EnterLobby(Action profile = null)
     {
         Assert.NotNull(QGameDataMgr.Get);
         QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
+        profile?.Invoke();
         Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.Panel_None;
         Global.FavorDataMng.GetData();   // the sortie queue as this test's profile holds it
         Engine.LoadScene("RenewalLobbyScene");
@@ -318,5 +319,21 @@ public class LobbyTests : GameTest
         var manager = InScene<PanelPartsManage>();
         manager.onTouchedBtnInstall();
         Assert.True(RunUntilReal(() => Player.CurrentMainShip.ContainParts(part.PartsID), 30));
+    }
+
+    [Fact]
+    public void TheFirstDaysLoginRewardGivesItsCoreAndRecordsTheDay()
+    {
+        EnterLobby(() => Player.isCompTiroTutorial = Player.isCompUpgradeTutorial = true);
+        var reward = InScene<RewardPanel>();
+        Assert.True(reward.gameObject.activeSelf);
+        int core = Player.Core;
+        Click("RewardPanel/ReceiveButton");
+        Assert.Equal(core + 2000, Player.Core);
+        Assert.True(reward.VerifyPanel.activeSelf);
+        Assert.Equal(core + 2000, SavedCore());
+        Assert.Equal(1, Player.SuccessiveLoginDays);
+        Click("VerifyPanel/Button_Close");
+        Assert.False(reward.VerifyPanel.activeSelf);
     }
 }
