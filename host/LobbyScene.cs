@@ -190,6 +190,13 @@ public static partial class Scenes
                 Message(Make(name, box.AllChild.transform, typeof(UIButtonMessage)), box.gameObject, function);
             box.AllChild.SetActive(false);
         }
+        // The home page's wingman card: a first click slides it in, a second opens the wingman box, whose jump
+        // button opens the hangar's sub plane view.
+        var homeSub = Make("HomeSubView", hangar.HomePage.transform, typeof(HomeSubView), typeof(UIButtonMessage));
+        Wire(homeSub.GetComponent<HomeSubView>(), made, 0);
+        Message(homeSub, homeSub, "OnBtnClick");
+        var subBox = (ChangeSubPlaneBoxMgr)made[typeof(ChangeSubPlaneBoxMgr)];
+        Message(Make("Button_GuanLiJiKu", subBox.AllChild.transform, typeof(UIButtonMessage)), subBox.gameObject, "Jump_GuanLiJiKu");
         // The 7-day login reward, hidden until the home page shows it: one entry per day with its "received" overlay
         // (Core on the days the preview shows money, store items on its package days), the receive button and the
         // verify pop-up with its close button.

@@ -145,8 +145,9 @@ public class LobbyTests : GameTest
         Player.CurrentSub = Player.Inventory.SubShipList.First(s => !s.IsLocked);
         int level = Player.CurrentSub.LevelId;
         Player.Core = 100000;
-        HangarUIManager.Get.OnHangarChange();
-        HangarUIManager.Get._ViewType = HangarUIManager.UI_PLANETYPE.SUBPLANE;
+        Click("HomePage/HomeSubView");   // the wingman card slides in; a second click opens the wingman box
+        Click("HomePage/HomeSubView");
+        Click("ChangeSubPlaneBoxMgr/AllChild/Button_GuanLiJiKu");
         RunUntil(() => false, 1f);
         Click("UpgradeAndBuyButton");
         Click("SubUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem0/UpgradeButton");
