@@ -33,7 +33,7 @@ public class ProfileTests : GameTest
     }
 
     [Fact]
-    public void SettingsKeepTheirValuesFromOneRunToTheNext()
+    public void SettingsAndFavouritesKeepTheirValuesFromOneRunToTheNext()
     {
         SetupDataInfo.Get.SetSpeed(1.5f);
         SetupDataInfo.Get.SaveInfo();
@@ -41,5 +41,11 @@ public class ProfileTests : GameTest
         var next = new SetupDataInfo();
         next.LoadInfo();
         Assert.Equal(1.5f, next.GetSpeed());
+
+        var favourites = new FavorDataMng();
+        Assert.Equal(0, favourites.SetFavor(4));
+        favourites.SaveData();
+        PlayerPrefs.Reload();
+        Assert.Equal(4, new FavorDataMng().GetDataArr()[0]);
     }
 }
