@@ -1,9 +1,104 @@
 // The host's MainGameScene, its end of game: continue and revive, game over and result, pause.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
 {
     static void BuildMainGameResult()
     {
+        Transform hud = GameObject.Find("UIRoot/MainUICamera/Stretch/HUD").transform;
+
+        // The stage info the finish reads the stage from (HUDStageInfoHandler).
+        Widgets(Make("StageInfoPanel", hud, typeof(HUDStageInfoHandler)).GetComponent<HUDStageInfoHandler>());
+
+        // The result: ResultPanelHandler with the looted parts list, and beside it (shown and hidden on its own)
+        // the new game-over popup.
+        ResultPanelHandler result = Make("IngameResultPanel", hud, typeof(ResultPanelHandler)).GetComponent<ResultPanelHandler>();
+        InGameOverResultHandler over = Make("InGameOverResult", hud, typeof(InGameOverResultHandler)).GetComponent<InGameOverResultHandler>();
+        result.m_InGameOverResultHandler = over;
+        over.m_ResultPanelHandler = result;
+        Widgets(over);
+        over.m_MaxStartTime = new List<float>();
+        for (int i = 0; i < 32; i++) over.m_MaxStartTime.Add(120f);   // seconds for three stars (scene data; blank art)
+        Button("Button_OK", over.transform, over.gameObject, "OnGameResultClick");
+        Transform partsView = Make("PartsView", result.transform, typeof(UIDraggablePanel)).transform;
+        Make("GetPartsPanel", partsView, typeof(GetPartsPanelHandler));
+        result.GetPartsPanel = partsView.Find("GetPartsPanel").gameObject;
+        GetPartsPanelHandler parts = result.GetPartsPanel.GetComponent<GetPartsPanelHandler>();
+        parts.m_objPanel = Make("m_objPanel", parts.transform, typeof(UIPanel));
+        parts.m_objGrid = Make("m_objGrid", parts.m_objPanel.transform, typeof(UIGrid));
+        parts.m_objItem = Make("PartsItem", ((Preloader)UnityEngine.Object.FindObjectOfType(typeof(Preloader))).playerBullet.transform.parent, typeof(UIDragPanelContents));
+        foreach (string name in new[] { "PartsCount", "PartsGrade", "PartsInstallType", "PartsName" }) Make(name, parts.m_objItem.transform, typeof(UILabel));
+        Make("PartsIcon", parts.m_objItem.transform, typeof(UISlicedSprite));
+        Widgets(result);
+
+        // The older continue dialog (found as ContinuePanel; no plane picker, so a death goes on to the new one).
+        ContinueGameDialog legacy = Make("ContinuePanel", hud, typeof(UIPanel), typeof(ContinueGameDialog)).GetComponent<ContinueGameDialog>();
+        legacy.targetPanel = legacy.GetComponent<UIPanel>();
+        legacy.resultPanel = result.gameObject;
+        Widgets(legacy);
+
+        // The new continue dialog: next plane from the sortie queue, or the revive choice (paid through the SDK) and give-up.
+        NewContinueGameDialog dialog = Make("NewContinuePanel", hud, typeof(NewContinueGameDialog)).GetComponent<NewContinueGameDialog>();
+        dialog.resultPanel = result.gameObject;
+        dialog.AllNewChild = Make("AllNewChild", dialog.transform);
+        dialog.ChoicePlane_L = ChoicePlaneObject("ChoicePlane_L", dialog.AllNewChild.transform, ChoicePlane.EM_LeftOrRight.Left);
+        dialog.ChoicePlane_R = ChoicePlaneObject("ChoicePlane_R", dialog.AllNewChild.transform, ChoicePlane.EM_LeftOrRight.Right);
+        Button("Button_ReliveL", dialog.ChoicePlane_L.transform, dialog.gameObject, "ContinueTurningPoint_L");
+        Button("Button_ReliveR", dialog.ChoicePlane_R.transform, dialog.gameObject, "ContinueTurningPoint_R");
+        Button("Button_GiveUp", dialog.AllNewChild.transform, dialog.gameObject, "OnRequestResult");
+        dialog.AllNewChild.SetActive(false);
+        dialog.FavorItemList = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            FavorGameItem item = Make("FavorItem" + i, dialog.transform, typeof(FavorGameItem)).GetComponent<FavorGameItem>();
+            Widgets(item);
+            dialog.FavorItemList[i] = item.gameObject;
+        }
+
+        // Pause: the HUD's pause button opens the dialog (continue, give up, hangar, settings).
+        PauseDialog pause = Make("PauseDialog", hud, typeof(PauseDialog)).GetComponent<PauseDialog>();
+        pause.gameObject.tag = "PausePanel";
+        Widgets(pause);
+        pause.LeftCheckBox.name = "CheckboxL";
+        pause.RightCheckBox.name = "CheckboxR";
+        pause.LeftCheckBox.eventReceiver = pause.RightCheckBox.eventReceiver = pause.gameObject;
+        Button("Button_Continue", pause.transform, pause.gameObject, "OnContinueClick");
+        Button("Button_GiveUp", pause.transform, pause.gameObject, "OnRankClick");
+        Button("Button_Hangar", pause.transform, pause.gameObject, "OnHangarClick");
+        PauseEventHandler pauseButton = Make("PauseButton", hud, typeof(PauseEventHandler)).GetComponent<PauseEventHandler>();
+        pauseButton.pauseDialog = pause;
+        pauseButton.PauseBG = Make("PauseBG", hud);
+    }
+
+    // A revive choice: the plane's sprite, its power and price labels.
+    static GameObject ChoicePlaneObject(string name, Transform parent, ChoicePlane.EM_LeftOrRight side)
+    {
+        ChoicePlane choice = Make(name, parent, typeof(ChoicePlane)).GetComponent<ChoicePlane>();
+        choice._LeftOrRight = side;
+        Widgets(choice);
+        return choice.gameObject;
+    }
+
+    // A button that sends its click to the target's handler.
+    static void Button(string name, Transform parent, GameObject target, string function)
+    {
+        UIButtonMessage message = Make(name, parent, typeof(UIButton), typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = function;
+    }
+
+    // The component's unset inspector widgets and objects, each a child named after its field.
+    static void Widgets(Component owner)
+    {
+        foreach (var field in owner.GetType().GetFields())
+        {
+            Type type = field.FieldType;
+            if (field.GetValue(owner) != null || type == typeof(Transform)
+                || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) continue;
+            GameObject child = Make(field.Name, owner.transform);
+            field.SetValue(owner, type == typeof(GameObject) ? (object)child : child.AddComponent(type));
+        }
     }
 }

@@ -359,8 +359,9 @@ public class PlayerDirection : MonoBehaviour
 				object_name = "Rider_10_R2";
 				break;
 			}
-			// A plane type outside Ghost1 to Ghost4 leaves object_name null before the lookup.
-			GhostObj = this.gameObject.transform.FindChild( object_name ).gameObject;
+			// A plane type outside Ghost1 to Ghost4 has no ghost mesh to fade.
+			Transform ghostMesh = (object_name != null) ? this.gameObject.transform.FindChild( object_name ) : null;
+			GhostObj = (ghostMesh != null) ? ghostMesh.gameObject : null;
 			if( GhostObj == null )
 			{
 				Debug.LogError("Not find GhostMesh");

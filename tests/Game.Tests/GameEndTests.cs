@@ -1,0 +1,150 @@
+// In game, part 3: a plane's death, the next plane or the revive choice, the finish and result, the pause.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameEndTests : GameTest
+{
+    PlayerInfo Player { get { return Global.PlayerInfo; } }
+
+    const string Hud = "UIRoot/MainUICamera/Stretch/HUD/";
+
+    static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Step(); }
+
+    // The offline login, then story stage 1 as the lobby's warp start sends it.
+    GameObject StartGame(System.Action setUp = null)
+    {
+        Assert.NotNull(QGameDataMgr.Get);
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
+        Global.FavorDataMng.GetData();
+        if (setUp != null) setUp();
+        Player.nCurrentSelectStoryStageID = 1;
+        Player.OnUpdateHurtRatio(Player.CurrentMainShip.Idx);
+        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
+            main = Player.MainShipIdx, sub = Player.SubShipIdx });
+        Engine.Run(2);
+        Assert.Equal("MainGameScene", Application.loadedLevelName);
+        Engine.RunFor(2f);
+        return GameObject.FindWithTag("Player");
+    }
+
+    // Enemy shots strong enough to destroy the plane, until it is down (a carried save shield takes the first).
+    static void ShootDown(GameObject plane)
+    {
+        DamageInfo hp = plane.GetComponent<DamageInfo>();
+        for (int i = 0; i < 5 && hp.CurrentHp > 0; i++)
+        {
+            GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+            shot.tag = "EnemyBullet";
+            shot.GetComponent<SphereCollider>().isTrigger = true;
+            shot.GetComponent<SphereCollider>().radius = 10f;
+            shot.transform.position = plane.transform.position + new Vector3(0f, 0f, 150f);
+            shot.GetComponent<MissileBullet>().dir = new Vector3(0f, 0f, -1f);
+            shot.GetComponent<MissileBullet>().m_speed = 300f;
+            shot.GetComponent<DamageInfo>().damage = 100000;
+            Engine.RunFor(3f);
+        }
+        Assert.True(hp.CurrentHp <= 0);
+    }
+
+    static GameObject ReviveChoice { get { return Object.FindObjectOfType<NewContinueGameDialog>().AllNewChild; } }
+
+    [Fact]
+    public void TheLastDeathGivenUpShowsTheResultWithTheFinishSavedThenReturnsToTheLobby()
+    {
+        // From the lobby's story start, as a player plays it.
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
+        Global.FavorDataMng.GetData();
+        Player.isCompDemonstrationTut = Player.isCompDemonstrationTut_New = Player.isCompUpgradeTutorial = true;
+        Engine.LoadScene("RenewalLobbyScene");
+        Engine.RunFor(1f);
+        UICamera.Notify(GameObject.Find("CommonTopMenuPrefab/ControlGrid/StoryModeButton"), "OnClick", null);
+        var story = Object.FindObjectOfType<storyintroctrl>();
+        story.OnStoryClick(GameObject.Find("story01/Cube_1"));
+        story.OnStoryMsgBoxPressed();
+        UICamera.Notify(Object.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
+        Engine.RunFor(2f);
+
+        int core = Player.Core;
+        Player.GameInfo.TakeCore = 50;
+        ShootDown(GameObject.FindWithTag("Player"));
+        Assert.True(RunUntil(() => ReviveChoice.activeSelf, 5f));
+        Assert.Null(GameObject.FindWithTag("Player"));
+
+        Click(Hud + "NewContinuePanel/AllNewChild/Button_GiveUp");
+        var result = Object.FindObjectOfType<ResultPanelHandler>().m_InGameOverResultHandler;
+        Assert.True(RunUntil(() => result.gameObject.activeSelf, 10f));
+        Assert.True(result.m_loseEffect.activeSelf);
+        Assert.Equal("50", result.m_GotGoldLbl.text);
+        Assert.Equal(core + 50, Player.Core);
+        Player.Core = -1;
+        Player.SyncLocalData();
+        Assert.Equal(core + 50, Player.Core);
+
+        Click(Hud + "InGameOverResult/Button_OK");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, Global.LobbyPanelType);
+    }
+
+    [Fact]
+    public void AWonStageShowsTheWinAndStoresItsStars()
+    {
+        StartGame(() => Player._IsCanGetTheReward = false);   // the story rewards are the lobby's (not built here)
+        PlayerBehavior.IncreaseBossDestroyCount(true);   // as the stage's last boss falls
+        var result = Object.FindObjectOfType<ResultPanelHandler>().m_InGameOverResultHandler;
+        Assert.True(RunUntil(() => result.gameObject.activeSelf, 10f));
+        Assert.True(result.m_winEffect.activeSelf);
+        Engine.RunFor(1f);
+        Assert.True(result.m_Start1Obj.activeSelf);
+        Player.m_StoryStage_AwardStarNum[0].StoryAwardStarNum_stage = 0;
+        Player.SyncLocalData();
+        Assert.Equal(3, Player.m_StoryStage_AwardStarNum[0].StoryAwardStarNum_stage);
+    }
+
+    [Fact]
+    public void ADeathWithPlanesLeftInTheSortieQueueContinuesWithTheNext()
+    {
+        MainShipInfo next = null;
+        GameObject plane = StartGame(() =>
+        {
+            next = Player.Inventory.MainShipList.First(s => s.Idx != Player.CurrentMainShip.Idx);
+            Global.FavorDataMng.SetFavor(0, Player.CurrentMainShip.Idx);
+            Global.FavorDataMng.SetFavor(1, next.Idx);
+        });
+
+        ShootDown(plane);
+        Assert.True(RunUntil(() => Player.GameInfo.CurrentMainShipIdx == next.Idx, 8f));
+        Engine.Run(2);
+        Assert.Equal(next.Detail.PlaneType, GameObject.FindWithTag("Player").GetComponent<PlayerBehavior>().planeType);
+        Assert.False(ReviveChoice.activeSelf);
+    }
+
+    [Fact]
+    public void AnUnpaidReviveKeepsTheGameOver()
+    {
+        ShootDown(StartGame());
+        Assert.True(RunUntil(() => ReviveChoice.activeSelf, 5f));
+
+        Click(Hud + "NewContinuePanel/AllNewChild/ChoicePlane_L/Button_ReliveL");
+        Engine.Run(3);
+        Assert.Null(GameObject.FindWithTag("Player"));
+        Assert.True(ReviveChoice.activeSelf);
+        Assert.False(Object.FindObjectOfType<ResultPanelHandler>().m_InGameOverResultHandler.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GivingUpFromThePauseReturnsToTheLobby()
+    {
+        StartGame();
+        Player.isCompDemonstrationTut = Player.isCompUpgradeTutorial = true;
+        Click(Hud + "PauseButton");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(GameObject.FindWithTag("PausePanel").activeSelf);
+
+        Click(Hud + "PauseDialog/Button_GiveUp");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, Global.LobbyPanelType);
+    }
+}
