@@ -70,6 +70,19 @@ public static partial class Scenes
         PauseEventHandler pauseButton = Make("PauseButton", hud, typeof(PauseEventHandler)).GetComponent<PauseEventHandler>();
         pauseButton.pauseDialog = pause;
         pauseButton.PauseBG = Make("PauseBG", hud);
+        ApplicationQuit quit = Make("ApplicationQuit", hud, typeof(ApplicationQuit)).GetComponent<ApplicationQuit>();
+        quit.m_SceneType = SceneType.eMainGameScene;
+        quit.pauseDialog = pause;
+
+        // The demonstration stage (group 32): three show planes from their spawn points, the bomb buttons moved
+        // aside until the fight, no continue.
+        ShowStageManager show = Make("ShowStageManager", null, typeof(ShowStageManager)).GetComponent<ShowStageManager>();
+        for (int i = 0; i < 3; i++) Make("ShowStageSpawnPos" + i, show.transform).transform.position = new Vector3((i - 1) * 200f, 0f, -300f);
+        show.mNormalBombRoot = GameObject.Find("UIRoot/MainUICamera/Stretch/HUD/Anchor -Bottom/AirBomb");
+        show.mPlayerBombRoot = show.mPlayerBombBtn = GameObject.Find("UIRoot/MainUICamera/Stretch/HUD/Anchor -Bottom/DaZhao");
+        show.mContinuePanel = dialog.gameObject;
+        show.mButtonPause = pauseButton.gameObject;
+        show.mMoveGuideEffect = Make("MoveGuideEffect", hud);
     }
 
     // A revive choice: the plane's sprite, its power and price labels.

@@ -52,6 +52,7 @@ public class GameEndTests : GameTest
     [Fact]
     public void TheLastDeathGivenUpShowsTheResultWithTheFinishSavedThenReturnsToTheLobby()
     {
+        Assert.NotNull(QGameDataMgr.Get);
         // From the lobby's story start, as a player plays it.
         QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
         Global.FavorDataMng.GetData();
@@ -134,14 +135,26 @@ public class GameEndTests : GameTest
     }
 
     [Fact]
-    public void GivingUpFromThePauseReturnsToTheLobby()
+    public void ThePauseSavesItsSettingsOnContinueAndGivingUpReturnsToTheLobby()
     {
         StartGame();
         Player.isCompDemonstrationTut = Player.isCompUpgradeTutorial = true;
+        Input.KeysDown.Add(KeyCode.Escape);   // the back key opens the pause like its button
+        Engine.Step();
+        Input.KeysDown.Clear();
+        Assert.Equal(0f, Time.timeScale);
+        GameObject pause = GameObject.FindWithTag("PausePanel");
+        pause.GetComponent<PauseDialog>().MoveSliderBar.sliderValue = 0.25f;
+        Click(Hud + "PauseDialog/Button_Continue");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(pause.activeSelf);
+        var saved = new SetupDataInfo();
+        saved.LoadInfo();
+        Assert.Equal(0.25f, saved.GetSpeedByPercent(), 3);
+
         Click(Hud + "PauseButton");
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(GameObject.FindWithTag("PausePanel").activeSelf);
-
+        Assert.True(pause.activeSelf);
         Click(Hud + "PauseDialog/Button_GiveUp");
         Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
         Assert.Equal(1f, Time.timeScale);
