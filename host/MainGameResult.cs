@@ -22,9 +22,8 @@ public static partial class Scenes
         over.m_MaxStartTime = new List<float>();
         for (int i = 0; i < 32; i++) over.m_MaxStartTime.Add(120f);   // seconds for three stars (scene data; blank art)
         Button("Button_OK", over.transform, over.gameObject, "OnGameResultClick");
-        Transform partsView = Make("PartsView", result.transform, typeof(UIDraggablePanel)).transform;
-        Make("GetPartsPanel", partsView, typeof(GetPartsPanelHandler));
-        result.GetPartsPanel = partsView.Find("GetPartsPanel").gameObject;
+        result.gameObject.AddComponent<UIDraggablePanel>();   // the parts list scrolls in it
+        result.GetPartsPanel = Make("GetPartsPanel", result.transform, typeof(GetPartsPanelHandler));
         GetPartsPanelHandler parts = result.GetPartsPanel.GetComponent<GetPartsPanelHandler>();
         parts.m_objPanel = Make("m_objPanel", parts.transform, typeof(UIPanel));
         parts.m_objGrid = Make("m_objGrid", parts.m_objPanel.transform, typeof(UIGrid));

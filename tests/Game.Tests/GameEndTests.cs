@@ -68,7 +68,10 @@ public class GameEndTests : GameTest
         Engine.RunFor(2f);
 
         int core = Player.Core;
+        PartsAbilityInfo part = Player.Inventory.FindParts(990101);
+        int parts = part == null ? 0 : part.Quantity;
         Player.GameInfo.TakeCore = 50;
+        Player.GameInfo.takePartsAbility(990101);   // a looted part
         ShootDown(GameObject.FindWithTag("Player"));
         Assert.True(RunUntil(() => ReviveChoice.activeSelf, 5f));
         Assert.Null(GameObject.FindWithTag("Player"));
@@ -82,6 +85,9 @@ public class GameEndTests : GameTest
         Player.Core = -1;
         Player.SyncLocalData();
         Assert.Equal(core + 50, Player.Core);
+        // The looted part goes into the inventory and its row into the list.
+        Assert.True(RunUntil(() => Player.Inventory.FindParts(990101) != null && Player.Inventory.FindParts(990101).Quantity == parts + 1, 2f));
+        Assert.NotNull(GameObject.Find(Hud + "IngameResultPanel/GetPartsPanel/m_objPanel/m_objGrid/990101"));
 
         Click(Hud + "InGameOverResult/Button_OK");
         Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
