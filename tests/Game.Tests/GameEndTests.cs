@@ -9,6 +9,15 @@ public class GameEndTests : GameTest
 
     const string Hud = "UIRoot/MainUICamera/Stretch/HUD/";
 
+    // A continue leaves the next plane's entry flags on the shared player, and the sortie queue stays in the
+    // shared queue; later tests start without them.
+    public override void Dispose()
+    {
+        Global.PlayerInfo.isContinueRebirth = Global.PlayerInfo.isContinueAppear = false;
+        for (int i = 0; i < 3; i++) Global.FavorDataMng.SetFavor(i, -1);
+        base.Dispose();
+    }
+
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Step(); }
 
     // The offline login, then story stage 1 as the lobby's warp start sends it.
