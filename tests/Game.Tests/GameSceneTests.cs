@@ -17,6 +17,8 @@ public class GameSceneTests : GameTest
             main = Global.PlayerInfo.MainShipIdx, sub = Global.PlayerInfo.SubShipIdx });
         Engine.Run(2);
         Assert.Equal("MainGameScene", Application.loadedLevelName);
+        // The table's enemy waves are kept out: these tests place their own enemies.
+        SpawnEnemyMgr.Get.enabled = false;
         return GameObject.FindWithTag("Player");
     }
 
@@ -246,6 +248,8 @@ public class GameSceneTests : GameTest
     {
         GameObject plane = StartGame();
         Engine.RunFor(1.5f);
+        // The warp start's beam keeps the plane safe while it lasts.
+        Assert.True(RunUntil(() => !BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.StreamMode), 10f));
         DamageInfo hp = plane.GetComponent<DamageInfo>();
         int full = hp.CurrentHp, saveShields = Global.PlayerInfo.GameInfo.SaveShieldChance;
         Assert.True(saveShields > 0);
