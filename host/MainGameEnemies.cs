@@ -41,6 +41,10 @@ public static partial class Scenes
         bossSpawner.BossWarning = Make("BossWarning", prefabs);
         bossSpawner.HellStageMotion = StageInfoPanel();
         for (int i = 0; i < 6; i++) bossSpawner.BossObjectList.Add(BossPrefab("Boss" + i, prefabs));
+        // BossType 6: the hunting mode's heavy gunner.
+        GameObject heavyGunner = BossPrefab("Boss6", prefabs);
+        heavyGunner.AddComponent<BossHeavyGunnerBehavior>();
+        bossSpawner.BossObjectList.Add(heavyGunner);
         GameObject bossShot = EnemyShot("BossBullet", prefabs, typeof(MissileBullet));
         bossShot.GetComponent<MissileBullet>().m_speed = 200f;
         preloader.m_SpreadShotSkill = Make("SpreadShotSkill", prefabs, typeof(BossSpreadShotSkill));

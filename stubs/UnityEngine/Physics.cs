@@ -9,14 +9,14 @@ namespace UnityEngine
 {
     public class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
+        [field: SerializeField] public bool isKinematic { get; set; }
+        [field: SerializeField] public bool useGravity { get; set; } = true;
     }
 
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
+        [field: SerializeField] public bool enabled { get; set; } = true;
+        [field: SerializeField] public bool isTrigger { get; set; }
 
         internal virtual Bounds WorldBounds { get { return new Bounds(transform.position, Vector3.zero); } }
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
@@ -50,8 +50,8 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
+        [field: SerializeField] public Vector3 center { get; set; }
+        [field: SerializeField] public float radius { get; set; } = 0.5f;
         internal float WorldRadius { get { Vector3 s = Abs(transform.lossyScale); return radius * Math.Max(s.x, Math.Max(s.y, s.z)); } }
         internal override Bounds WorldBounds
         {
@@ -61,17 +61,17 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
+        [field: SerializeField] public Vector3 center { get; set; }
+        [field: SerializeField] public Vector3 size { get; set; } = Vector3.one;
         internal override Bounds WorldBounds { get { return new Bounds(transform.TransformPoint(center), Abs(Scaled(size))); } }
     }
 
     public class CapsuleCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public int direction { get; set; } = 1;
+        [field: SerializeField] public Vector3 center { get; set; }
+        [field: SerializeField] public float radius { get; set; } = 0.5f;
+        [field: SerializeField] public float height { get; set; } = 2f;
+        [field: SerializeField] public int direction { get; set; } = 1;
         internal override Bounds WorldBounds
         {
             get

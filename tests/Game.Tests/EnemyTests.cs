@@ -12,8 +12,9 @@ public class EnemyTests : GameTest
         Assert.NotNull(QGameDataMgr.Get);
         QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
         Global.PlayerInfo.nCurrentSelectStoryStageID = 1;
+        SetupDataInfo.Get.ModeLevel = mode;
         Global.PlayerInfo.OnUpdateHurtRatio(Global.PlayerInfo.CurrentMainShip.Idx);
-        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = mode, warp = 1, warpstage = 1,
+        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
             main = Global.PlayerInfo.MainShipIdx, sub = Global.PlayerInfo.SubShipIdx });
         Engine.Run(2);
         Assert.Equal("MainGameScene", Application.loadedLevelName);
@@ -28,6 +29,16 @@ public class EnemyTests : GameTest
     static BossAttackBehavior Boss()
     {
         return Object.FindObjectsOfType<BossAttackBehavior>().FirstOrDefault(b => b.gameObject.activeInHierarchy);
+    }
+
+    // A player shot (tag Missile) strong enough to finish the given target, where it is.
+    static void FinishingShot(GameObject target)
+    {
+        GameObject shot = Scenes.Make("Shot", null, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo));
+        shot.tag = "Missile";
+        shot.GetComponent<SphereCollider>().isTrigger = true;
+        shot.GetComponent<DamageInfo>().damage = target.GetComponent<DamageInfo>().MaxHp;
+        shot.transform.position = target.transform.position;
     }
 
     [Fact]
@@ -89,14 +100,8 @@ public class EnemyTests : GameTest
         long score = Global.PlayerInfo.GameInfo.CurrentScore;
         int bonus = SpawnEnemyMgr.Get.SpawnstageLeveling.AddLevelingScore(boss.Score * 2);
 
-        // A player shot strong enough to finish it.
-        GameObject shot = Scenes.Make("Shot", null, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo));
-        shot.tag = "Missile";
-        shot.GetComponent<SphereCollider>().isTrigger = true;
-        shot.GetComponent<DamageInfo>().damage = boss.GetComponent<DamageInfo>().MaxHp;
-        shot.transform.position = boss.transform.position;
+        FinishingShot(boss.gameObject);
         Assert.True(RunUntil(() => !spawner.Appeared, 15f));
-        Object.Destroy(shot);
 
         Assert.True(Global.PlayerInfo.GameInfo.IsWinPass);
         Assert.Equal(bonus.ToString(), GameObject.Find("IngameStageBonus/BonusText").GetComponent<tk2dTextMesh>().text);
@@ -105,5 +110,75 @@ public class EnemyTests : GameTest
         // The waves go on from the next stage's rows.
         Assert.True(RunUntil(() => Enemies().Any(e => e.GetEnemySpawnID() > 3), 5f));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+    }
+
+    [Fact]
+    public void HuntingModeReadsTheHellTables()
+    {
+        StartGame(2);
+        Assert.Equal((int)MODE_LEVEL_TYPE.HELL, SetupDataInfo.Get.ModeLevel);
+
+        // The hunt opens with the heavy gunner of the hell boss table, at the difficulty's low skill level.
+        Assert.True(RunUntil(() => Boss() != null, 5f));
+        BossAttackBehavior boss = Boss();
+        int low = Global.PlayerInfo.GetDic_NewHunttingModeAbilityContent(Global.PlayerInfo.NewHunttingMode_Difficulty).BigBossSkillLowLv;
+        Assert.Equal(100600 + low, boss.BossAbility.BossID);
+        Assert.NotNull(boss.GetComponent<BossHeavyGunnerBehavior>());
+        Assert.Equal(QGameDataMgr.Get.FindBossAbilityData(100600 + low).HP, boss.GetComponent<DamageInfo>().MaxHp);
+        Assert.NotEqual(QGameDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eBossAbility).Count, QGameDataMgr.Get.GetDataTable(GAME_DATA_TYPE.eHellBossAbility).Count);
+
+        // Once it is down, the waves come from the hell appear table with the hell enemies' HP.
+        Assert.True(RunUntil(() => boss.IsBossWarState(), 10f));
+        FinishingShot(boss.gameObject);
+        Assert.True(RunUntil(() => Enemies().Length > 0, 20f));
+        QDataEnemyAppear row = QGameDataMgr.Get.FindEnemyAppearData(1, ENEMY_APPEAR_TABLE_TYPE.EnemyAppearHell);
+        EnemyBaseBehavior enemy = Enemies()[0];
+        Assert.Equal(row.Enemy[0], enemy.GetEnemyPrefabNum());
+        Assert.Equal(QGameDataMgr.Get.FindEnemyAbilityData(row.Enemy[0]).HP, enemy.GetComponent<DamageInfo>().MaxHp);
+        Assert.Equal(((QDataEnemyAbility)QGameDataMgr.Get.FindData(GAME_DATA_TYPE.eHellEnemyAbility, row.Enemy[0])).HP, enemy.GetComponent<DamageInfo>().MaxHp);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void StreamModeKeepsThePlaneSafeAndDestroysWhatItTouches()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1f);
+        DamageInfo hp = plane.GetComponent<DamageInfo>();
+        int full = hp.CurrentHp;
+
+        // The warp start's beam: the plane rides it untouchable until it fades.
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.StreamMode));
+        GameObject bullet = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+        bullet.tag = "EnemyBullet";
+        bullet.GetComponent<SphereCollider>().isTrigger = true;
+        bullet.GetComponent<DamageInfo>().damage = 50;
+        bullet.GetComponent<MissileBullet>().m_speed = 0f;
+        bullet.transform.position = plane.transform.position;
+        Engine.Run(3);
+        Assert.Equal(full, hp.CurrentHp);
+        Object.Destroy(bullet);
+
+        // The plane's own stream mode: enemy fire stops and the sweep destroys an enemy it meets, for the kill.
+        Assert.True(RunUntil(() => Enemies().Length > 0, 5f));
+        BackGroundControlMgr.Get.StartStreamMode(false);
+        Assert.True(Global.PlayerInfo.GameInfo.IsStreamMode);
+        Assert.False(Global.PlayerInfo.GameInfo.EnemyShotBullet);
+        EnemyBaseBehavior enemy = Enemies()[0];
+        int kills = Global.PlayerInfo.GameInfo.Kill;
+        // Held in the plane's way (its own course would take it elsewhere).
+        Assert.True(RunUntil(() =>
+        {
+            if (enemy == null || !enemy.gameObject.activeInHierarchy) return true;
+            enemy.transform.position = plane.transform.position + new Vector3(0f, 0f, 100f);
+            return false;
+        }, 1f));
+        Assert.Equal(kills + 1, Global.PlayerInfo.GameInfo.Kill);
+        Assert.Equal(full, hp.CurrentHp);
+
+        // It ends by itself once the ride is over.
+        BackGroundControlMgr.Get.streamGround.FadeOut();
+        Assert.True(RunUntil(() => !Global.PlayerInfo.GameInfo.IsStreamMode, 3f));
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 }
