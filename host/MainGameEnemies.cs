@@ -53,7 +53,7 @@ public static partial class Scenes
         // The background: the stage's scrolling planes and the stream-mode ground (the beam of the warp start and
         // the plane's stream mode), with the coin dropper it starts.
         BackGroundControlMgr bg = Make("BackGroundControlMgr", null, typeof(BackGroundControlMgr)).GetComponent<BackGroundControlMgr>();
-        bg.background = Make("Background", bg.transform, typeof(BackgroundControllerExtend)).GetComponent<BackgroundControllerExtend>();
+        bg.background = Make("Background", null, typeof(BackgroundControllerExtend)).GetComponent<BackgroundControllerExtend>();
         bg.background.targetMaterial = new Material(Shader.Find("Diffuse"));
         bg.background.textures = new Texture[] { new Texture2D(), new Texture2D() };
         bg.background.spriteSize = new Vector2(720f, 1280f);

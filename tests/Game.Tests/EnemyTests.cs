@@ -181,4 +181,20 @@ public class EnemyTests : GameTest
         Assert.True(RunUntil(() => !Global.PlayerInfo.GameInfo.IsStreamMode, 3f));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
+
+    [Fact]
+    public void TheBackgroundScrollsUnderTheWarpStartsBeam()
+    {
+        StartGame();
+        Engine.RunFor(1f);
+        BackGroundControlMgr bg = BackGroundControlMgr.Get;
+        Assert.True(bg.streamGround.gameObject.activeInHierarchy);
+        Transform first = bg.background.transform.GetChild(0);
+        float z = first.position.z;
+        Engine.Step();
+        Assert.True(first.position.z < z);
+        // The beam goes out by itself after its ride.
+        Assert.True(RunUntil(() => !bg.streamGround.gameObject.activeInHierarchy, 8f));
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
 }
