@@ -47,8 +47,20 @@ public static partial class Scenes
         bossSpawner.BossObjectList.Add(heavyGunner);
         GameObject bossShot = EnemyShot("BossBullet", prefabs, typeof(MissileBullet));
         bossShot.GetComponent<MissileBullet>().m_speed = 200f;
-        preloader.m_SpreadShotSkill = Make("SpreadShotSkill", prefabs, typeof(BossSpreadShotSkill));
-        preloader.m_SpreadShotSkill.GetComponent<BossSpreadShotSkill>().m_BulletObj = bossShot;
+        // The boss skills the table's AttackType names (BossSkillFire spawns preloader.m_<Name>Skill): each prefab
+        // carries its Boss<Name>Skill, whose bullet fields get the boss bullet and other fields a blank effect.
+        foreach (var field in typeof(Preloader).GetFields())
+        {
+            if (!field.Name.StartsWith("m_") || !field.Name.EndsWith("Skill")) continue;
+            Type skill = typeof(Preloader).Assembly.GetType("Boss" + field.Name.Substring(2));
+            GameObject prefab = skill == null ? Make(field.Name, prefabs) : Make(field.Name, prefabs, skill);
+            if (skill != null)
+                foreach (var f in skill.GetFields())
+                    if (f.FieldType == typeof(GameObject))
+                        f.SetValue(prefab.GetComponent(skill), f.Name.Contains("Bullet") ? bossShot : Make(f.Name, prefabs));
+            field.SetValue(preloader, prefab);
+        }
+        preloader.m_boss_movement = Make("BossMovement", prefabs, typeof(BossMovementHandler));
 
         // The background: the stage's scrolling planes and the stream-mode ground (the beam of the warp start and
         // the plane's stream mode), with the coin dropper it starts.
