@@ -102,11 +102,31 @@ public static partial class Scenes
         stage.LabelGrid = Make("LabelGrid", stage.LabelPanel.transform, typeof(UIGrid)).GetComponent<UIGrid>();
         stage.HellStageLabel = Make("HellStageLabel", stage.LabelGrid.transform, typeof(UILabel)).GetComponent<UILabel>();
         stage.HellStageLabel2 = Make("HellStageLabel2", stage.LabelGrid.transform, typeof(UILabel)).GetComponent<UILabel>();
+        // The boss HP gauge: the final boss's bar and the middle boss's, each with the parts BossHPGaugeBar looks up.
+        BossHPGaugeBar gauge = Make("BossHPGaugeBar", hud, typeof(BossHPGaugeBar)).GetComponent<BossHPGaugeBar>();
+        gauge.BossHPPanel = GaugePanel("BossHPPanel", gauge.transform);
+        gauge.MiddleBossHPPanel = GaugePanel("MiddleBossHPPanel", gauge.transform);
+        gauge.DecreaseSpriteObject = Make("DecreaseSprite", gauge.transform, typeof(UISlicedSprite));
+
         // The stage bonus a boss kill shows (and adds to the score).
         GameObject bonus = Make("IngameStageBonus", hud);
         Make("BonusText", bonus.transform, typeof(tk2dTextMesh));
         bonus.SetActive(false);
         return stage.gameObject;
+    }
+
+    static GameObject GaugePanel(string name, Transform parent)
+    {
+        GameObject panel = Make(name, parent);
+        foreach (string part in new[] { "BossHpGaugeSlider", "DamageSlider", "VirtualSlider" })
+        {
+            UISlider slider = Make(part, panel.transform, typeof(UISlider)).GetComponent<UISlider>();
+            slider.foreground = Make("Foreground", slider.transform, typeof(UISlicedSprite)).transform;
+        }
+        foreach (string sprite in new[] { "GaugeForeground", "GaugeBackground" }) Make(sprite, panel.transform, typeof(UISlicedSprite));
+        Make("VirtualForeground", panel.transform);
+        foreach (string label in new[] { "BossInfoLabel", "LineCountLabel" }) Make(label, panel.transform, typeof(UILabel));
+        return panel;
     }
 
     // The spawner's points on the 720 x 1280 field seen by the camera: enemies come in above the top edge

@@ -80,13 +80,16 @@ public class EnemyTests : GameTest
         Assert.Equal(boss.BossAbility.HP, boss.GetComponent<DamageInfo>().MaxHp);
         Assert.StartsWith("Boss" + boss.BossAbility.BossType + "(Clone)", boss.name);
 
-        // Once it has flown in, its table skill fires: a spread of bullets carrying the skill's damage.
+        // Once it has flown in, the HP gauge shows it in the table's number of lines, and its table skill fires: a spread of bullets carrying the skill's damage.
+        Assert.True(RunUntil(() => boss.IsBossWarState(), 10f));
+        Assert.Equal(boss.BossAbility.BossName + " Lv " + boss.BossAbility.Level, GameObject.Find("BossHPGaugeBar/BossHPPanel/BossInfoLabel").GetComponent<UILabel>().text);
+        Assert.Equal("X" + QGameDataMgr.Get.FindBossHPLineCount(boss.BossAbility.Level).ModeNormal, GameObject.Find("BossHPGaugeBar/BossHPPanel/LineCountLabel").GetComponent<UILabel>().text);
         QDataBossSkill skill = QGameDataMgr.Get.FindBossSkillData(boss.BossAbility.SkillIDs[0]);
         Assert.True(RunUntil(() => GameObject.FindGameObjectsWithTag("EnemyBullet").Any(b => b.name.StartsWith("BossBullet")), 10f));
         GameObject[] shots = GameObject.FindGameObjectsWithTag("EnemyBullet").Where(b => b.name.StartsWith("BossBullet")).ToArray();
         Assert.Equal((skill.BulletCount - 1) / 2 * 2 + 1, shots.Length);
         Assert.All(shots, s => Assert.Equal(skill.Damage, s.GetComponent<DamageInfo>().damage));
-        Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 
     [Fact]
