@@ -188,7 +188,8 @@ public static partial class Scenes
     static GameObject BossPrefab(string name, Transform prefabs)
     {
         GameObject boss = Make(name, prefabs, typeof(BoxCollider), typeof(Rigidbody), typeof(DamageInfo), typeof(RewardInfo),
-            typeof(EnemyBehavior), typeof(BossAttackBehavior), typeof(BossSkillManager), typeof(BossSkillFire));
+            typeof(EnemyBehavior), typeof(BossAttackBehavior), typeof(BossSkillManager), typeof(BossSkillFire), typeof(BossBGM));
+        boss.GetComponent<BossBGM>().m_audioClip = new AudioClip { name = "BossBgm" };
         boss.tag = "Enemy";
         boss.GetComponent<BoxCollider>().isTrigger = true;
         boss.GetComponent<BoxCollider>().size = new Vector3(200f, 100f, 150f);

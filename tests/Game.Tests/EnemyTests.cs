@@ -200,4 +200,27 @@ public class EnemyTests : GameTest
         Assert.True(RunUntil(() => !bg.streamGround.gameObject.activeInHierarchy, 8f));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
+
+    static bool Playing(string clip)
+    {
+        return Object.FindObjectsOfType<AudioSource>().Any(a => a.isPlaying && a.clip != null && a.clip.name == clip);
+    }
+
+    [Fact]
+    public void TheBossBringsItsMusicWhenTheSettingsAllowMusic()
+    {
+        StartGame();
+        SetupDataInfo.Get.SetBGM(false);
+        try
+        {
+            Assert.True(RunUntil(() => Boss() != null, 10f));
+            Engine.RunFor(2.5f);
+            Assert.False(Playing("BossBgm"));
+            // Turned back on in the settings, the music resumes with the boss track.
+            SetupDataInfo.Get.SetBGM(true);
+            Engine.Step();
+            Assert.True(Playing("BossBgm"));
+        }
+        finally { SetupDataInfo.Get.SetBGM(true); }
+    }
 }
