@@ -40,6 +40,7 @@ public static partial class Scenes
         bossSpawner.WarningPos = Make("WarningPos", bossSpawner.transform).transform;
         bossSpawner.BossWarning = Make("BossWarning", prefabs);
         bossSpawner.HellStageMotion = StageInfoPanel();
+        BossHud();
         for (int i = 0; i < 6; i++) bossSpawner.BossObjectList.Add(BossPrefab("Boss" + i, prefabs));
         // BossType 6: the hunting mode's heavy gunner.
         GameObject heavyGunner = BossPrefab("Boss6", prefabs);
@@ -102,6 +103,13 @@ public static partial class Scenes
         stage.LabelGrid = Make("LabelGrid", stage.LabelPanel.transform, typeof(UIGrid)).GetComponent<UIGrid>();
         stage.HellStageLabel = Make("HellStageLabel", stage.LabelGrid.transform, typeof(UILabel)).GetComponent<UILabel>();
         stage.HellStageLabel2 = Make("HellStageLabel2", stage.LabelGrid.transform, typeof(UILabel)).GetComponent<UILabel>();
+        return stage.gameObject;
+    }
+
+    // The HUD's boss parts: the HP gauge and the stage bonus.
+    static void BossHud()
+    {
+        Transform hud = GameObject.Find("MainUICamera").transform.FindChild("Stretch/HUD");
         // The boss HP gauge: the final boss's bar and the middle boss's, each with the parts BossHPGaugeBar looks up.
         BossHPGaugeBar gauge = Make("BossHPGaugeBar", hud, typeof(BossHPGaugeBar)).GetComponent<BossHPGaugeBar>();
         gauge.BossHPPanel = GaugePanel("BossHPPanel", gauge.transform);
@@ -112,7 +120,6 @@ public static partial class Scenes
         GameObject bonus = Make("IngameStageBonus", hud);
         Make("BonusText", bonus.transform, typeof(tk2dTextMesh));
         bonus.SetActive(false);
-        return stage.gameObject;
     }
 
     static GameObject GaugePanel(string name, Transform parent)
