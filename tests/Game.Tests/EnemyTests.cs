@@ -1,5 +1,5 @@
 // In game, part 2: enemy waves from the appear tables, bosses and their skills, stage progression, hunting mode,
-// stream mode.
+// stream mode, the background and the boss music.
 using System.Linq;
 using UnityEngine;
 using Xunit;
