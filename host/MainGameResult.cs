@@ -9,8 +9,8 @@ public static partial class Scenes
     {
         Transform hud = GameObject.Find("UIRoot/MainUICamera/Stretch/HUD").transform;
 
-        // The stage info the finish reads the stage from (HUDStageInfoHandler).
-        Widgets(Make("StageInfoPanel", hud, typeof(HUDStageInfoHandler)).GetComponent<HUDStageInfoHandler>());
+        // The stage info the finish reads the stage from (HUDStageInfoHandler), built with the enemy side's HUD.
+        Widgets(hud.FindChild("StageInfoPanel").GetComponent<HUDStageInfoHandler>());
 
         // The result: ResultPanelHandler with the looted parts list, and beside it (shown and hidden on its own)
         // the new game-over popup.

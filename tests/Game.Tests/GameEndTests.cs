@@ -74,6 +74,8 @@ public class GameEndTests : GameTest
         story.OnStoryMsgBoxPressed();
         UICamera.Notify(Object.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
         Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
+        // The table's waves are kept out, so the loot is only what the test gives.
+        SpawnEnemyMgr.Get.enabled = false;
         Engine.RunFor(2f);
 
         int core = Player.Core;
