@@ -10,8 +10,7 @@ public static partial class Scenes
     {
         Transform lobby = Make("LobbyPanel", null).transform;
         // Prefabs: templates kept under an inactive root.
-        GameObject prefabs = Make("Prefabs", null);
-        prefabs.SetActive(false);
+        Transform prefabs = Prefabs();
         GameObject common = Make("CommonPanel", lobby);
         common.tag = "CommonPanel";
         MessageBox(common.transform);
@@ -126,7 +125,7 @@ public static partial class Scenes
         // The sortie queue's plane list: a grid in a panel, one clickable card per unlocked plane.
         favor.gameObject.AddComponent<UIPanel>();
         favor.RootGrid.AddComponent<UIGrid>();
-        favor.ItemPref_MainPlane = Make("ItemPref_FavorPlane", prefabs.transform, typeof(FavorItemInfo), typeof(UIButtonMessage));
+        favor.ItemPref_MainPlane = Make("ItemPref_FavorPlane", prefabs, typeof(FavorItemInfo), typeof(UIButtonMessage));
         Wire(favor.ItemPref_MainPlane.GetComponent<FavorItemInfo>(), made, 0);
         favor.ItemPref_MainPlane.GetComponent<FavorItemInfo>().FavorSprite.AddComponent<UISprite>();
         // The parts manager: a scrolled list of part cards (one per part the plane takes), two slots, install button.
@@ -140,7 +139,7 @@ public static partial class Scenes
                 Make("Slot", slot.transform, typeof(UISlicedSprite));
                 slot.AddComponent<UIButtonMessage>();
             }
-            GameObject item = Make("PartsListItem", prefabs.transform, typeof(PartsListItem), typeof(UIButtonMessage), typeof(UIDragPanelContents));
+            GameObject item = Make("PartsListItem", prefabs, typeof(PartsListItem), typeof(UIButtonMessage), typeof(UIDragPanelContents));
             Wire(item.GetComponent<PartsListItem>(), made, 0);
             Make("Count", item.transform, typeof(UILabel));
             Make("Parts", item.transform, typeof(UISprite));
@@ -184,7 +183,7 @@ public static partial class Scenes
             box.UIGrid_Self.transform.parent = box.DraggablePanel.transform;
             foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) box.UIGrid_Self.AddComponent(t);
             UnityEngine.Object.Destroy(box.OBJ_ChangePlaneBoxInfo);
-            box.OBJ_ChangePlaneBoxInfo = Make("ChangePlaneBoxInfo", prefabs.transform, typeof(ChangePlaneBoxInfo));
+            box.OBJ_ChangePlaneBoxInfo = Make("ChangePlaneBoxInfo", prefabs, typeof(ChangePlaneBoxInfo));
             Wire(box.OBJ_ChangePlaneBoxInfo.GetComponent<ChangePlaneBoxInfo>(), made, 0);
             foreach (var (name, function) in new[] { ("Button_confirmOrUnLoad", "ClickButton"), ("Button_Close", "Close"), ("Button_GuanLiJiKu", "Jump_GuanLiJiKu") })
                 Message(Make(name, box.AllChild.transform, typeof(UIButtonMessage)), box.gameObject, function);
@@ -242,7 +241,7 @@ public static partial class Scenes
         // The plane lists: a grid centred on one item, inside a panel, filled from an item template.
         GameObject Item(string name, Type type)
         {
-            GameObject item = Make(name, prefabs.transform, type);
+            GameObject item = Make(name, prefabs, type);
             Wire(item.GetComponent(type), made, 0);
             ((PlaneItemUI)item.GetComponent(type)).FavorSprite.AddComponent<UISprite>();
             return item;
@@ -265,7 +264,7 @@ public static partial class Scenes
             g.ItemPref_SubPlane = Item("ItemPref_SubPlane", typeof(PlaneItemUI));
         }
         // The plane card shown by the class upgrade panels and the reward pop-up.
-        GameObject card = Make("ClassUpgradeItemPrefab", prefabs.transform, typeof(ListItem_PlaneClassUpgrade));
+        GameObject card = Make("ClassUpgradeItemPrefab", prefabs, typeof(ListItem_PlaneClassUpgrade));
         Wire(card.GetComponent<ListItem_PlaneClassUpgrade>(), made, 0);
         card.GetComponent<ListItem_PlaneClassUpgrade>().ClassUpgradeButton_Core.AddComponent<UIButton>();
         foreach (ClassUpgradePanel panel in lobby.GetComponentsInChildren<ClassUpgradePanel>(true))

@@ -285,9 +285,7 @@ public static partial class Scenes
     // The rewarded plane's card template, kept inactive under the "Prefabs" root.
     static GameObject PlaneItemPrefab()
     {
-        GameObject prefabs = GameObject.Find("Prefabs") ?? Make("Prefabs", null);
-        prefabs.SetActive(false);
-        ListItem_PlaneClassUpgrade item = Child<ListItem_PlaneClassUpgrade>("ListItem_PlaneClassUpgrade", prefabs.transform);
+        ListItem_PlaneClassUpgrade item = Child<ListItem_PlaneClassUpgrade>("ListItem_PlaneClassUpgrade", Prefabs());
         item.Label_PlaneName = Child<UILabel>("PlaneName", item.transform);
         item.Label_Core = Child<UILabel>("Core", item.transform);
         item.Label_SkillScript = Child<UILabel>("SkillScript", item.transform);
@@ -303,9 +301,7 @@ public static partial class Scenes
     // The revealed capsule's template, kept inactive under the "Prefabs" root.
     static GameObject GachaItemPrefab()
     {
-        GameObject prefabs = GameObject.Find("Prefabs") ?? Make("Prefabs", null);
-        prefabs.SetActive(false);
-        MoFang_GachaItem item = Child<MoFang_GachaItem>("MoFang_GachaItem", prefabs.transform);
+        MoFang_GachaItem item = Child<MoFang_GachaItem>("MoFang_GachaItem", Prefabs());
         item.ItemIcon_Sprite = Child<UISprite>("Icon", item.transform);
         item.LBL_Name = Child<UILabel>("Name", item.transform);
         item.LBL_Count = Child<UILabel>("Count", item.transform);

@@ -32,6 +32,18 @@ public static partial class Scenes
         if (s_builders.TryGetValue(name, out builder)) builder();
     }
 
+    static GameObject s_prefabs;
+    /// <summary>The loaded scene's inactive root for prefab templates, made once per scene.</summary>
+    public static Transform Prefabs()
+    {
+        if (s_prefabs == null)
+        {
+            s_prefabs = Make("Prefabs", null);
+            s_prefabs.SetActive(false);
+        }
+        return s_prefabs.transform;
+    }
+
     /// <summary>Creates an object under a parent (or at the root) with the given components.</summary>
     public static GameObject Make(string name, Transform parent, params Type[] components)
     {
