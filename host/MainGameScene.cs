@@ -121,7 +121,7 @@ public static partial class Scenes
         return bullet;
     }
 
-    // The preloader's prefabs the player side spawns: bullets, items, the entry and damage animations; the
+    // The preloader's prefabs the player side spawns: bullets, items, parts, the entry and damage animations; the
     // effects and sounds are blank objects. Enemy, boss and boss-skill prefabs are the enemy side's.
     static void FillPreloader(Preloader p, Transform prefabs)
     {
@@ -136,6 +136,14 @@ public static partial class Scenes
             go.GetComponent<SphereCollider>().isTrigger = true;
             go.GetComponent<SphereCollider>().radius = 20f;
             typeof(Preloader).GetField(item).SetValue(p, go);
+        }
+        // The parts a boss drops, one prefab per grade.
+        foreach (string grade in new[] { "R", "S", "A", "B" })
+        {
+            GameObject go = Make(grade + "Rank_PartsObject", prefabs, typeof(SphereCollider), typeof(PartsBehavior));
+            go.GetComponent<SphereCollider>().isTrigger = true;
+            go.GetComponent<SphereCollider>().radius = 20f;
+            typeof(Preloader).GetField(go.name).SetValue(p, go);
         }
         foreach (string anim in new[] { "PlayerAppearanceAnimation", "PlayerDamagedAnimation" })
         {

@@ -1,4 +1,5 @@
-// In game, part 1: the game scene as the lobby's warp start opens it; the plane, shots, bombs, items, damage.
+// In game, part 1: the game scene as the lobby's warp start opens it; the plane, shots, bombs, items, damage, the sweep
+// bonus, parts drops and carried items.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,10 +8,12 @@ public class GameSceneTests : GameTest
 {
     // The offline login, then the story stage 1 warp start as the lobby sends it (with the stage's hurt ratio);
     // it loads MainGameScene.
-    static GameObject StartGame()
+    // carried: what the lobby's store leaves in the inventory before the start.
+    static GameObject StartGame(System.Action carried = null)
     {
         Assert.NotNull(QGameDataMgr.Get);
         QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
+        if (carried != null) carried();
         Global.PlayerInfo.nCurrentSelectStoryStageID = 1;
         Global.PlayerInfo.OnUpdateHurtRatio(Global.PlayerInfo.CurrentMainShip.Idx);
         QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
@@ -272,5 +275,96 @@ public class GameSceneTests : GameTest
         int left = hp.CurrentHp;
         EnemyShot(plane, 201);
         Assert.Equal(left, hp.CurrentHp);
+    }
+
+    // A player shot (tag Missile) strong enough to finish the given target, where it is.
+    static void FinishingShot(GameObject target)
+    {
+        GameObject shot = Scenes.Make("Shot", null, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo));
+        shot.tag = "Missile";
+        shot.GetComponent<SphereCollider>().isTrigger = true;
+        shot.GetComponent<DamageInfo>().damage = target.GetComponent<DamageInfo>().MaxHp;
+        shot.transform.position = target.transform.position;
+    }
+
+    // The table's first wave: when its last enemy falls, the sweep bonus of three times an enemy's score.
+    [Fact]
+    public void DestroyingAWholeTableWaveGivesTheSweepBonus()
+    {
+        StartGame();
+        SpawnEnemyMgr.Get.enabled = true;
+        QDataEnemyAppear row = QGameDataMgr.Get.FindEnemyAppearData(1, ENEMY_APPEAR_TABLE_TYPE.EnemyAppear0);
+        int count = row.Enemy.Count(id => id != 0), score = QGameDataMgr.Get.FindEnemyAbilityData(row.Enemy[0]).Score;
+        System.Func<EnemyBaseBehavior[]> wave = () => Object.FindObjectsOfType<EnemyBaseBehavior>().Where(e => e.gameObject.activeInHierarchy).ToArray();
+        Assert.True(RunUntil(() => wave().Length == count, 5f));
+        EnemyBaseBehavior[] enemies = wave();
+        Assert.All(enemies, e => Assert.Equal(count, e.GetEnemyMaxCount()));
+        foreach (EnemyBaseBehavior e in enemies.Skip(1)) FinishingShot(e.gameObject);
+        Engine.Run(2);
+        Assert.Equal(0, Global.PlayerInfo.GameInfo.AllKillCount);
+        long before = Global.PlayerInfo.GameInfo.CurrentScore;
+        FinishingShot(enemies[0].gameObject);
+        Engine.Run(2);
+        Assert.Equal(1, Global.PlayerInfo.GameInfo.AllKillCount);
+        Assert.Equal(score * 3, SpawnEnemyMgr.Get.SweepMgr.TotalScoreBonus);
+        Assert.Equal(before + score + score * 3, Global.PlayerInfo.GameInfo.CurrentScore);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
+    // A power-up switches the main weapon to the next level's row.
+    [Fact]
+    public void APowerUpItemRaisesTheMainWeaponToTheNextLevel()
+    {
+        GameObject plane = StartGame();
+        Engine.RunFor(1.5f);
+        MainShipInfo ship = Global.PlayerInfo.GameInfo.CurrentMainShip;
+        int level = ship.Weapon.Detail.PartsLevel, next = Global.PlayerInfo.GameInfo.NextWeaponId;
+        Assert.NotEqual(ship.Weapon.Id, next);
+        TakeItem(plane, INGAME_ITEM_ID.PowerUp);
+        Assert.Equal(next, ship.Weapon.Id);
+        Assert.Equal(level + 1, ship.Weapon.Detail.PartsLevel);
+        Assert.Equal(ship.Weapon.Detail, plane.GetComponentInChildren<Weapon>().CurrentWeaponInfo);
+    }
+
+    // A magnet the lobby's store left in the inventory is active from the start, with the store table's range.
+    [Fact]
+    public void TheCarriedMagnetWidensTheRangeItemsFlyToThePlaneFrom()
+    {
+        GameObject plane = StartGame(() => Global.PlayerInfo.Inventory.SetStoreItem(STOREITEM_VALUETYPE.MagneticRange, 1));
+        Engine.RunFor(1.5f);
+        float range = QGameDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.MagneticRange).Value;
+        Assert.Equal(range, Global.PlayerInfo.GameInfo.MagneticRange);
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.Magnetic));
+
+        // A core the plane comes within the carried range of (beyond the default one) flies onto it.
+        int cores = Global.PlayerInfo.GameInfo.TakeCore;
+        GameObject core = RewardInfo.CreateItem(plane.transform.position + new Vector3(0f, 0f, 300f), INGAME_ITEM_ID.Core);
+        Engine.RunFor(0.8f);
+        Assert.True(core != null);
+        plane.transform.position = core.transform.position + new Vector3(0f, 0f, -(range + 60f) / 2f);
+        Assert.True(RunUntil(() => core == null, 0.5f));
+        Assert.Equal(cores + QGameDataMgr.Get.FindInGameItemData((int)INGAME_ITEM_ID.Core).IntValue, Global.PlayerInfo.GameInfo.TakeCore);
+    }
+
+    // A killed boss drops the part its stage names; picked up, it goes to the game's loot list.
+    [Fact]
+    public void ABossDropsTheStagesPartWhichGoesToTheLootList()
+    {
+        StartGame();
+        SpawnEnemyMgr.Get.enabled = true;
+        // The server's start reply names the parts each boss of a stage drops (the offline reply names none).
+        PartsDropMgr drops = Global.PlayerInfo.GameInfo.PartsDropMgr;
+        for (int key = 1; key <= 2; key++)
+            drops.PartsDropDictionary[key] = new PartsDropList { StageID = key, PartsIDs = new System.Collections.Generic.List<int> { 100101 } };
+        BossAttackBehavior boss = null;
+        Assert.True(RunUntil(() => (boss = Object.FindObjectsOfType<BossAttackBehavior>().FirstOrDefault(b => b.gameObject.activeInHierarchy && b.IsBossWarState())) != null, 15f));
+        FinishingShot(boss.gameObject);
+        PartsBehavior part = null;
+        Assert.True(RunUntil(() => (part = Object.FindObjectsOfType<PartsBehavior>().FirstOrDefault(b => b.gameObject.activeInHierarchy)) != null, 3f));
+        Assert.Equal(100101, part.PartsID);
+        GameObject plane = GameObject.FindWithTag("Player");
+        FlyOnto(plane, part.gameObject);
+        Assert.Equal(1, Global.PlayerInfo.GameInfo.GetTakePartsList()["100101"]);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
     }
 }
