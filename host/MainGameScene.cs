@@ -73,6 +73,24 @@ public static partial class Scenes
         airBomb.Panel_Buy = Make("Panel_Buy", airBomb.transform);
         BuildMainGameEnemies();
         BuildMainGameResult();
+        BossStunnerHud(hud);
+    }
+
+    // The carried boss stunner's HUD part: its gauge (shown when a boss appears) fills over the item's cool time,
+    // then its button shows while the boss fights.
+    static void BossStunnerHud(Transform hud)
+    {
+        BossSpawner spawner = GameObject.Find("BossSpawner").GetComponent<BossSpawner>();
+        GameObject panel = Make("BossStunnerPanel", hud, typeof(BossStunnerPanel));
+        BossStunGauge gauge = Make("BossStunnerGauge", panel.transform, typeof(BossStunGauge)).GetComponent<BossStunGauge>();
+        gauge.slider = Make("Slider", gauge.transform, typeof(UISlider)).GetComponent<UISlider>();
+        gauge.slider.foreground = Make("Foreground", gauge.slider.transform, typeof(UISlicedSprite)).transform;
+        BossStunnerButton button = Make("BossStunnerButton", panel.transform, typeof(BossStunnerButton)).GetComponent<BossStunnerButton>();
+        gauge.spawner = button.spawner = spawner;
+        gauge.stunnerButton = button.gameObject;
+        button.gauge = gauge;
+        gauge.gameObject.SetActive(false);
+        button.gameObject.SetActive(false);
     }
 
     // A player plane prefab: the plane's own components as PlayerControlMgr, PlayerDirection and InputController find them.

@@ -367,4 +367,39 @@ public class GameSceneTests : GameTest
         Assert.Equal(1, Global.PlayerInfo.GameInfo.GetTakePartsList()["100101"]);
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
     }
+
+    // Boss stunner and hyper booster the lobby's store left in the inventory are active from the start; the stunner's
+    // button comes with the boss, and a click with a full bomb gauge stuns the boss for the store table's time.
+    [Fact]
+    public void TheCarriedBossStunnerStunsTheBossForTheTablesTime()
+    {
+        GameObject plane = StartGame(() =>
+        {
+            Global.PlayerInfo.Inventory.SetStoreItem(STOREITEM_VALUETYPE.BossStunner, 1);
+            Global.PlayerInfo.Inventory.SetStoreItem(STOREITEM_VALUETYPE.HyperBooster, 1);
+        });
+        Assert.True(Global.PlayerInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.BossStunner));
+        Assert.True(Global.PlayerInfo.GameInfo.IsActive(STOREITEM_VALUETYPE.HyperBooster));
+        SpawnEnemyMgr.Get.enabled = true;
+        GameObject button = GameObject.Find("BossStunnerPanel").transform.FindChild("BossStunnerButton").gameObject;
+        Assert.False(button.activeInHierarchy);
+        BossAttackBehavior boss = null;
+        Assert.True(RunUntil(() => (boss = Object.FindObjectsOfType<BossAttackBehavior>().FirstOrDefault(b => b.gameObject.activeInHierarchy && b.IsBossWarState())) != null, 15f));
+        Assert.True(RunUntil(() => button.activeInHierarchy, 1f));
+
+        PlayerBombInfo bomb = plane.GetComponent<PlayerBombInfo>();
+        bomb.Increase(bomb.maxBombPoint);
+        UICamera.Notify(button, "OnClick", null);
+        Engine.Step();
+        Assert.True(BuffInfo.HasBuff(boss.gameObject, BuffInfo.Buff_Type.Stun));
+        Assert.Equal(1, Global.PlayerInfo.GameInfo.UseBossStunner);
+        Assert.Equal(0, bomb.Current);
+        Assert.False(button.activeInHierarchy);
+        float time = QGameDataMgr.Get.FindStoreItemData(STORE_RETURN_TYPE.StorageItem, STOREITEM_VALUETYPE.BossStunner).Value * 0.001f;
+        Engine.RunFor(time - 0.3f);
+        Assert.True(BuffInfo.HasBuff(boss.gameObject, BuffInfo.Buff_Type.Stun));
+        Engine.RunFor(0.6f);
+        Assert.False(BuffInfo.HasBuff(boss.gameObject, BuffInfo.Buff_Type.Stun));
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
 }
