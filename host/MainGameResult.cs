@@ -75,13 +75,52 @@ public static partial class Scenes
 
         // The demonstration stage (group 32): three show planes from their spawn points, the bomb buttons moved
         // aside until the fight, no continue.
-        ShowStageManager show = Make("ShowStageManager", null, typeof(ShowStageManager)).GetComponent<ShowStageManager>();
+        ShowStageManager show = GameObject.Find("ShowStageManager").GetComponent<ShowStageManager>();
         for (int i = 0; i < 3; i++) Make("ShowStageSpawnPos" + i, show.transform).transform.position = new Vector3((i - 1) * 200f, 0f, -300f);
         show.mNormalBombRoot = GameObject.Find("UIRoot/MainUICamera/Stretch/HUD/Anchor -Bottom/AirBomb");
         show.mPlayerBombRoot = show.mPlayerBombBtn = GameObject.Find("UIRoot/MainUICamera/Stretch/HUD/Anchor -Bottom/DaZhao");
         show.mContinuePanel = dialog.gameObject;
         show.mButtonPause = pauseButton.gameObject;
         show.mMoveGuideEffect = Make("MoveGuideEffect", hud);
+        show.mPlayerBombBtn.AddComponent<BoxCollider>();   // the button's collider, which the finale turns off
+
+        // The stage start panel (the stage number; at its start the bomb buttons the fight-guide step allows) and the
+        // fight guides it starts: one per guide step, the first shield's, the demonstration stage's four talks and its
+        // bomb guide, which points at the bomb button.
+        ShowStageStartHandler start = Make("IngameStageStartPanel", hud, typeof(ShowStageStartHandler)).GetComponent<ShowStageStartHandler>();
+        start.CurrentStageText = Make("CurrentStageText", start.transform, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+        start.mPlayerBombBtn = show.mPlayerBombBtn;
+        start.mNormalBombBtn = show.mNormalBombRoot;
+        Transform guides = Make("FightTutorial", hud).transform;
+        start.FightTutorialList = new List<FightTutCtrl> { FightTut("FightTutMove", guides, null),
+            FightTut("FightTutBomb", guides, start.mPlayerBombBtn), FightTut("FightTutRiskShot", guides, null),
+            FightTut("FightTutAirBomb", guides, start.mNormalBombBtn) };
+        start.firstBeShootTutorial = FightTut("FirstShieldTut", guides, null);
+        start.showStageTalk1TutorialList = new List<FightTutCtrl>();
+        for (int i = 0; i < 4; i++) start.showStageTalk1TutorialList.Add(FightTut("ShowStageTalk" + i, guides, null));
+        start.showStageUseBombTut = FightTut("ShowStageUseBombTut", guides, start.mPlayerBombBtn);
+    }
+
+    // A fight guide: the girl's words (a click on them moves on), then, where it has one, a marker over the button
+    // to press. Hidden until started; the words are scene text (placeholders here).
+    static FightTutCtrl FightTut(string name, Transform parent, GameObject press)
+    {
+        FightTutCtrl tut = Make(name, parent, typeof(FightTutCtrl)).GetComponent<FightTutCtrl>();
+        tut.m_pTutGirlAndMsgNodeRoot = Make("GirlAndMsg", tut.transform);
+        tut.m_TypewriterEffect = Make("Msg", tut.m_pTutGirlAndMsgNodeRoot.transform, typeof(UILabel), typeof(TypewriterEffect)).GetComponent<TypewriterEffect>();
+        Button("NextButton", tut.m_pTutGirlAndMsgNodeRoot.transform, tut.gameObject, "UIClick");
+        tut.m_pClickOnObj = Make("ClickOn", tut.transform);
+        UpgradeTutNodeMSG words = Make("Node0", tut.transform, typeof(UpgradeTutNodeMSG)).GetComponent<UpgradeTutNodeMSG>();
+        words.m_TutWord = name;
+        tut.m_TutNodes = new UpgradeTutNodeBase[] { words };
+        if (press != null)
+        {
+            UpgradeTutNodeWaitUI wait = Make("Node1", tut.transform, typeof(UpgradeTutNodeWaitUI)).GetComponent<UpgradeTutNodeWaitUI>();
+            wait.m_WaitUIClickObj = Make(name + "Press", press.transform);
+            tut.m_TutNodes = new UpgradeTutNodeBase[] { words, wait };
+        }
+        tut.gameObject.SetActive(false);
+        return tut;
     }
 
     // A revive choice: the plane's sprite, its power and price labels.

@@ -28,11 +28,15 @@ public static partial class Scenes
         for (int i = 1; i <= 4; i++) { points.Add("SpawnLeft" + i); points.Add("SpawnRight" + i); }
         for (int i = 1; i <= 32; i++) points.Add(string.Format("DisappearPos{0:00}", i));
         foreach (string p in points) Make(p, spawner.transform).transform.position = new Vector3(0f, 0f, 700f);
-        Make("GameController", null, typeof(GameController));
+        // BossSpawner before GameController: its Start counts the boss rows that GameController's warp restore checks.
         GameObject boss = Make("BossSpawner", null, typeof(BossSpawner));
         boss.tag = "BossSpawner";
+        Make("GameController", null, typeof(GameController));
         Make("PlayerSpawnPos", null).transform.position = new Vector3(0f, 0f, -300f);
         PlayerControlMgr players = Make("PlayerControlMgr", null, typeof(PlayerControlMgr)).GetComponent<PlayerControlMgr>();
+        // The demonstration stage's planes come from ShowStageManager's Start, before the HUD's Starts look for the plane
+        // (wired in BuildMainGameResult).
+        Make("ShowStageManager", null, typeof(ShowStageManager));
         players.playerPrefabList = new List<GameObject>();
         // The plane's bomb: an explosion that hits the enemies and clears the enemy shots around the plane.
         GameObject bomb = Make("PlayerBomb", prefabs, typeof(DamageInfo), typeof(InstantBombDamage), typeof(PlayerBombExplosion));

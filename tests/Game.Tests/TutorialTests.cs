@@ -1,0 +1,67 @@
+// In game, part 3: the demonstration stage a first story start runs, with its fight guides (the talks and the
+// bomb guide; the step guides of ShowStageStartHandler are never reached, as the plane's creation marks the guide
+// done, and nothing loads TutorialGameScene).
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests : GameTest
+{
+    PlayerInfo Player { get { return Global.PlayerInfo; } }
+
+    static void Click(GameObject target) { UICamera.Notify(target, "OnClick", null); Engine.Step(); }
+
+    [Fact]
+    public void AFirstStoryStartRunsTheDemonstrationStageWithItsGuidesThenOpensTheHangar()
+    {
+        Assert.NotNull(QGameDataMgr.Get);
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
+        Global.FavorDataMng.GetData();
+        // The demonstration not yet played (its intro pictures already seen).
+        Player.isCompDemonstrationTut = false;
+        Player.isCompDemonstrationTut_New = Player.isCompUpgradeTutorial = true;
+        Engine.LoadScene("RenewalLobbyScene");
+        Engine.RunFor(1f);
+        UICamera.Notify(GameObject.Find("CommonTopMenuPrefab/ControlGrid/StoryModeButton"), "OnClick", null);
+        var story = Object.FindObjectOfType<storyintroctrl>();
+        story.OnStoryClick(GameObject.Find("story01/Cube_1"));
+        story.OnStoryMsgBoxPressed();
+        UICamera.Notify(Object.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
+        Assert.Equal(63, Player.playerBestContinueInfo.bossIndex.GetSafty());   // stage 32's first boss row
+
+        // The show's first plane (index 7) flies, not the player's own.
+        Engine.RunFor(4f);
+        GameObject plane = GameObject.FindWithTag("Player");
+        Assert.Equal(Player.Inventory.FindMainShip(7).Detail.PlaneType, plane.GetComponent<PlayerBehavior>().planeType);
+        Assert.True(plane.GetComponent<InputController>().enabled);
+
+        // The bomb guide: its words, then the marker on the bomb button; pressing it ends the guide.
+        var start = Object.FindObjectOfType<ShowStageStartHandler>();
+        FightTutCtrl bombGuide = start.showStageUseBombTut;
+        Assert.True(RunUntil(() => bombGuide.m_pTutGirlAndMsgNodeRoot.activeInHierarchy, 40f));
+        Engine.RunFor(1f);
+        Assert.Equal("ShowStageUseBombTut", bombGuide.m_TypewriterEffect.GetComponent<UILabel>().text);
+        Click(bombGuide.m_pTutGirlAndMsgNodeRoot.transform.FindChild("NextButton").gameObject);
+        GameObject press = ((UpgradeTutNodeWaitUI)bombGuide.m_TutNodes[1]).m_WaitUIClickObj;
+        Assert.True(press.activeInHierarchy);
+        Assert.Equal(press.transform, bombGuide.m_pClickOnObj.transform.parent);
+        Click(press);
+        Assert.False(bombGuide.m_pTutGirlAndMsgNodeRoot.activeSelf || press.activeSelf || bombGuide.m_pClickOnObj.activeSelf);
+
+        // The first hand-over's talk closes by itself; the next plane (index 14) takes over.
+        GameObject talk = start.showStageTalk1TutorialList[0].m_pTutGirlAndMsgNodeRoot;
+        Assert.True(RunUntil(() => talk.activeInHierarchy, 10f));
+        Assert.True(RunUntil(() => !talk.activeInHierarchy, 3f));
+        Assert.True(RunUntil(() => GameObject.FindWithTag("Player") != null && GameObject.FindWithTag("Player")
+            .GetComponent<PlayerBehavior>().planeType == Player.Inventory.FindMainShip(14).Detail.PlaneType, 5f));
+
+        // After the small boss falls the show goes on by its timers: its last talk, then the hangar.
+        Assert.True(RunUntil(() => start.showStageTalk1TutorialList[3].m_pTutGirlAndMsgNodeRoot.activeInHierarchy, 150f));
+        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 10f));
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Hanger, Global.LobbyPanelType);
+        Player.isCompDemonstrationTut = false;
+        Player.SyncLocalData();
+        Assert.True(Player.isCompDemonstrationTut);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception") && (l.Contains("ShowStage") || l.Contains("FightTut")));
+    }
+}
