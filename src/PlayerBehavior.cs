@@ -232,7 +232,8 @@ public class PlayerBehavior : MonoBehaviour
 	/// <summary>
 	/// DamageInfo turns a hit away while the carried save shield is up (the CrisisManagement buff
 	/// GameController gives a plane that plays with save shields in stock): one save shield is spent,
-	/// the buff goes, and a control shield covers the plane for its hit safety time.
+	/// the buff goes, and a control shield covers the plane for its hit safety time. GameInfo.OnFirstSafeShield
+	/// tells the fight guide, which shows its first-shield guide only the first time.
 	/// </summary>
 	void OnCrisisAvoid()
 	{
@@ -247,6 +248,9 @@ public class PlayerBehavior : MonoBehaviour
 		BuffInfo shield = BuffInfo.AddBuff(gameObject, BuffInfo.Buff_Type.RiskControlShield);
 		if (null != gameInfo.CurrentMainShip)
 			shield.duration = gameInfo.CurrentMainShip.Detail.HitSafetyTime * 0.001f;
+
+		if (null != gameInfo.OnFirstSafeShield)
+			gameInfo.OnFirstSafeShield();
 	}
 
 	/// <summary>

@@ -1,6 +1,6 @@
 // In game, part 3: the demonstration stage a first story start runs, with its fight guides (the talks and the
-// bomb guide; the step guides of ShowStageStartHandler are never reached, as the plane's creation marks the guide
-// done, and nothing loads TutorialGameScene).
+// bomb guide), and the first-shield guide of a normal game. The step guides of ShowStageStartHandler are never
+// reached (the plane's creation marks the guide done), and nothing loads TutorialGameScene.
 using UnityEngine;
 using Xunit;
 
@@ -63,5 +63,48 @@ public class TutorialTests : GameTest
         Player.SyncLocalData();
         Assert.True(Player.isCompDemonstrationTut);
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception") && (l.Contains("ShowStage") || l.Contains("FightTut")));
+    }
+
+    [Fact]
+    public void TheFirstHitTheSaveShieldTurnsAwayShowsTheFirstShieldGuideOnce()
+    {
+        Assert.NotNull(QGameDataMgr.Get);
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
+        Player.isFirstBeShoot = false;
+        Player.nCurrentSelectStoryStageID = 1;
+        Player.OnUpdateHurtRatio(Player.CurrentMainShip.Idx);
+        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
+            main = Player.MainShipIdx, sub = Player.SubShipIdx });
+        Engine.Run(2);
+        SpawnEnemyMgr.Get.enabled = false;
+        Engine.RunFor(2f);
+        GameObject plane = GameObject.FindWithTag("Player");
+        Assert.True(BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.CrisisManagement));   // a save shield carried
+        Assert.True(RunUntil(() => !BuffInfo.HasBuff(plane, BuffInfo.Buff_Type.StreamMode), 10f));   // past the warp start's run
+        FightTutCtrl guide = Object.FindObjectOfType<ShowStageStartHandler>().firstBeShootTutorial;
+
+        for (int hit = 0; hit < 2; hit++)
+        {
+            GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
+            shot.tag = "EnemyBullet";
+            shot.GetComponent<SphereCollider>().isTrigger = true;
+            shot.GetComponent<SphereCollider>().radius = 10f;
+            shot.GetComponent<DamageInfo>().damage = 1;
+            shot.GetComponent<MissileBullet>().dir = new Vector3(0f, 0f, -1f);
+            shot.GetComponent<MissileBullet>().m_speed = 300f;
+            shot.transform.position = plane.transform.position + new Vector3(0f, 0f, 150f);
+            Engine.RunFor(1f);
+            // The first hit: the shield turns it away and the guide shows; the second (shield spent) shows none.
+            Assert.Equal(hit == 0, guide.m_pTutGirlAndMsgNodeRoot.activeInHierarchy);
+            Assert.True(Player.isFirstBeShoot);
+            if (hit == 0)
+            {
+                Assert.Equal(plane.GetComponent<DamageInfo>().MaxHp, plane.GetComponent<DamageInfo>().CurrentHp);
+                Click(guide.m_pTutGirlAndMsgNodeRoot.transform.FindChild("NextButton").gameObject);
+                Assert.False(guide.m_pTutGirlAndMsgNodeRoot.activeInHierarchy);
+                Engine.RunFor(3f);   // past the control shield
+            }
+        }
+        Assert.True(plane.GetComponent<DamageInfo>().CurrentHp < plane.GetComponent<DamageInfo>().MaxHp);
     }
 }
