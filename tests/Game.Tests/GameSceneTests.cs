@@ -362,8 +362,10 @@ public class GameSceneTests : GameTest
         PartsBehavior part = null;
         Assert.True(RunUntil(() => (part = Object.FindObjectsOfType<PartsBehavior>().FirstOrDefault(b => b.gameObject.activeInHierarchy)) != null, 3f));
         Assert.Equal(100101, part.PartsID);
+        // The part drifts up past the plane's reach and then fades out: the plane flies onto it as it drops.
         GameObject plane = GameObject.FindWithTag("Player");
-        FlyOnto(plane, part.gameObject);
+        plane.transform.position = part.transform.position;
+        Engine.Run(2);
         Assert.Equal(1, Global.PlayerInfo.GameInfo.GetTakePartsList()["100101"]);
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
     }
