@@ -8,7 +8,7 @@ public static partial class Scenes
     static void BuildMainGameEnemies()
     {
         Preloader preloader = GameObject.Find("preloader").GetComponent<Preloader>();
-        Transform prefabs = preloader.playerBullet.transform.parent;
+        Transform prefabs = Prefabs();
         GameObject missile = EnemyShot("EnemyMissile", prefabs, typeof(EnemyMissileBehavior));
 
         // The spawner's enemies: the preloader's riders and floating wrecks by enemy id, the other kinds from its fields.

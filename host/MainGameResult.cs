@@ -27,7 +27,7 @@ public static partial class Scenes
         GetPartsPanelHandler parts = result.GetPartsPanel.GetComponent<GetPartsPanelHandler>();
         parts.m_objPanel = Make("m_objPanel", parts.transform, typeof(UIPanel));
         parts.m_objGrid = Make("m_objGrid", parts.m_objPanel.transform, typeof(UIGrid));
-        parts.m_objItem = Make("PartsItem", ((Preloader)UnityEngine.Object.FindObjectOfType(typeof(Preloader))).playerBullet.transform.parent, typeof(UIDragPanelContents));
+        parts.m_objItem = Make("PartsItem", Prefabs(), typeof(UIDragPanelContents));
         foreach (string name in new[] { "PartsCount", "PartsGrade", "PartsInstallType", "PartsName" }) Make(name, parts.m_objItem.transform, typeof(UILabel));
         Make("PartsIcon", parts.m_objItem.transform, typeof(UISlicedSprite));
         Widgets(result);

@@ -13,8 +13,7 @@ public static partial class Scenes
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0f, 1000f, 0f);
         cam.GetComponent<QBgm>().m_audioClip = new AudioClip { name = "MainGameBgm" };
-        Transform prefabs = Make("Prefabs", null).transform;
-        prefabs.gameObject.SetActive(false);
+        Transform prefabs = Prefabs();
         Make("ObjectPool", null, typeof(SpawnPool));
         Preloader preloader = Make("preloader", null, typeof(Preloader)).GetComponent<Preloader>();
         FillPreloader(preloader, prefabs);

@@ -4,23 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class EnemyTests : GameTest
+public class EnemyTests : InGameTest
 {
-    // The offline login, then a start as the lobby sends it (story mode 1, hunting mode 2); it loads MainGameScene.
-    static GameObject StartGame(int mode = 1)
-    {
-        Assert.NotNull(QGameDataMgr.Get);
-        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
-        Global.PlayerInfo.nCurrentSelectStoryStageID = 1;
-        SetupDataInfo.Get.ModeLevel = mode;
-        Global.PlayerInfo.OnUpdateHurtRatio(Global.PlayerInfo.CurrentMainShip.Idx);
-        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
-            main = Global.PlayerInfo.MainShipIdx, sub = Global.PlayerInfo.SubShipIdx });
-        Engine.Run(2);
-        Assert.Equal("MainGameScene", Application.loadedLevelName);
-        return GameObject.FindWithTag("Player");
-    }
-
     static EnemyBaseBehavior[] Enemies()
     {
         return Object.FindObjectsOfType<EnemyBaseBehavior>().Where(e => e.gameObject.activeInHierarchy).ToArray();
@@ -31,20 +16,10 @@ public class EnemyTests : GameTest
         return Object.FindObjectsOfType<BossAttackBehavior>().FirstOrDefault(b => b.gameObject.activeInHierarchy);
     }
 
-    // A player shot (tag Missile) strong enough to finish the given target, where it is.
-    static void FinishingShot(GameObject target)
-    {
-        GameObject shot = Scenes.Make("Shot", null, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo));
-        shot.tag = "Missile";
-        shot.GetComponent<SphereCollider>().isTrigger = true;
-        shot.GetComponent<DamageInfo>().damage = target.GetComponent<DamageInfo>().MaxHp;
-        shot.transform.position = target.transform.position;
-    }
-
     [Fact]
     public void TheFirstRowSpawnsItsEnemiesAtItsTimeAndPlacesAndTheyFlyOnScreen()
     {
-        StartGame();
+        StartStage();
         float start = Time.time;
         QDataEnemyAppear row = QGameDataMgr.Get.FindEnemyAppearData(1, ENEMY_APPEAR_TABLE_TYPE.EnemyAppear0);
         Assert.True(RunUntil(() => Enemies().Length > 0, 5f));
@@ -72,7 +47,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void TheStagesBossComesWithItsTableHpAndFiresItsSkill()
     {
-        StartGame();
+        StartStage();
         Assert.True(RunUntil(() => Boss() != null, 10f));
         BossAttackBehavior boss = Boss();
         QDataBossApper appear = QGameDataMgr.Get.FindBossAppearData(1);
@@ -95,7 +70,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void DestroyingTheBossEndsItsStageAndTheWavesGoOn()
     {
-        StartGame();
+        StartStage();
         Assert.True(RunUntil(() => Boss() != null && Boss().IsBossWarState(), 15f));
         BossAttackBehavior boss = Boss();
         BossSpawner spawner = GameObject.Find("BossSpawner").GetComponent<BossSpawner>();
@@ -118,7 +93,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void HuntingModeReadsTheHellTables()
     {
-        StartGame(2);
+        StartStage(2);
         Assert.Equal((int)MODE_LEVEL_TYPE.HELL, SetupDataInfo.Get.ModeLevel);
 
         // The hunt opens with the heavy gunner of the hell boss table, at the difficulty's low skill level.
@@ -145,7 +120,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void StreamModeKeepsThePlaneSafeAndDestroysWhatItTouches()
     {
-        GameObject plane = StartGame();
+        GameObject plane = StartStage();
         Engine.RunFor(1f);
         DamageInfo hp = plane.GetComponent<DamageInfo>();
         int full = hp.CurrentHp;
@@ -188,7 +163,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void TheBackgroundScrollsUnderTheWarpStartsBeam()
     {
-        StartGame();
+        StartStage();
         Engine.RunFor(1f);
         BackGroundControlMgr bg = BackGroundControlMgr.Get;
         Assert.True(bg.streamGround.gameObject.activeInHierarchy);
@@ -209,7 +184,7 @@ public class EnemyTests : GameTest
     [Fact]
     public void TheBossBringsItsMusicWhenTheSettingsAllowMusic()
     {
-        StartGame();
+        StartStage();
         SetupDataInfo.Get.SetBGM(false);
         try
         {

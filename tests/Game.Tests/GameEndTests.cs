@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GameEndTests : GameTest
+public class GameEndTests : InGameTest
 {
     PlayerInfo Player { get { return Global.PlayerInfo; } }
 
@@ -20,21 +20,12 @@ public class GameEndTests : GameTest
 
     static void Click(string path) { UICamera.Notify(GameObject.Find(path), "OnClick", null); Engine.Step(); }
 
-    // The offline login, then story stage 1 as the lobby's warp start sends it.
+    // Story stage 1, settled past its first frames.
     GameObject StartGame(System.Action setUp = null)
     {
-        Assert.NotNull(QGameDataMgr.Get);
-        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
-        Global.FavorDataMng.GetData();
-        if (setUp != null) setUp();
-        Player.nCurrentSelectStoryStageID = 1;
-        Player.OnUpdateHurtRatio(Player.CurrentMainShip.Idx);
-        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
-            main = Player.MainShipIdx, sub = Player.SubShipIdx });
-        Engine.Run(2);
-        Assert.Equal("MainGameScene", Application.loadedLevelName);
+        GameObject plane = StartStage(1, setUp);
         Engine.RunFor(2f);
-        return GameObject.FindWithTag("Player");
+        return plane;
     }
 
     // Enemy shots strong enough to destroy the plane, until it is down (a carried save shield takes the first).
@@ -43,14 +34,7 @@ public class GameEndTests : GameTest
         DamageInfo hp = plane.GetComponent<DamageInfo>();
         for (int i = 0; i < 5 && hp.CurrentHp > 0; i++)
         {
-            GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
-            shot.tag = "EnemyBullet";
-            shot.GetComponent<SphereCollider>().isTrigger = true;
-            shot.GetComponent<SphereCollider>().radius = 10f;
-            shot.transform.position = plane.transform.position + new Vector3(0f, 0f, 150f);
-            shot.GetComponent<MissileBullet>().dir = new Vector3(0f, 0f, -1f);
-            shot.GetComponent<MissileBullet>().m_speed = 300f;
-            shot.GetComponent<DamageInfo>().damage = 100000;
+            EnemyShotAt(plane, 100000);
             Engine.RunFor(3f);
         }
         Assert.True(hp.CurrentHp <= 0);

@@ -4,25 +4,15 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GameSceneTests : GameTest
+public class GameSceneTests : InGameTest
 {
-    // The offline login, then the story stage 1 warp start as the lobby sends it (with the stage's hurt ratio);
-    // it loads MainGameScene.
-    // carried: what the lobby's store leaves in the inventory before the start.
+    // Story stage 1 (carried: what the lobby's store leaves in the inventory before the start).
     static GameObject StartGame(System.Action carried = null)
     {
-        Assert.NotNull(QGameDataMgr.Get);
-        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
-        if (carried != null) carried();
-        Global.PlayerInfo.nCurrentSelectStoryStageID = 1;
-        Global.PlayerInfo.OnUpdateHurtRatio(Global.PlayerInfo.CurrentMainShip.Idx);
-        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
-            main = Global.PlayerInfo.MainShipIdx, sub = Global.PlayerInfo.SubShipIdx });
-        Engine.Run(2);
-        Assert.Equal("MainGameScene", Application.loadedLevelName);
+        GameObject plane = StartStage(1, carried);
         // The table's enemy waves are kept out: these tests place their own enemies.
         SpawnEnemyMgr.Get.enabled = false;
-        return GameObject.FindWithTag("Player");
+        return plane;
     }
 
     // An enemy as the spawner sets one up: its table row gives HP, score and loot slots (no gem or item roll here,
@@ -233,14 +223,8 @@ public class GameSceneTests : GameTest
     // An enemy shot flying down at the plane, with the damage of the enemy's table row.
     static int EnemyShot(GameObject plane, int enemyId)
     {
-        GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
-        shot.tag = "EnemyBullet";
-        shot.GetComponent<SphereCollider>().isTrigger = true;
-        shot.GetComponent<SphereCollider>().radius = 10f;
-        shot.transform.position = plane.transform.position + new Vector3(0f, 0f, 150f);
-        shot.GetComponent<MissileBullet>().dir = new Vector3(0f, 0f, -1f);
-        shot.GetComponent<MissileBullet>().m_speed = 300f;
-        int damage = shot.GetComponent<DamageInfo>().damage = QGameDataMgr.Get.FindEnemyAbilityData(enemyId).Attack;
+        int damage = QGameDataMgr.Get.FindEnemyAbilityData(enemyId).Attack;
+        GameObject shot = EnemyShotAt(plane, damage);
         Engine.RunFor(1f);
         Assert.True(shot == null);
         return damage;
@@ -275,16 +259,6 @@ public class GameSceneTests : GameTest
         int left = hp.CurrentHp;
         EnemyShot(plane, 201);
         Assert.Equal(left, hp.CurrentHp);
-    }
-
-    // A player shot (tag Missile) strong enough to finish the given target, where it is.
-    static void FinishingShot(GameObject target)
-    {
-        GameObject shot = Scenes.Make("Shot", null, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo));
-        shot.tag = "Missile";
-        shot.GetComponent<SphereCollider>().isTrigger = true;
-        shot.GetComponent<DamageInfo>().damage = target.GetComponent<DamageInfo>().MaxHp;
-        shot.transform.position = target.transform.position;
     }
 
     // The table's first wave: when its last enemy falls, the sweep bonus of three times an enemy's score.
@@ -362,7 +336,7 @@ public class GameSceneTests : GameTest
         PartsBehavior part = null;
         Assert.True(RunUntil(() => (part = Object.FindObjectsOfType<PartsBehavior>().FirstOrDefault(b => b.gameObject.activeInHierarchy)) != null, 3f));
         Assert.Equal(100101, part.PartsID);
-        // The part drifts up past the plane's reach and then fades out: the plane flies onto it as it drops.
+        // The plane flies onto the part where it appears, before it drifts up past the plane's reach.
         GameObject plane = GameObject.FindWithTag("Player");
         plane.transform.position = part.transform.position;
         Engine.Run(2);

@@ -4,7 +4,7 @@
 using UnityEngine;
 using Xunit;
 
-public class TutorialTests : GameTest
+public class TutorialTests : InGameTest
 {
     PlayerInfo Player { get { return Global.PlayerInfo; } }
 
@@ -68,14 +68,7 @@ public class TutorialTests : GameTest
     [Fact]
     public void TheFirstHitTheSaveShieldTurnsAwayShowsTheFirstShieldGuideOnce()
     {
-        Assert.NotNull(QGameDataMgr.Get);
-        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
-        Player.isFirstBeShoot = false;
-        Player.nCurrentSelectStoryStageID = 1;
-        Player.OnUpdateHurtRatio(Player.CurrentMainShip.Idx);
-        QUseNetworkHelper.Get.SendWarpCheckStart(new REQ_START_V31 { mode = SetupDataInfo.Get.ModeLevel, warp = 1, warpstage = 1,
-            main = Player.MainShipIdx, sub = Player.SubShipIdx });
-        Engine.Run(2);
+        StartStage(1, () => Player.isFirstBeShoot = false);
         SpawnEnemyMgr.Get.enabled = false;
         Engine.RunFor(2f);
         GameObject plane = GameObject.FindWithTag("Player");
@@ -85,14 +78,7 @@ public class TutorialTests : GameTest
 
         for (int hit = 0; hit < 2; hit++)
         {
-            GameObject shot = Scenes.Make("EnemyShot", null, typeof(SphereCollider), typeof(DamageInfo), typeof(MissileBullet));
-            shot.tag = "EnemyBullet";
-            shot.GetComponent<SphereCollider>().isTrigger = true;
-            shot.GetComponent<SphereCollider>().radius = 10f;
-            shot.GetComponent<DamageInfo>().damage = 1;
-            shot.GetComponent<MissileBullet>().dir = new Vector3(0f, 0f, -1f);
-            shot.GetComponent<MissileBullet>().m_speed = 300f;
-            shot.transform.position = plane.transform.position + new Vector3(0f, 0f, 150f);
+            EnemyShotAt(plane, 1);
             Engine.RunFor(1f);
             // The first hit: the shield turns it away and the guide shows; the second (shield spent) shows none.
             Assert.Equal(hit == 0, guide.m_pTutGirlAndMsgNodeRoot.activeInHierarchy);
