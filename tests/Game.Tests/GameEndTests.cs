@@ -45,19 +45,7 @@ public class GameEndTests : InGameTest
     [Fact]
     public void TheLastDeathGivenUpShowsTheResultWithTheFinishSavedThenReturnsToTheLobby()
     {
-        Assert.NotNull(QGameDataMgr.Get);
-        // From the lobby's story start, as a player plays it.
-        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
-        Global.FavorDataMng.GetData();
-        Player.isCompDemonstrationTut = Player.isCompDemonstrationTut_New = Player.isCompUpgradeTutorial = true;
-        Engine.LoadScene("RenewalLobbyScene");
-        Engine.RunFor(1f);
-        UICamera.Notify(GameObject.Find("CommonTopMenuPrefab/ControlGrid/StoryModeButton"), "OnClick", null);
-        var story = Object.FindObjectOfType<storyintroctrl>();
-        story.OnStoryClick(GameObject.Find("story01/Cube_1"));
-        story.OnStoryMsgBoxPressed();
-        UICamera.Notify(Object.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
-        Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
+        StartStoryFromLobby(true);
         // The table's waves are kept out, so the loot is only what the test gives.
         SpawnEnemyMgr.Get.enabled = false;
         Engine.RunFor(2f);

@@ -22,6 +22,26 @@ public abstract class InGameTest : GameTest
         return GameObject.FindWithTag("Player");
     }
 
+    // From the lobby as a player plays it: the offline login, the story map's first stage, its start button; it loads
+    // MainGameScene. demoPlayed: whether the demonstration stage has been played (its intro pictures are seen).
+    protected static void StartStoryFromLobby(bool demoPlayed)
+    {
+        PlayerInfo player = Global.PlayerInfo;
+        Assert.NotNull(QGameDataMgr.Get);
+        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = player.UserID = "test" });
+        Global.FavorDataMng.GetData();
+        player.isCompDemonstrationTut = demoPlayed;
+        player.isCompDemonstrationTut_New = player.isCompUpgradeTutorial = true;
+        Engine.LoadScene("RenewalLobbyScene");
+        Engine.RunFor(1f);
+        UICamera.Notify(GameObject.Find("CommonTopMenuPrefab/ControlGrid/StoryModeButton"), "OnClick", null);
+        var story = Object.FindObjectOfType<storyintroctrl>();
+        story.OnStoryClick(GameObject.Find("story01/Cube_1"));
+        story.OnStoryMsgBoxPressed();
+        UICamera.Notify(Object.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
+    }
+
     // An enemy shot (tag EnemyBullet) flying down at the plane with the given damage.
     protected static GameObject EnemyShotAt(GameObject plane, int damage)
     {

@@ -13,20 +13,8 @@ public class TutorialTests : InGameTest
     [Fact]
     public void AFirstStoryStartRunsTheDemonstrationStageWithItsGuidesThenOpensTheHangar()
     {
-        Assert.NotNull(QGameDataMgr.Get);
-        QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Player.UserID = "test" });
-        Global.FavorDataMng.GetData();
-        // The demonstration not yet played (its intro pictures already seen).
-        Player.isCompDemonstrationTut = false;
-        Player.isCompDemonstrationTut_New = Player.isCompUpgradeTutorial = true;
-        Engine.LoadScene("RenewalLobbyScene");
-        Engine.RunFor(1f);
-        UICamera.Notify(GameObject.Find("CommonTopMenuPrefab/ControlGrid/StoryModeButton"), "OnClick", null);
-        var story = Object.FindObjectOfType<storyintroctrl>();
-        story.OnStoryClick(GameObject.Find("story01/Cube_1"));
-        story.OnStoryMsgBoxPressed();
-        UICamera.Notify(Object.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
-        Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
+        // The demonstration not yet played.
+        StartStoryFromLobby(false);
         Assert.Equal(63, Player.playerBestContinueInfo.bossIndex.GetSafty());   // stage 32's first boss row
 
         // The show's first plane (index 7) flies, not the player's own.
