@@ -81,9 +81,19 @@ public static partial class Scenes
         made[typeof(UILoadingView)] = GameObject.Find("UILoadingView").GetComponent<UILoadingView>();
         GameObject.Find("UILoadingView").AddComponent<BoxCollider>();
         ((UILoadingView)made[typeof(UILoadingView)]).LoadingSprite = new UISprite[3];   // main, ad, tip banners
-        // The plane view draws the current ship's add-shot from the pool's preloader.
+        // The plane view arms the shown planes from the pool's preloader, as the battle does: the main gun it mounts and
+        // the battle's shots, add-shots and wing guns.
         Make("ObjectPool", lobby, typeof(SpawnPool));
-        Make("preloader", lobby, typeof(Preloader));
+        var preloader = Make("preloader", lobby, typeof(Preloader)).GetComponent<Preloader>();
+        preloader.WeaponBullet = Make("WeaponBullet", prefabs, typeof(Weapon));
+        // The view's add-shot hurts nothing: no DamageInfo (its charge rate is the battle's).
+        GameObject addShot = Make("AddShot", prefabs, typeof(PlayerSubBullet));
+        Make("Sprite", addShot.transform, typeof(tk2dSprite));
+        addShot.GetComponent<PlayerSubBullet>().BulletVisual = new GameObject[4];
+        for (int i = 0; i < 4; i++) addShot.GetComponent<PlayerSubBullet>().BulletVisual[i] = Make("AddShotVisual" + i, prefabs);
+        foreach (var field in typeof(Preloader).GetFields())
+            if (field.Name.EndsWith("Addshot") || field.Name.EndsWith("AddShot")) field.SetValue(preloader, addShot);
+        FillPreloader(preloader, prefabs);
         // The story map: 31 stage nodes, each with its info and its follow marker.
         Transform story = made[typeof(storyintroctrl)].transform;
         var follows = new List<follow>();
@@ -291,9 +301,14 @@ public static partial class Scenes
         foreach (PianTouMgr p in lobby.GetComponentsInChildren<PianTouMgr>(true)) p.Spr_Step.gameObject.AddComponent<TweenAlpha>();
         foreach (Plane3D view in lobby.GetComponentsInChildren<Plane3D>(true))
         {
-            // No ship models: each plane type's prefab slot is empty, so the view shows no model.
-            view.MainPlaneList = new List<GameObject>(new GameObject[64]);
-            view.SubPlanesList = new List<GameObject>(new GameObject[64]);
+            // One blank model for every plane type, with the gun and add-shot points the view looks up; the wingmen's
+            // model carries the animation the view plays on it.
+            GameObject model = Make("PlaneModel", prefabs);
+            foreach (string point in new[] { "Gun", "SubPosLeft", "SubPosRight", "SubPosLeft2", "SubPosRight2" }) Make(point, model.transform);
+            view.MainPlaneList = new List<GameObject>(System.Linq.Enumerable.Repeat(model, 64));
+            view.SubPlanesList = new List<GameObject>(System.Linq.Enumerable.Repeat(Make("SubPlaneModel", prefabs, typeof(Animation)), 64));
+            view.MainCamera.tag = "MainCamera";   // the view's camera is the scene's main one, which the shots' field follows
+            foreach (GameObject go in new[] { view.DisplayEnemy1, view.DisplayEnemy2 }) go.AddComponent<HangarDisplayEnemy>();   // the targets shown to a shooter
             foreach (GameObject go in new[] { view.MainPlaneObject, view.SubPlaneObject_L, view.SubPlaneObject_R, view.MainPlane_Stand,
                 view.SubPlane_Stand_L, view.SubPlane_Stand_R, view.MainCamera.gameObject }) go.AddComponent<Animation>();
         }

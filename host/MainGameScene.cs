@@ -172,6 +172,7 @@ public static partial class Scenes
             go.GetComponent<Animation>().clip = new AnimationClip { name = anim };
             typeof(Preloader).GetField(anim).SetValue(p, go);
         }
+        WingGuns(p, prefabs);
         foreach (var field in typeof(Preloader).GetFields())
             if (field.FieldType == typeof(GameObject) && field.GetValue(p) == null && !field.Name.StartsWith("Hyper")
                 && !field.Name.StartsWith("m_") && !field.Name.StartsWith("Stream"))

@@ -69,6 +69,37 @@ public static partial class Scenes
         return box;
     }
 
+    /// <summary>
+    /// The preloader's wing guns, left and right (the lobby's plane view and the battle's planes clone them): WeaponChild
+    /// with the shots it spawns for the wingmen the tables have, the homing missiles (Rocket, with the blink where one
+    /// ends) and the laser, whose child named after the shot's ShotFx is the one shown.
+    /// </summary>
+    public static void WingGuns(Preloader p, Transform prefabs)
+    {
+        var missiles = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            missiles[i] = Bullet("SubMissile" + (i + 1), prefabs, typeof(GuidedBullet));
+            // It ends on the first collider it meets that is not a friend: the field has no layers to keep it to the enemies.
+            missiles[i].GetComponent<GuidedBullet>().friendTags = new List<string> { "Player", "Missile", "EnemyBullet", "Untagged" };
+        }
+        p.RocketMissileParticle = Make("RocketMissileParticle", prefabs);   // the blink where a missile ends
+        GameObject laser = Make("SubLaser", prefabs, typeof(BoxCollider), typeof(Rigidbody), typeof(DamageInfo));
+        laser.tag = "Missile";
+        laser.GetComponent<BoxCollider>().isTrigger = true;
+        laser.GetComponent<BoxCollider>().size = new Vector3(20f, 1f, 1500f);
+        laser.GetComponent<BoxCollider>().center = new Vector3(0f, 0f, 750f);
+        Make("Fx_Laser1", laser.transform, typeof(SubLaserLife));
+        foreach (bool left in new[] { true, false })
+        {
+            WeaponChild gun = Make(left ? "ChildWeaponL" : "ChildWeaponR", prefabs, typeof(WeaponChild)).GetComponent<WeaponChild>();
+            gun.bLeft = left;
+            (gun.missileBullet1, gun.missileBullet2, gun.missileBullet3) = (missiles[0], missiles[1], missiles[2]);
+            gun.laserBullet = laser;
+            if (left) p.ChildWeaponL = gun.gameObject; else p.ChildWeaponR = gun.gameObject;
+        }
+    }
+
     // Scene 0: the logo splash, two child logos shown in turn.
     static void BuildLogo()
     {

@@ -42,6 +42,9 @@ public class GameSceneTests : InGameTest
         Assert.Equal(Global.PlayerInfo.CurrentMainShip.Detail.PlaneType, plane.GetComponent<PlayerBehavior>().planeType);
         Assert.Null(plane.transform.parent);
         Assert.Equal(Global.PlayerInfo.GameInfo.CurrentMainShip.Weapon.Detail, plane.GetComponentInChildren<Weapon>().CurrentWeaponInfo);
+        // The wingmen's guns (the first wingman's rockets) fire their missiles too.
+        Assert.Equal(2, plane.GetComponentsInChildren<WeaponChild>().Length);
+        Assert.Contains(Object.FindObjectsOfType<GuidedBullet>(), m => m.gameObject.activeInHierarchy);
     }
 
     [Fact]
@@ -68,7 +71,7 @@ public class GameSceneTests : InGameTest
     [Fact]
     public void AShotTakesTheTableDamageAndAKillAddsScoreAndCombo()
     {
-        GameObject plane = StartGame();
+        GameObject plane = StartGame(() => Global.PlayerInfo.CurrentSub = null);   // no wingman: the main shot hits first
         Engine.RunFor(1.5f);
         int damage = Global.PlayerInfo.GameInfo.CurrentMainShip.Weapon.Detail.BulletDamage;
         GameObject enemy = Enemy(201, plane.transform.position + new Vector3(0f, 0f, 300f));

@@ -41,6 +41,7 @@ public class LobbyTests : GameTest
     public void TheTopMenuTabsSwitchBetweenHangarStoryAndHunting()
     {
         EnterLobby();
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));   // the plane view shows and arms the planes
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Hanger, Global.LobbyPanelType);
         Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, Global.LobbyPanelType);
