@@ -1,9 +1,11 @@
 // The start: loads build index 0 and runs the game's frames at a fixed step, printing the engine log.
 // Input comes as typed lines, one command each:
 //   click <path>   a click on the object at that path (e.g. "click UIRoot/Camera/LoginButton")
+//   drag <path> <dx> <dy>          a UI drag on that object: press, moves adding up to (dx, dy), release
+//   touch <x0> <y0> <x1> <y1>      a finger on the screen at (x0, y0) moved to (x1, y1), then lifted
 //   key <KeyCode>  a key pressed during the next frame (e.g. "key Escape")
-//   frames <n>     run n frames;  wait <seconds>  run that much game time
-//   scene          print the loaded scene;  tree [path]  print the objects (under path)
+//   frames <n>     run n frames;  wait <seconds>  run frames for that much real time (paused or not)
+//   scene          print the loaded scene;  tree [path]  print the objects (under path), where they are, their texts
 // When the input ends, it runs the frames asked for with --frames (default 120) and quits.
 using System;
 using System.Globalization;
@@ -36,7 +38,8 @@ public static class Program
         return 0;
     }
 
-    static void Command(string line)
+    /// <summary>Runs one typed command line.</summary>
+    public static void Command(string line)
     {
         string[] parts = line.Split(new[] { ' ' }, 2);
         string arg = parts.Length > 1 ? parts[1].Trim() : "";
@@ -48,13 +51,24 @@ public static class Program
                 Click(target);
                 Engine.Step();
                 break;
+            case "drag":
+                int space = arg.LastIndexOf(' '), space2 = space > 0 ? arg.LastIndexOf(' ', space - 1) : -1;
+                GameObject dragged = space2 > 0 ? GameObject.Find(arg.Substring(0, space2)) : null;
+                if (dragged == null) { Console.WriteLine("host: drag <path> <dx> <dy>: no active object at '" + arg + "'"); return; }
+                Drag(dragged, new Vector2(Number(arg.Substring(space2 + 1, space - space2 - 1)), Number(arg.Substring(space + 1))));
+                break;
+            case "touch":
+                float[] p = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Number).ToArray();
+                if (p.Length != 4) { Console.WriteLine("host: touch <x0> <y0> <x1> <y1>"); return; }
+                Touch(new Vector2(p[0], p[1]), new Vector2(p[2], p[3]));
+                break;
             case "key":
                 Input.KeysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
                 Engine.Step();
                 Input.KeysDown.Clear();
                 break;
             case "frames": Engine.Run(int.Parse(arg, CultureInfo.InvariantCulture)); break;
-            case "wait": Engine.RunFor(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+            case "wait": Wait(Number(arg)); break;
             case "scene": Console.WriteLine("scene: " + Application.loadedLevelName); break;
             case "tree": Tree(arg); break;
             default: Console.WriteLine("host: unknown command '" + parts[0] + "'"); break;
@@ -65,6 +79,57 @@ public static class Program
     public static void Click(GameObject target)
     {
         UICamera.Notify(target, "OnClick", null);
+    }
+
+    static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
+
+    /// <summary>Runs frames for that much real time, a frame step apart on the clock: a paused game (time scale 0) goes
+    /// on being shown, and replies over the network arrive as they would.</summary>
+    public static void Wait(float seconds)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        float start = Time.realtimeSinceStartup;
+        while (Time.realtimeSinceStartup - start < seconds)
+        {
+            Engine.Step();
+            int ahead = (int)((Time.realtimeSinceStartup - start) * 1000f - clock.ElapsedMilliseconds);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+        }
+    }
+
+    const int MoveFrames = 5;
+
+    /// <summary>A drag as the UI kit delivers it to the pressed object: OnPress(true), OnDrag with the delta in a few
+    /// moves, a frame apart, then OnPress(false). A dragged touch ends without a click.</summary>
+    public static void Drag(GameObject target, Vector2 delta)
+    {
+        UICamera.Notify(target, "OnPress", true);
+        Engine.Step();
+        for (int i = 0; i < MoveFrames; i++)
+        {
+            UICamera.Notify(target, "OnDrag", delta * (1f / MoveFrames));
+            Engine.Step();
+        }
+        UICamera.Notify(target, "OnPress", false);
+        UICamera.currentTouch = null;
+        Engine.Step();
+    }
+
+    /// <summary>A finger on the screen: it touches down at from (phase Began), moves to to over a few frames, then lifts
+    /// (phase Ended, then no touch).</summary>
+    public static void Touch(Vector2 from, Vector2 to)
+    {
+        Input.Touches.Add(new UnityEngine.Touch { fingerId = 1, position = from, phase = TouchPhase.Began });
+        Engine.Step();
+        for (int i = 1; i <= MoveFrames; i++)
+        {
+            Input.Touches[0] = new UnityEngine.Touch { fingerId = 1, position = from + (to - from) * ((float)i / MoveFrames), phase = TouchPhase.Moved };
+            Engine.Step();
+        }
+        Input.Touches[0] = new UnityEngine.Touch { fingerId = 1, position = to, phase = TouchPhase.Ended };
+        Engine.Step();
+        Input.Touches.Clear();
+        Engine.Step();
     }
 
     static void Tree(string path)
@@ -78,7 +143,10 @@ public static class Program
     static void Print(Transform t, int depth)
     {
         string comps = string.Join(", ", t.gameObject.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
-        Console.WriteLine(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + (comps.Length > 0 ? " [" + comps + "]" : ""));
+        Vector3 at = t.position;
+        string text = t.GetComponent<UILabel>()?.text ?? t.GetComponent<tk2dTextMesh>()?.text;
+        Console.WriteLine(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + (comps.Length > 0 ? " [" + comps + "]" : "")
+            + string.Format(CultureInfo.InvariantCulture, " @{0:0},{1:0},{2:0}", at.x, at.y, at.z) + (string.IsNullOrEmpty(text) ? "" : " \"" + text + "\""));
         foreach (Transform c in t) Print(c, depth + 1);
     }
 }

@@ -53,7 +53,9 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>The shared message box under the "CommonPanel" object, with the children it finds by name.</summary>
+    /// <summary>The shared message box under the "CommonPanel" object, with the children it finds by name. The box is
+    /// there at the start (found by its tag), its panels hidden until a message is sent; their buttons (and the empty
+    /// box's background) close it and report OK or cancel.</summary>
     public static GameObject MessageBox(Transform parent)
     {
         GameObject box = Make("CommonMessageBox", parent, typeof(CommonMessageBox));
@@ -62,10 +64,17 @@ public static partial class Scenes
         {
             Transform panel = Make(name, box.transform).transform;
             Make("Message", panel, typeof(UILabel));
-            if (name == "MBMessageBox")
-                foreach (string button in new[] { "MBOkButton", "MBCancleButton", "OkButton" }) Make(button, panel, typeof(UIButton));
+            string[] buttons = name == "MBMessageBox" ? new[] { "MBOkButton", "MBCancleButton", "OkButton" } : new[] { "BackGround" };
+            foreach (string button in buttons)
+            {
+                var answer = Make(button, panel, typeof(UIButton), typeof(BoxCollider), typeof(CommonMessageBoxBtn)).GetComponent<CommonMessageBoxBtn>();
+                answer.parentControl = box;
+                answer.IsOk = button != "MBCancleButton" && button != "BackGround";
+                answer.IsBackGround = button == "BackGround";
+            }
         }
         Make("Label", Make("Input", box.transform, typeof(UIInput)).transform, typeof(UILabel));
+        foreach (Transform part in box.transform) part.gameObject.SetActive(false);
         return box;
     }
 

@@ -173,6 +173,7 @@ public class CommonMessageBox : MonoBehaviour
         }
 
         NGUITools.SetActive(other, false);
+        NGUITools.SetActive(msgBox, true);
 
         // Set after the other box is hidden; the setter then shows or hides the buttons for the
         // new type.

@@ -128,10 +128,11 @@ public class GameEndTests : InGameTest
     {
         StartGame();
         Player.isCompDemonstrationTut = Player.isCompUpgradeTutorial = true;
-        Input.KeysDown.Add(KeyCode.Escape);   // the back key opens the pause like its button
-        Engine.Step();
-        Input.KeysDown.Clear();
+        Typed("key Escape");   // the back key opens the pause like its button
         Assert.Equal(0f, Time.timeScale);
+        float shown = Time.realtimeSinceStartup;
+        Typed("wait 1");   // a player's wait goes on while paused
+        Assert.True(Time.realtimeSinceStartup >= shown + 1f);
         GameObject pause = GameObject.FindWithTag("PausePanel");
         pause.GetComponent<PauseDialog>().MoveSliderBar.sliderValue = 0.25f;
         Click(Hud + "PauseDialog/Button_Continue");

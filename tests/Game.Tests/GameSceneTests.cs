@@ -54,12 +54,7 @@ public class GameSceneTests : InGameTest
         Engine.Step();
 
         Vector3 start = plane.transform.position;
-        Input.Touches.Add(new Touch { fingerId = 1, position = new Vector2(100f, 100f), phase = TouchPhase.Began });
-        Engine.Step();
-        Input.Touches[0] = new Touch { fingerId = 1, position = new Vector2(150f, 130f), phase = TouchPhase.Moved };
-        Engine.Step();
-        Input.Touches.Clear();
-        Engine.Step();
+        Typed("touch 100 100 150 130");
         float speed = SetupDataInfo.Get.GetSpeed();
         Assert.Equal(start.x + 50f * 720f / Camera.mainCamera.pixelWidth * speed, plane.transform.position.x, 2);
         Assert.Equal(start.z + 30f * 1280f / Camera.mainCamera.pixelHeight * speed, plane.transform.position.z, 2);

@@ -30,6 +30,17 @@ public abstract class GameTest : IDisposable
         if (Directory.Exists(m_dataDir)) Directory.Delete(m_dataDir, true);
     }
 
+    /// <summary>Runs one typed host command; returns what it printed.</summary>
+    protected static string Typed(string line)
+    {
+        TextWriter console = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        try { Program.Command(line); }
+        finally { Console.SetOut(console); }
+        return printed.ToString();
+    }
+
     /// <summary>Runs frames until the condition holds, waiting in real time (for replies over HTTP).</summary>
     protected static bool RunUntilReal(Func<bool> condition, double seconds)
     {

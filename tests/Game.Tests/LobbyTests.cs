@@ -301,10 +301,10 @@ public class LobbyTests : GameTest
         Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
         EnterLobby();
         Click("SetupPanel/Drop_Button");
-        Assert.Equal(QGameDataMgr.Get.FindMessageString(eMessage.MSG_GameQuit), GameObject.Find("MBMessageBox/Message").GetComponent<UILabel>().text);
-        CommonMessageBox.Get.Receive(true);
-        Assert.True(RunUntilReal(() => GameObject.Find("MBMessageBox/Message").GetComponent<UILabel>().text == QGameDataMgr.Get.FindMessageString(eMessage.MSG_GameQuitSucess), 30));
-        CommonMessageBox.Get.Receive(true);
+        Assert.Contains("Message [UILabel] @0,0,-1030 \"" + QGameDataMgr.Get.FindMessageString(eMessage.MSG_GameQuit) + "\"", Typed("tree CommonPanel"));
+        Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
+        Assert.True(RunUntilReal(() => GameObject.Find("MBMessageBox/Message")?.GetComponent<UILabel>().text == QGameDataMgr.Get.FindMessageString(eMessage.MSG_GameQuitSucess), 30));
+        Click("CommonPanel/CommonMessageBox/MBMessageBox/OkButton");
         Assert.True(RunUntil(() => Application.loadedLevelName == "LoginScene", 5f));
     }
 
