@@ -60,7 +60,8 @@ public static partial class Scenes
         }
         Own("SelectModeLevelPanel", typeof(SelectModeLevel));
         Own("Button_StartAndHangar", typeof(EventStartAndReady));
-        Own("HangarUIManager", typeof(HangarUIManager));
+        // The hangar's quick top-up ticks one of its three bundle boxes while billing row 1-3 is bought.
+        ((HangarUIManager)Own("HangarUIManager", typeof(HangarUIManager))).FastPayment_Checkbox = new GameObject[3];
         Own("HurntingModeCtrl", typeof(HurntingModeCtrl));
         Own("ChangeSubPlaneBoxMgr", typeof(ChangeSubPlaneBoxMgr));
         var favor = (FavorPanel)Own("FavorPanel", typeof(FavorPanel));
@@ -171,6 +172,7 @@ public static partial class Scenes
                 Make("Background", Make("Progress Bar", bar.transform, typeof(UISlider)).transform);
         // The hangar's buy/upgrade button reports to the hangar.
         var hangar = (HangarUIManager)made[typeof(HangarUIManager)];
+        foreach (GameObject box in hangar.FastPayment_Checkbox) box.AddComponent<UICheckbox>();
         var buy = hangar.UpgradeAndBuyButton.gameObject.AddComponent<UIButtonMessage>();
         buy.target = hangar.gameObject;
         buy.functionName = "EventUpgradeAndBuy";
@@ -314,6 +316,9 @@ public static partial class Scenes
         }
 
         BuildLobbyStore();
+        // The quick top-up buys the bundles of the bottom bar's crystal page.
+        UnityEngine.Object.Destroy(hangar.CS_ShopItemBuy.gameObject);
+        hangar.CS_ShopItemBuy = GameObject.FindWithTag("UI_CommonBottomMenu").GetComponentsInChildren<ShopItemBuy>(true)[0];
         // The store side's managers the lobby tabs call, unless the store side has built them.
         foreach (Type t in new[] { typeof(PayPackageUIManager) })
             if (UnityEngine.Object.FindObjectOfType(t) == null) Wire(Own(t.Name, t), made, 1);

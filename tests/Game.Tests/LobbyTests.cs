@@ -84,15 +84,29 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void AnUnlockShortOfCoreLeavesThePlaneLockedAndSaysSo()
+    public void AnUnlockShortOfCoreTopsUpCrystalThroughTheCrystalPageThenBuys()
     {
         EnterLobby();
-        MainShipInfo ship = Player.Inventory.FindMainShipByDataId(1101);
-        Player.CurrentMainShip = ship;
-        Player.Core = Player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.MainBuy, ship.Id) - 1;
-        HangarUIManager.Get.SendMessage("ReveMainPlane", true);
+        ToHangar();
+        MainShipInfo ship = Player.CurrentMainShip;
+        Player.Core = Player.Inventory.FindSaleMoney(Inventory.SALE_CATEGORY.MainBuy, ship.Id) - 1;   // one Crystal short
+        Click("UpgradeAndBuyButton");   // the SDK answers unpaid
+        Engine.Step();
         Assert.True(ship.IsLocked);
-        Assert.Equal(QGameDataMgr.Get.FindMessage(12).Context, MessageText);
+        Assert.Equal(string.Format(QGameDataMgr.Get.FindMessage(19).Context, "   "), MessageText);
+        SkyNet.SetPaidForTest(true);
+        Click("UpgradeAndBuyButton");
+        Engine.Step();
+        Assert.True(HangarUIManager.Get.FastPayment_Checkbox[0].GetComponent<UICheckbox>().isChecked);
+        Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");   // spend it with the Core
+        Assert.False(ship.IsLocked);
+        Assert.Equal(QGameDataMgr.Get.FindBilling(1).Cash - 1, Player.Crystal);
+    }
+
+    public override void Dispose()
+    {
+        SkyNet.SetPaidForTest(false);
+        base.Dispose();
     }
 
     [Fact]
