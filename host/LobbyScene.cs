@@ -120,17 +120,25 @@ public static partial class Scenes
             preview.Count = new UILabel[3];
             Wire(preview, made, 0);
         }
-        // The wingman box: one card per sub plane the player has.
+        // The wingman box: one card per sub plane the player has, in a grid that a drag on a card slides inside the box's
+        // clipped panel, centring the chosen card.
         foreach (ChangeSubPlaneBoxMgr box in lobby.GetComponentsInChildren<ChangeSubPlaneBoxMgr>(true))
         {
             box.Content.AddComponent<UIDraggablePanel>();
+            box.DraggablePanel.transform.parent = box.AllChild.transform;
+            box.DraggablePanel.gameObject.AddComponent<UIPanel>();
+            box.OBJ_UIGrid.transform.parent = box.DraggablePanel.transform;
+            box.OBJ_UIGrid.AddComponent<UICenterOnChild>();
             box.Arr_UIGridMySelf = new ChangeSubPlaneBoxInfoMgr[Global.PlayerInfo.Inventory.SubShipList.Count];
             for (int i = 0; i < box.Arr_UIGridMySelf.Length; i++)
             {
-                box.Arr_UIGridMySelf[i] = Make("SubCard" + i, box.OBJ_UIGrid.transform, typeof(ChangeSubPlaneBoxInfoMgr)).GetComponent<ChangeSubPlaneBoxInfoMgr>();
+                box.Arr_UIGridMySelf[i] = Make("SubCard" + i, box.OBJ_UIGrid_UNUse_Other.transform, typeof(ChangeSubPlaneBoxInfoMgr)).GetComponent<ChangeSubPlaneBoxInfoMgr>();
                 Wire(box.Arr_UIGridMySelf[i], made, 0);
                 box.Arr_UIGridMySelf[i].SubPlane.AddComponent<UISprite>();
+                box.Arr_UIGridMySelf[i].gameObject.AddComponent<UIDragPanelContents>();
+                box.Arr_UIGridMySelf[i].Close();   // as a closed box leaves it
             }
+            box.AllChild.SetActive(false);
         }
         foreach (GameObject slot in favor.OrderItemTexture) slot.AddComponent<UISprite>();
         // The sortie queue's plane list: a grid in a panel, one clickable card per unlocked plane.
@@ -207,7 +215,9 @@ public static partial class Scenes
         Wire(homeSub.GetComponent<HomeSubView>(), made, 0);
         Message(homeSub, homeSub, "OnBtnClick");
         var subBox = (ChangeSubPlaneBoxMgr)made[typeof(ChangeSubPlaneBoxMgr)];
-        Message(Make("Button_GuanLiJiKu", subBox.AllChild.transform, typeof(UIButtonMessage)), subBox.gameObject, "Jump_GuanLiJiKu");
+        foreach (var (name, function) in new[] { ("Button_confirmOrUnLoad", "OnButton_confirmOrUnLoad"), ("Button_Close", "Close"), ("Button_GuanLiJiKu", "Jump_GuanLiJiKu") })
+            Message(Make(name, subBox.AllChild.transform, typeof(UIButtonMessage)), subBox.gameObject, function);
+        subBox.LBL_confirmOrUnLoad.transform.parent = subBox.AllChild.transform.Find("Button_confirmOrUnLoad");
         // The 7-day login reward, hidden until the home page shows it: one entry per day with its "received" overlay
         // (Core on the days the preview shows money, store items on its package days), the receive button and the
         // verify pop-up with its close button.

@@ -141,16 +141,30 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void BuyingASubPlaneUnlocksItAndMakesItCurrent()
+    public void AWingmanBoughtInTheHangarIsChosenInTheWingmanBoxByDragAndEquipped()
     {
         EnterLobby();
-        SubShipInfo sub = Player.Inventory.SubShipList.First(s => s.IsLocked);
-        Player.CurrentSub = sub;
-        Player.Core = Player.Crystal = 100000;
-        HangarUIManager.Get.SendMessage("ReveSubPlane", true);
-        Assert.False(sub.IsLocked);
-        Assert.Same(sub, Player.CurrentSub);
-        Assert.True(Player.Core < 100000 || Player.Crystal < 100000);
+        SubShipInfo first = Player.CurrentSub, laser = Player.Inventory.FindSubShipByDataId(104);
+        Click("HomePage/HomeSubView");   // the wingman card slides in; a second click opens the wingman box
+        Click("HomePage/HomeSubView");
+        Click("ChangeSubPlaneBoxMgr/AllChild/Button_GuanLiJiKu");
+        RunUntil(() => false, 1f);
+        Click("Button_Next");
+        RunUntil(() => false, 1f);
+        Click("UpgradeAndBuyButton");
+        Assert.False(laser.IsLocked);
+        Assert.True(Player.Core < 1500);
+        Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");   // back to the home page, the equipped wingman again
+        Click("CommonTopMenuPrefab/ControlGrid/01_Hanger");
+        Assert.Same(first, Player.CurrentSub);
+        Click("HomePage/HomeSubView");
+        Click("HomePage/HomeSubView");
+        Typed("drag ChangeSubPlaneBoxMgr/AllChild/DraggablePanel/OBJ_UIGrid/SubCard1 -228 0");
+        Click("ChangeSubPlaneBoxMgr/AllChild/Button_confirmOrUnLoad");
+        Assert.Same(laser, Player.CurrentSub);
+        Assert.Equal(laser.Idx, Player.SubShipIdx_Equip);
+        Click("ChangeSubPlaneBoxMgr/AllChild/Button_confirmOrUnLoad");   // the equipped one's button unloads it
+        Assert.Null(Player.CurrentSub);
     }
 
     [Fact]
@@ -225,18 +239,6 @@ public class LobbyTests : GameTest
         Global.FavorDataMng.SetFavor(0, locked.Idx);
         Assert.False(GameObject.FindObjectOfType<EventStartAndReady>().StartEvent());
         Assert.Equal(QGameDataMgr.Get.FindMessage(42).Context, MessageText);
-    }
-
-    [Fact]
-    public void EquippingASubPlaneFromTheWingmanBox()
-    {
-        EnterLobby();
-        var box = InScene<ChangeSubPlaneBoxMgr>();
-        box.Open();
-        SubShipInfo before = Player.CurrentSub;
-        box.SendMessage("OnButton_confirmOrUnLoad");
-        Assert.NotSame(before, Player.CurrentSub);
-        Assert.Equal(Player.CurrentSub == null ? 0 : Player.SubShipIdx, Player.SubShipIdx_Equip);
     }
 
     [Fact]
