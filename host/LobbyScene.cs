@@ -289,6 +289,7 @@ public static partial class Scenes
         GameObject card = Make("ClassUpgradeItemPrefab", prefabs, typeof(ListItem_PlaneClassUpgrade));
         Wire(card.GetComponent<ListItem_PlaneClassUpgrade>(), made, 0);
         card.GetComponent<ListItem_PlaneClassUpgrade>().ClassUpgradeButton_Core.AddComponent<UIButton>();
+        Message(card.GetComponent<ListItem_PlaneClassUpgrade>().ClassUpgradeButton_Core.AddComponent<UIButtonMessage>().gameObject, card, "OnClassUpgrade_Core");
         foreach (ClassUpgradePanel panel in lobby.GetComponentsInChildren<ClassUpgradePanel>(true))
         {
             panel.ClassUpgradeItemPrefab = card;
@@ -297,9 +298,23 @@ public static partial class Scenes
         ((RewardPopMgr)made[typeof(RewardPopMgr)]).ClassUpgradeItemPrefab = card;
         // The main plane's three upgrade rows (weapon, bomb, ability), each with its upgrade button.
         // The sub plane's single upgrade row likewise.
+        // Each panel's own step-up / max-out button reports to it.
         var grids = new List<(GameObject, int)>();
-        foreach (PartsUpgradePanel panel in lobby.GetComponentsInChildren<PartsUpgradePanel>(true)) grids.Add((panel.Grid_PartsUpgrade, 3));
-        foreach (SubPartsUpgradePanel panel in lobby.GetComponentsInChildren<SubPartsUpgradePanel>(true)) grids.Add((panel.Grid_PartsUpgrade, 1));
+        void StepUpButton(GameObject button, GameObject panel)
+        {
+            Wire(button.AddComponent<Event_ShengJiManJi>(), made, 0);
+            Message(button.AddComponent<UIButtonMessage>().gameObject, panel, "OnShengJiManJi");
+        }
+        foreach (PartsUpgradePanel panel in lobby.GetComponentsInChildren<PartsUpgradePanel>(true))
+        {
+            grids.Add((panel.Grid_PartsUpgrade, 3));
+            StepUpButton(panel.Button_ShengJiManJi, panel.gameObject);
+        }
+        foreach (SubPartsUpgradePanel panel in lobby.GetComponentsInChildren<SubPartsUpgradePanel>(true))
+        {
+            grids.Add((panel.Grid_PartsUpgrade, 1));
+            StepUpButton(panel.Button_ShengJiManJi, panel.gameObject);
+        }
         foreach (var (rowGrid, rows) in grids)
             for (int i = 0; i < rows; i++)
             {
@@ -356,7 +371,7 @@ public static partial class Scenes
         { "UpgradePanel", new[] { typeof(PartsUpgradePanel), typeof(ClassUpgradePanel) } },
         { "SubUpgradePanel", new[] { typeof(SubPartsUpgradePanel), typeof(ClassUpgradePanel) } },
         { "MainGrid", new[] { typeof(PlaneItemGrid) } }, { "SubGrid", new[] { typeof(SubPlaneItemGrid) } },
-        { "Button_ShengJiManJi", new[] { typeof(Event_ShengJiManJi) } }, { "m_objSystemMassage", new[] { typeof(CommonMessageBox) } },
+        { "m_objSystemMassage", new[] { typeof(CommonMessageBox) } },
         { "HomeSliderPanel", new[] { typeof(HomeSliderPanel), typeof(BoxCollider) } },
         { "SelectModeLevelPanel", new[] { typeof(SelectModeLevel) } },
         { "PartsManagePanel", new[] { typeof(PanelPartsManage) } }, { "panelPartsManager", new[] { typeof(PanelPartsManage) } },

@@ -35,6 +35,8 @@ public class LobbyTests : GameTest
     // The profile as the next start reads it back.
     int SavedCore() { Player.Core = -1; Player.SyncLocalData(); return Player.Core; }
 
+    const string OkButton = "CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton";
+
     string MessageText { get { return GameObject.Find("CommonPanel").GetComponentInChildren<CommonMessageBox>().transform.Find("EmptyMessageBox/Message").GetComponent<UILabel>().text; } }
 
     [Fact]
@@ -98,7 +100,7 @@ public class LobbyTests : GameTest
         Click("UpgradeAndBuyButton");
         Engine.Step();
         Assert.True(HangarUIManager.Get.FastPayment_Checkbox[0].GetComponent<UICheckbox>().isChecked);
-        Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");   // spend it with the Core
+        Click(OkButton);   // spend it with the Core
         Assert.False(ship.IsLocked);
         Assert.Equal(QGameDataMgr.Get.FindBilling(1).Cash - 1, Player.Crystal);
     }
@@ -182,6 +184,9 @@ public class LobbyTests : GameTest
         Click("SubUpgradePanel/Grid_PartsUpgrade/UpgradePartsItem0/UpgradeButton");
         Assert.Equal(level + 1, Player.CurrentSub.LevelId);
         Assert.True(Player.Core < 100000);
+        Click("SubUpgradePanel/Button_ShengJiManJi");   // max out
+        Click(OkButton);
+        Assert.True(Player.CurrentSub.IsMaxLevel);
     }
 
     [Fact]
@@ -269,24 +274,23 @@ public class LobbyTests : GameTest
         Click("Button_Next");
         RunUntil(() => false, 1f);
         Click("UpgradeAndBuyButton");
-        var parts = InScene<PartsUpgradePanel>();
-        parts.OnShengJiManJi();
-        CommonMessageBox.Get.Receive(true);
+        Click("UpgradePanel/Button_ShengJiManJi");   // max out, once the message box is answered
+        Click(OkButton);
         MainShipInfo ship = Player.CurrentMainShip;
         Assert.True(ship.IsMaxLevel);
         Assert.True(Player.Core < 10000000);
 
-        int target = ship.Detail.StepUpPlane[0];
-        parts.OnShengJiManJi();
-        ListItem_PlaneClassUpgrade card = parts.GetComponentsInChildren<ListItem_PlaneClassUpgrade>().First(c => c._Id == target);
+        int target = ship.Detail.StepUpPlane[0];   // the first (left) class card
+        Click("UpgradePanel/Button_ShengJiManJi");   // now the step up: the class cards
+        string button = "UpgradePanel/RootGrid/ClassUpgradeItemPrefab(Clone)/ClassUpgradeButton_Core";
         Player.Crystal = 0;   // without the Crystal price nothing changes
-        card.OnClassUpgrade_Core(null);
-        CommonMessageBox.Get.Receive(true);
+        Click(button);
+        Click(OkButton);
         Assert.Same(ship, Player.CurrentMainShip);
         Assert.Equal(0, Player.Crystal);
         Player.Crystal = 10000000;
-        card.OnClassUpgrade_Core(null);
-        CommonMessageBox.Get.Receive(true);
+        Click(button);
+        Click(OkButton);
         Assert.Equal(target, Player.CurrentMainShip.Id);
         Assert.True(Player.Crystal < 10000000);
     }
