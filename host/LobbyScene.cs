@@ -158,11 +158,14 @@ public static partial class Scenes
                 Make("Slot", slot.transform, typeof(UISlicedSprite));
                 slot.AddComponent<UIButtonMessage>();
             }
-            GameObject item = Make("PartsListItem", prefabs, typeof(PartsListItem), typeof(UIButtonMessage), typeof(UIDragPanelContents));
+            GameObject item = Make("PartsListItem", prefabs, typeof(PartsListItem), typeof(UIButtonMessage), typeof(UIDragPanelContents), typeof(BoxCollider));
+            item.GetComponent<PartsListItem>().Count = Make("Count", item.transform, typeof(UILabel));
+            item.GetComponent<PartsListItem>().parts = Make("Parts", item.transform, typeof(UISprite));
             Wire(item.GetComponent<PartsListItem>(), made, 0);
-            Make("Count", item.transform, typeof(UILabel));
-            Make("Parts", item.transform, typeof(UISprite));
             parts.partsListItem = item;
+            Message(parts.btnInstall.AddComponent<UIButtonMessage>().gameObject, parts.gameObject, "onTouchedBtnInstall");
+            Message(parts.btnCombination.AddComponent<UIButtonMessage>().gameObject, parts.gameObject, "onTouchedBtnCombination");
+            BuildPartsCombine(parts, made);
         }
         foreach (AlphaTween blend in lobby.GetComponentsInChildren<AlphaTween>(true))
             if (blend.GetComponent<UIWidget>() == null) blend.gameObject.AddComponent<UISprite>();
@@ -178,8 +181,10 @@ public static partial class Scenes
         foreach (MainBuyAndLevelPanel panel in lobby.GetComponentsInChildren<MainBuyAndLevelPanel>(true))
             foreach (GameObject bar in new[] { panel.gameobj_ATK, panel.gameobj_Bomb, panel.gameobj_Ability })
                 Make("Background", Make("Progress Bar", bar.transform, typeof(UISlider)).transform);
-        // The hangar's buy/upgrade button reports to the hangar.
+        // The hangar's buy/upgrade button reports to the hangar, as do its two parts slots (they open the parts manager).
         var hangar = (HangarUIManager)made[typeof(HangarUIManager)];
+        foreach (GameObject slot in new[] { hangar.partsLeftButton, hangar.partsRightButton })
+            Message(slot.AddComponent<UIButtonMessage>().gameObject, hangar.gameObject, "EventPartsEquip");
         foreach (GameObject box in hangar.FastPayment_Checkbox) box.AddComponent<UICheckbox>();
         var buy = hangar.UpgradeAndBuyButton.gameObject.AddComponent<UIButtonMessage>();
         buy.target = hangar.gameObject;
@@ -363,6 +368,43 @@ public static partial class Scenes
             menuBar.OptionPanel = setup.gameObject;
             Wire(menuBar, made, 1);
         }
+    }
+
+    // The parts combine panel, shared by the parts manager and the network helper: its list of parts (the manager's item
+    // template) in a clipped scroll view, the two chosen parts, the cost, the bottom button the panel points at OnSelect
+    // or OnCombine, the result pop-up; its top buttons go a step back, and a close button.
+    static void BuildPartsCombine(PanelPartsManage parts, Dictionary<Type, Component> made)
+    {
+        var combine = Make("PanelPartsCombine", parts.transform.parent.parent, typeof(PanelPartsCombine)).GetComponent<PanelPartsCombine>();
+        Transform t = combine.transform;
+        combine.gameObject.AddComponent<UIDraggablePanel>();
+        combine.scrollView = Make("scrollView", t, typeof(UIPanel));
+        combine.scrollBg = Make("scrollBg", combine.scrollView.transform, typeof(BoxCollider));
+        combine.grid = Make("grid", combine.scrollView.transform);
+        combine.listItem = parts.partsListItem;
+        combine.CombinationCost = Make("CombinationCost", t, typeof(UILabel));
+        combine.CombiButton = Make("CombiButton", t, typeof(UIButton), typeof(UIButtonMessage));
+        combine.CombiButton.GetComponent<UIButtonMessage>().target = combine.gameObject;
+        combine.CombiButtonLabel = Make("Label", combine.CombiButton.transform, typeof(UILabel));
+        foreach (string side in new[] { "selectedLeftParts", "selectedRightParts" })
+        {
+            var slot = Make(side, t, typeof(SelectedCombiParts), typeof(UIButton)).GetComponent<SelectedCombiParts>();
+            (slot.background, slot.icon) = (Make("background", slot.transform, typeof(UISlicedSprite)), Make("icon", slot.transform, typeof(UISlicedSprite)));
+            (slot.name, slot.usablePlane, slot.skill) = (Make("name", slot.transform, typeof(UILabel)), Make("usablePlane", slot.transform, typeof(UILabel)), Make("skill", slot.transform, typeof(UILabel)));
+            typeof(PanelPartsCombine).GetField(side).SetValue(combine, slot.gameObject);
+        }
+        var result = Make("PanelPartsManageResult", Prefabs(), typeof(PanelPartsManageResult)).GetComponent<PanelPartsManageResult>();
+        result.PartsIcon = Make("PartsIcon", result.transform, typeof(UISlicedSprite));
+        foreach (string label in new[] { "ClassDescription", "MountSeries", "PartsFeature", "PartsName" })
+            typeof(PanelPartsManageResult).GetField(label).SetValue(result, Make(label, result.transform, typeof(UILabel)));
+        result.ButtonOK = Make("ButtonOK", result.transform, typeof(UIButtonMessage));
+        combine.panelPartsManageResult = result.gameObject;
+        Wire(combine, made, 0);
+        var net = (QUseNetworkHelper)made[typeof(QUseNetworkHelper)];
+        foreach (GameObject blank in new[] { parts.panelPartsCombine, net.panelPartsCombine }) UnityEngine.Object.Destroy(blank);
+        parts.panelPartsCombine = net.panelPartsCombine = combine.gameObject;
+        foreach (var (name, function) in new[] { ("TopLeftButton", "OnTouchedTopLeftButton"), ("TopRightButton", "OnTouchedTopRightButton"), ("Button_Close", "Close") })
+            Message(Make(name, t, typeof(UIButtonMessage)), combine.gameObject, function);
     }
 
     // Object fields whose holder the code reads components from, by field name.

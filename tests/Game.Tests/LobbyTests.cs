@@ -330,17 +330,26 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void EquippingAPartGoesThroughTheServerIntoTheFirstSlot()
+    public void APartIsEquippedAndTwoAreCombinedThroughTheServer()
     {
         Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
         EnterLobby();
         var part = (QDataPartsAbility)QGameDataMgr.Get.CompatiablePartsList(Player.CurrentMainShip.Detail.BaseGroup)[0];
-        Player.Inventory.AddParts(part.PartsID);   // a part the player has looted
-        HangarUIManager.Get.SendMessage("EventPartsEquip");
-        Click(part.PartsID.ToString());
-        var manager = InScene<PanelPartsManage>();
-        manager.onTouchedBtnInstall();
+        foreach (int id in new[] { part.PartsID, 990101, 990102 }) Player.Inventory.AddParts(id);   // parts the player has looted
+        Click("HangarUIManager/partsLeftButton");
+        Click("gridPartsList/" + part.PartsID);
+        Click("panelPartsManager/btnInstall");
         Assert.True(RunUntilReal(() => Player.CurrentMainShip.ContainParts(part.PartsID), 30));
+
+        // Combining two grade-B parts: the first, the choice of the second among that grade, the combine.
+        Click("panelPartsManager/btnCombination");
+        Click("PanelPartsCombine/scrollView/grid/990101");
+        Click("PanelPartsCombine/CombiButton");
+        Click("PanelPartsCombine/scrollView/grid/990102");
+        Assert.Equal(990102, GameObject.Find("selectedRightParts").GetComponent<SelectedCombiParts>().PartsID);
+        Click("PanelPartsCombine/CombiButton");
+        // The server stand-in answers without a new part: the panel says it knows no such part.
+        Assert.True(RunUntilReal(() => GameObject.Find("MBMessageBox/Message")?.GetComponent<UILabel>().text == QGameDataMgr.Get.FindMessageString(eMessage.MSG_Parts_CannotFoundID), 30));
     }
 
     [Fact]
