@@ -95,19 +95,26 @@ public static partial class Scenes
         foreach (var field in typeof(Preloader).GetFields())
             if (field.Name.EndsWith("Addshot") || field.Name.EndsWith("AddShot")) field.SetValue(preloader, addShot);
         FillPreloader(preloader, prefabs);
-        // The story map: 31 stage nodes, each with its info and its follow marker.
+        // The story map: 31 stage nodes, each with its info, its follow marker and the stage's box beside it (the marker
+        // hooks the box's click to the map).
         Transform story = made[typeof(storyintroctrl)].transform;
         var follows = new List<follow>();
         for (int i = 1; i <= 31; i++)
         {
             GameObject node = Make("story" + i.ToString("00"), story, typeof(StoryCGInfoNode));
             follows.Add(Make("Cube_1", node.transform, typeof(follow), typeof(LineRenderer)).GetComponent<follow>());
+            Make("Background", Make("Checkbox", node.transform, typeof(UICheckbox), typeof(BoxCollider)).transform);
             if (i > 1) follows[i - 2].m_DstObj = node;
         }
         follows[30].m_bIsEndStage = true;
 
         foreach (Component c in new List<Component>(made.Values)) Wire(c, made, 2);
-        foreach (follow f in follows) { Wire(f, made, 0); f.m_CB.gameObject.AddComponent<BoxCollider>(); Make("Background", f.m_CB.transform); }
+        foreach (follow f in follows) Wire(f, made, 0);
+        // The stage's info box, shown by a stage's click: its start and close buttons.
+        var storyMap = (storyintroctrl)made[typeof(storyintroctrl)];
+        foreach (var (name, function) in new[] { ("Button_Start", "OnStoryMsgBoxPressed"), ("Button_Close", "OnStoryMsgBoxClose") })
+            Message(Make(name, storyMap.m_StoryInfoMsgBox.transform, typeof(UIButtonMessage)), storyMap.gameObject, function);
+        storyMap.m_StoryInfoMsgBox.SetShow(false);
         // What the wired parts look up on their own objects.
         foreach (SyncBG bg in lobby.GetComponentsInChildren<SyncBG>(true)) bg.m_dragablePanelObjHandler.AddComponent<UIDraggablePanel>();
         foreach (Event_BuyAndUpgrade b in lobby.GetComponentsInChildren<Event_BuyAndUpgrade>(true)) { b.gameObject.AddComponent<UIButton>(); b.gameObject.AddComponent<UISprite>(); }

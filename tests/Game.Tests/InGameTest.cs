@@ -34,11 +34,9 @@ public abstract class InGameTest : GameTest
         player.isCompDemonstrationTut_New = player.isCompUpgradeTutorial = true;
         Engine.LoadScene("RenewalLobbyScene");
         Engine.RunFor(1f);
-        UICamera.Notify(GameObject.Find("CommonTopMenuPrefab/ControlGrid/StoryModeButton"), "OnClick", null);
-        var story = Object.FindObjectOfType<storyintroctrl>();
-        story.OnStoryClick(GameObject.Find("story01/Cube_1"));
-        story.OnStoryMsgBoxPressed();
-        UICamera.Notify(Object.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
+        foreach (string button in new[] { "CommonTopMenuPrefab/ControlGrid/StoryModeButton", "PanelStoryRoot/story01/Checkbox",
+            "PanelStoryRoot/m_StoryInfoMsgBox/Button_Start", "CommonTopMenuPrefab/StoreStartButton" })
+            Typed("click " + button);
         Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
     }
 

@@ -226,11 +226,10 @@ public class LobbyTests : GameTest
         EnterLobby();
         Player.isCompDemonstrationTut = Player.isCompDemonstrationTut_New = true;
         Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
-        var story = GameObject.FindObjectOfType<storyintroctrl>();
-        story.OnStoryClick(GameObject.Find("story01/Cube_1"));
-        story.OnStoryMsgBoxPressed();
+        Click("PanelStoryRoot/story01/Checkbox");   // the stage's info box
+        Click("PanelStoryRoot/m_StoryInfoMsgBox/Button_Start");
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Store, Global.LobbyPanelType);
-        UICamera.Notify(GameObject.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
+        Click("CommonTopMenuPrefab/StoreStartButton");
         Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
         Assert.Equal(1, Player.nCurrentSelectStoryStageID);
     }
@@ -311,7 +310,7 @@ public class LobbyTests : GameTest
         EnterLobby();
         Click("CommonTopMenuPrefab/ControlGrid/HurntingModeButton");
         Click("CommonTopMenuPrefab/ControlGrid/02_Store");
-        UICamera.Notify(GameObject.FindObjectOfType<EventStoreStart>().gameObject, "OnClick", null);
+        Click("CommonTopMenuPrefab/StoreStartButton");
         Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
         Assert.Equal(2, SetupDataInfo.Get.ModeLevel);
     }
