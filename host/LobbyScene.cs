@@ -271,6 +271,9 @@ public static partial class Scenes
                 h.m_Level_Describs.Add(Make("Describ" + i, h.transform, typeof(UILabel)).GetComponent<UILabel>());
                 h.m_Level_Particle.Add(Make("Particle" + i, h.transform));
             }
+            // The ready button (the power check, then the store) and the boss choice arrows.
+            foreach (var (name, function) in new[] { ("ReadyButton", "OnHurntingReadyPress"), ("PrevBossButton", "OnSelectPrevBoss"), ("NextBossButton", "OnSelectNextBoss") })
+                Message(Make(name, h.transform, typeof(UIButtonMessage)), h.gameObject, function);
         }
         // The plane lists: a grid centred on one item, inside a panel, filled from an item template.
         GameObject Item(string name, Type type)

@@ -299,9 +299,16 @@ public class LobbyTests : GameTest
     {
         EnterLobby();
         Click("CommonTopMenuPrefab/ControlGrid/HurntingModeButton");
-        GameObject.FindObjectOfType<HurntingModeCtrl>().SendMessage("OnHurntingReadyPress");
+        Click("HurntingModeCtrl/ReadyButton");
         Assert.Equal("您的战斗力不足关卡最低战斗力，请提升战斗力至相应要求", MessageText);
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_HurntingMode, Global.LobbyPanelType);
+        // The boss choice: the next boss (its hint shown, its power asked), and back round from the first to the last.
+        Click("HurntingModeCtrl/NextBossButton");
+        Assert.True(GameObject.Find("HurntingModeCtrl/Hint1") != null && GameObject.Find("HurntingModeCtrl/Hint0") == null);
+        Assert.Equal(Player.GetDic_NewHunttingModeAbilityContent(1).OpponentLowATK.ToString(), GameObject.Find("HurntingModeCtrl/Label_ATK").GetComponent<UILabel>().text);
+        Click("HurntingModeCtrl/PrevBossButton");
+        Click("HurntingModeCtrl/PrevBossButton");
+        Assert.NotNull(GameObject.Find("HurntingModeCtrl/Hint2"));
     }
 
     [Fact]
