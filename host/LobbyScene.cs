@@ -340,7 +340,15 @@ public static partial class Scenes
                 message.target = row.gameObject;
                 message.functionName = "UpgradeClick";
             }
-        foreach (PianTouMgr p in lobby.GetComponentsInChildren<PianTouMgr>(true)) p.Spr_Step.gameObject.AddComponent<TweenAlpha>();
+        // The intro slideshow: its caption (typed on a label) and pictures hidden until it plays; its skip button.
+        foreach (PianTouMgr p in lobby.GetComponentsInChildren<PianTouMgr>(true))
+        {
+            p.Spr_Step.gameObject.AddComponent<TweenAlpha>();
+            p.CS_TypewriterEffect.gameObject.AddComponent<UILabel>();
+            (p.Atl_Step, p.Str_UiSpriteName) = (new UIAtlas[3], new[] { "", "", "" });   // three pictures (art left blank)
+            foreach (GameObject go in new[] { p.bg, p.Spr_Step.gameObject, p.CS_TypewriterEffect.gameObject, p.OB_Btn_Jump, p.arrow }) go.SetActive(false);
+            Message(p.OB_Btn_Jump.AddComponent<UIButtonMessage>().gameObject, p.gameObject, "Btn_Jump");
+        }
         foreach (Plane3D view in lobby.GetComponentsInChildren<Plane3D>(true))
         {
             // One blank model for every plane type, with the gun and add-shot points the view looks up; the wingmen's

@@ -1,6 +1,7 @@
 // Stand-in for NGUI 2.x's TypewriterEffect (in the form the game uses, with SetText and isPanelClick):
 // reveals the text of the UILabel on its object one character at a time, charsPerSecond (a pause four
-// times as long after . ! ? and line ends). Colour tags such as [F7E708] and [-] appear whole.
+// times as long after . ! ? and line ends). Colour tags such as [F7E708] and [-] appear whole. When a text is all
+// shown, it tells its owners once (TextTypeFinished, sent upwards: the caption boxes that drive it).
 using UnityEngine;
 
 public class TypewriterEffect : MonoBehaviour
@@ -12,6 +13,7 @@ public class TypewriterEffect : MonoBehaviour
 	string mText;
 	int mOffset = 0;
 	float mNextChar = 0f;
+	bool mFinished = false;
 
 	/// <summary>Starts typing a new text from its first character.</summary>
 	public void SetText(string text)
@@ -19,6 +21,7 @@ public class TypewriterEffect : MonoBehaviour
 		mText = text ?? "";
 		mOffset = 0;
 		mNextChar = 0f;
+		mFinished = false;
 		UILabel label = GetComponent<UILabel>();
 		if (label != null) label.text = "";
 	}
@@ -28,6 +31,11 @@ public class TypewriterEffect : MonoBehaviour
 		UILabel label = GetComponent<UILabel>();
 		if (label == null) return;
 		if (mText == null) { mText = label.text; label.text = ""; }
+		if (mOffset >= mText.Length && !mFinished)
+		{
+			mFinished = true;
+			SendMessageUpwards("TextTypeFinished", SendMessageOptions.DontRequireReceiver);
+		}
 		if (mOffset >= mText.Length || mNextChar > Time.time) return;
 		charsPerSecond = Mathf.Max(1, charsPerSecond);
 		float delay = 1f / charsPerSecond;

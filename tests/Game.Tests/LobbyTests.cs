@@ -57,13 +57,17 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void TheFirstVisitPlaysTheIntroAndSkippingItMarksItSeen()
+    public void TheFirstVisitsIntroSlideshowMovesOnAndItsSkipButtonMarksItSeen()
     {
         EnterLobby();
         Assert.False(Player.isCompDemonstrationTut_New);
         var intro = InScene<PianTouMgr>();
         Assert.True(intro.bg.activeSelf);
-        intro.SendMessage("Btn_Jump");
+        // Its first caption typed, the picture fades out, then the next one fades in with the second caption.
+        Assert.True(RunUntil(() => intro.Spr_Step.alpha == 0f, 5f));
+        Assert.True(RunUntil(() => intro.Spr_Step.alpha == 1f, 5f));
+        Click("m_PianTouMgr/OB_Btn_Jump");
+        Assert.False(intro.bg.activeSelf);
         Assert.True(Player.isCompDemonstrationTut_New);
     }
 
