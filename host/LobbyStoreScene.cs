@@ -88,7 +88,7 @@ public static partial class Scenes
         Make("CouponButton", menu.TotalShopPanel.transform);
         Make("DirectBillButton", menu.TotalShopPanel.transform);
         menu.TotalShopPanel.SetActive(false);
-        menu.OptionPanel = Make("OptionPanel", go.transform);
+        menu.OptionPanel = GameObject.Find("SetupPanel") ?? Make("OptionPanel", go.transform);   // the hangar side's settings
         menu.OptionPanel.SetActive(false);
         menu.NovemberDiscount_obj = Make("NovemberDiscount", go.transform);
         foreach (CommonBottomMenu.EventType type in Enum.GetValues(typeof(CommonBottomMenu.EventType)))

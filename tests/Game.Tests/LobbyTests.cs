@@ -209,7 +209,9 @@ public class LobbyTests : GameTest
     public void SettingsCheckboxesAndCloseSaveTheOptions()
     {
         EnterLobby();
-        GameObject panel = GameObject.FindObjectOfType<SetupPanel>().gameObject;
+        GameObject panel = InScene<SetupPanel>().gameObject;
+        Assert.False(panel.activeSelf);
+        Click("CommonBottomMenuPrefab/Event_Option");   // the bottom bar's option button opens the settings
         bool bgm = SetupDataInfo.Get.IsBgmEnable();
         Click("SetupPanel/Sound_Bgm_checkbox");
         Assert.Equal(!bgm, SetupDataInfo.Get.IsBgmEnable());
@@ -217,6 +219,8 @@ public class LobbyTests : GameTest
         panel.SendMessage("OnSliderChange", 1f);
         Click("SetupPanel/Button_Close");
         Assert.False(panel.activeSelf);
+        Click("CommonBottomMenuPrefab/Event_Option");   // and again once closed
+        Assert.True(panel.activeSelf);
         PlayerPrefs.Reload();
         var saved = new SetupDataInfo();
         saved.LoadInfo();
@@ -331,6 +335,7 @@ public class LobbyTests : GameTest
     {
         Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
         EnterLobby();
+        Click("CommonBottomMenuPrefab/Event_Option");
         Click("SetupPanel/Drop_Button");
         Assert.Contains("Message [UILabel] @0,0,-1030 \"" + QGameDataMgr.Get.FindMessageString(eMessage.MSG_GameQuit) + "\"", Typed("tree CommonPanel"));
         Click("CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton");
