@@ -100,13 +100,15 @@ public static class Program
     const int MoveFrames = 5;
 
     /// <summary>A drag as the UI kit delivers it to the pressed object: OnPress(true), OnDrag with the delta in a few
-    /// moves, a frame apart, then OnPress(false). A dragged touch ends without a click.</summary>
+    /// moves, a frame apart, then OnPress(false); the pointer (Input.mousePosition) moves with it. A dragged touch ends
+    /// without a click.</summary>
     public static void Drag(GameObject target, Vector2 delta)
     {
         UICamera.Notify(target, "OnPress", true);
         Engine.Step();
         for (int i = 0; i < MoveFrames; i++)
         {
+            Input.mousePosition += (Vector3)(delta * (1f / MoveFrames));
             UICamera.Notify(target, "OnDrag", delta * (1f / MoveFrames));
             Engine.Step();
         }
@@ -116,14 +118,16 @@ public static class Program
     }
 
     /// <summary>A finger on the screen: it touches down at from (phase Began), moves to to over a few frames, then lifts
-    /// (phase Ended, then no touch).</summary>
+    /// (phase Ended, then no touch). The pointer (Input.mousePosition) follows the finger, as the engine has it.</summary>
     public static void Touch(Vector2 from, Vector2 to)
     {
+        Input.mousePosition = from;
         Input.Touches.Add(new UnityEngine.Touch { fingerId = 1, position = from, phase = TouchPhase.Began });
         Engine.Step();
         for (int i = 1; i <= MoveFrames; i++)
         {
-            Input.Touches[0] = new UnityEngine.Touch { fingerId = 1, position = from + (to - from) * ((float)i / MoveFrames), phase = TouchPhase.Moved };
+            Input.mousePosition = from + (to - from) * ((float)i / MoveFrames);
+            Input.Touches[0] = new UnityEngine.Touch { fingerId = 1, position = Input.mousePosition, phase = TouchPhase.Moved };
             Engine.Step();
         }
         Input.Touches[0] = new UnityEngine.Touch { fingerId = 1, position = to, phase = TouchPhase.Ended };
