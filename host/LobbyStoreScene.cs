@@ -38,12 +38,14 @@ public static partial class Scenes
         activity.ActivityTip = Make("ActivityTip", a);
         activity.VerifyPanel = Make("VerifyPanel", a);
         activity.m_VerifyLabel = Child<UILabel>("Label", activity.VerifyPanel.transform);
+        Button("ActivityButton", a, activity.gameObject, "OnActivityClick");
 
         CouponManager coupon = Make("CouponManager", null, typeof(CouponManager)).GetComponent<CouponManager>();
         coupon.ItemsInfo = Make("ItemsInfo", coupon.transform);
         coupon.m_PayPackageUIManager = packages;
         coupon.VerifyPanel = Make("VerifyPanel", coupon.transform);
         coupon.m_TextLabel = Make("Label", coupon.VerifyPanel.transform, typeof(UILabel)).GetComponent<UILabel>();
+        Button("CouponButton", coupon.transform, coupon.gameObject, "OnCouponClick");
     }
 
     static T Child<T>(string name, Transform parent) where T : Component
@@ -160,6 +162,8 @@ public static partial class Scenes
         item.Crystal = crystal;
         item.ItemIndexList = items;
         item.ItemIndexCount = counts;
+        Button("BuyButton", item.transform, mgr.gameObject, "OnPackageBuy");
+        Button("CloseButton", item.transform, mgr.gameObject, "OnBtnClose");
         item.gameObject.SetActive(false);
         return item.gameObject;
     }
@@ -198,7 +202,8 @@ public static partial class Scenes
     // VIP: the panel with its three tiers, opened by the VIP button.
     static void BuildVip()
     {
-        Make("VipPanelButton", null, typeof(VipPanelButton));
+        Button("VipPanelButton", null, null, "OnVipButtonClick");
+        GameObject.Find("VipPanelButton").AddComponent<VipPanelButton>();
         GameObject go = Make("VipMainPanel", null);
         go.SetActive(false);
         VipMainPanel vip = go.AddComponent<VipMainPanel>();
@@ -230,7 +235,8 @@ public static partial class Scenes
         before.ObjGauge = Make("Gauge", t);
         before.ObjLabel = Make("ProgressLabel", t, typeof(UILabel));
         before.ObjCubeSelect = Make("CubeSelect", t);
-        before.ObjBackButton = Make("BackButton", t, typeof(UIButton));
+        Button("BackButton", t, go, "GachaResultBeforComplete");
+        before.ObjBackButton = t.FindChild("BackButton").gameObject;
         before.ObjReStartButton = Make("RestartButton", t, typeof(UIButton), typeof(UIButtonMessage));
         UIButtonMessage restart = before.ObjReStartButton.GetComponent<UIButtonMessage>();
         restart.target = go;
@@ -261,13 +267,15 @@ public static partial class Scenes
         result.m_ObjPanel = Make("Panel", before.ObjResult.transform, typeof(UIPanel), typeof(UIDraggablePanel));
         result.m_ObjGrid = Make("Grid", result.m_ObjPanel.transform, typeof(UIGrid));
         result.m_ObjItem = Make("Item", result.m_ObjPanel.transform);
-        result.m_ObjButton = Make("ConfirmButton", before.ObjResult.transform, typeof(UIButton));
+        Button("ConfirmButton", before.ObjResult.transform, before.ObjResult, "GachaResultComplete");
+        result.m_ObjButton = before.ObjResult.transform.FindChild("ConfirmButton").gameObject;
         Make("Label", result.m_ObjButton.transform, typeof(UILabel));
 
         MoFang_GachaItem_PanelMgr reveal = Child<MoFang_GachaItem_PanelMgr>("MoFang_GachaItem_Panel", t);
         XiYou_POPMgr rare = Child<XiYou_POPMgr>("XiYou_POP", t);
         rare.Spr_Show = Child<UISprite>("Show", rare.transform);
         rare.LbL_Count = Child<UILabel>("Count", rare.transform);
+        Button("PubSpr_BG_0", rare.transform, rare.gameObject, "Click_PlayContine");
         rare.CS_MoFang_GachaItem_PanelMgr = reveal;
         reveal.CS_GachaResultBefor = before;
         reveal.CS_XiYou_POPMgr = rare;
