@@ -75,6 +75,11 @@ public static partial class Scenes
             ShopTopMenu tab = Make(kind + "Tab", grid.transform, typeof(UICheckbox), typeof(ShopTopMenu)).GetComponent<ShopTopMenu>();
             tab.shop_kind = kind;
             tab.ShopPanel = Make(kind + "Shop", menu.TotalShopPanel.transform);
+            if (kind != SHOP_KIND.Crystal) continue;
+            // The crystal page's gift-pack line (bronze and silver packs).
+            tab.CS_LiBaoMgr = Child<LiBaoMgr>("LiBao", tab.ShopPanel.transform);
+            tab.CS_LiBaoMgr.QingTong = Make("QingTong", tab.CS_LiBaoMgr.transform);
+            tab.CS_LiBaoMgr.BaiYing = Make("BaiYing", tab.CS_LiBaoMgr.transform);
         }
         // The crystal page: three bundles, billing rows 1-3, each bought through the SDK.
         ShopItemBuy bundles = menu.TotalShopPanel.transform.FindChild("CrystalShop").gameObject.AddComponent<ShopItemBuy>();
@@ -117,7 +122,8 @@ public static partial class Scenes
         }
     }
 
-    // The shop list: checkable slots (one per store row id) and the buy button for the checked one.
+    // The shop list: checkable slots (one per store row id, each row selling the store item of the same id),
+    // each naming its item, and the buy button for the checked one.
     static void BuildItemShop(Transform lobby)
     {
         GameObject shop = Make("ItemShop", lobby, typeof(ItemShopPanel));
@@ -127,6 +133,8 @@ public static partial class Scenes
             GameObject slot = Make("Item" + storeId, grid.transform, typeof(UICheckbox), typeof(ItemShopBtn));
             slot.tag = "UIShopItem";
             slot.GetComponent<UICheckbox>().startsChecked = false;
+            Make("ItemName", slot.transform, typeof(UILabel));
+            Make("ItemSprite", slot.transform, typeof(UISlicedSprite));
             ItemShopBtn btn = slot.GetComponent<ItemShopBtn>();
             btn.Index = storeId;
             btn.ParentObject = shop;

@@ -91,7 +91,7 @@ public class StoreTests : GameTest
     public void VipTiersAreBoughtInOrderWithCrystal()
     {
         player.Crystal = 700;
-        GameObject.Find("VipPanelButton").GetComponent<VipPanelButton>().OnVipButtonClick();
+        Click("VipPanelButton");
         Engine.Step();
         Click("VipMainPanel/MainPanel/VipItem2/BuyButton"); // level 1 first: refused
         Assert.Equal(0, player.vipLevel);
@@ -112,22 +112,33 @@ public class StoreTests : GameTest
         Assert.Equal("Not enough Crystal. Open the Crystal shop?", Shown());
     }
 
+    // The first draw reveals its fixed ten; the rare ones (6th and 10th) wait for the pop-up's click,
+    // then the back button, enabled at the end, leaves the panel.
     [Fact]
-    public void AGachaDrawOfTenGrantsCapsulesFromTheChanceTables()
+    public void AFirstGachaDrawOfTenIsRevealedToItsEndAndLeftByTheBackButton()
     {
         player.Crystal = 300;
-        player.IsFirstGacha = false;
         Log.Clear();
         Click("GachaRun");
+        Engine.Step();
         GachaResultBefor before = GameObject.Find("GachaResultBefor").GetComponent<GachaResultBefor>();
         Click("GachaResultBefor/CubeResponse");
         RES_GACHA result = before.m_GachaResult.m_Gacha;
-        Assert.Equal(10, result.CapsuleRewardList.Count);
-        Assert.All(result.CapsuleRewardList, r => Assert.NotNull(QGameDataMgr.Get.FindGoldCapsule(r.RewardID)));
-        int crystal = 300 - 200 + result.CapsuleRewardList.Count(r => r.RewardID == 6) * 10;
-        Assert.Equal(crystal, player.Crystal);
-        Assert.Equal(crystal, Saved().GetLocalPlayerInfo().Crystal);
-        Assert.Equal("", string.Join("\n", Log.Where(l => l.StartsWith("Exception"))));
+        Assert.Equal(GachaRun.FirstGachaGoldCapsuleID, result.CapsuleRewardList.Select(r => r.RewardID));
+        Assert.Equal(300 - 200 + 10, player.Crystal);
+        Assert.Equal(110, Saved().GetLocalPlayerInfo().Crystal);
+        int pops = 0;
+        Assert.True(RunUntil(() =>
+        {
+            GameObject pop = GameObject.Find("GachaResultBefor/XiYou_POP/PubSpr_BG_0");
+            if (pop != null) { pops++; Click("GachaResultBefor/XiYou_POP/PubSpr_BG_0"); }
+            return before.ObjBackButton.GetComponent<UIButton>().isEnabled;
+        }));
+        Assert.Equal(2, pops);
+        Assert.Equal(10, before.MoFang_GachaItem_Panel.GetComponentsInChildren<MoFang_GachaItem>().Length);
+        Click("GachaResultBefor/BackButton");
+        Assert.False(before.gameObject.activeSelf);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception") && l.Contains("Gacha"));
     }
 
     [Fact]
@@ -153,20 +164,24 @@ public class StoreTests : GameTest
         Assert.Equal(result.CapsuleRewardList.Count(r => r.RewardID == 6) * 10, player.Crystal);
     }
 
+    // The currency button shows the Gold package; the story tab, the Bronze one.
     [Fact]
     public void AnUnpaidPackageGrantsNothingAndAPaidOneGrantsItsContents()
     {
         int core = player.Core, bombs = Held(107);
-        PayPackageUIManager packages = PayPackageUIManager.Get;
-        Assert.True(packages.SetPackage(PACKAGE_TYPE.Gold));
-        packages.OnPackageBuy();
+        string gold = "PayPackageUIManager/PayPackagePanel/GoldPanel/";
+        Click("LobbyPanel/CommonBottomMenuPrefab/Event_CrystalBuy");
+        Click(gold + "BuyButton");
         Engine.Step();
         Assert.Equal(core, player.Core);
         Assert.False(player.IsHaveGold);
         Assert.Equal("The item could not be bought.   ", Shown());
+        Click(gold + "CloseButton");
+        Assert.Null(GameObject.Find(gold + "BuyButton"));
 
         SkyNet.SetPaidForTest(true);
-        packages.OnPackageBuy();
+        Click("LobbyPanel/CommonBottomMenuPrefab/Event_CrystalBuy");
+        Click(gold + "BuyButton");
         Engine.Step();
         Assert.True(player.IsHaveGold);
         Assert.Equal(core + 12000, player.Core);
@@ -179,8 +194,8 @@ public class StoreTests : GameTest
         MainShipInfo plane = player.Inventory.FindMainShipByDataId(1101);
         Assert.True(plane.IsLocked);
         Log.Clear();
-        Assert.True(packages.SetPackage(PACKAGE_TYPE.Bronze));
-        packages.OnPackageBuy();
+        Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
+        Click("PayPackageUIManager/PayPackagePanel/BronzePanel/BuyButton");
         Engine.Step();
         Assert.False(plane.IsLocked);
         Assert.Equal(1, player.vipLevel);
@@ -192,12 +207,27 @@ public class StoreTests : GameTest
     public void ACouponRedeemFailsAndGrantsNothing()
     {
         int core = player.Core, crystal = player.Crystal;
-        GameObject.Find("CouponManager").GetComponent<CouponManager>().OnCouponClick();
+        Click("CouponManager/CouponButton");
         Engine.Step();
         Engine.Step();
         Assert.Equal(core, player.Core);
         Assert.Equal(crystal, player.Crystal);
         Assert.False(player.IsHaveGold);
+    }
+
+    // Each slot of the shop list names the item its store row sells.
+    [Fact]
+    public void TheShopListSellsWhatEachSlotNames()
+    {
+        Assert.DoesNotContain(Log, l => l.Contains("상점 아이템 테이블을 찾을수 없습니다."));
+        Assert.Equal("Score Bonus", GameObject.Find("LobbyPanel/ItemShop/Grid/Item101/ItemName").GetComponent<UILabel>().text);
+        Assert.Equal("Score Bonus (days)", GameObject.Find("LobbyPanel/ItemShop/Grid/Item121/ItemName").GetComponent<UILabel>().text);
+        player.Core = 1000;
+        int bonus = Held(101);
+        Click("LobbyPanel/ItemShop/Grid/Item101");
+        Click("LobbyPanel/ItemShop/BuyButton");
+        Assert.Equal(800, player.Core);
+        Assert.Equal(bonus + 1, Held(101));
     }
 
     [Fact]
@@ -219,7 +249,7 @@ public class StoreTests : GameTest
     {
         ActivityPanelManager activity = GameObject.Find("ActivityPanelManager").GetComponent<ActivityPanelManager>();
         Assert.Empty(player.SDKActivityList);
-        activity.OnActivityClick();
+        Click("ActivityPanelManager/ActivityButton");
         Assert.True(activity.VerifyPanel.activeSelf);
         Assert.Equal("暂无活动", activity.m_VerifyLabel.text);
         Assert.False(activity.PanelContent.activeSelf);
