@@ -84,6 +84,10 @@ public class ItemShopBuyBtn : MonoBehaviour
             QDataStore item_data = QGameDataMgr.Get.FindStoreData(shopBtn.Index);
             if(item_data != null) 
             {
+				// The wait overlay is shown only when the store row exists, before the request,
+				// so a reply that comes at once (offline) hides it.
+				WaitNetworkMgr.Get.Show("StoreBuy", false);
+
                 // A base quantity above 1 goes through the period item request, and everything
                 // else through the plain store request.
                 if(item_data.BaseQuantity > 1)
@@ -94,10 +98,6 @@ public class ItemShopBuyBtn : MonoBehaviour
                 {
                     QUseNetworkHelper.Get.SendBuyStoreItem(req);
                 }
-
-				// The wait overlay is shown only after a request is sent, and only when the store
-				// row exists.
-				WaitNetworkMgr.Get.Show("StoreBuy", false);
 
                 Debug.Log("BuyItem::" + shopBtn.Index.ToString());
             }

@@ -228,6 +228,7 @@ public class StoreTests : GameTest
         Click("LobbyPanel/ItemShop/BuyButton");
         Assert.Equal(800, player.Core);
         Assert.Equal(bonus + 1, Held(101));
+        Assert.Equal("", WaitNetworkMgr.Get.GetKey());
     }
 
     [Fact]
