@@ -168,6 +168,7 @@ public class StoreTests : GameTest
     [Fact]
     public void AnUnpaidPackageGrantsNothingAndAPaidOneGrantsItsContents()
     {
+        Log.Clear();
         int core = player.Core, bombs = Held(107);
         string gold = "PayPackageUIManager/PayPackagePanel/GoldPanel/";
         Click("LobbyPanel/CommonBottomMenuPrefab/Event_CrystalBuy");
@@ -193,7 +194,6 @@ public class StoreTests : GameTest
         // Bronze: its plane and VIP 1.
         MainShipInfo plane = player.Inventory.FindMainShipByDataId(1101);
         Assert.True(plane.IsLocked);
-        Log.Clear();
         Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
         Click("PayPackageUIManager/PayPackagePanel/BronzePanel/BuyButton");
         Engine.Step();
