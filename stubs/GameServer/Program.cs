@@ -1,4 +1,5 @@
-// Stand-in for the game's HTTP game server: it echoes each request back in the reply shape the client parses; no game rules.
+// Stand-in for the game's HTTP game server: it echoes a request back in the reply shape the client parses where the
+// client's reply fields are the request's own, and refuses every other command; no game rules.
 //
 // What the client (src/NetPlayManager.cs) sends and expects:
 // - URL: Global.GameURL_Mobile / AuthURL_Mobile ("http://HOST:7777/raiders/game.aspx" or ".../auth.aspx") + "?cmd=NAME".
@@ -9,7 +10,12 @@
 // - Reply: toPacking needs the body to start with '{'. Any reply that has an "ERRCODE" key, whatever its value, is a
 //   failure (failed(ERRCODE, ERRMSG)); otherwise LitJson maps the object onto RES_* by exact (case-sensitive) field name
 //   and skips unknown keys. So success replies carry NO "ERRCODE" key, and errors travel with HTTP 200 (a non-2xx status
-//   would reach the client as a transport error instead).
+//   would reach the client as a transport error instead). Request fields are lower case and the reply fields the client
+//   reads capitalised (index / RES_EQUIPPARTS.Index), so the echo carries each lower-case field under both names.
+// - Echoed: the commands the client sends whose success handler reads no reply field, or only fields the request carries
+//   (Echoed below). Every other command's reply holds what only a server with game rules knows (money, items, the start's
+//   tickets and drops), and an echo would leave the client with wrong money or stop its handler, so it gets an ERRCODE
+//   reply, which the client's own error path shows.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,8 +31,12 @@ using System.Threading.Tasks;
 static class Program
 {
     // Not one of the codes the client's failure handlers single out (99, 102, 103, 113, 163, 723, 724, 909, 910, 1000,
-    // 5007), so QUseNetworkHelper.res_fail just shows ERRMSG.
-    const int MissingFieldError = 400;
+    // 5007), so QUseNetworkHelper.res_fail just shows ERRMSG, and res_fail_Money the table's message 400
+    // ("The server refused the request. [400]").
+    const int RefusedError = 400;
+
+    // EQUIPPARTS: Index is the request's index. EVENTCHECK, MISSIONCHECK_V31, LEAVE: the handler reads no reply field.
+    static readonly HashSet<string> Echoed = new(StringComparer.Ordinal) { "EQUIPPARTS", "EVENTCHECK", "MISSIONCHECK_V31", "LEAVE" };
 
     static readonly JsonWriterOptions WriterOptions = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -80,20 +90,27 @@ static class Program
 
             string? cmd = Find(fields, "cmd"), user = Find(fields, "userid");
             string? missing = cmd == null && user == null ? "cmd and userid" : cmd == null ? "cmd" : user == null ? "userid" : null;
+            string? error = missing != null ? $"missing {missing}"
+                : Echoed.Contains(cmd!) ? null : $"The server refused the request: {cmd} needs game rules this stand-in does not keep.";
 
             var body = new MemoryStream();
             using (var w = new Utf8JsonWriter(body, WriterOptions))
             {
                 w.WriteStartObject();
-                if (missing != null)
+                if (error != null)
                 {
-                    w.WriteNumber("ERRCODE", MissingFieldError);
-                    w.WriteString("ERRMSG", $"missing {missing}");
+                    w.WriteNumber("ERRCODE", RefusedError);
+                    w.WriteString("ERRMSG", error);
                 }
                 else
                 {
                     foreach (var (name, value) in fields)
-                        if (name != "ERRCODE" && name != "ERRMSG") WriteValue(w, name, value);
+                    {
+                        if (name == "ERRCODE" || name == "ERRMSG") continue;
+                        WriteValue(w, name, value);
+                        string upper = char.ToUpperInvariant(name[0]) + name[1..];
+                        if (upper != name && !fields.ContainsKey(upper)) WriteValue(w, upper, value);
+                    }
                 }
                 w.WriteEndObject();
             }
@@ -104,7 +121,7 @@ static class Program
             res.OutputStream.Write(body.GetBuffer(), 0, (int)body.Length);
             res.Close();
             Console.WriteLine($"{DateTime.UtcNow:yyyy-MM-ddTHH:mm:ss.fffZ} {req.HttpMethod} {raw} cmd={cmd ?? "-"} userid={user ?? "-"} -> " +
-                (missing == null ? $"ok, {fields.Count} fields echoed" : $"ERRCODE {MissingFieldError} (missing {missing})"));
+                (error == null ? $"ok, {fields.Count} fields echoed" : $"ERRCODE {RefusedError} ({(missing != null ? "missing " + missing : "refused")})"));
         }
         catch (Exception e)
         {
