@@ -309,17 +309,24 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void EquippingAPartGoesThroughTheServerIntoTheFirstSlot()
+    public void EquippingTwoPartsGoesThroughTheServerIntoTheFirstAndSecondSlot()
     {
         Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
         EnterLobby();
-        var part = (QDataPartsAbility)QGameDataMgr.Get.CompatiablePartsList(Player.CurrentMainShip.Detail.BaseGroup)[0];
-        Player.Inventory.AddParts(part.PartsID);   // a part the player has looted
+        var parts = QGameDataMgr.Get.CompatiablePartsList(Player.CurrentMainShip.Detail.BaseGroup);
+        int first = ((QDataPartsAbility)parts[0]).PartsID, second = ((QDataPartsAbility)parts[1]).PartsID;
+        Player.Inventory.AddParts(first);   // parts the player has looted
+        Player.Inventory.AddParts(second);
         HangarUIManager.Get.SendMessage("EventPartsEquip");
-        Click(part.PartsID.ToString());
         var manager = InScene<PanelPartsManage>();
-        manager.onTouchedBtnInstall();
-        Assert.True(RunUntilReal(() => Player.CurrentMainShip.ContainParts(part.PartsID), 30));
+        foreach (int id in new[] { first, second })
+        {
+            Click(id.ToString());
+            manager.onTouchedBtnInstall();
+            Assert.True(RunUntilReal(() => Player.CurrentMainShip.ContainParts(id), 30));
+        }
+        // The server's reply names the slot (the request's index echoed back as Index).
+        Assert.Equal(new[] { first, second }, Player.CurrentMainShip.installedParts.Cast<PartsAbilityInfo>().Select(p => p.Id));
     }
 
     [Fact]

@@ -1,17 +1,11 @@
-using System;
 using UnityEngine;
 using Xunit;
 
-// The client's requests: the offline ones answered by QUseNetworkHelper itself, the rest over HTTP
-// to the game server stand-in that tests/run starts (GAME_SERVER_URL).
+// The client's requests answered offline by QUseNetworkHelper itself. Those that go over HTTP to the game
+// server stand-in that tests/run starts (GAME_SERVER_URL) are driven from the screens that send them: a
+// refused one in StoreTests (the period item), echoed ones in LobbyTests (fitting parts, leaving).
 public class NetworkTests : GameTest
 {
-    // Without the setting the client would use its own fixed address, which no test may call.
-    static void RequireServer()
-    {
-        Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
-    }
-
     [Fact]
     public void TheOfflineLoginChainFillsThePlayerFromTheSavedProfile()
     {
@@ -45,24 +39,5 @@ public class NetworkTests : GameTest
         QUseNetworkHelper.Get.SendUnlockMain(new REQ_UNLOCK_MAIN { flight_idx = locked.Idx });
         Assert.True(locked.IsLocked);
         Assert.Equal(price - 1, player.Core);
-    }
-
-    [Fact]
-    public void AnOnlineRequestGoesOverHttpAndItsReplyReachesTheHandler()
-    {
-        RequireServer();
-        RES_OPTION reply = null;
-        NetPlayManager.Get.RequestOption(new REQ_OPTION { userid = "u1", accesstoken = "t" }, r => reply = r);
-        Assert.True(RunUntilReal(() => reply != null, 30));
-    }
-
-    [Fact]
-    public void AnErrorCodeReplyTakesTheClientsErrorPath()
-    {
-        RequireServer();
-        string code = null;
-        NetPlayManager.Get.RequestLeave(new REQ_LEAVE(), r => { }, (c, msg) => code = c);
-        Assert.True(RunUntilReal(() => code != null, 30));
-        Assert.Equal("400", code);
     }
 }

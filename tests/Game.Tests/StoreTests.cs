@@ -201,16 +201,16 @@ public class StoreTests : GameTest
     }
 
     [Fact]
-    public void APeriodItemGoesOnlineAndAServerErrorReplyShowsItsMessage()
+    public void APeriodItemGoesOnlineAndTheServersRefusalShowsItsMessageAndKeepsTheMoney()
     {
         Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
-        int crystal = player.Crystal, held = Held(101);
-        player.UserID = "";                      // the server stand-in refuses a request without a user
+        int core = Saved().GetLocalPlayerInfo().Core, crystal = Saved().GetLocalPlayerInfo().Crystal, held = Held(101);
         GameObject.Find("LobbyPanel/ItemShop/Grid/Item121").GetComponent<UICheckbox>().isChecked = true;
         Click("LobbyPanel/ItemShop/BuyButton");
         Assert.True(RunUntilReal(() => GameObject.FindWithTag("CommonMessageBox").activeSelf && Shown().EndsWith("[400]"), 30));
         Assert.Equal("The server refused the request. [400]", Shown());
-        Assert.Equal(crystal, player.Crystal);
+        Assert.Equal((core, crystal), (player.Core, player.Crystal));
+        Assert.Equal((core, crystal), (Saved().GetLocalPlayerInfo().Core, Saved().GetLocalPlayerInfo().Crystal));
         Assert.Equal(held, Held(101));
     }
 
