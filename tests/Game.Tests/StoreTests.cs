@@ -205,7 +205,7 @@ public class StoreTests : GameTest
     {
         Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
         int core = Saved().GetLocalPlayerInfo().Core, crystal = Saved().GetLocalPlayerInfo().Crystal, held = Held(101);
-        GameObject.Find("LobbyPanel/ItemShop/Grid/Item121").GetComponent<UICheckbox>().isChecked = true;
+        Click("LobbyPanel/ItemShop/Grid/Item121");
         Click("LobbyPanel/ItemShop/BuyButton");
         Assert.True(RunUntilReal(() => GameObject.FindWithTag("CommonMessageBox").activeSelf && Shown().EndsWith("[400]"), 30));
         Assert.Equal("The server refused the request. [400]", Shown());
