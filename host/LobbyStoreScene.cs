@@ -38,12 +38,14 @@ public static partial class Scenes
         activity.ActivityTip = Make("ActivityTip", a);
         activity.VerifyPanel = Make("VerifyPanel", a);
         activity.m_VerifyLabel = Child<UILabel>("Label", activity.VerifyPanel.transform);
+        Button("ActivityButton", a, activity.gameObject, "OnActivityClick");
 
         CouponManager coupon = Make("CouponManager", null, typeof(CouponManager)).GetComponent<CouponManager>();
         coupon.ItemsInfo = Make("ItemsInfo", coupon.transform);
         coupon.m_PayPackageUIManager = packages;
         coupon.VerifyPanel = Make("VerifyPanel", coupon.transform);
         coupon.m_TextLabel = Make("Label", coupon.VerifyPanel.transform, typeof(UILabel)).GetComponent<UILabel>();
+        Button("CouponButton", coupon.transform, coupon.gameObject, "OnCouponClick");
     }
 
     static T Child<T>(string name, Transform parent) where T : Component
@@ -73,6 +75,11 @@ public static partial class Scenes
             ShopTopMenu tab = Make(kind + "Tab", grid.transform, typeof(UICheckbox), typeof(ShopTopMenu)).GetComponent<ShopTopMenu>();
             tab.shop_kind = kind;
             tab.ShopPanel = Make(kind + "Shop", menu.TotalShopPanel.transform);
+            if (kind != SHOP_KIND.Crystal) continue;
+            // The crystal page's gift-pack line (bronze and silver packs).
+            tab.CS_LiBaoMgr = Child<LiBaoMgr>("LiBao", tab.ShopPanel.transform);
+            tab.CS_LiBaoMgr.QingTong = Make("QingTong", tab.CS_LiBaoMgr.transform);
+            tab.CS_LiBaoMgr.BaiYing = Make("BaiYing", tab.CS_LiBaoMgr.transform);
         }
         // The crystal page: three bundles, billing rows 1-3, each bought through the SDK.
         ShopItemBuy bundles = menu.TotalShopPanel.transform.FindChild("CrystalShop").gameObject.AddComponent<ShopItemBuy>();
@@ -115,7 +122,8 @@ public static partial class Scenes
         }
     }
 
-    // The shop list: checkable slots (one per store row id) and the buy button for the checked one.
+    // The shop list: checkable slots (one per store row id, each row selling the store item of the same id),
+    // each naming its item, and the buy button for the checked one.
     static void BuildItemShop(Transform lobby)
     {
         GameObject shop = Make("ItemShop", lobby, typeof(ItemShopPanel));
@@ -125,6 +133,8 @@ public static partial class Scenes
             GameObject slot = Make("Item" + storeId, grid.transform, typeof(UICheckbox), typeof(ItemShopBtn));
             slot.tag = "UIShopItem";
             slot.GetComponent<UICheckbox>().startsChecked = false;
+            Make("ItemName", slot.transform, typeof(UILabel));
+            Make("ItemSprite", slot.transform, typeof(UISlicedSprite));
             ItemShopBtn btn = slot.GetComponent<ItemShopBtn>();
             btn.Index = storeId;
             btn.ParentObject = shop;
@@ -160,6 +170,8 @@ public static partial class Scenes
         item.Crystal = crystal;
         item.ItemIndexList = items;
         item.ItemIndexCount = counts;
+        Button("BuyButton", item.transform, mgr.gameObject, "OnPackageBuy");
+        Button("CloseButton", item.transform, mgr.gameObject, "OnBtnClose");
         item.gameObject.SetActive(false);
         return item.gameObject;
     }
@@ -198,7 +210,8 @@ public static partial class Scenes
     // VIP: the panel with its three tiers, opened by the VIP button.
     static void BuildVip()
     {
-        Make("VipPanelButton", null, typeof(VipPanelButton));
+        Button("VipPanelButton", null, null, "OnVipButtonClick");
+        GameObject.Find("VipPanelButton").AddComponent<VipPanelButton>();
         GameObject go = Make("VipMainPanel", null);
         go.SetActive(false);
         VipMainPanel vip = go.AddComponent<VipMainPanel>();
@@ -230,7 +243,8 @@ public static partial class Scenes
         before.ObjGauge = Make("Gauge", t);
         before.ObjLabel = Make("ProgressLabel", t, typeof(UILabel));
         before.ObjCubeSelect = Make("CubeSelect", t);
-        before.ObjBackButton = Make("BackButton", t, typeof(UIButton));
+        Button("BackButton", t, go, "GachaResultBeforComplete");
+        before.ObjBackButton = t.FindChild("BackButton").gameObject;
         before.ObjReStartButton = Make("RestartButton", t, typeof(UIButton), typeof(UIButtonMessage));
         UIButtonMessage restart = before.ObjReStartButton.GetComponent<UIButtonMessage>();
         restart.target = go;
@@ -261,13 +275,15 @@ public static partial class Scenes
         result.m_ObjPanel = Make("Panel", before.ObjResult.transform, typeof(UIPanel), typeof(UIDraggablePanel));
         result.m_ObjGrid = Make("Grid", result.m_ObjPanel.transform, typeof(UIGrid));
         result.m_ObjItem = Make("Item", result.m_ObjPanel.transform);
-        result.m_ObjButton = Make("ConfirmButton", before.ObjResult.transform, typeof(UIButton));
+        Button("ConfirmButton", before.ObjResult.transform, before.ObjResult, "GachaResultComplete");
+        result.m_ObjButton = before.ObjResult.transform.FindChild("ConfirmButton").gameObject;
         Make("Label", result.m_ObjButton.transform, typeof(UILabel));
 
         MoFang_GachaItem_PanelMgr reveal = Child<MoFang_GachaItem_PanelMgr>("MoFang_GachaItem_Panel", t);
         XiYou_POPMgr rare = Child<XiYou_POPMgr>("XiYou_POP", t);
         rare.Spr_Show = Child<UISprite>("Show", rare.transform);
         rare.LbL_Count = Child<UILabel>("Count", rare.transform);
+        Button("PubSpr_BG_0", rare.transform, rare.gameObject, "Click_PlayContine");
         rare.CS_MoFang_GachaItem_PanelMgr = reveal;
         reveal.CS_GachaResultBefor = before;
         reveal.CS_XiYou_POPMgr = rare;

@@ -345,16 +345,22 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void APartIsEquippedAndTwoAreCombinedThroughTheServer()
+    public void TwoPartsAreEquippedAndTwoCombinedThroughTheServer()
     {
         Assert.False(string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")), "run the tests with tests/run");
         EnterLobby();
-        var part = (QDataPartsAbility)QGameDataMgr.Get.CompatiablePartsList(Player.CurrentMainShip.Detail.BaseGroup)[0];
-        foreach (int id in new[] { part.PartsID, 990101, 990102 }) Player.Inventory.AddParts(id);   // parts the player has looted
+        var parts = QGameDataMgr.Get.CompatiablePartsList(Player.CurrentMainShip.Detail.BaseGroup);
+        int first = ((QDataPartsAbility)parts[0]).PartsID, second = ((QDataPartsAbility)parts[1]).PartsID;
+        foreach (int id in new[] { first, second, 990101, 990102 }) Player.Inventory.AddParts(id);   // parts the player has looted
         Click("HangarUIManager/partsLeftButton");
-        Click("gridPartsList/" + part.PartsID);
-        Click("panelPartsManager/btnInstall");
-        Assert.True(RunUntilReal(() => Player.CurrentMainShip.ContainParts(part.PartsID), 30));
+        foreach (int id in new[] { first, second })
+        {
+            Click("gridPartsList/" + id);
+            Click("panelPartsManager/btnInstall");
+            Assert.True(RunUntilReal(() => Player.CurrentMainShip.ContainParts(id), 30));
+        }
+        // The server's reply names the slot (the request's index echoed back as Index).
+        Assert.Equal(new[] { first, second }, Player.CurrentMainShip.installedParts.Cast<PartsAbilityInfo>().Select(p => p.Id));
 
         // Combining two grade-B parts: the first, the choice of the second among that grade, the combine.
         Click("panelPartsManager/btnCombination");
@@ -363,8 +369,8 @@ public class LobbyTests : GameTest
         Click("PanelPartsCombine/scrollView/grid/990102");
         Assert.Equal(990102, GameObject.Find("selectedRightParts").GetComponent<SelectedCombiParts>().PartsID);
         Click("PanelPartsCombine/CombiButton");
-        // The server stand-in answers without a new part: the panel says it knows no such part.
-        Assert.True(RunUntilReal(() => GameObject.Find("MBMessageBox/Message")?.GetComponent<UILabel>().text == QGameDataMgr.Get.FindMessageString(eMessage.MSG_Parts_CannotFoundID), 30));
+        // The request goes; the server stand-in, which keeps no game rules, refuses it, and the client shows why.
+        Assert.True(RunUntilReal(() => Typed("tree CommonPanel").Contains("COMBINEPARTS needs game rules"), 30));
     }
 
     [Fact]
