@@ -190,6 +190,12 @@ public static partial class Scenes
                 Make("Background", Make("Progress Bar", bar.transform, typeof(UISlider)).transform);
         // The hangar's buy/upgrade button reports to the hangar, as do its two parts slots (they open the parts manager).
         var hangar = (HangarUIManager)made[typeof(HangarUIManager)];
+        // The home page's slider: a press and its release (a swipe) turn the sortie queue's carousel to the next slot.
+        foreach (var (trigger, function) in new[] { (UIButtonMessage.Trigger.OnPress, "OnBtnPress"), (UIButtonMessage.Trigger.OnRelease, "OnBtnRelease") })
+        {
+            var swipe = hangar.HomeSliderPanel.AddComponent<UIButtonMessage>();
+            (swipe.trigger, swipe.target, swipe.functionName) = (trigger, hangar.HomeSliderPanel, function);
+        }
         foreach (GameObject slot in new[] { hangar.partsLeftButton, hangar.partsRightButton })
             Message(slot.AddComponent<UIButtonMessage>().gameObject, hangar.gameObject, "EventPartsEquip");
         foreach (GameObject box in hangar.FastPayment_Checkbox) box.AddComponent<UICheckbox>();
@@ -212,10 +218,12 @@ public static partial class Scenes
             Message(home.SettingButton.gameObject.AddComponent<UIButtonMessage>().gameObject, home.gameObject, "OnSeting");
             ChangePlaneBoxMgr box = home.MainBoxMgr;
             box.DraggablePanel.transform.parent = box.AllChild.transform;
+            box.DraggablePanel.gameObject.AddComponent<UIPanel>();
             box.UIGrid_Self.transform.parent = box.DraggablePanel.transform;
             foreach (Type t in new[] { typeof(UIGrid), typeof(UICenterOnChild) }) box.UIGrid_Self.AddComponent(t);
             UnityEngine.Object.Destroy(box.OBJ_ChangePlaneBoxInfo);
-            box.OBJ_ChangePlaneBoxInfo = Make("ChangePlaneBoxInfo", prefabs, typeof(ChangePlaneBoxInfo));
+            // A card is chosen by a drag on it, which slides the row and centres the card.
+            box.OBJ_ChangePlaneBoxInfo = Make("ChangePlaneBoxInfo", prefabs, typeof(ChangePlaneBoxInfo), typeof(UIDragPanelContents));
             Wire(box.OBJ_ChangePlaneBoxInfo.GetComponent<ChangePlaneBoxInfo>(), made, 0);
             foreach (var (name, function) in new[] { ("Button_confirmOrUnLoad", "ClickButton"), ("Button_Close", "Close"), ("Button_GuanLiJiKu", "Jump_GuanLiJiKu") })
                 Message(Make(name, box.AllChild.transform, typeof(UIButtonMessage)), box.gameObject, function);

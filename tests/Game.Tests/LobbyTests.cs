@@ -254,22 +254,24 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void TheSortieQueueTakesAPlaneIntoAFreeSlotAndRefusesWhenFull()
+    public void ASecondPlaneIsQueuedInTheSlotTheCarouselTurnsToByAPickInThePlaneBox()
     {
-        EnterLobby();
-        var panel = InScene<FavorPanel>();
-        panel._IsVisible = true;
-        FavorItemInfo item = panel.RootGrid.GetComponentsInChildren<FavorItemInfo>().First(i => i._Index == Player.CurrentMainShip.Idx);
-        int[] queue = Global.FavorDataMng.GetDataArr();
-        queue[0] = queue[1] = queue[2] = -1;
-        UICamera.Notify(item.gameObject, "OnClick", null);
-        Assert.Equal(item._Index, queue[0]);
-        Assert.Equal(0, Player.CurrentMainShip.FavorCount);
-
-        queue[0] = 9001; queue[1] = 9002; queue[2] = 9003;
-        UICamera.Notify(item.gameObject, "OnClick", null);
-        Assert.Equal(new[] { 9001, 9002, 9003 }, queue);
-        Assert.Equal("出击队列已满", MessageText);
+        // A player past story stage 3, which opens the queue's second slot.
+        EnterLobby(() => { Player.nPassMaxStoryStageID = 3; Player.OnSetFavorStageData(); });
+        MainShipInfo first = Player.CurrentMainShip;
+        ToHangar();
+        MainShipInfo second = Player.CurrentMainShip;   // the first plane for sale, bought
+        Click("UpgradeAndBuyButton");
+        Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");   // back to the home page
+        Click("CommonTopMenuPrefab/ControlGrid/01_Hanger");
+        Typed("drag HangarUIManager/HomeSliderPanel -320 0");   // a swipe turns the carousel to the second slot
+        RunUntil(() => false, 3f);
+        Click("HomePage/m_PanelHomeInfo/SettingButton");
+        Typed("drag MainBoxMgr/AllChild/DraggablePanel/UIGrid_Self/ChangePlaneBoxInfo(Clone) -228 0");   // the second card
+        Click("MainBoxMgr/AllChild/Button_confirmOrUnLoad");
+        Click("MainBoxMgr/AllChild/Button_Close");
+        Assert.Equal(new[] { first.Idx, second.Idx, -1 }, Global.FavorDataMng.GetDataArr());
+        Assert.Equal(1, second.FavorCount);
     }
 
     [Fact]
