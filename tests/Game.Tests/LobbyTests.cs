@@ -116,34 +116,25 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
-    public void TheWeaponUpgradeButtonRaisesTheWeaponForCore()
+    public void TheWeaponUpgradeButtonRaisesTheWeaponForCoreAndNothingWithoutIt()
     {
         EnterLobby();
         MainShipInfo ship = Player.CurrentMainShip;
         int weapon = ship.Weapon.Id;
-        Player.Core = 100000;
         ToHangar();
         Click("Button_Next");   // from the plane on sale back to the player's own
         RunUntil(() => false, 1f);
         Click("UpgradeAndBuyButton");
+        Player.Core = 0;   // without the Core nothing changes
+        Click("UpgradePartsItem0/UpgradeButton");
+        Assert.Equal(weapon, Player.CurrentMainShip.Weapon.Id);
+        Assert.Equal(0, Player.Core);
+        Player.Core = 100000;
         Click("UpgradePartsItem0/UpgradeButton");
         Assert.Equal(weapon + 1, Player.CurrentMainShip.Weapon.Id);
         Assert.True(Player.Core < 100000);
         int left = Player.Core;
         Assert.Equal(left, SavedCore());
-    }
-
-    [Fact]
-    public void AnUpgradeWithoutEnoughCoreChangesNothing()
-    {
-        EnterLobby();
-        int weapon = Player.CurrentMainShip.Weapon.Id;
-        Player.Core = 0;
-        HangarUIManager.Get.MainUpgradePanelOnOff(true);
-        Engine.Step();
-        Click("UpgradePartsItem0/UpgradeButton");
-        Assert.Equal(weapon, Player.CurrentMainShip.Weapon.Id);
-        Assert.Equal(0, Player.Core);
     }
 
     [Fact]
@@ -247,10 +238,13 @@ public class LobbyTests : GameTest
     {
         EnterLobby();
         MainShipInfo locked = Player.Inventory.FindMainShipByDataId(1101);
-        Player.CurrentMainShip = locked;
-        Global.FavorDataMng.SetFavor(0, locked.Idx);
-        Assert.False(GameObject.FindObjectOfType<EventStartAndReady>().StartEvent());
-        Assert.Equal(QGameDataMgr.Get.FindMessage(42).Context, MessageText);
+        Global.FavorDataMng.SetFavor(0, locked.Idx);   // a queue led by a plane not bought
+        Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
+        Click("PanelStoryRoot/story01/Checkbox");
+        Click("PanelStoryRoot/m_StoryInfoMsgBox/Button_Start");
+        Click("CommonTopMenuPrefab/StoreStartButton");   // the stage's pictures, then the start refused
+        Assert.True(RunUntil(() => GameObject.Find("EmptyMessageBox/Message")?.GetComponent<UILabel>().text == QGameDataMgr.Get.FindMessage(42).Context, 30f));
+        Assert.Equal("RenewalLobbyScene", Application.loadedLevelName);
     }
 
     [Fact]
