@@ -196,8 +196,18 @@ public static partial class Scenes
             var swipe = hangar.HomeSliderPanel.AddComponent<UIButtonMessage>();
             (swipe.trigger, swipe.target, swipe.functionName) = (trigger, hangar.HomeSliderPanel, function);
         }
+        // They show the plane's two parts slots, which the parts manager's close button refreshes with the plane view.
+        PanelPartsManage partsManager = lobby.GetComponentsInChildren<PanelPartsManage>(true)[0];
+        foreach (GameObject blank in new[] { partsManager.btnLeftParts, partsManager.btnRightParts, partsManager.Plane3dObject }) UnityEngine.Object.Destroy(blank);
+        (partsManager.btnLeftParts, partsManager.btnRightParts) = (hangar.partsLeftButton, hangar.partsRightButton);
+        partsManager.Plane3dObject = hangar.plane3D.gameObject;
+        Message(Make("Button_Close", partsManager.transform, typeof(UIButtonMessage)), partsManager.gameObject, "Close");
         foreach (GameObject slot in new[] { hangar.partsLeftButton, hangar.partsRightButton })
+        {
             Message(slot.AddComponent<UIButtonMessage>().gameObject, hangar.gameObject, "EventPartsEquip");
+            foreach (Type t in new[] { typeof(UISprite), typeof(UIButton), typeof(InstalledPartsButton) }) slot.AddComponent(t);
+            slot.GetComponent<InstalledPartsButton>().partsIndex = slot == hangar.partsLeftButton ? 0 : 1;
+        }
         foreach (GameObject box in hangar.FastPayment_Checkbox) box.AddComponent<UICheckbox>();
         var buy = hangar.UpgradeAndBuyButton.gameObject.AddComponent<UIButtonMessage>();
         buy.target = hangar.gameObject;

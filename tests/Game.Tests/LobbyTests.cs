@@ -367,6 +367,9 @@ public class LobbyTests : GameTest
         Click("PanelPartsCombine/CombiButton");
         // The request goes; the server stand-in, which keeps no game rules, refuses it, and the client shows why.
         Assert.True(RunUntilReal(() => Typed("tree CommonPanel").Contains("COMBINEPARTS needs game rules"), 30));
+        Click("PanelPartsCombine/Button_Close");
+        Click("panelPartsManager/Button_Close");   // the hangar's slots show the parts equipped
+        Assert.Equal(((QDataPartsAbility)parts[1]).IconResource, HangarUIManager.Get.partsRightButton.GetComponent<UISprite>().spriteName);
     }
 
     [Fact]
