@@ -188,7 +188,6 @@ public static partial class Scenes
         foreach (MainBuyAndLevelPanel panel in lobby.GetComponentsInChildren<MainBuyAndLevelPanel>(true))
             foreach (GameObject bar in new[] { panel.gameobj_ATK, panel.gameobj_Bomb, panel.gameobj_Ability })
                 Make("Background", Make("Progress Bar", bar.transform, typeof(UISlider)).transform);
-        // The hangar's buy/upgrade button reports to the hangar, as do its two parts slots (they open the parts manager).
         var hangar = (HangarUIManager)made[typeof(HangarUIManager)];
         // The home page's slider: a press and its release (a swipe) turn the sortie queue's carousel to the next slot.
         foreach (var (trigger, function) in new[] { (UIButtonMessage.Trigger.OnPress, "OnBtnPress"), (UIButtonMessage.Trigger.OnRelease, "OnBtnRelease") })
@@ -196,7 +195,8 @@ public static partial class Scenes
             var swipe = hangar.HomeSliderPanel.AddComponent<UIButtonMessage>();
             (swipe.trigger, swipe.target, swipe.functionName) = (trigger, hangar.HomeSliderPanel, function);
         }
-        // They show the plane's two parts slots, which the parts manager's close button refreshes with the plane view.
+        // The hangar's two parts slots open the parts manager; they show the plane's parts, which the manager's close
+        // button refreshes with the plane view.
         PanelPartsManage partsManager = lobby.GetComponentsInChildren<PanelPartsManage>(true)[0];
         foreach (GameObject blank in new[] { partsManager.btnLeftParts, partsManager.btnRightParts, partsManager.Plane3dObject }) UnityEngine.Object.Destroy(blank);
         (partsManager.btnLeftParts, partsManager.btnRightParts) = (hangar.partsLeftButton, hangar.partsRightButton);
@@ -209,6 +209,7 @@ public static partial class Scenes
             slot.GetComponent<InstalledPartsButton>().partsIndex = slot == hangar.partsLeftButton ? 0 : 1;
         }
         foreach (GameObject box in hangar.FastPayment_Checkbox) box.AddComponent<UICheckbox>();
+        // The hangar's buy/upgrade button reports to the hangar.
         var buy = hangar.UpgradeAndBuyButton.gameObject.AddComponent<UIButtonMessage>();
         buy.target = hangar.gameObject;
         buy.functionName = "EventUpgradeAndBuy";
