@@ -13,6 +13,7 @@ public class StoreTests : GameTest
     {
         Assert.NotNull(QGameDataMgr.Get);
         QUseNetworkHelper.Get.SendAuth_LD(new REQ_AUTH_LD { userid = Global.PlayerInfo.UserID = "test" });
+        Global.LobbyPanelType = TopMenuEvent.TopMenuPanelType.Panel_None;   // the lobby opens on the hangar, not on a tab an earlier test left
         Engine.LoadScene("RenewalLobbyScene");
         Engine.Step();
         player = Global.PlayerInfo;
