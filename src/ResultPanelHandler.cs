@@ -248,6 +248,7 @@ public class ResultPanelHandler : MonoBehaviour {
 
 			m_InGameOverResultHandler.SetGotGoldInfo(Global.PlayerInfo.GameInfo.TakeCore);
 			m_InGameOverResultHandler.SetGotScoreInfo(Global.PlayerInfo.GameInfo.GameResult.BaseScore);
+			m_InGameOverResultHandler.SetGotCrytalInfo(Global.PlayerInfo.nCurrentSelectStoryStageID, true, Global.GetSpecialStage(Global.PlayerInfo.nCurrentSelectStoryStageID) <= 0);
 			int nGot_Star_in_this_time = m_InGameOverResultHandler.SetGotStarsInfo(Global.PlayerInfo.nCurrentSelectStoryStageID, Global.PlayerInfo.GameInfo.fLastHP, Global.PlayerInfo.GameInfo.fLastMaxHP, true);
 			m_InGameOverResultHandler.SetWinOrFailResult(true);
 			m_InGameOverResultHandler.SetStageTitleInfo(Global.PlayerInfo.nCurrentSelectStoryStageID);
