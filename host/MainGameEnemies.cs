@@ -116,6 +116,12 @@ public static partial class Scenes
         gauge.MiddleBossHPPanel = GaugePanel("MiddleBossHPPanel", gauge.transform);
         gauge.DecreaseSpriteObject = Make("DecreaseSprite", gauge.transform, typeof(UISlicedSprite));
 
+        // The banner a stage boss's coming shows: the stage and the boss's name, slid in from the right edge and out again.
+        GameObject banner = Make("BossAppearUI", hud, typeof(BossAppearUI));
+        banner.tag = "BossAppearUI";
+        banner.transform.localPosition = new Vector3(500f, 300f, 0f);
+        foreach (string label in new[] { "StageLabel", "BossLabel" }) Make(label, banner.transform, typeof(UILabel));
+
         // The stage bonus a boss kill shows (and adds to the score).
         GameObject bonus = Make("IngameStageBonus", hud);
         Make("BonusText", bonus.transform, typeof(tk2dTextMesh));

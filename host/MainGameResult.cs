@@ -63,9 +63,11 @@ public static partial class Scenes
         pause.LeftCheckBox.name = "CheckboxL";
         pause.RightCheckBox.name = "CheckboxR";
         pause.LeftCheckBox.eventReceiver = pause.RightCheckBox.eventReceiver = pause.gameObject;
+        pause.LeftCheckBox.radioButtonRoot = pause.RightCheckBox.radioButtonRoot = pause.transform;   // the bomb button's side: one of two
         Button("Button_Continue", pause.transform, pause.gameObject, "OnContinueClick");
         Button("Button_GiveUp", pause.transform, pause.gameObject, "OnRankClick");
         Button("Button_Hangar", pause.transform, pause.gameObject, "OnHangarClick");
+        pause.transform.FindChild("Button_Hangar").gameObject.AddComponent<GuestDeactivator>();   // a guest has no hangar
         PauseEventHandler pauseButton = Make("PauseButton", hud, typeof(PauseEventHandler)).GetComponent<PauseEventHandler>();
         pauseButton.pauseDialog = pause;
         pauseButton.PauseBG = Make("PauseBG", hud);

@@ -142,8 +142,8 @@ public static partial class Scenes
         return bullet;
     }
 
-    // The preloader's prefabs the player side spawns: bullets, items, parts, the entry and damage animations; the
-    // effects and sounds are blank objects. Enemy, boss and boss-skill prefabs are the enemy side's.
+    // The preloader's prefabs the player side spawns: bullets, items, parts, the entry and damage animations, the
+    // sounds it plays; the effects are blank objects. Enemy, boss and boss-skill prefabs are the enemy side's.
     static void FillPreloader(Preloader p, Transform prefabs)
     {
         p.playerBullet = Bullet("PlayerBullet", prefabs, typeof(MissileBullet));
@@ -171,6 +171,13 @@ public static partial class Scenes
             GameObject go = Make(anim, prefabs, typeof(Animation));
             go.GetComponent<Animation>().clip = new AnimationClip { name = anim };
             typeof(Preloader).GetField(anim).SetValue(p, go);
+        }
+        // The sounds the code plays from the preloader: each an AudioSource with a blank clip.
+        foreach (string sound in new[] { "RiskShotFireSound", "SuperShotFireSound", "GhostModeEnterSound", "PlayerHitSound", "ShieldNoDamageSound", "TimeShiftSound" })
+        {
+            GameObject go = Make(sound, prefabs, typeof(AudioSource));
+            go.GetComponent<AudioSource>().clip = new AudioClip { name = sound };
+            typeof(Preloader).GetField(sound).SetValue(p, go);
         }
         foreach (var field in typeof(Preloader).GetFields())
             if (field.FieldType == typeof(GameObject) && field.GetValue(p) == null && !field.Name.StartsWith("Hyper")

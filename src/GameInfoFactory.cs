@@ -36,6 +36,9 @@ public class GameInfoFactory {
 
         // Unlike the tutorial, the guest ship is assigned directly without a copy.
         gameInfo.CurrentMainShip = PlayerInfoHelper.CreateMainShip(1, MAIN_PLANE_TYPE.Saver1, 1, 1, 1);
+        // The guest plays the first stage's boss row with the guest ship as the player's current ship.
+        Global.PlayerInfo.CurrentMainShip = gameInfo.CurrentMainShip;
+        Global.PlayerInfo.playerBestContinueInfo.bossIndex.Set(Global.PlayerInfo.GetSpecialStageBossID(1));
 
         return gameInfo;
     }

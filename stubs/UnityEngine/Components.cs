@@ -87,13 +87,16 @@ namespace UnityEngine
     public class AudioBehaviour : Behaviour { }
     public class AudioSource : AudioBehaviour
     {
-        public AudioClip clip { get; set; }
-        public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
+        [field: SerializeField] public AudioClip clip { get; set; }
+        [field: SerializeField] public bool loop { get; set; }
+        [field: SerializeField] public float volume { get; set; } = 1f;
+        // A clip that does not loop plays for its length (a blank clip's is 0) and then stops.
+        bool m_playing;
+        float m_end;
+        public bool isPlaying { get { return m_playing && (loop || Time.realtimeSinceStartup < m_end); } }
+        public void Play() { m_playing = clip != null; m_end = Time.realtimeSinceStartup + (clip != null ? clip.length : 0f); }
+        public void Pause() { m_playing = false; }
+        public void Stop() { m_playing = false; }
     }
 
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
