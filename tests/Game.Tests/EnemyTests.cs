@@ -45,15 +45,19 @@ public class EnemyTests : InGameTest
     }
 
     [Fact]
-    public void TheStagesBossComesWithItsTableHpAndFiresItsSkill()
+    public void TheStagesChampThenItsBossComeWithTheirTableHpAndTheBossFiresItsSkill()
     {
         StartStage();
         Assert.True(RunUntil(() => Boss() != null, 10f));
-        BossAttackBehavior boss = Boss();
-        QDataBossApper appear = QGameDataMgr.Get.FindBossAppearData(1);
-        Assert.Contains(boss.BossAbility.BossID, appear.Boss);
+        Assert.Contains(Boss().BossAbility.BossID, QGameDataMgr.Get.FindBossAppearData(1).Champ);
+        Assert.Equal(Boss().BossAbility.HP, Boss().GetComponent<DamageInfo>().MaxHp);
+        BossAttackBehavior boss = StageBoss();
+        Assert.Contains(boss.BossAbility.BossID, QGameDataMgr.Get.FindBossAppearData(2).Boss);
         Assert.Equal(boss.BossAbility.HP, boss.GetComponent<DamageInfo>().MaxHp);
         Assert.StartsWith("Boss" + boss.BossAbility.BossType + "(Clone)", boss.name);
+        // Its coming shows the banner with the stage and the boss's name.
+        Assert.Equal("Stage 1", GameObject.Find("HUD/BossAppearUI/StageLabel").GetComponent<UILabel>().text);
+        Assert.Equal(boss.BossAbility.BossName + " Lv." + boss.BossAbility.Level, GameObject.Find("HUD/BossAppearUI/BossLabel").GetComponent<UILabel>().text);
 
         // Once it has flown in, the HP gauge shows it in the table's number of lines, and its table skill fires: a spread of bullets carrying the skill's damage.
         Assert.True(RunUntil(() => boss.IsBossWarState(), 10f));
@@ -71,8 +75,7 @@ public class EnemyTests : InGameTest
     public void DestroyingTheBossEndsItsStageAndTheWavesGoOn()
     {
         StartStage();
-        Assert.True(RunUntil(() => Boss() != null && Boss().IsBossWarState(), 15f));
-        BossAttackBehavior boss = Boss();
+        BossAttackBehavior boss = StageBoss();
         BossSpawner spawner = GameObject.Find("BossSpawner").GetComponent<BossSpawner>();
         Assert.True(spawner.Appeared);
         long score = Global.PlayerInfo.GameInfo.CurrentScore;
@@ -84,9 +87,9 @@ public class EnemyTests : InGameTest
         Assert.True(Global.PlayerInfo.GameInfo.IsWinPass);
         Assert.Equal(bonus.ToString(), GameObject.Find("IngameStageBonus/BonusText").GetComponent<tk2dTextMesh>().text);
         Assert.True(Global.PlayerInfo.GameInfo.CurrentScore >= score + bonus);
-        Assert.Equal(2, spawner.get_data_index());
+        Assert.Equal(3, spawner.get_data_index());
         // The waves go on from the next stage's rows.
-        Assert.True(RunUntil(() => Enemies().Any(e => e.GetEnemySpawnID() > 3), 5f));
+        Assert.True(RunUntil(() => Enemies().Any(e => e.GetEnemySpawnID() > 6), 5f));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception") || l.StartsWith("Error"));
     }
 

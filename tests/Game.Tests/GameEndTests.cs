@@ -77,19 +77,31 @@ public class GameEndTests : InGameTest
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, Global.LobbyPanelType);
     }
 
+    // The stage's boss falls: the win, its stars, the first win's Crystal and the next stage opened on the map; the
+    // battle's sounds all play (each has its placeholder).
     [Fact]
-    public void AWonStageShowsTheWinAndStoresItsStars()
+    public void AWonStageShowsTheWinStoresItsStarsAndCrystalAndOpensTheNextStage()
     {
         StartGame(() => Player._IsCanGetTheReward = false);   // the story rewards are the lobby's (not built here)
-        PlayerBehavior.IncreaseBossDestroyCount(true);   // as the stage's last boss falls
+        int crystal = Player.Crystal;
+        FinishingShot(StageBoss().gameObject);
         var result = Object.FindObjectOfType<ResultPanelHandler>().m_InGameOverResultHandler;
-        Assert.True(RunUntil(() => result.gameObject.activeSelf, 10f));
+        Assert.True(RunUntil(() => result.gameObject.activeSelf, 20f));
         Assert.True(result.m_winEffect.activeSelf);
+        Assert.Equal("20", result.m_GotCrytalLbl.text);
+        Assert.Equal(crystal + 20, Player.Crystal);
+        Assert.Equal(2, Player.nPassMaxStoryStageID);
         Engine.RunFor(1f);
         Assert.True(result.m_Start1Obj.activeSelf);
         Player.m_StoryStage_AwardStarNum[0].StoryAwardStarNum_stage = 0;
         Player.SyncLocalData();
         Assert.Equal(3, Player.m_StoryStage_AwardStarNum[0].StoryAwardStarNum_stage);
+        Assert.DoesNotContain(Log, l => l.Contains("sound resource load fail") || l.Contains("AudioSource"));
+
+        Click(Hud + "InGameOverResult/Button_OK");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
+        Engine.RunFor(1f);
+        Assert.Equal(2, Object.FindObjectOfType<storyintroctrl>().m_CurrentStoryStageMax);
     }
 
     [Fact]
@@ -135,12 +147,15 @@ public class GameEndTests : InGameTest
         Assert.True(Time.realtimeSinceStartup >= shown + 1f);
         GameObject pause = GameObject.FindWithTag("PausePanel");
         pause.GetComponent<PauseDialog>().MoveSliderBar.sliderValue = 0.25f;
+        Click(Hud + "PauseDialog/CheckboxL");   // the bomb button's side: left, no longer right
+        Assert.False(pause.GetComponent<PauseDialog>().RightCheckBox.isChecked);
         Click(Hud + "PauseDialog/Button_Continue");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(pause.activeSelf);
         var saved = new SetupDataInfo();
         saved.LoadInfo();
         Assert.Equal(0.25f, saved.GetSpeedByPercent(), 3);
+        Assert.False(saved.IsBombButtonPos);
 
         Click(Hud + "PauseButton");
         Assert.Equal(0f, Time.timeScale);

@@ -1,4 +1,5 @@
 // Shared set-up of the in-game tests: a game started as the lobby starts one, and the shots the tests fire.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -56,13 +57,28 @@ public abstract class InGameTest : GameTest
         return shot;
     }
 
+    // A story stage's champ comes first: finished as it fights; then the stage's boss, returned once it fights.
+    protected static BossAttackBehavior StageBoss()
+    {
+        BossAttackBehavior boss = null;
+        System.Func<bool, bool> fighting = isBoss => (boss = Object.FindObjectsOfType<BossAttackBehavior>().FirstOrDefault(b =>
+            b.gameObject.activeInHierarchy && b.IsBoss == isBoss && b.IsBossWarState())) != null;
+        Assert.True(RunUntil(() => fighting(false), 15f));
+        GameObject shot = FinishingShot(boss.gameObject);
+        Assert.True(RunUntil(() => boss.GetComponent<DamageInfo>().CurrentHp <= 0, 1f));
+        Object.Destroy(shot);
+        Assert.True(RunUntil(() => fighting(true), 15f));
+        return boss;
+    }
+
     // A player shot (tag Missile) strong enough to finish the given target, where it is.
-    protected static void FinishingShot(GameObject target)
+    protected static GameObject FinishingShot(GameObject target)
     {
         GameObject shot = Scenes.Make("Shot", null, typeof(SphereCollider), typeof(Rigidbody), typeof(DamageInfo));
         shot.tag = "Missile";
         shot.GetComponent<SphereCollider>().isTrigger = true;
         shot.GetComponent<DamageInfo>().damage = target.GetComponent<DamageInfo>().MaxHp;
         shot.transform.position = target.transform.position;
+        return shot;
     }
 }
