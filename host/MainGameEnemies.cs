@@ -32,6 +32,8 @@ public static partial class Scenes
             { "EscortHObject", typeof(EscortHBehavior) }, { "KillerBObject", typeof(KillerBBehavior) }, { "HuntingCObject", typeof(HuntingCBehavior) } };
         foreach (var kind in kinds)
             typeof(SpawnEnemyMgr).GetField(kind.Key).SetValue(spawner, EnemyPrefab(kind.Key, prefabs, kind.Value, missile));
+        // The rushing missile of the later stages shows its warning effect (blank) where it will pass.
+        spawner.ShorkMissileObject.GetComponent<ShorkMissileBehavior>().DangerParticle = Make("DangerParticle", prefabs);
 
         // Bosses: BossObjectList is indexed by the table's BossType; each fires its skills from ShotPos1.
         BossSpawner bossSpawner = GameObject.Find("BossSpawner").GetComponent<BossSpawner>();
