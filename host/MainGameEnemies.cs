@@ -32,6 +32,8 @@ public static partial class Scenes
             { "EscortHObject", typeof(EscortHBehavior) }, { "KillerBObject", typeof(KillerBBehavior) }, { "HuntingCObject", typeof(HuntingCBehavior) } };
         foreach (var kind in kinds)
             typeof(SpawnEnemyMgr).GetField(kind.Key).SetValue(spawner, EnemyPrefab(kind.Key, prefabs, kind.Value, missile));
+        // The rushing missile of the later stages shows its warning effect (blank) where it will pass.
+        spawner.ShorkMissileObject.GetComponent<ShorkMissileBehavior>().DangerParticle = Make("DangerParticle", prefabs);
 
         // Bosses: BossObjectList is indexed by the table's BossType; each fires its skills from ShotPos1.
         BossSpawner bossSpawner = GameObject.Find("BossSpawner").GetComponent<BossSpawner>();
@@ -115,6 +117,12 @@ public static partial class Scenes
         gauge.BossHPPanel = GaugePanel("BossHPPanel", gauge.transform);
         gauge.MiddleBossHPPanel = GaugePanel("MiddleBossHPPanel", gauge.transform);
         gauge.DecreaseSpriteObject = Make("DecreaseSprite", gauge.transform, typeof(UISlicedSprite));
+
+        // The banner a stage boss's coming shows: the stage and the boss's name, slid in from the right edge and out again.
+        GameObject banner = Make("BossAppearUI", hud, typeof(BossAppearUI));
+        banner.tag = "BossAppearUI";
+        banner.transform.localPosition = new Vector3(500f, 300f, 0f);
+        foreach (string label in new[] { "StageLabel", "BossLabel" }) Make(label, banner.transform, typeof(UILabel));
 
         // The stage bonus a boss kill shows (and adds to the score).
         GameObject bonus = Make("IngameStageBonus", hud);
