@@ -294,10 +294,10 @@ public static partial class Scenes
             foreach (var (name, function) in new[] { ("ReadyButton", "OnHurntingReadyPress"), ("PrevBossButton", "OnSelectPrevBoss"), ("NextBossButton", "OnSelectNextBoss") })
                 Message(Make(name, h.transform, typeof(UIButtonMessage)), h.gameObject, function);
         }
-        // The plane lists: a grid centred on one item, inside a panel, filled from an item template.
+        // The plane lists: a grid centred on one item, inside a panel, filled from an item template that a drag slides.
         GameObject Item(string name, Type type)
         {
-            GameObject item = Make(name, prefabs, type);
+            GameObject item = Make(name, prefabs, type, typeof(UIDragPanelContents));
             Wire(item.GetComponent(type), made, 0);
             ((PlaneItemUI)item.GetComponent(type)).FavorSprite.AddComponent<UISprite>();
             return item;

@@ -87,6 +87,10 @@ public class LobbyTests : GameTest
         Assert.Equal("5", GameObject.FindWithTag("UI_CommonBottomMenu").GetComponent<CommonBottomMenu>().CoreLabel.text);
         Assert.Equal(5, SavedCore());
         Assert.False(Player.Inventory.FindMainShip(ship.Idx).IsLocked);
+        // A drag on the plane list slides the next card to the centre, and its plane is chosen.
+        Assert.Same(first, Player.CurrentMainShip);
+        Typed("drag DraggablePanel/MainGrid/RootGrid/ItemPref_MainPlane(Clone) -200 0");
+        Assert.Equal(ship.Idx, Player.CurrentMainShip.Idx);
     }
 
     [Fact]
