@@ -210,8 +210,7 @@ public static partial class Scenes
     // VIP: the panel with its three tiers, opened by the VIP button.
     static void BuildVip()
     {
-        Button("VipPanelButton", null, null, "OnVipButtonClick");
-        GameObject.Find("VipPanelButton").AddComponent<VipPanelButton>();
+        Button("VipPanelButton", null, null, "OnVipButtonClick").AddComponent<VipPanelButton>();
         GameObject go = Make("VipMainPanel", null);
         go.SetActive(false);
         VipMainPanel vip = go.AddComponent<VipMainPanel>();
@@ -243,8 +242,7 @@ public static partial class Scenes
         before.ObjGauge = Make("Gauge", t);
         before.ObjLabel = Make("ProgressLabel", t, typeof(UILabel));
         before.ObjCubeSelect = Make("CubeSelect", t);
-        Button("BackButton", t, go, "GachaResultBeforComplete");
-        before.ObjBackButton = t.FindChild("BackButton").gameObject;
+        before.ObjBackButton = Button("BackButton", t, go, "GachaResultBeforComplete");
         before.ObjReStartButton = Make("RestartButton", t, typeof(UIButton), typeof(UIButtonMessage));
         UIButtonMessage restart = before.ObjReStartButton.GetComponent<UIButtonMessage>();
         restart.target = go;
@@ -275,8 +273,7 @@ public static partial class Scenes
         result.m_ObjPanel = Make("Panel", before.ObjResult.transform, typeof(UIPanel), typeof(UIDraggablePanel));
         result.m_ObjGrid = Make("Grid", result.m_ObjPanel.transform, typeof(UIGrid));
         result.m_ObjItem = Make("Item", result.m_ObjPanel.transform);
-        Button("ConfirmButton", before.ObjResult.transform, before.ObjResult, "GachaResultComplete");
-        result.m_ObjButton = before.ObjResult.transform.FindChild("ConfirmButton").gameObject;
+        result.m_ObjButton = Button("ConfirmButton", before.ObjResult.transform, before.ObjResult, "GachaResultComplete");
         Make("Label", result.m_ObjButton.transform, typeof(UILabel));
 
         MoFang_GachaItem_PanelMgr reveal = Child<MoFang_GachaItem_PanelMgr>("MoFang_GachaItem_Panel", t);

@@ -66,8 +66,7 @@ public static partial class Scenes
         pause.LeftCheckBox.radioButtonRoot = pause.RightCheckBox.radioButtonRoot = pause.transform;   // the bomb button's side: one of two
         Button("Button_Continue", pause.transform, pause.gameObject, "OnContinueClick");
         Button("Button_GiveUp", pause.transform, pause.gameObject, "OnRankClick");
-        Button("Button_Hangar", pause.transform, pause.gameObject, "OnHangarClick");
-        pause.transform.FindChild("Button_Hangar").gameObject.AddComponent<GuestDeactivator>();   // a guest has no hangar
+        Button("Button_Hangar", pause.transform, pause.gameObject, "OnHangarClick").AddComponent<GuestDeactivator>();   // a guest has no hangar
         PauseEventHandler pauseButton = Make("PauseButton", hud, typeof(PauseEventHandler)).GetComponent<PauseEventHandler>();
         pauseButton.pauseDialog = pause;
         pauseButton.PauseBG = Make("PauseBG", hud);
@@ -135,11 +134,12 @@ public static partial class Scenes
     }
 
     // A button that sends its click to the target's handler.
-    static void Button(string name, Transform parent, GameObject target, string function)
+    static GameObject Button(string name, Transform parent, GameObject target, string function)
     {
         UIButtonMessage message = Make(name, parent, typeof(UIButton), typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
         message.target = target;
         message.functionName = function;
+        return message.gameObject;
     }
 
     // The component's unset inspector widgets and objects, each a child named after its field.

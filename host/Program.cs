@@ -104,12 +104,13 @@ public static class Program
     /// without a click.</summary>
     public static void Drag(GameObject target, Vector2 delta)
     {
+        Vector2 move = delta * (1f / MoveFrames);
         UICamera.Notify(target, "OnPress", true);
         Engine.Step();
         for (int i = 0; i < MoveFrames; i++)
         {
-            Input.mousePosition += (Vector3)(delta * (1f / MoveFrames));
-            UICamera.Notify(target, "OnDrag", delta * (1f / MoveFrames));
+            Input.mousePosition += (Vector3)move;
+            UICamera.Notify(target, "OnDrag", move);
             Engine.Step();
         }
         UICamera.Notify(target, "OnPress", false);
