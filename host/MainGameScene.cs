@@ -47,6 +47,10 @@ public static partial class Scenes
         Transform uiCam = Make("MainUICamera", ui, typeof(Camera)).transform;
         Transform hud = Make("HUD", Make("Stretch", uiCam).transform).transform;
         Make("IngameWarpStartPanel", hud, typeof(WarpStartPanelHandler));
+        // The running score (a text mesh on its own object), the Core taken and the combo (text meshes on named children).
+        Make("UIScoreView", hud, typeof(tk2dTextMesh), typeof(UIScoreView));
+        Make("CoreLabel", Make("UICoreView", hud, typeof(UICoreView)).transform, typeof(tk2dTextMesh));
+        Make("ComboNumber", Make("ComboUI", hud, typeof(UIPanel), typeof(ComboUI)).transform, typeof(tk2dTextMesh));
         GameObject common = Make("CommonPanel", uiCam);
         common.tag = "CommonPanel";
         MessageBox(common.transform);

@@ -39,6 +39,8 @@ public class GameInfoFactory {
         // The guest plays the first stage's boss row with the guest ship as the player's current ship.
         Global.PlayerInfo.CurrentMainShip = gameInfo.CurrentMainShip;
         Global.PlayerInfo.playerBestContinueInfo.bossIndex.Set(Global.PlayerInfo.GetSpecialStageBossID(1));
+        // The story mode's record holds the furthest stage's boss, as a login's InitWarpInfo sets it (a give-up reports it).
+        Global.PlayerInfo.PlayerBestContinueInfoForMode[1].bossIndex.Set(Global.PlayerInfo.GetSpecialStageBossID(Global.PlayerInfo.nPassMaxStoryStageID));
 
         return gameInfo;
     }

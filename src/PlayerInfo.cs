@@ -1168,9 +1168,11 @@ public class PlayerInfo
 	public void Reset()
 	{
 		Inventory = new Inventory();
+		Inventory.init_config_info();
 		FriendInfo = new FriendInfo();
 		GameTicket = new GameTicket();
 		playerBestContinueInfo = new PlayerContinueInfo();
+		PlayerBestContinueInfoForMode = new PlayerContinueInfo[] { new PlayerContinueInfo(), new PlayerContinueInfo(), new PlayerContinueInfo() };
 
 		// The story-star array and LocalData are static-backed and made only once, so later Reset
 		// calls keep the loaded stars and save.

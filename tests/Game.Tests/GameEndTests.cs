@@ -104,6 +104,44 @@ public class GameEndTests : InGameTest
         Assert.Equal(2, Object.FindObjectOfType<storyintroctrl>().m_CurrentStoryStageMax);
     }
 
+    // A guest never passes the login's init: its won stage shows the result, and OK leads to the lobby.
+    [Fact]
+    public void AGuestsWonStageShowsTheWinThenTheLobby()
+    {
+        StartGuestGame();
+        FinishingShot(StageBoss().gameObject);
+        var result = Object.FindObjectOfType<ResultPanelHandler>().m_InGameOverResultHandler;
+        Assert.True(RunUntil(() => result.gameObject.activeSelf, 20f));
+        Assert.True(result.m_winEffect.activeSelf);
+        Typed("click " + Hud + "InGameOverResult/Button_OK");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
+        Engine.RunFor(1f);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
+    // A guest's lost plane given up shows the loss (the finish's wait closed); the pause's give-up leads to the lobby.
+    [Fact]
+    public void AGuestsGiveUpsShowTheLossAndReturnToTheLobby()
+    {
+        GameObject plane = StartGuestGame();
+        Engine.RunFor(2f);   // past its entry
+        ShootDown(plane);
+        Assert.True(RunUntil(() => ReviveChoice.activeSelf, 5f));
+        Typed("click " + Hud + "NewContinuePanel/AllNewChild/Button_GiveUp");
+        var result = Object.FindObjectOfType<ResultPanelHandler>().m_InGameOverResultHandler;
+        Assert.True(RunUntil(() => result.gameObject.activeSelf, 10f));
+        Assert.True(result.m_loseEffect.activeSelf);
+        Assert.Contains("Log: WaitNetwork Hide REQ_FINISH (0 pending)", Log);
+        Assert.Equal(1, Player.nPassMaxStoryStageID);   // the profile's furthest stage stays
+
+        StartGuestGame();
+        Typed("key Escape");
+        Typed("click " + Hud + "PauseDialog/Button_GiveUp");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
+        Engine.RunFor(1f);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
     [Fact]
     public void ADeathWithPlanesLeftInTheSortieQueueContinuesWithTheNext()
     {

@@ -51,10 +51,7 @@ public class GameSceneTests : InGameTest
     [Fact]
     public void AGuestGamesPlaneFightsAndItsPauseHasNoHangar()
     {
-        Engine.LoadScene("LoginScene");
-        Engine.Step();
-        Typed("click UIRoot/Camera/GuestButton");
-        Assert.True(RunUntil(() => GameObject.FindWithTag("Player") != null, 5f));
+        StartGuestGame();
         Assert.True(RunUntil(() => Object.FindObjectsOfType<MissileBullet>().Any(b => b.name.StartsWith("PlayerBullet")), 5f));
         Typed("key Escape");
         Assert.False(GameObject.FindWithTag("PausePanel").transform.FindChild("Button_Hangar").gameObject.activeSelf);
@@ -73,8 +70,8 @@ public class GameSceneTests : InGameTest
         Vector3 start = plane.transform.position;
         Typed("touch 100 100 150 130");
         float speed = SetupDataInfo.Get.GetSpeed();
-        Assert.Equal(start.x + 50f * 720f / Camera.mainCamera.pixelWidth * speed, plane.transform.position.x, 2);
-        Assert.Equal(start.z + 30f * 1280f / Camera.mainCamera.pixelHeight * speed, plane.transform.position.z, 2);
+        Assert.Equal(start.x + 50f * speed, plane.transform.position.x, 2);   // the portrait screen: one to one
+        Assert.Equal(start.z + 30f * speed, plane.transform.position.z, 2);
     }
 
     [Fact]
@@ -100,6 +97,10 @@ public class GameSceneTests : InGameTest
         int cores = Global.PlayerInfo.GameInfo.TakeCore;
         FlyOnto(plane, core.gameObject);
         Assert.Equal(cores + QGameDataMgr.Get.FindInGameItemData((int)INGAME_ITEM_ID.Core).IntValue, Global.PlayerInfo.GameInfo.TakeCore);
+        // The HUD reads them.
+        Assert.Contains("UIScoreView [tk2dTextMesh, UIScoreView] @0,0,0 \"" + (score + 100) + "\"", Typed("tree UIRoot/MainUICamera/Stretch/HUD/UIScoreView"));
+        Assert.Contains("CoreLabel [tk2dTextMesh] @0,0,0 \"" + Global.PlayerInfo.GameInfo.TakeCore + "\"", Typed("tree UIRoot/MainUICamera/Stretch/HUD/UICoreView"));
+        Assert.Contains("ComboNumber [tk2dTextMesh] @0,0,0 \"" + (combo + 1) + "\"", Typed("tree UIRoot/MainUICamera/Stretch/HUD/ComboUI"));
     }
 
     [Fact]

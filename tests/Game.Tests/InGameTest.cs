@@ -41,6 +41,16 @@ public abstract class InGameTest : GameTest
         Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));
     }
 
+    // A guest game as the login's guest button starts it (no access token), until its plane is there.
+    protected static GameObject StartGuestGame()
+    {
+        Engine.LoadScene("LoginScene");
+        Engine.Step();
+        Typed("click UIRoot/Camera/GuestButton");
+        Assert.True(RunUntil(() => GameObject.FindWithTag("Player") != null, 5f));
+        return GameObject.FindWithTag("Player");
+    }
+
     // An enemy shot (tag EnemyBullet) flying down at the plane with the given damage.
     protected static GameObject EnemyShotAt(GameObject plane, int damage)
     {

@@ -92,11 +92,11 @@ public class LoginSceneTests : GameTest
     {
         SaveGuestPlays(5);
         LoadLogin();
-        Click("GuestButton");
+        Typed("click UIRoot/Camera/GuestButton");
         Engine.RunFor(1f);
         Assert.Equal("LoginScene", Application.loadedLevelName);
         Assert.Equal(5, GuestPlays());
-        Assert.StartsWith("Play as a guest?", Find("CommonPanel/CommonMessageBox/MBMessageBox/Message").GetComponent<UILabel>().text);
+        Assert.Contains("guest games are used up", Typed("tree UIRoot/Camera/CommonPanel/CommonMessageBox/MBMessageBox/Message"));
     }
 
     [Fact]
