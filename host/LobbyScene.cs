@@ -14,6 +14,7 @@ public static partial class Scenes
         GameObject common = Make("CommonPanel", lobby);
         common.tag = "CommonPanel";
         MessageBox(common.transform);
+        QuitDialog(lobby, SceneType.eRenewalLobbyScene);
         Make("UILoadingView", lobby, typeof(UILoadingView));
 
         // The top menu: tabs under ControlGrid, checked as radio buttons, reporting to TopMenuEvent.OnActivate.
@@ -36,6 +37,8 @@ public static partial class Scenes
             box.radioButtonRoot = grid;
             box.eventReceiver = top;
         }
+        // Hunting's tab is checked by the story map's mode choice (below), past its lock: no tap reaches it.
+        grid.Find("HurntingModeButton").gameObject.AddComponent<BoxCollider>().enabled = false;
 
         // The scene's own managers, each on the object its finders name.
         var made = new Dictionary<Type, Component>();
@@ -71,6 +74,11 @@ public static partial class Scenes
         setup.m_chkSound = Make("Sound_Effect_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
         setup.m_chkBGM = Make("Sound_Bgm_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
         setup.m_chkSound.eventReceiver = setup.m_chkBGM.eventReceiver = setup.gameObject;
+        // The move speed's slider, 200 wide: a drag along it sets the speed.
+        setup.m_sliderSpeed = Make("Speed_Slider", setup.transform, typeof(UISlider), typeof(BoxCollider)).GetComponent<UISlider>();
+        setup.m_sliderSpeed.foreground = Make("Foreground", setup.m_sliderSpeed.transform, typeof(UISprite)).transform;
+        setup.m_sliderSpeed.foreground.localScale = new Vector3(200f, 20f, 1f);
+        setup.m_sliderSpeed.eventReceiver = setup.gameObject;
         foreach (string name in new[] { "Button_Close", "Drop_Button", "Logout_Button" })
         {
             var button = Make(name, setup.transform, typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
@@ -107,6 +115,14 @@ public static partial class Scenes
             if (i > 1) follows[i - 2].m_DstObj = node;
         }
         follows[30].m_bIsEndStage = true;
+        // The map's mode choice (the top menu shows it with the map): hunting, locked until story stage 11 is passed,
+        // and the other mode.
+        var modes = Make("ModeSelectPanel", story, typeof(ModeSelectPanel)).GetComponent<ModeSelectPanel>();
+        Wire(modes, made, 0);
+        Message(modes.HuntingModeButton.AddComponent<UIButtonMessage>().gameObject, story.gameObject, "OnChangeHuntingMode");
+        Message(modes.DisHuntingModeButton.AddComponent<UIButtonMessage>().gameObject, modes.gameObject, "OnDisHuntingMode");
+        Message(Make("OtherModeButton", modes.transform, typeof(UIButtonMessage)), modes.gameObject, "OnOtherMode");
+        menu.HurntingModeEventTab = modes.gameObject;
 
         foreach (Component c in new List<Component>(made.Values)) Wire(c, made, 2);
         foreach (follow f in follows) Wire(f, made, 0);
@@ -290,8 +306,9 @@ public static partial class Scenes
                 h.m_Level_Describs.Add(Make("Describ" + i, h.transform, typeof(UILabel)).GetComponent<UILabel>());
                 h.m_Level_Particle.Add(Make("Particle" + i, h.transform));
             }
-            // The ready button (the power check, then the store) and the boss choice arrows.
-            foreach (var (name, function) in new[] { ("ReadyButton", "OnHurntingReadyPress"), ("PrevBossButton", "OnSelectPrevBoss"), ("NextBossButton", "OnSelectNextBoss") })
+            // The ready button (the power check, then the store), the boss choice arrows and the ways back.
+            foreach (var (name, function) in new[] { ("ReadyButton", "OnHurntingReadyPress"), ("PrevBossButton", "OnSelectPrevBoss"), ("NextBossButton", "OnSelectNextBoss"),
+                ("ReturnButton", "OnHurntingModeReturn"), ("ChangeStoryModeButton", "OnChangeStoryMode") })
                 Message(Make(name, h.transform, typeof(UIButtonMessage)), h.gameObject, function);
         }
         // The plane lists: a grid centred on one item, inside a panel, filled from an item template that a drag slides.
@@ -359,10 +376,13 @@ public static partial class Scenes
                 message.target = row.gameObject;
                 message.functionName = "UpgradeClick";
             }
-        // The intro slideshow: its caption (typed on a label) and pictures hidden until it plays; its skip button.
+        // The intro slideshow: its caption (typed on a label) and pictures hidden until it plays; its skip button. The
+        // picture's fade-in, when done, starts the first step. The captions are placeholders.
         foreach (PianTouMgr p in lobby.GetComponentsInChildren<PianTouMgr>(true))
         {
-            p.Spr_Step.gameObject.AddComponent<TweenAlpha>();
+            var fade = p.Spr_Step.gameObject.AddComponent<TweenAlpha>();
+            (fade.from, fade.duration, fade.eventReceiver, fade.callWhenFinished) = (0f, p.EaseInOrOutTime, p.gameObject, "Step0");
+            (p.TypeNum00, p.TypeNum01, p.TypeNum02) = ("(caption 1)", "(caption 2)", "(caption 3)");
             p.CS_TypewriterEffect.gameObject.AddComponent<UILabel>();
             (p.Atl_Step, p.Str_UiSpriteName) = (new UIAtlas[3], new[] { "", "", "" });   // three pictures (art left blank)
             foreach (GameObject go in new[] { p.bg, p.Spr_Step.gameObject, p.CS_TypewriterEffect.gameObject, p.OB_Btn_Jump, p.arrow }) go.SetActive(false);

@@ -38,6 +38,7 @@ public static partial class Scenes
         activity.ActivityTip = Make("ActivityTip", a);
         activity.VerifyPanel = Make("VerifyPanel", a);
         activity.m_VerifyLabel = Child<UILabel>("Label", activity.VerifyPanel.transform);
+        Button("CloseButton", activity.VerifyPanel.transform, activity.gameObject, "OnCloseVerifyPanel");
         Button("ActivityButton", a, activity.gameObject, "OnActivityClick");
 
         CouponManager coupon = Make("CouponManager", null, typeof(CouponManager)).GetComponent<CouponManager>();

@@ -41,20 +41,25 @@ public static partial class Scenes
         // Shown at the start, as the panel's own Open does.
         terms.GetComponent<TermsAndConditionsPanel>().Open();
 
-        // The quit dialog (tag "ApplicationQuit"): its children are the dialog, hidden until Escape.
-        GameObject quit = Make("ApplicationQuit", ui, typeof(ApplicationQuit));
-        quit.tag = "ApplicationQuit";
-        var app = quit.GetComponent<ApplicationQuit>();
-        app.m_SceneType = SceneType.eLoginScene;
-        app.msgEndGameBGText1 = Make("Message", quit.transform, typeof(UILabel));
-        app.msgEndGameBtnText1 = Make("Label", Make("QuitButton", quit.transform, typeof(UIButton), typeof(BoxCollider), typeof(ApplicationQuitButtonEvent)).transform, typeof(UILabel));
-        app.msgBtnCancle = Make("Label", Make("CancelButton", quit.transform, typeof(UIButton), typeof(BoxCollider), typeof(ApplicationQuitButtonEvent)).transform, typeof(UILabel));
+        QuitDialog(ui, SceneType.eLoginScene);
 
         var loading = Make("UILoadingView", ui, typeof(BoxCollider), typeof(UILoadingView)).GetComponent<UILoadingView>();
         loading.LoadingSprite = new UISprite[3];
         for (int i = 0; i < 3; i++) loading.LoadingSprite[i] = Make("Loading" + i, loading.transform, typeof(UISprite)).GetComponent<UISprite>();
         loading.TipMessageLabel = Make("TipMessage", loading.transform, typeof(UILabel)).GetComponent<UILabel>();
         loading.TipMessageBackSprite = Make("TipBack", loading.transform, typeof(UISprite)).GetComponent<UISprite>();
+    }
+
+    /// <summary>The quit dialog (tag "ApplicationQuit"): its children are the dialog, hidden until Escape.</summary>
+    static void QuitDialog(Transform parent, SceneType scene)
+    {
+        GameObject quit = Make("ApplicationQuit", parent, typeof(ApplicationQuit));
+        quit.tag = "ApplicationQuit";
+        var app = quit.GetComponent<ApplicationQuit>();
+        app.m_SceneType = scene;
+        app.msgEndGameBGText1 = Make("Message", quit.transform, typeof(UILabel));
+        app.msgEndGameBtnText1 = Make("Label", Make("QuitButton", quit.transform, typeof(UIButton), typeof(BoxCollider), typeof(ApplicationQuitButtonEvent)).transform, typeof(UILabel));
+        app.msgBtnCancle = Make("Label", Make("CancelButton", quit.transform, typeof(UIButton), typeof(BoxCollider), typeof(ApplicationQuitButtonEvent)).transform, typeof(UILabel));
     }
 
     static void Message(GameObject sender, GameObject target, string function)

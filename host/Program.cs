@@ -3,7 +3,7 @@
 //   click <path>   a click on the object at that path (e.g. "click UIRoot/Camera/LoginButton")
 //   drag <path> <dx> <dy>          a UI drag on that object: press, moves adding up to (dx, dy), release
 //   touch <x0> <y0> <x1> <y1>      a finger on the screen at (x0, y0) moved to (x1, y1), then lifted
-//   key <KeyCode>  a key pressed during the next frame (e.g. "key Escape")
+//   key <KeyCode>  a key pressed during the next frame and released in the one after (e.g. "key Escape")
 //   frames <n>     run n frames;  wait <seconds>  run frames for that much real time (paused or not)
 //   scene          print the loaded scene;  tree [path]  print the objects (under path), where they are, their texts
 // When the input ends, it runs the frames asked for with --frames (default 120) and quits.
@@ -66,6 +66,7 @@ public static class Program
                 Input.KeysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
                 Engine.Step();
                 Input.KeysDown.Clear();
+                Engine.Step();   // released in the next frame, where what the key showed starts
                 break;
             case "frames": Engine.Run(int.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "wait": Wait(Number(arg)); break;

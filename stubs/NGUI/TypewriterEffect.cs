@@ -1,7 +1,8 @@
 // Stand-in for NGUI 2.x's TypewriterEffect (in the form the game uses, with SetText and isPanelClick):
 // reveals the text of the UILabel on its object one character at a time, charsPerSecond (a pause four
 // times as long after . ! ? and line ends). Colour tags such as [F7E708] and [-] appear whole. When a text is all
-// shown, it tells its owners once (TextTypeFinished, sent upwards: the caption boxes that drive it).
+// shown, it tells its owners once (TextTypeFinished, sent upwards: the caption boxes that drive it); an empty text
+// has nothing to tell.
 using UnityEngine;
 
 public class TypewriterEffect : MonoBehaviour
@@ -31,7 +32,7 @@ public class TypewriterEffect : MonoBehaviour
 		UILabel label = GetComponent<UILabel>();
 		if (label == null) return;
 		if (mText == null) { mText = label.text; label.text = ""; }
-		if (mOffset >= mText.Length && !mFinished)
+		if (mOffset >= mText.Length && !mFinished && mText.Length > 0)
 		{
 			mFinished = true;
 			SendMessageUpwards("TextTypeFinished", SendMessageOptions.DontRequireReceiver);

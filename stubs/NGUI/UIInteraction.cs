@@ -206,11 +206,15 @@ public class UICheckbox : MonoBehaviour
 	}
 }
 
-/// <summary>A slider: its value (0..1) sizes the foreground along x from fullSize, or fills a filled sprite.</summary>
+/// <summary>A slider: its value (0..1) sizes the foreground along x from fullSize, or fills a filled sprite. A drag
+/// along it (the press taken on its thumb) moves the value by the drag's share of its length; a change of value is
+/// sent as functionName, with the value, to eventReceiver (the settings take it in OnSliderChange).</summary>
 public class UISlider : MonoBehaviour
 {
 	public Transform foreground;
 	public Vector2 fullSize = Vector2.zero;
+	public GameObject eventReceiver;
+	public string functionName = "OnSliderChange";
 	[SerializeField] float rawValue = 1f;
 
 	bool mInitDone;
@@ -220,6 +224,12 @@ public class UISlider : MonoBehaviour
 	public void ForceUpdate() { Set(rawValue, true); }
 
 	void Start() { if (!mInitDone) Init(); }
+
+	void OnDrag(Vector2 delta)
+	{
+		if (!mInitDone) Init();
+		if (fullSize.x > 0f) sliderValue = rawValue + delta.x / fullSize.x;
+	}
 
 	void Init()
 	{
@@ -234,6 +244,8 @@ public class UISlider : MonoBehaviour
 		if (val < 0.001f) val = 0f;
 		if (!force && val == rawValue) return;
 		rawValue = val;
+		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+			eventReceiver.SendMessage(functionName, val, SendMessageOptions.DontRequireReceiver);
 		if (foreground == null) return;
 		UIFilledSprite filled = foreground.GetComponent<UIFilledSprite>();
 		if (filled != null) { filled.fillAmount = val; return; }

@@ -35,6 +35,16 @@ public class LobbyTests : GameTest
     // The profile as the next start reads it back.
     int SavedCore() { Player.Core = -1; Player.SyncLocalData(); return Player.Core; }
 
+    // Hunting, open once story stage 11 is passed, through the story map's mode choice (after the map's 0.1 s hiding of
+    // the hunting map).
+    void ToHunting()
+    {
+        Player.nPassMaxStoryStageID = 11;
+        Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
+        Typed("frames 5");
+        Click("PanelStoryRoot/ModeSelectPanel/HuntingModeButton");
+    }
+
     const string OkButton = "CommonPanel/CommonMessageBox/MBMessageBox/MBOkButton";
 
     string MessageText { get { return GameObject.Find("CommonPanel").GetComponentInChildren<CommonMessageBox>().transform.Find("EmptyMessageBox/Message").GetComponent<UILabel>().text; } }
@@ -45,15 +55,44 @@ public class LobbyTests : GameTest
         EnterLobby();
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));   // the plane view shows and arms the planes
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Hanger, Global.LobbyPanelType);
-        Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
-        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, Global.LobbyPanelType);
-        Assert.Equal(1, SetupDataInfo.Get.ModeLevel);
-        Click("CommonTopMenuPrefab/ControlGrid/HurntingModeButton");
+        ToHunting();
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_HurntingMode, Global.LobbyPanelType);
         Assert.Equal(2, SetupDataInfo.Get.ModeLevel);
-        Click("CommonTopMenuPrefab/ControlGrid/01_Hanger");
+        Click("HurntingModeCtrl/ChangeStoryModeButton");   // the hunting map's ways back: to the story map, or home
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, Global.LobbyPanelType);
+        Assert.Equal(1, SetupDataInfo.Get.ModeLevel);
+        Typed("frames 5");
+        Click("PanelStoryRoot/ModeSelectPanel/HuntingModeButton");
+        Click("HurntingModeCtrl/ReturnButton");
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Hanger, Global.LobbyPanelType);
         Assert.True(HangarUIManager.Get.TopMenu.HangerPanel.activeInHierarchy);
+    }
+
+    [Fact]
+    public void OnANewProfileHuntingIsLockedAndTheModeChoiceSaysWhy()
+    {
+        EnterLobby();
+        Typed("click CommonTopMenuPrefab/ControlGrid/HurntingModeButton");   // the tab takes no tap
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Hanger, Global.LobbyPanelType);
+        Typed("click CommonTopMenuPrefab/ControlGrid/StoryModeButton");
+        Assert.Contains("no active object", Typed("click PanelStoryRoot/ModeSelectPanel/HuntingModeButton"));
+        Typed("click PanelStoryRoot/ModeSelectPanel/DisHuntingModeButton");
+        Assert.Equal("需要故事模式第十关才能解锁", MessageText);
+        Typed("click PanelStoryRoot/ModeSelectPanel/OtherModeButton");
+        Assert.Equal(QGameDataMgr.Get.FindMessage(191).Context, MessageText);
+        Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, Global.LobbyPanelType);
+    }
+
+    [Fact]
+    public void TheBackKeyInTheLobbyAsksToQuitAndCancelGoesOn()
+    {
+        EnterLobby();
+        Typed("key Escape");
+        Assert.NotNull(GameObject.Find("LobbyPanel/ApplicationQuit/QuitButton"));
+        Assert.Equal(0f, Time.timeScale);
+        Typed("click LobbyPanel/ApplicationQuit/CancelButton");
+        Assert.Null(GameObject.Find("LobbyPanel/ApplicationQuit/QuitButton"));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -63,9 +102,12 @@ public class LobbyTests : GameTest
         Assert.False(Player.isCompDemonstrationTut_New);
         var intro = InScene<PianTouMgr>();
         Assert.True(intro.bg.activeSelf);
-        // Its first caption typed, the picture fades out, then the next one fades in with the second caption.
+        // The picture's fade-in starts the first step: its caption typed; the picture fades out, then the next one fades
+        // in with the second caption.
+        UILabel caption = intro.CS_TypewriterEffect.GetComponent<UILabel>();
+        Assert.True(RunUntil(() => caption.text == intro.TypeNum00, 5f));
         Assert.True(RunUntil(() => intro.Spr_Step.alpha == 0f, 5f));
-        Assert.True(RunUntil(() => intro.Spr_Step.alpha == 1f, 5f));
+        Assert.True(RunUntil(() => intro.Spr_Step.alpha == 1f && caption.text == intro.TypeNum01, 8f));
         Click("m_PianTouMgr/OB_Btn_Jump");
         Assert.False(intro.bg.activeSelf);
         Assert.True(Player.isCompDemonstrationTut_New);
@@ -204,14 +246,14 @@ public class LobbyTests : GameTest
     public void SettingsCheckboxesAndCloseSaveTheOptions()
     {
         EnterLobby();
+        SetupDataInfo.Get.SetSpeed(1f);   // the slowest
         GameObject panel = InScene<SetupPanel>().gameObject;
         Assert.False(panel.activeSelf);
         Click("CommonBottomMenuPrefab/Event_Option");   // the bottom bar's option button opens the settings
         bool bgm = SetupDataInfo.Get.IsBgmEnable();
         Click("SetupPanel/Sound_Bgm_checkbox");
         Assert.Equal(!bgm, SetupDataInfo.Get.IsBgmEnable());
-        panel.GetComponent<SetupPanel>().m_sliderSpeed.sliderValue = 1f;
-        panel.SendMessage("OnSliderChange", 1f);
+        Typed("drag SetupPanel/Speed_Slider 100 0");   // half the slider's length: from the slowest speed to the middle
         Click("SetupPanel/Button_Close");
         Assert.False(panel.activeSelf);
         Click("CommonBottomMenuPrefab/Event_Option");   // and again once closed
@@ -220,7 +262,7 @@ public class LobbyTests : GameTest
         var saved = new SetupDataInfo();
         saved.LoadInfo();
         Assert.Equal(!bgm, saved.IsBgmEnable());
-        Assert.Equal(2f, saved.GetSpeed());
+        Assert.Equal(1.5f, saved.GetSpeed(), 3);
     }
 
     [Fact]
@@ -306,7 +348,7 @@ public class LobbyTests : GameTest
     public void TheHuntingMapRefusesAPlaneBelowTheBossPower()
     {
         EnterLobby();
-        Click("CommonTopMenuPrefab/ControlGrid/HurntingModeButton");
+        ToHunting();
         Click("HurntingModeCtrl/ReadyButton");
         Assert.Equal("您的战斗力不足关卡最低战斗力，请提升战斗力至相应要求", MessageText);
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_HurntingMode, Global.LobbyPanelType);
@@ -323,7 +365,7 @@ public class LobbyTests : GameTest
     public void StartingFromTheStoreAfterTheHuntingMapStartsAHunt()
     {
         EnterLobby();
-        Click("CommonTopMenuPrefab/ControlGrid/HurntingModeButton");
+        ToHunting();
         Click("CommonTopMenuPrefab/ControlGrid/02_Store");
         Click("CommonTopMenuPrefab/StoreStartButton");
         Assert.True(RunUntil(() => Application.loadedLevelName == "MainGameScene", 30f));

@@ -256,6 +256,8 @@ public class StoreTests : GameTest
         Assert.Equal("暂无活动", activity.m_VerifyLabel.text);
         Assert.False(activity.PanelContent.activeSelf);
         Assert.False(activity.ActivityTip.activeSelf);
+        Typed("click ActivityPanelManager/VerifyPanel/CloseButton");
+        Assert.False(activity.VerifyPanel.activeSelf);
     }
 
     [Fact]
