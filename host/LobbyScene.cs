@@ -50,13 +50,16 @@ public static partial class Scenes
         made[typeof(RewardPopMgr)] = BuildRewardPop();
         Own("PanelStoryRoot", typeof(storyintroctrl));
         Own("QDataStoryRewardItem_DataMgr", typeof(QDataStoryRewardItem), Make("DataRoot", null).transform);
-        // The story rewards: one (empty) entry per stage.
+        // The story rewards: one entry per stage, each 100 Gold (placeholder data: one item, the plainest kind).
         var rewards = (QDataStoryRewardItem)made[typeof(QDataStoryRewardItem)];
         rewards.m_StoryRewardItem = new StoryRewardItem[31];
         for (int i = 0; i < 31; i++)
         {
             rewards.m_StoryRewardItem[i] = Make("StoryReward" + i, rewards.transform, typeof(StoryRewardItem)).GetComponent<StoryRewardItem>();
             rewards.m_StoryRewardItem[i].Stroy_ID = i;
+            rewards.m_StoryRewardItem[i].HaveTypeCount = 1;
+            rewards.m_StoryRewardItem[i].Type_0 = StoryRewardItem.ItemTpye.Gold;
+            rewards.m_StoryRewardItem[i].Count_0 = 100;
         }
         Own("SelectModeLevelPanel", typeof(SelectModeLevel));
         Own("Button_StartAndHangar", typeof(EventStartAndReady));
@@ -102,6 +105,8 @@ public static partial class Scenes
         for (int i = 1; i <= 31; i++)
         {
             GameObject node = Make("story" + i.ToString("00"), story, typeof(StoryCGInfoNode));
+            // The Crystal its first win pays (InGameOverResultHandler's amounts by stage).
+            node.GetComponent<StoryCGInfoNode>().m_nFirstPassAwardCrytal = i <= 6 ? 20 : i <= 12 ? 30 : i <= 18 ? 40 : i <= 23 ? 50 : i <= 30 ? 60 : 100;
             follows.Add(Make("Cube_1", node.transform, typeof(follow), typeof(LineRenderer)).GetComponent<follow>());
             Make("Background", Make("Checkbox", node.transform, typeof(UICheckbox), typeof(BoxCollider)).transform);
             if (i > 1) follows[i - 2].m_DstObj = node;

@@ -6,6 +6,7 @@
 //   key <KeyCode>  a key pressed during the next frame (e.g. "key Escape")
 //   frames <n>     run n frames;  wait <seconds>  run frames for that much real time (paused or not)
 //   scene          print the loaded scene;  tree [path]  print the objects (under path), where they are, their texts
+// In a path, "Name#N" is the Nth of the same-named objects there (as tree numbers them from #2).
 // When the input ends, it runs the frames asked for with --frames (default 120) and quits.
 using System;
 using System.Globalization;
@@ -46,14 +47,14 @@ public static class Program
         switch (parts[0])
         {
             case "click":
-                GameObject target = GameObject.Find(arg);
+                GameObject target = Find(arg);
                 if (target == null) { Console.WriteLine("host: no active object at '" + arg + "'"); return; }
                 Click(target);
                 Engine.Step();
                 break;
             case "drag":
                 int space = arg.LastIndexOf(' '), space2 = space > 0 ? arg.LastIndexOf(' ', space - 1) : -1;
-                GameObject dragged = space2 > 0 ? GameObject.Find(arg.Substring(0, space2)) : null;
+                GameObject dragged = space2 > 0 ? Find(arg.Substring(0, space2)) : null;
                 if (dragged == null) { Console.WriteLine("host: drag <path> <dx> <dy>: no active object at '" + arg + "'"); return; }
                 Drag(dragged, new Vector2(Number(arg.Substring(space2 + 1, space - space2 - 1)), Number(arg.Substring(space + 1))));
                 break;
@@ -137,11 +138,36 @@ public static class Program
         Engine.Step();
     }
 
+    /// <summary>The active object at a path; a segment "Name#N" is the Nth object of that name among its siblings, active
+    /// or not (among the active roots, for the first segment).</summary>
+    static GameObject Find(string path)
+    {
+        int mark = path.LastIndexOf('#');
+        if (mark < 0) return GameObject.Find(path);
+        int start = path.LastIndexOf('/', mark), end = path.IndexOf('/', mark);
+        if (end < 0) end = path.Length;
+        string name = path.Substring(start + 1, mark - start - 1);
+        var siblings = start < 0 ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
+            : Find(path.Substring(0, start))?.transform.Cast<Transform>() ?? Enumerable.Empty<Transform>();
+        int.TryParse(path.Substring(mark + 1, end - mark - 1), out int n);
+        Transform found = n > 0 ? siblings.Where(t => t.name == name).Skip(n - 1).FirstOrDefault() : null;
+        if (found != null && end < path.Length) found = found.Find(path.Substring(end + 1));
+        return found != null && found.gameObject.activeInHierarchy ? found.gameObject : null;
+    }
+
+    // "#N" after the Nth (from the second on) of same-named siblings, as Find reads it.
+    static string Ordinal(Transform t)
+    {
+        var siblings = t.parent == null ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(s => s.parent == null) : t.parent.Cast<Transform>();
+        int n = siblings.TakeWhile(s => s != t).Count(s => s.name == t.name) + 1;
+        return n > 1 ? "#" + n : "";
+    }
+
     static void Tree(string path)
     {
         var roots = path.Length == 0
             ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
-            : new[] { GameObject.Find(path)?.transform }.Where(t => t != null);
+            : new[] { Find(path)?.transform }.Where(t => t != null);
         foreach (Transform t in roots) Print(t, 0);
     }
 
@@ -150,7 +176,7 @@ public static class Program
         string comps = string.Join(", ", t.gameObject.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name));
         Vector3 at = t.position;
         string text = t.GetComponent<UILabel>()?.text ?? t.GetComponent<tk2dTextMesh>()?.text;
-        Console.WriteLine(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + (comps.Length > 0 ? " [" + comps + "]" : "")
+        Console.WriteLine(new string(' ', depth * 2) + t.name + Ordinal(t) + (t.gameObject.activeSelf ? "" : " (inactive)") + (comps.Length > 0 ? " [" + comps + "]" : "")
             + string.Format(CultureInfo.InvariantCulture, " @{0:0},{1:0},{2:0}", at.x, at.y, at.z) + (string.IsNullOrEmpty(text) ? "" : " \"" + text + "\""));
         foreach (Transform c in t) Print(c, depth + 1);
     }

@@ -104,6 +104,23 @@ public class GameEndTests : InGameTest
         Assert.Equal(2, Object.FindObjectOfType<storyintroctrl>().m_CurrentStoryStageMax);
     }
 
+    // A first win from the map's stage box pays the stage's story reward (placeholder data: 100 Gold, added to Core),
+    // which the lobby's reward pop-up then shows.
+    [Fact]
+    public void AFirstStoryWinGrantsTheStagesRewardAndTheLobbyShowsIt()
+    {
+        StartStoryFromLobby(true);
+        int core = Player.Core;
+        FinishingShot(StageBoss().gameObject);
+        var result = Object.FindObjectOfType<ResultPanelHandler>().m_InGameOverResultHandler;
+        Assert.True(RunUntil(() => result.gameObject.activeSelf, 20f));
+        Assert.Equal(core + Player.GameInfo.TakeCore + 100, Player.Core);   // the loot and the reward
+        Typed("click " + Hud + "InGameOverResult/Button_OK");
+        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
+        Engine.Run(2);
+        Assert.Contains("Num [UILabel] @0,0,0 \"X 100\"", Typed("tree RewardPopMgr/AllChild/Panel_Prop/ItemPosition/Item0"));
+    }
+
     [Fact]
     public void ADeathWithPlanesLeftInTheSortieQueueContinuesWithTheNext()
     {

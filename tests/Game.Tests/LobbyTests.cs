@@ -229,7 +229,8 @@ public class LobbyTests : GameTest
         EnterLobby();
         Player.isCompDemonstrationTut = Player.isCompDemonstrationTut_New = true;
         Click("CommonTopMenuPrefab/ControlGrid/StoryModeButton");
-        Click("PanelStoryRoot/story01/Checkbox");   // the stage's info box
+        Click("PanelStoryRoot/story01/Checkbox");   // the stage's info box, with the first win's Crystal
+        Assert.Contains("\" 20 \"", Typed("tree PanelStoryRoot/m_StoryInfoMsgBox/m_StoryFirstPassDescr"));
         Click("PanelStoryRoot/m_StoryInfoMsgBox/Button_Start");
         Assert.Equal(TopMenuEvent.TopMenuPanelType.Panel_Store, Global.LobbyPanelType);
         Click("CommonTopMenuPrefab/StoreStartButton");
@@ -287,16 +288,16 @@ public class LobbyTests : GameTest
         Assert.True(ship.IsMaxLevel);
         Assert.True(Player.Core < 10000000);
 
-        int target = ship.Detail.StepUpPlane[0];   // the first (left) class card
+        int target = ship.Detail.StepUpPlane[1];   // the second (right) class card, named #2 beside the same-named first
         Click("UpgradePanel/Button_ShengJiManJi");   // now the step up: the class cards
-        string button = "UpgradePanel/RootGrid/ClassUpgradeItemPrefab(Clone)/ClassUpgradeButton_Core";
+        string button = "click UpgradePanel/RootGrid/ClassUpgradeItemPrefab(Clone)#2/ClassUpgradeButton_Core";
         Player.Crystal = 0;   // without the Crystal price nothing changes
-        Click(button);
+        Typed(button);
         Click(OkButton);
         Assert.Same(ship, Player.CurrentMainShip);
         Assert.Equal(0, Player.Crystal);
         Player.Crystal = 10000000;
-        Click(button);
+        Typed(button);
         Click(OkButton);
         Assert.Equal(target, Player.CurrentMainShip.Id);
         Assert.True(Player.Crystal < 10000000);
