@@ -104,6 +104,14 @@ public class GameEndTests : InGameTest
         Assert.Equal(2, Object.FindObjectOfType<storyintroctrl>().m_CurrentStoryStageMax);
     }
 
+    // The lobby loads, and nothing on the way there threw.
+    void LobbyLoadsWithoutAnException()
+    {
+        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
+        Engine.RunFor(1f);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
     // A guest never passes the login's init: its won stage shows the result, and OK leads to the lobby.
     [Fact]
     public void AGuestsWonStageShowsTheWinThenTheLobby()
@@ -114,9 +122,7 @@ public class GameEndTests : InGameTest
         Assert.True(RunUntil(() => result.gameObject.activeSelf, 20f));
         Assert.True(result.m_winEffect.activeSelf);
         Typed("click " + Hud + "InGameOverResult/Button_OK");
-        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
-        Engine.RunFor(1f);
-        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+        LobbyLoadsWithoutAnException();
     }
 
     // A guest's lost plane given up shows the loss (the finish's wait closed); the pause's give-up leads to the lobby.
@@ -137,9 +143,7 @@ public class GameEndTests : InGameTest
         StartGuestGame();
         Typed("key Escape");
         Typed("click " + Hud + "PauseDialog/Button_GiveUp");
-        Assert.True(RunUntil(() => Application.loadedLevelName == "RenewalLobbyScene", 5f));
-        Engine.RunFor(1f);
-        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+        LobbyLoadsWithoutAnException();
     }
 
     // A first win from the map's stage box pays the stage's story reward (placeholder data: 100 Gold, added to Core),
