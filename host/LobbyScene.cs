@@ -77,10 +77,8 @@ public static partial class Scenes
         setup.m_chkSound = Make("Sound_Effect_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
         setup.m_chkBGM = Make("Sound_Bgm_checkbox", setup.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
         setup.m_chkSound.eventReceiver = setup.m_chkBGM.eventReceiver = setup.gameObject;
-        // The move speed's slider, 200 wide: a drag along it sets the speed.
-        setup.m_sliderSpeed = Make("Speed_Slider", setup.transform, typeof(UISlider), typeof(BoxCollider)).GetComponent<UISlider>();
-        setup.m_sliderSpeed.foreground = Make("Foreground", setup.m_sliderSpeed.transform, typeof(UISprite)).transform;
-        setup.m_sliderSpeed.foreground.localScale = new Vector3(200f, 20f, 1f);
+        // The move speed's slider: a drag along it sets the speed.
+        setup.m_sliderSpeed = Slider("Speed_Slider", setup.transform);
         setup.m_sliderSpeed.eventReceiver = setup.gameObject;
         foreach (string name in new[] { "Button_Close", "Drop_Button", "Logout_Button" })
         {

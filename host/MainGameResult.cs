@@ -59,6 +59,7 @@ public static partial class Scenes
         // Pause: the HUD's pause button opens the dialog (continue, give up, hangar, settings).
         PauseDialog pause = Make("PauseDialog", hud, typeof(PauseDialog)).GetComponent<PauseDialog>();
         pause.gameObject.tag = "PausePanel";
+        pause.MoveSliderBar = Slider("MoveSliderBar", pause.transform);   // the move speed, saved on continue
         Widgets(pause);
         pause.LeftCheckBox.name = "CheckboxL";
         pause.RightCheckBox.name = "CheckboxR";
@@ -140,6 +141,15 @@ public static partial class Scenes
         message.target = target;
         message.functionName = function;
         return message.gameObject;
+    }
+
+    // A slider 200 wide (its foreground's length) that a drag along it moves.
+    static UISlider Slider(string name, Transform parent)
+    {
+        UISlider slider = Make(name, parent, typeof(UISlider), typeof(BoxCollider)).GetComponent<UISlider>();
+        slider.foreground = Make("Foreground", slider.transform, typeof(UISprite)).transform;
+        slider.foreground.localScale = new Vector3(200f, 20f, 1f);
+        return slider;
     }
 
     // The component's unset inspector widgets and objects, each a child named after its field.
