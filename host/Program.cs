@@ -9,6 +9,7 @@
 // In a path, "Name#N" is the Nth of the same-named objects there (as tree numbers them from #2).
 // When the input ends, it runs the frames asked for with --frames (default 120) and quits.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -148,7 +149,7 @@ public static class Program
         int start = path.LastIndexOf('/', mark), end = path.IndexOf('/', mark);
         if (end < 0) end = path.Length;
         string name = path.Substring(start + 1, mark - start - 1);
-        var siblings = start < 0 ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
+        var siblings = start < 0 ? Roots()
             : Find(path.Substring(0, start))?.transform.Cast<Transform>() ?? Enumerable.Empty<Transform>();
         int.TryParse(path.Substring(mark + 1, end - mark - 1), out int n);
         Transform found = n > 0 ? siblings.Where(t => t.name == name).Skip(n - 1).FirstOrDefault() : null;
@@ -159,15 +160,18 @@ public static class Program
     // "#N" after the Nth (from the second on) of same-named siblings, as Find reads it.
     static string Ordinal(Transform t)
     {
-        var siblings = t.parent == null ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(s => s.parent == null) : t.parent.Cast<Transform>();
+        var siblings = t.parent == null ? Roots() : t.parent.Cast<Transform>();
         int n = siblings.TakeWhile(s => s != t).Count(s => s.name == t.name) + 1;
         return n > 1 ? "#" + n : "";
     }
 
+    // The scene's top-level objects.
+    static IEnumerable<Transform> Roots() => UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null);
+
     static void Tree(string path)
     {
         var roots = path.Length == 0
-            ? UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
+            ? Roots()
             : new[] { Find(path)?.transform }.Where(t => t != null);
         foreach (Transform t in roots) Print(t, 0);
     }
