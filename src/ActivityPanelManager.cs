@@ -56,6 +56,9 @@ public class ActivityPanelManager : MonoBehaviour
 
 	void Awake()
 	{
+		// A component created by Get has no serialized references to set up.
+		if (PanelContent == null)
+			return;
 
 
 
