@@ -66,6 +66,10 @@ public class BackGroundFogController : MonoBehaviour
                 // this frame stack above it.
                 Vector3 topFogPlanePos = fogPlanes[topFigPosIndex].transform.position;
                 topFogPlanePos.z = topFogPlanePos.z + fogHeight;
+                if (topFigPosIndex > i)
+                {
+                    topFogPlanePos.z = topFogPlanePos.z + -moveValue;
+                }
 
                 fogPlane.transform.position = topFogPlanePos;
             }
@@ -86,7 +90,7 @@ public class BackGroundFogController : MonoBehaviour
                 continue;
             }
 
-            if (fogPlanes[i].transform.position.z > fogPlanes[topindex].transform.position.z)
+            if (null == fogPlanes[topindex] || fogPlanes[i].transform.position.z > fogPlanes[topindex].transform.position.z)
             {
                 topindex = i;
             }
