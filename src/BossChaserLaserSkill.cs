@@ -280,9 +280,11 @@ public class BossChaserLaserSkill : MonoBehaviour
 		ChasePlayerDir.Normalize();
 
 		float Direct = 0f;
-		// Turns by the sign of x only: about BulletSpeed degrees a second, not stopping when
-		// aimed.
-		if(ChasePlayerDir.x < 0)
+		// Turns toward the side of the turret's facing the player is on: about BulletSpeed
+		// degrees a second, not stopping when aimed.
+		Vector3 Facing = ShotPosObject[ChaseIndex].transform.parent.gameObject.transform.up;
+		float Side = Facing.z * ChasePlayerDir.x - Facing.x * ChasePlayerDir.z;
+		if(Side > 0)
 		{
 			Direct = +1f;
 		}
