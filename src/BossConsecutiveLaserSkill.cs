@@ -161,14 +161,26 @@ public class BossConsecutiveLaserSkill : MonoBehaviour
 
     private void ReadyShot()
     {
-        // A hidden part loses its slot; both cursors advance so the shot cursor stays in step with
-        // the ready cursor after the list shrinks.
+        // A hidden part loses its slot; this step schedules no shot, so the shot cursor keeps
+        // pointing at its slot after the list shrinks. A cursor on the removed slot going up
+        // already points at the next one; going down, or past the end, it steps on.
         if (ShotPosObject[ReadyIndex].transform.parent.gameObject.active == false)
         {
             ShotPosObject.RemoveAt(ReadyIndex);
 
-            ReadyIndex = AddIndexCount(ReadyIndex, LASER_STEP_TYPE.READY);
-            ShotIndex = AddIndexCount(ShotIndex, LASER_STEP_TYPE.SHOT);
+            if (ShotIndex > ReadyIndex)
+            {
+                ShotIndex--;
+            }
+            else if (ShotIndex == ReadyIndex && (DirectionShotIndex < 0 || ShotIndex >= ShotPosObject.Count))
+            {
+                ShotIndex = AddIndexCount(ShotIndex, LASER_STEP_TYPE.SHOT);
+            }
+
+            if (DirectionReadyIndex < 0 || ReadyIndex >= ShotPosObject.Count)
+            {
+                ReadyIndex = AddIndexCount(ReadyIndex, LASER_STEP_TYPE.READY);
+            }
             
         }
         else
