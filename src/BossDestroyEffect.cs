@@ -282,8 +282,9 @@ public class BossDestroyEffect : MonoBehaviour
 			posUpdateTime = 0.0f;
 		
 		
-		// bossBehavior is used here without a null check, unlike the lines around it.
-		bossBehavior.ChangeSmokeEffect();
+		// bossBehavior is checked here, like the lines around it.
+		if( null != bossBehavior )
+			bossBehavior.ChangeSmokeEffect();
 		Invoke("ClearEffect", clearTime);
 		
 		if( null != bossBehavior && bossBehavior.IsBoss == true )
@@ -358,9 +359,10 @@ public class BossDestroyEffect : MonoBehaviour
 		{	//최종 보스 처리.
 			if( bossAllDestroy )
 			{	//보스 다 잡음.
-				// Requires an object tagged BossSpawner; a missing one stops the despawn.
+				// An object tagged BossSpawner is notified when one exists.
 				GameObject bossMgrGo = GameObject.FindGameObjectWithTag( "BossSpawner" );
-				bossMgrGo.BroadcastMessage( "BossDisappeared" , SendMessageOptions.DontRequireReceiver );
+				if( null != bossMgrGo )
+					bossMgrGo.BroadcastMessage( "BossDisappeared" , SendMessageOptions.DontRequireReceiver );
 			}
 			
 			if( SetupDataInfo.Get.ModeLevel != 2 )
@@ -391,7 +393,8 @@ public class BossDestroyEffect : MonoBehaviour
 			Global.GoNextStageClearTime = false;
 			
 			GameObject bossMgrGo = GameObject.FindGameObjectWithTag( "BossSpawner" );
-			bossMgrGo.BroadcastMessage( "BossDisappeared" , SendMessageOptions.DontRequireReceiver );			
+			if( null != bossMgrGo )
+				bossMgrGo.BroadcastMessage( "BossDisappeared" , SendMessageOptions.DontRequireReceiver );			
 		}
 		bossObject.SendMessage( "DespawnSelf" , SendMessageOptions.DontRequireReceiver );
 	}
