@@ -38,6 +38,11 @@ public class BossFlameShieldSkill : MonoBehaviour
         }
 
         clone_Shield_obj = Global.PrefabMgr.EnemySpawn(m_ShieldObject.transform);
+        if (null == clone_Shield_obj)
+        {
+            Destroy(gameObject);
+            return;
+        }
         BossFlameShield g = clone_Shield_obj.GetComponent<BossFlameShield>();
         // The shield gets this skill object so it can call DestroyShield when it ends.
         if (null != g) g.Init(m_ParentObj,gameObject);
