@@ -70,9 +70,9 @@ public class BossFlameSkill : MonoBehaviour
         clone_flame_bullet = null;
         clone_off_effect = Global.PrefabMgr.EnemySpawn(off_effect.transform);
 
-        if(null != clone_off_effect)
+        if(null != clone_off_effect && null != shot_pos)
         {
-            // Uses shot_pos from the last Fire; if that was null, this line throws.
+            // Uses shot_pos from the last Fire, when that Fire found one.
             clone_off_effect.transform.position = shot_pos.transform.position;
             clone_off_effect.transform.rotation = shot_pos.transform.rotation;
             clone_off_effect.transform.parent = shot_pos.transform.parent;
