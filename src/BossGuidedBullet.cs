@@ -35,8 +35,8 @@ public class BossGuidedBullet : BulletBase
     protected override void Start()
     {
         Init();
-        // Every InitAngle resets m_speed to 200, so the inspector value of m_speed is replaced.
-        oldSpeed = 200;
+        // Every InitAngle resets m_speed to the speed it had when Start ran.
+        oldSpeed = m_speed;
         InitAngle();
     }
     
