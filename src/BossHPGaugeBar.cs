@@ -403,16 +403,16 @@ public class BossHPGaugeBar : MonoBehaviour
 
             CurrentLineHP = MaxLineHP;
 
-            if (CurrentLineHP <= damage)
+            if (CurrentLineHP <= surplusdamage)
             {
-                // This count is the line HP divided by the damage, so it is not zero only when the
-                // damage is at least a full line.
-                int LineChangeNum = MaxLineHP / damage;
+                // This count is the leftover damage divided by the line HP, so it is not zero only when the
+                // leftover damage is at least a full line.
+                int LineChangeNum = surplusdamage / MaxLineHP;
 
                 for (int i = 0; i < LineChangeNum; i++)
                 {
                     CurrentHP -= Mathf.Max(MaxLineHP, 0);
-                    surplusdamage = Mathf.Max(damage - MaxLineHP, 0);
+                    surplusdamage = Mathf.Max(surplusdamage - MaxLineHP, 0);
                     ChangeGaugeBar();
                 }
             }
