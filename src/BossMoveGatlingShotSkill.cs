@@ -331,12 +331,12 @@ public class BossMoveGatlingShotSkill :  MonoBehaviour {
 		// next frame and does not flip again.
 		if (!m_PartsInfo[0].bDestoroy && Global.UtilFunction.OutOfBound(m_BulletBounds,m_PartsInfo[0].partsObj.transform.position))
 		{
-			m_PartsInfo[0].partsObj.transform.position = new Vector3(m_PartsInfo[0].partsObj.transform.position.x+5f,0f,m_PartsInfo[0].partsObj.transform.position.z);
+			m_PartsInfo[0].partsObj.transform.position = new Vector3(m_PartsInfo[0].partsObj.transform.position.x+(m_PartsInfo[0].partsObj.transform.position.x > m_BulletBounds.center.x ? -5f : 5f),0f,m_PartsInfo[0].partsObj.transform.position.z);
 			mMoveDir *= -1f;
 		}
 		else if (!m_PartsInfo[1].bDestoroy && Global.UtilFunction.OutOfBound(m_BulletBounds,m_PartsInfo[1].partsObj.transform.position))
 		{
-			m_PartsInfo[1].partsObj.transform.position = new Vector3(m_PartsInfo[1].partsObj.transform.position.x-5f,0f,m_PartsInfo[1].partsObj.transform.position.z);
+			m_PartsInfo[1].partsObj.transform.position = new Vector3(m_PartsInfo[1].partsObj.transform.position.x+(m_PartsInfo[1].partsObj.transform.position.x > m_BulletBounds.center.x ? -5f : 5f),0f,m_PartsInfo[1].partsObj.transform.position.z);
 			mMoveDir *= -1f;
 		}
 
