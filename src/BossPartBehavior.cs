@@ -107,8 +107,8 @@ public class BossPartBehavior : EnemyBehavior
             return;
         }
 
-        // bossObject is used below without a null check, so a null boss only gets past this line.
-        if (bossObject != null && !bossObject.active)
+        // bossObject is used below without a null check, so a null boss stops at this line.
+        if (bossObject == null || !bossObject.active)
             return;
 
         if (bossDamageInfo == null)
