@@ -74,11 +74,12 @@ public class BossSideDualShotSkill : MonoBehaviour
 		
 		orignParent = m_PartsInfo[0].partsObj.transform.parent;
 		
-		// When both parts are already destroyed the skill object is removed, though the state
-		// machine below still starts this frame.
+		// When both parts are already destroyed the skill object is removed and the state
+		// machine below does not start.
 		if(m_PartsInfo[0].bDestoroy && m_PartsInfo[1].bDestoroy)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		
 		ChangeState(SideDualShotState.MoveCenter);
