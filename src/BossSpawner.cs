@@ -251,7 +251,7 @@ public class BossSpawner : MonoBehaviour
 			// level offset stays fixed.
 			if( tmpCurSmallLv <= tmpMaxSmallLv )
 			{
-				if( HellBossLvUpAdd == 0 )
+				if( HellModeRound_AboutSmallBossLv == 0 )
 				{
 					// The first round offsets ids by SmallBossLowLv-1, so base id + offset matches
 					// the low level; each later round adds 1.
