@@ -16,6 +16,11 @@ public class BossStunGauge : MonoBehaviour
 		if(Global.PlayerInfo.GameInfo != null)
 			Global.PlayerInfo.GameInfo.OnPlayerPlay += SetBossStunnerCoolTime;
 	}
+
+	void OnDestroy () {
+		if(Global.PlayerInfo.GameInfo != null)
+			Global.PlayerInfo.GameInfo.OnPlayerPlay -= SetBossStunnerCoolTime;
+	}
 	
 	void SetBossStunnerCoolTime()
 	{
@@ -52,7 +57,7 @@ public class BossStunGauge : MonoBehaviour
 			{
 				foreach(var boss in bosses)
 				{
-					// Overwritten each pass, so only the last boss found decides the result.
+					// Overwritten each pass until a boss in its war state is found.
 					isActive = boss.IsBoss;
 					if(isActive)
 					{
@@ -61,6 +66,8 @@ public class BossStunGauge : MonoBehaviour
 						// for them.
 						if(Global.UtilFunction.IsHellModeBoss(boss.gameObject))
 							isActive = false;
+						if(isActive)
+							break;
 					}
 				}
 			}
