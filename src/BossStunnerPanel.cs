@@ -25,6 +25,11 @@ public class BossStunnerPanel : MonoBehaviour
             Global.PlayerInfo.GameInfo.OnBossAppeared += OnBossAppeared;
         }
     }
+    void OnDestroy()
+    {
+        if (Global.PlayerInfo.GameInfo != null)
+            Global.PlayerInfo.GameInfo.OnBossAppeared -= OnBossAppeared;
+    }
     void Update()
     {
         // Every frame looks up the owned stunner item; with none owned, the subscription stays.
