@@ -94,7 +94,7 @@ public class BossWipeshotSkill : MonoBehaviour {
 					go.transform.position = new Vector3(go.transform.position.x , 0 , go.transform.position.z);
 
 					//같은 수만큼 나눠서 발사 각만큼 회전 시킨뒤 날린다
-					go.transform.Rotate(new Vector3(0.0f , 1.0f , 0.0f) * (m_AddAngle * k));
+					go.transform.Rotate(new Vector3(0.0f , 1.0f , 0.0f) * (m_StartAngle + m_AddAngle * k));
 
 					//속도 지정
 					MissileBullet bullet = go.GetComponent<MissileBullet>();
