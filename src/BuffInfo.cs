@@ -305,11 +305,12 @@ public class BuffInfo : MonoBehaviour
                 }
             }
 
-            // Runs every frame below 1.5 seconds, while shieldFx is never cleared, so Despawn can
-            // be called on it more than once.
+            // Runs below 1.5 seconds; shieldFx is cleared after Despawn so a renewed shield can
+            // spawn its effect again.
             if ((int)buffType >= (int)Buff_Type.ItemShield && duration < ShieldDespawnTime && shieldFx != null)
             {
                 Global.PrefabMgr.Despawn(shieldFx);
+                shieldFx = null;
             }
 
             if (duration < 0)
