@@ -80,6 +80,8 @@ public class ChangeSubPlaneBoxMgr : MonoBehaviour
     {
         if (IsConfirm)
         {
+            if (NowSelectOBJ == null)
+                return;
             SubShipInfo CS_SubShipInfo = Global.PlayerInfo.Inventory.FindSubShipByDataId(NowSelectOBJ.ItemID);
             Global.PlayerInfo.CurrentSub = CS_SubShipInfo;
             // The equipped index is copied from SubShipIdx, not derived from the selected card.
@@ -163,11 +165,17 @@ public class ChangeSubPlaneBoxMgr : MonoBehaviour
             DraggablePanel.onDragFinished -= OnDragFinished;
             DraggablePanel.onDragFinished += OnDragFinished;
         }
-        // Defaults to the first card on first open; needs Arr_UIGridMySelf to be non-empty.
+        // Defaults to the first shown card on first open; stays empty when no card is shown.
         if (NowSelectOBJ == null)
         {
-            NowSelectOBJ = Arr_UIGridMySelf[0];
-            NowSelectOBJ.Select(true);
+            for (int i = 0; i < Arr_UIGridMySelf.Length && NowSelectOBJ == null; i++)
+            {
+                if (Dic_SubItem.ContainsKey(i))
+                {
+                    NowSelectOBJ = Arr_UIGridMySelf[i];
+                    NowSelectOBJ.Select(true);
+                }
+            }
         }
         SetButtonType();
 
