@@ -57,7 +57,7 @@ public static partial class Scenes
     // Bottom bar: currencies, star tickets, the shop and option panels and the buttons that open them.
     static void BuildBottomMenu(Transform lobby)
     {
-        // The star slot is made first so its Start (which finds the slots) runs before the menu's.
+        // The star slot is made first so its Awake (which finds the slots) has run before the menu's Start.
         CommonBottomStarSlot slot = Child<CommonBottomStarSlot>("StarItemSlot", null);
         GameObject go = Make("CommonBottomMenuPrefab", lobby, typeof(CommonBottomMenu));
         go.tag = "UI_CommonBottomMenu";

@@ -13,7 +13,7 @@ public class CommonBottomStarSlot : MonoBehaviour {
 	GameObject[] starObj = new GameObject[5];
 	
 	// Use this for initialization
-	void Start () 
+	void Awake () 
 	{
 		// Every StarSlot child must exist, or the lookup returns null and the access throws.
 		for(int i = 0; i < 5; i++)
