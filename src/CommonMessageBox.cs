@@ -182,7 +182,8 @@ public class CommonMessageBox : MonoBehaviour
         UILabel label = msgBox.transform.FindChild("Message").GetComponent<UILabel>();
         label.text = msg;
 
-        // A null callback leaves any earlier callback in place, so it can fire for this message.
+        // Each message replaces any earlier callback; a null callback clears it.
+        DelegateFunc = null;
         if (null != ReceiveFun)
         {
             DelegateFunc = new OnDelegateEvenHandler(ReceiveFun);
