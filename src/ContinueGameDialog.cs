@@ -378,10 +378,12 @@ public class ContinueGameDialog : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs whether or not the dialog is visible, because CloseDialog only hides the target panel.
+    /// Counts down only while the dialog is shown; CloseDialog disables the target panel.
     /// </summary>
     void Update()
     {
+		if (!targetPanel.enabled)
+			return;
 		chooseTime -= Time.smoothDeltaTime;
         chooseTime = Mathf.Max(chooseTime, 0f);
         // Ceil keeps the shown number at 1 until the time is fully used up; for example 0.3
@@ -545,7 +547,7 @@ public class ContinueGameDialog : MonoBehaviour {
 			switch((MODE_LEVEL_TYPE)SetupDataInfo.Get.ModeLevel)
 			{
 				case MODE_LEVEL_TYPE.EASY:
-					RequestEasyModeFinish();	
+					RequestFinish();	
 					break;
 				
 				case MODE_LEVEL_TYPE.HELL:
