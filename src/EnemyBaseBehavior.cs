@@ -441,6 +441,7 @@ public class EnemyBaseBehavior : MonoBehaviour
         for (int i = 0; i < AttackCount; i++)
         {
             GameObject missile = Global.PrefabMgr.EnemySpawn(missileList[0].transform);
+            ApplyMissileSpeed(missile);
             missile.transform.position = gunTransform.transform.position;
             missile.transform.rotation = Quaternion.AngleAxis(180.0f, Vector3.up);
 
@@ -484,6 +485,7 @@ public class EnemyBaseBehavior : MonoBehaviour
             {
                 missile.GetComponent<DamageInfo>().damage = 1;
             }
+            ApplyMissileSpeed(missile);
             missile.BroadcastMessage("AfterSpawned", 0.0f);
             PlayAnim(AnimationSet.Attack_ReadyBack);
         }
@@ -493,6 +495,7 @@ public class EnemyBaseBehavior : MonoBehaviour
             {
 
                 GameObject missile = Global.PrefabMgr.EnemySpawn(missileList[1].transform);
+                ApplyMissileSpeed(missile);
                 missile.transform.position = new Vector3(gunTransform.transform.position.x, 0f, gunTransform.transform.position.z);
                 missile.transform.rotation = Quaternion.AngleAxis(180.0f, Vector3.up);
 
@@ -514,6 +517,7 @@ public class EnemyBaseBehavior : MonoBehaviour
             {
 
                 GameObject missile = Global.PrefabMgr.EnemySpawn(missileList[1].transform);
+                ApplyMissileSpeed(missile);
                 missile.transform.position = new Vector3(gunTransform.transform.position.x, 0f, gunTransform.transform.position.z);
                 missile.transform.rotation = Quaternion.AngleAxis(180.0f, Vector3.up);
 
@@ -535,6 +539,7 @@ public class EnemyBaseBehavior : MonoBehaviour
             {
 
                 GameObject missile = Global.PrefabMgr.EnemySpawn(missileList[1].transform);
+                ApplyMissileSpeed(missile);
                 missile.transform.position = new Vector3(gunTransform.transform.position.x, 0f, gunTransform.transform.position.z);
                 missile.transform.rotation = Quaternion.AngleAxis(180.0f, Vector3.up);
 
@@ -559,13 +564,8 @@ public class EnemyBaseBehavior : MonoBehaviour
 	/// </summary>
 	public void SetMissileAbility( QDataEnemyAbility data )
 	{
-		if(missileList.Count != 0)
-		{
-			for(int i=0;i<missileList.Count;++i)
-			{
-                missileList[i].GetComponent<EnemyMissileBehavior>().missileSpeed = data.ShotSpeed;
-            }
-		}
+		missileAbility = data;
+		hasMissileAbility = true;
 		
 		if(data.AttackStart == 0.0f)
 		{
@@ -577,6 +577,17 @@ public class EnemyBaseBehavior : MonoBehaviour
 		float delay = Random.Range ( 0 , 6  ) * 0.1f;
 		MoveHandler.StartFireDelayTime = data.AttackStart * 0.01f + delay + 0.5f;
 		MoveHandler.SetFireDelayTime(data.AttackCool * 0.01f);
+	}
+
+	private QDataEnemyAbility missileAbility;
+	private bool hasMissileAbility = false;
+
+	protected void ApplyMissileSpeed(GameObject missile)
+	{
+		if (hasMissileAbility)
+		{
+			missile.GetComponent<EnemyMissileBehavior>().missileSpeed = missileAbility.ShotSpeed;
+		}
 	}
 #endregion
 }
