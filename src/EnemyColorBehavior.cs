@@ -100,10 +100,10 @@ public class EnemyColorBehavior : MonoBehaviour
 
         if (hpPer < 70f)
         {
-            // Color channels are 0..1, so 55 + hp% * 2 is always at least 55 and is clamped in
-            // rendering; below 70% the red channel is set but green and blue are left as they
-            // were.
-            nowColor.r = 55f + ((hpPer / 100f) * 200f);
+            // Color channels are 0..1, so 55 + hp% * 2 is scaled from the 0..255 range; below 70%
+            // red stays full while green and blue drop with HP, deepening the red tint.
+            float shade = (55f + ((hpPer / 100f) * 200f)) / 255f;
+            nowColor = new Color(1f, shade, shade);
         }
         else
         {
