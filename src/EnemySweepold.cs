@@ -97,9 +97,10 @@ public class EnemySweepold : MonoBehaviour
 			if(EnemySweepList[i].SpawnID == RemoveSweepList[0])
 			{
 				EnemySweepList.RemoveAt(i);
-				RemoveSweepList.RemoveAt(0);
+				break;
 			}
 		}
+		RemoveSweepList.RemoveAt(0);
 	}
 	
 	public void AchieveEnemySweep()
