@@ -209,8 +209,8 @@ public class FavorDataMng
         for (int i = 0; i < MaxData; i++)
         {
             string key = string.Format("FavorList_{0}", i);
-            // Reads saved data with default 0, not -1, so an unsaved key matches index 0.
-            int num = DataSerializeMgr.GetInt(key, 0);
+            // Reads saved data with default -1, so an unsaved key matches no plane index.
+            int num = DataSerializeMgr.GetInt(key, -1);
 
             if (num == index)
                 return i;
