@@ -268,7 +268,7 @@ public class FavorItemInfo : MonoBehaviour
                 {
                     FavorItemInfo rb = bts[i];
 
-                    if (rb != this && rb.radioButtonRoot == radioButtonRoot)
+                    if (rb != this && rb.transform.parent == radioButtonRoot.transform)
                     {
                         rb.Set(false);
                     }
