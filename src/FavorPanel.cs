@@ -82,7 +82,7 @@ public class FavorPanel : MonoBehaviour
 	void Start() {
 
         // With no RootGrid assigned, an existing UIGrid on this object is used as the root; if
-        // none exists one is added, but RootGrid stays null in that case.
+        // none exists one is added and used as the root.
         if (RootGrid == null)
         {
             UIGrid grid = gameObject.GetComponent<UIGrid>();
@@ -90,6 +90,7 @@ public class FavorPanel : MonoBehaviour
             {
                 // Create the grid... for now.
                 gameObject.AddComponent<UIGrid>();
+                RootGrid = gameObject;
             }
             else
             {
