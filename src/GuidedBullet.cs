@@ -77,7 +77,7 @@ public class GuidedBullet : BulletBase {
 			SeekTarget ();
 		} else {
 			// 新しい敵を探す時間間隔になったら
-			if (updateTime > newTargetFindTime) {
+			if (guid && updateTime > newTargetFindTime) {
 				// 敵を探す
 				SeekTarget ();
 				updateTime = 0.0f;
