@@ -104,8 +104,8 @@ public class HUDStageInfoHandler : MonoBehaviour {
                 if (boss_index > 0) {
                     QDataBossApper boss_info = Global.GameDataMgr.FindBossAppearData(boss_index);
                     if (boss_info != null) {
-                        // With a saved boss, the warp label shows mWarpStage, which stays 0 on
-                        // this path.
+                        // With a saved boss, the warp label shows the leveled stage of that boss.
+                        mWarpStage = SpawnEnemyMgr.Get.SpawnstageLeveling.GetCurrentStage(boss_info.Stage);
                         WarpStage.text = string.Format("[2DFA62]{0}", mWarpStage);
                     }
                 }
