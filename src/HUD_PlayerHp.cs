@@ -44,10 +44,10 @@ public class HUD_PlayerHp : MonoBehaviour
 			_Effect_Fg_UIFilledSprite.fillAmount -= Time.deltaTime * 0.4f;
 		}
 
-		// At full health the foreground fill is not rewritten, so FullPlayerHpShow's value of 1
-		// stays.
+		// At full health the foreground fill is set to 1, the same value FullPlayerHpShow uses.
 		if( PlayerHp == PlayerMaxHp )
 		{
+			_fg_UIFilledSprite.fillAmount = 1;
 			return;
 		}
 
