@@ -13,6 +13,8 @@ public class HangarDisplayEnemy : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		StartPos = gameObject.transform.position;
+		if (IsMoving)
+			InvokeRepeating("UpdatePosition", 3.0f, 3.0f);
 	}
 
 	public void SetEnemyDisplay(bool moving)
@@ -35,7 +37,7 @@ public class HangarDisplayEnemy : MonoBehaviour {
 		}
 		else
 		{
-			gameObject.tag = null;
+			gameObject.tag = "Untagged";
 		}
 	}
 
