@@ -37,13 +37,14 @@ public class InGameEventHandler : MonoBehaviour {
             return;
         }
 
-        // Buttons are disabled before the rest-time check, so a refused warp leaves both buttons
-        // off.
+        // Buttons are disabled before the rest-time check and enabled again if the warp is
+        // refused.
         SetButtonEnabled(false);
 
         if (Global.UtilFunction.IsWarpRestTime())
         {
 			CommonMessageBox.Get.SendMsg(eMessage.MSG_WarpDisable, CommonMessageBox.MessageType.Message_OK, null);
+            SetButtonEnabled(true);
             return;
         }
          
