@@ -72,8 +72,7 @@ public class InGamePartsInfo
     public int ChangeAddShotPlaneID { get; set; }
 
     /// <summary>
-    /// Resets every per-play bonus except gold and score, which InitRemainValueInfo resets only in
-    /// the constructor.
+    /// Resets every per-play bonus except gold and score, which InitRemainValueInfo resets.
     /// </summary>
     private void InitValueInfo()
     {
@@ -142,12 +141,13 @@ public class InGamePartsInfo
     }
 
     /// <summary>
-    /// Recomputes from zero on every play so that bonuses do not pile up across plays; gold and
-    /// score percentages are not reset here.
+    /// Recomputes from zero on every play so that bonuses do not pile up across plays, gold and
+    /// score percentages included.
     /// </summary>
     private void SetPartsInfoAbility()
     {
         InitValueInfo();
+        InitRemainValueInfo();
 
         if (Global.PlayerInfo.GameInfo.CurrentMainShip.InstalledPartsCount() == 0)
             return;
