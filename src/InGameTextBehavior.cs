@@ -17,6 +17,7 @@ public class InGameTextBehavior : MonoBehaviour {
         time += Time.smoothDeltaTime;
         if (1.0f < time)
         { 
+            time = 0f;
             Global.PrefabMgr.Despawn(gameObject);
         }
     }
