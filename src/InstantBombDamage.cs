@@ -154,10 +154,12 @@ public class InstantBombDamage : MonoBehaviour {
 		// 相手の座標
 		Vector3 pos3 = dst.transform.position;
 
-		// ボムの座標を基準とした相手の座標の位置
-		Vector3 vec = pos3 - pos1;
+		// ボムの座標を基準とした相手の座標の位置（線分上の最近点から）
+		Vector3 seg = pos2 - pos1;
+		float t = (seg.sqrMagnitude > 0f) ? Mathf.Clamp01(Vector3.Dot(pos3 - pos1, seg) / seg.sqrMagnitude) : 0f;
+		Vector3 vec = pos3 - (pos1 + seg * t);
 
-		// 上方向の軸から相手までの距離を比較
+		// ボムの線分から相手までの距離を上方向を除いて比較
 		if (Vector3.Cross(Vector3.up, vec).magnitude > rad) {
 			return false;
 		}

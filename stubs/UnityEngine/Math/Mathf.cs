@@ -26,6 +26,7 @@ namespace UnityEngine
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+        public static float Clamp01(float value) => Clamp(value, 0f, 1f);
 
         // t is clamped to [0, 1].
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0f, 1f);
