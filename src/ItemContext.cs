@@ -69,15 +69,15 @@ public class ItemContext : MonoBehaviour {
 
 			for( int count=1; count < 4; count++ )
 			{
-				// Children Goods1 to Goods3 map to list entries 0 to 2; an item with fewer than
-				// three store rows throws once a matching child exists.
+				// Children Goods1 to Goods3 map to list entries 0 to 2; a child without a
+				// matching store row is left unset.
 				GameObject goodObject = Global.UtilFunction.GetChild( gameObject, "Goods" + count.ToString() );
 
 				if( null != goodObject )
 				{
 					ItemGoods goods = goodObject.GetComponent<ItemGoods>();
 
-					if( null != goods )
+					if( null != goods && count - 1 < m_storeList.Count )
 					{
 						goods.SetGoods( m_storeList[count - 1] );
 					}
