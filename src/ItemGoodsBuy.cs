@@ -81,7 +81,7 @@ public class ItemGoodsBuy : MonoBehaviour {
 		QDataStore store = QGameDataMgr.Get.FindStoreData( goods_storeID );
 
 		msgData = QGameDataMgr.Get.FindMessage( (int)eMessage.MSG_086_StoreBuyConfirm );
-		if( null != msgData )
+		if( null != msgData && null != messageBox )
 		{
 			// 구매 갯수 (세일 적용).
 			int count = store.TotalCount;
