@@ -203,9 +203,8 @@ public class ItemStore : MonoBehaviour
         }
         else
         {
-            // Not owning the item returns early, so the count label and sale marker keep whatever
-            // they showed before.
-            return;
+            // Not owning the item hides the count label below; the sale marker is still refreshed.
+            bOwnItem = false;
         }
 
 
