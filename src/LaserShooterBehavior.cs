@@ -54,6 +54,8 @@ public class LaserShooterBehavior : MonoBehaviour {
 	}
 
 	void OnSpawned() {
+		childRenderer = this.GetComponentInChildren<Renderer>();
+		childRenderer.enabled = false;
 		// Short delay before the warning after being taken from the pool.
 		Invoke("TeleportIn", 0.5f);
 	}
