@@ -208,6 +208,9 @@ public class ListItem_Upgrade : MonoBehaviour
         if (this._Level == this._MaxLevel)
             return;
 
+        if (!this.CheckCore())
+            return;
+
         PlayerInfo playerInfo = Global.PlayerInfo;
         if (null != playerInfo)
         {
