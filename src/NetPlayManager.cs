@@ -898,7 +898,7 @@ public class NetPlayManager : MonoBehaviour
             float timeout = 30000;
             while ((!www.isDone && String.IsNullOrEmpty(www.error) && sum < timeout))
             {
-                sum += Time.deltaTime;
+                sum += Time.deltaTime * 1000f;
                 yield return null;
             }
 
@@ -932,7 +932,7 @@ public class NetPlayManager : MonoBehaviour
             float timeout = 30000;
             while ((!www.isDone && String.IsNullOrEmpty(www.error) && sum < timeout))
             {
-                sum += Time.deltaTime;
+                sum += Time.deltaTime * 1000f;
                 yield return null;
             }
 
