@@ -3,6 +3,7 @@ using UnityEngine;
 public class ParticleAdjustFullBackFor1080 : MonoBehaviour
 {
 	private ParticleSystem particle = null;
+	private float baseStartSize = 0f;
 	public float minRatio = 1.7f;
 	public float changeRatio = 0.844f;
 	
@@ -11,6 +12,10 @@ public class ParticleAdjustFullBackFor1080 : MonoBehaviour
 		UICamera.onScreenResize += ScreenSizeChanged;
 		
 		particle = gameObject.GetComponent<ParticleSystem>();
+		if (null != particle)
+		{
+			baseStartSize = particle.startSize;
+		}
 		
 		ScreenSizeChanged();
 	}
@@ -26,7 +31,7 @@ public class ParticleAdjustFullBackFor1080 : MonoBehaviour
 		
 		if ((null != particle) && (ratio < minRatio))
 		{
-			particle.startSize = particle.startSize / changeRatio;
+			particle.startSize = baseStartSize / changeRatio;
 		}
 	}
 }
