@@ -96,7 +96,7 @@ public class PartsDropMgr
     {
         int stageIndex = 0;
 
-        HUDStageInfoHandler comp = StageInfoObject.GetComponent<HUDStageInfoHandler>();
+        HUDStageInfoHandler comp = (StageInfoObject != null) ? StageInfoObject.GetComponent<HUDStageInfoHandler>() : null;
         if (comp != null)
         {
             stageIndex = comp.GetCurrentStage();
