@@ -201,10 +201,13 @@ public class PianTouMgr : MonoBehaviour {
 	private void ReSet()
 	{
 		// Returning CurStep to 0 lets the show be replayed from the first caption.
+		CancelInvoke();
 		CurStep = 0;
 		test = false;
 		test1 = true;
 		Spr_Step.alpha = 0;
+		CS_TweenAlpha.to = 1;
+		CS_TweenAlpha.from = 0;
 		bg.SetActive(false);
 		Spr_Step.gameObject.SetActive(false);
 		CS_TypewriterEffect.gameObject.SetActive(false);
