@@ -27,8 +27,7 @@ public class PlaneItemGrid : MonoBehaviour
             UIGrid grid = gameObject.GetComponent<UIGrid>();
             if (grid == null)
                 gameObject.AddComponent<UIGrid>();
-            else
-                RootGrid = gameObject;
+            RootGrid = gameObject;
         }
 
         // Cached for RemoveUI, which toggles widgetsAreStatic on this panel.
@@ -340,8 +339,11 @@ public class PlaneItemGrid : MonoBehaviour
 
     void OnDragFinished()
     {
-        // Assumes an item is centered after a drag; a null centeredObject throws here.
-        PlaneItemUI item = RootGrid.GetComponent<UICenterOnChild>().centeredObject.GetComponent<PlaneItemUI>();
+        // Nothing is centered when the view filter lists no planes.
+        GameObject centered = RootGrid.GetComponent<UICenterOnChild>().centeredObject;
+        if (centered == null)
+            return;
+        PlaneItemUI item = centered.GetComponent<PlaneItemUI>();
         item._IsSelect = true;
 
         PlayerInfo info = Global.PlayerInfo;
