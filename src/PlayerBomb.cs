@@ -458,9 +458,14 @@ public class PlayerBomb : MonoBehaviour
         }
 
         // 폭탄 버프
-        float itemTimeBonus = Global.PlayerInfo.GameInfo.CurrentMainShip.Detail.ItemTimeBonus * 0.001f;
+        float itemTimeBonus = 0f;
 
-        float time = Global.PlayerInfo.GameInfo.CurrentMainShip.Detail.BombSafetyTime * 0.001f;
+        float time = 0f;
+        if (Global.PlayerInfo.GameInfo.CurrentMainShip != null)
+        {
+            itemTimeBonus = Global.PlayerInfo.GameInfo.CurrentMainShip.Detail.ItemTimeBonus * 0.001f;
+            time = Global.PlayerInfo.GameInfo.CurrentMainShip.Detail.BombSafetyTime * 0.001f;
+        }
         time += itemTimeBonus;
 
         if (null != Global.PlayerInfo.GameInfo &&
