@@ -9,6 +9,7 @@ public class PlayerShadow : MonoBehaviour {
 	public Material			targetMaterial = null;
 	private GameObject plane = null;
 	public bool	inverse = false;
+	private bool inverted = false;
 	
 	
 	// Use this for initialization
@@ -34,10 +35,11 @@ public class PlayerShadow : MonoBehaviour {
 		{
 			transform.position = followTransform.position + position;
 			
-			if(true == inverse){
-				// Turns the shadow another 180° each frame, so with inverse on it flips every
-				// frame.
+			if(inverse != inverted){
+				// Turns the shadow 180° whenever inverse changes, so it stays inverted while
+				// inverse is on.
 				transform.Rotate(Vector3.up*180);
+				inverted = inverse;
 			}
 		}
 	}
