@@ -47,6 +47,12 @@ public class QBgmObj
 		if (audioClip == GetAudioClip())
 			return true;
 		
+		AudioSource oldSource = GetAudioSource();
+		if (null != oldSource && oldSource.loop)
+		{
+			GameObject.Destroy(m_gameObj);
+		}
+		
 		m_gameObj = new GameObject("Audio: " + audioClip.ToString());
 		AudioSource audioSource = m_gameObj.AddComponent<AudioSource>();
 		audioSource.clip = audioClip;
