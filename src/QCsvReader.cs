@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 /// <summary>
 /// CSV読み込みハンドラ
@@ -36,8 +37,8 @@ public class QCsvReader
         for( int cntRow = 1 ; cntRow < m_textData.Length ; cntRow++ )
         {
             ArrayList array = SplitCsvLine( m_textData[ cntRow ] );
-            // Blank lines produce no fields and are skipped.
-            if( array.Count <= 0 )
+            // Blank lines, including a lone '\r', are skipped.
+            if( array.Count <= 0 || ( array.Count == 1 && ( ( string )array[ 0 ] ).Length == 0 ) )
             {
                 continue;
             }
@@ -182,7 +183,7 @@ public class QCsvReader
         {
             return 0F;
         }
-        return ( float )Convert.ToDouble( ( ( string )arrayData[ column ] ) );
+        return ( float )Convert.ToDouble( ( ( string )arrayData[ column ] ), CultureInfo.InvariantCulture );
     }
 
     /// <summary>
