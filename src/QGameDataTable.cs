@@ -213,7 +213,7 @@ public class QGameDataTable
 	}
 	
 	/// <summary>
-	/// Missing columns and short rows yield 0. Parsing uses the current culture's number format.
+	/// Missing columns and short rows yield 0. Parsing uses the invariant culture's number format.
 	/// </summary>
 	public float GetDataByFloat(ArrayList arrayData, string nameColumn)
 	{
@@ -228,7 +228,7 @@ public class QGameDataTable
 		
 		float data = 0;
 		try{
-			data = (float)System.Convert.ToDouble((string)arrayData[nIndex]);
+			data = (float)System.Convert.ToDouble((string)arrayData[nIndex], System.Globalization.CultureInfo.InvariantCulture);
 		}catch(System.FormatException){
 			System.Exception e = new NotConvertTableData(nameColumn, "float", arrayData[nIndex].ToString());
 			throw e;
