@@ -32,7 +32,10 @@ public class QSoundObjPoolMgr
 				return null;
 			}
 			
-			pool = AddNewPool(sourceSoundObj);
+			if(m_containerPoolByObject.TryGetValue(sourceSoundObj, out pool) == false)
+			{
+				pool = AddNewPool(sourceSoundObj);
+			}
 			if(null == pool)
 			{
 				Debug.Log("soundObjPool find fail " + strSoundObjName);
