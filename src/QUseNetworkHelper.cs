@@ -3078,7 +3078,7 @@ public class QUseNetworkHelper : MonoBehaviour
 			string strMsg;
 			QDataMessage try_Check_Message = null;
 			try_Check_Message = QGameDataMgr.Get.FindMessage( 16 );
-			if (try_Check_Message != null)
+			if (try_Check_Message != null && OldMainShip != null)
 			{
 				// The message uses OldMainShip, which is set only when one of the three indices
 				// matched a ship.
@@ -3161,7 +3161,7 @@ public class QUseNetworkHelper : MonoBehaviour
 			QDataMessage try_Check_Message = null;
 			try_Check_Message = QGameDataMgr.Get.FindMessage( 16 );
 
-			if ( try_Check_Message != null)
+			if ( try_Check_Message != null && OldSubShip != null)
 			{
 				// OldSubShip is set only when one of the three indices matched.
 				strMsg = string.Format( try_Check_Message.Context  , OldSubShip.Detail.SubName );
