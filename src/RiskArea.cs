@@ -84,10 +84,6 @@ public class RiskArea : MonoBehaviour {
         if( true == IsInRisk )
         {
             bHasRisk = true;
-            if (Global.PlayerInfo.GameInfo.OnBeginRiskShot != null)
-            {
-                Global.PlayerInfo.GameInfo.OnBeginRiskShot();
-            }
         }
         else
         {
