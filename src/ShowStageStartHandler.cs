@@ -21,8 +21,7 @@ public class ShowStageStartHandler : MonoBehaviour {
 		gameObject.active = true ;	
 		
 		OnFightTutorialActive();
-		// The handlers are registered right after the first call; this component never
-		// unsubscribes them.
+		// The handlers are registered right after the first call and removed in OnDestroy.
 		Global.PlayerInfo.GameInfo.OnFightTutorialActive += OnFightTutorialActive;
 		Global.PlayerInfo.GameInfo.OnSmallBossBegin += OnSmallBossBegin;
 		Global.PlayerInfo.GameInfo.OnFinalBossBegin += OnFinalBossBegin;
@@ -32,6 +31,16 @@ public class ShowStageStartHandler : MonoBehaviour {
 	}
 
 		
+	void OnDestroy()
+	{
+		Global.PlayerInfo.GameInfo.OnFightTutorialActive -= OnFightTutorialActive;
+		Global.PlayerInfo.GameInfo.OnSmallBossBegin -= OnSmallBossBegin;
+		Global.PlayerInfo.GameInfo.OnFinalBossBegin -= OnFinalBossBegin;
+		Global.PlayerInfo.GameInfo.OnFirstSafeShield -= OnFirstSafeShield;
+		Global.PlayerInfo.GameInfo.OnShowStageTalk -= OnShowStageTalk;
+		Global.PlayerInfo.GameInfo.OnShowStageUseBomb -= OnShowStageUseBomb;
+	}
+
 	void Update()
 	{
 	}
