@@ -86,9 +86,9 @@ public class SplashDamageBullet : MonoBehaviour
 								continue;	
 						}
 
-						// The damage field is written again for each target, which replaces the
-						// hurt-ratio value set above the loop.
-						damageInfo.damage = damage;
+						// The damage field is written again for each target from this bullet's
+						// damage, scaled by the player's hurt ratio.
+						damageInfo.damage = (int)(damage * Global.PlayerInfo.fHurtRatio);
 						damageInfo.BPChargeRate = Global.PlayerInfo.GameInfo.AddShotChargeRate;
 						di.OnDamage (damageInfo, dst.transform.position);
 						// The boss HP bar gets the same value that was just passed to OnDamage.
