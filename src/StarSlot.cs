@@ -32,11 +32,11 @@ public class StarSlot : MonoBehaviour {
 	
 	public void DelItem()
 	{
-		// Removal works on this object's own children, not on RootGrid's children.
-		int	ichild_count = transform.GetChildCount();
+		// Removal works on RootGrid's children.
+		int	ichild_count = RootGrid.transform.GetChildCount();
 		if( ichild_count <= 0 ) return;
 		
-		Transform	tr	=	transform.GetChild( ichild_count - 1 );	// last
+		Transform	tr	=	RootGrid.transform.GetChild( ichild_count - 1 );	// last
 		if(tr == null) { }
 		
 		GameObject	go	=	tr.gameObject;
