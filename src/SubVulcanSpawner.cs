@@ -26,6 +26,7 @@ public class SubVulcanSpawner : MonoBehaviour {
 
 	public float  BPChargeRate;
 	public int summonCount = 1;
+	private int totalShotCount;
 
 	public SUB_TYPE subType;
 	// Use this for initialization
@@ -57,14 +58,15 @@ public class SubVulcanSpawner : MonoBehaviour {
 					summonCount = 1;
 			}
 
+			totalShotCount = bulletCount;
 			if (summonCount > 1) {
 					// Each angle is fired summonCount times, so the total shot count grows by that
 					// factor; the angle advances only on every summonCount-th shot.
-					bulletCount = bulletCount * (summonCount);
+					totalShotCount = bulletCount * (summonCount);
 			}
 
 			// Spreads the shots evenly: 1.6 s and 8 shots gives one shot every 0.2 s.
-			nextShotTime = endShotTime / bulletCount;
+			nextShotTime = endShotTime / totalShotCount;
 	}
 	
 	// Update is called once per frame
@@ -149,7 +151,7 @@ public class SubVulcanSpawner : MonoBehaviour {
 					}
 			}
 		RepeatCount ++;
-		if (RepeatCount >= bulletCount)
+		if (RepeatCount >= totalShotCount)
         {
 			
 			Global.PrefabMgr.EnemyDespawn(gameObject);
