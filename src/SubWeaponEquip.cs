@@ -222,7 +222,7 @@ public class SubWeaponEquip : MonoBehaviour
 			if (isGrageR_AddShot)
 			{
 				QDataWeaponAddShot R_AddShotdata = QGameDataMgr.Get.FindWeaponAddShotData(currentMainSHip.Id, CurrentBulletLevel);
-				WeaponAddShotdata = QGameDataMgr.Get.FindWeaponAddShotData(R_AddShotdata.SupportShotID, WeaponAddShotdata.SupportShotLevel);
+				WeaponAddShotdata = QGameDataMgr.Get.FindWeaponAddShotData(R_AddShotdata.SupportShotID, R_AddShotdata.SupportShotLevel);
 			}
 		}
 
