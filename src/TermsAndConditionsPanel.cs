@@ -44,9 +44,9 @@ public class TermsAndConditionsPanel : MonoBehaviour
     public void Close()
     {
         NGUITools.SetActive(gameObject, false);
-        // Clearing the cache while _init stays true means a later Open does not refill it, and
-        // IsAllChecked then returns true with no boxes cached.
+        // Clearing the cache and resetting _init lets a later Open refill it.
         CheckBoxDic.Clear();
+        _init = false;
     }
 
 
