@@ -20,10 +20,11 @@ public class TimeDespawner : MonoBehaviour {
 	void Update () 
 	{
 		updateTime -= Time.deltaTime;
-		// The timer is set in Start only, so an object reused from the pool keeps counting below
-		// zero and despawns every frame after the first expiry.
+		// The timer is set again before despawning, so an object reused from the pool
+		// counts down the full time once more.
 		if(updateTime <= 0)
 		{
+			updateTime = despawnTime;
 			Global.PrefabMgr.Despawn(gameObject);
 		}
 	}
