@@ -105,6 +105,7 @@ public class WeaponEquip : MonoBehaviour
 				Global.PrefabMgr.Despawn(currentWeapon);
 			}
 		
+            currentWeapon = null;
         }
         return true;
     }
@@ -223,5 +224,14 @@ public class WeaponEquip : MonoBehaviour
         // method.
         Global.PlayerInfo.GameInfo.OnPlayerPlay -= new System.Action(OnPlayerPlay);
         Global.PlayerInfo.GameInfo.OnPlayerDied -= new System.Action(OnPlayerDied);
+    }
+
+    private void OnDestroy()
+    {
+        if (Global.PlayerInfo.GameInfo != null)
+        {
+            Global.PlayerInfo.GameInfo.OnPlayerPlay -= new System.Action(OnPlayerPlay);
+            Global.PlayerInfo.GameInfo.OnPlayerDied -= new System.Action(OnPlayerDied);
+        }
     }
 }
