@@ -197,11 +197,14 @@ public class follow : MonoBehaviour {
 				{
 					m_StageNum2.gameObject.SetActive(true);
 				}
+				if( null != m_CB )
+				{
 					// A passed stage's checkbox is shown checked and disabled so it cannot be
 					// toggled.
 					m_CB.isChecked = true;
 					m_CB.transform.FindChild("Background").gameObject.SetActive(false);
-				m_CB.enabled = false;
+					m_CB.enabled = false;
+				}
 			}
 			else
 			{
