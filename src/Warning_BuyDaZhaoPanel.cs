@@ -32,6 +32,15 @@ public class Warning_BuyDaZhaoPanel : MonoBehaviour {
         Global.PlayerInfo.GameInfo.OnBossDisappeared += OnBossDisappeared;
 	}
 
+    void OnDestroy()
+    {
+        if (Global.PlayerInfo.GameInfo != null)
+        {
+            Global.PlayerInfo.GameInfo.OnBossAppeared -= OnBossAppeared;
+            Global.PlayerInfo.GameInfo.OnBossDisappeared -= OnBossDisappeared;
+        }
+    }
+
     void OnBossAppeared(int bossID)
     {
         Show();
