@@ -53,6 +53,7 @@ public class SupplyShipBehavior : EnemyBaseBehavior
         for (int i = -AttackCount / 2; i <= AttackCount / 2; i++)
         {
             GameObject enemyMissile = Global.PrefabMgr.EnemySpawn(missileList[0].transform);
+            ApplyMissileSpeed(enemyMissile);
 
             // Shots spawn at height 0 whatever the gun's height.
             Vector3 missilePosition = new Vector3(gunTransform.transform.position.x, 000f, gunTransform.transform.position.z);
