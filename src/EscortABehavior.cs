@@ -52,6 +52,7 @@ public class EscortABehavior : EnemyBaseBehavior
         for (int i = 0; i < AttackCount; i++)
         {
             GameObject missile = Global.PrefabMgr.EnemySpawn(missileList[0].transform);
+            ApplyMissileSpeed(missile);
             missile.transform.position = new Vector3(gunTransform.transform.position.x, 0f, gunTransform.transform.position.z);
             GameObject pobj = GameObject.FindGameObjectWithTag("Player");
             if (pobj == null)
