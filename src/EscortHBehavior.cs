@@ -61,6 +61,7 @@ public class EscortHBehavior : EnemyBaseBehavior
         for (int i = 0; i < AttackCount; i++)
         {
             GameObject missile = Global.PrefabMgr.EnemySpawn(missileList[0].transform);
+            ApplyMissileSpeed(missile);
             missile.transform.position = new Vector3(gunTransform.transform.position.x, 0f, gunTransform.transform.position.z);
             GameObject pobj = GameObject.FindGameObjectWithTag("Player");
             if (pobj == null)
