@@ -71,6 +71,7 @@ public class TurtleBehavior : EnemyBaseBehavior
         for (int i = 1; i <= AttackCount; i++)
         {
             GameObject enemyMissile = Global.PrefabMgr.EnemySpawn(missileList[0].transform);
+            ApplyMissileSpeed(enemyMissile);
 
             Vector3 missilePosition = new Vector3(gunTransform.transform.position.x, 000f, gunTransform.transform.position.z);
             enemyMissile.transform.position = missilePosition;
