@@ -55,6 +55,7 @@ public class KillerBBehavior : EnemyBaseBehavior
     {
 
         GameObject missile = Global.PrefabMgr.EnemySpawn(missileList[0].transform);
+        ApplyMissileSpeed(missile);
         missile.transform.position = new Vector3(gunTransform.transform.position.x, 0f, gunTransform.transform.position.z);
         missile.transform.rotation = Quaternion.AngleAxis(180.0f, Vector3.up);
 
