@@ -211,6 +211,23 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void WithTheFirstWingmanLockedTheWingmanBoxEquipsTheFirstOwnedOne()
+    {
+        SubShipInfo owned = null;
+        EnterLobby(() =>
+        {
+            Player.Inventory.SubShipList[0].IsLocked = true;   // only the second wingman owned, none equipped
+            owned = Player.Inventory.SubShipList[1];
+            owned.IsLocked = false;
+            Player.CurrentSub = null;
+        });
+        Click("HomePage/HomeSubView");   // the wingman card slides in; a second click opens the wingman box
+        Click("HomePage/HomeSubView");
+        Click("ChangeSubPlaneBoxMgr/AllChild/Button_confirmOrUnLoad");
+        Assert.Same(owned, Player.CurrentSub);
+    }
+
+    [Fact]
     public void TheSubPlaneUpgradeButtonRaisesItsLevelForCore()
     {
         EnterLobby();
