@@ -45,6 +45,17 @@ public class EnemyTests : InGameTest
     }
 
     [Fact]
+    public void EachEnemyFiresAtItsOwnTableShotSpeedWhenAnotherKindHasCome()
+    {
+        StartStage();
+        // The first row's enemies (201) and then the second row's (301), of another shot speed, share the missile.
+        float first = QGameDataMgr.Get.FindEnemyAbilityData(201).ShotSpeed;
+        Assert.NotEqual(first, QGameDataMgr.Get.FindEnemyAbilityData(301).ShotSpeed);
+        Assert.True(RunUntil(() => Enemies().Any(e => e.GetEnemyPrefabNum() == 301), 10f));
+        Assert.True(RunUntil(() => Object.FindObjectsOfType<EnemyMissileBehavior>().Any(m => m.gameObject.activeInHierarchy && m.curSpeed == first), 5f));
+    }
+
+    [Fact]
     public void TheStagesChampThenItsBossComeWithTheirTableHpAndTheBossFiresItsSkill()
     {
         StartStage();
