@@ -53,7 +53,7 @@ public class ItemShopBuyBtn : MonoBehaviour
 
         // 아이템을 선택하지 않았다.
         QDataMessage pdata = QGameDataMgr.Get.FindMessage(90);
-        if (pdata != null)
+        if (pdata != null && MessageBox != null)
         {
             MessageBox.SendMsg(pdata.Context, CommonMessageBox.MessageType.Message_OK, null);
         }
