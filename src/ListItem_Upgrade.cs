@@ -301,7 +301,8 @@ public class ListItem_Upgrade : MonoBehaviour
             if (null != data)
             {
                 GameObject go = Global.UtilFunction.GetChild_AtLobby("CommonMessageBox");
-                go.GetComponent<CommonMessageBox>().SendMsg(data.Context, CommonMessageBox.MessageType.Message_OK_NO, this.recvMoveCorePanel);
+                if (null != go)
+                    go.GetComponent<CommonMessageBox>().SendMsg(data.Context, CommonMessageBox.MessageType.Message_OK_NO, this.recvMoveCorePanel);
             }
             return false;
         }
