@@ -238,9 +238,10 @@ public class SubPlaneItemGrid : MonoBehaviour {
 
 	void OnDragFinished()
 	{
-		// Assumes the centering component has an icon centered; a null centered object throws
-		// here.
-		PlaneItemUI centerItem = RootGrid.GetComponent<UICenterOnChild>().centeredObject.GetComponent<PlaneItemUI>();
+		// Nothing is centered when the view filter lists no sub planes.
+		GameObject centered = RootGrid.GetComponent<UICenterOnChild>().centeredObject;
+		if(null == centered){ return; }
+		PlaneItemUI centerItem = centered.GetComponent<PlaneItemUI>();
 		centerItem._IsSelect = true;
 
 		PlayerInfo pPlayer = Global.PlayerInfo;
