@@ -184,6 +184,20 @@ public class LobbyTests : GameTest
     }
 
     [Fact]
+    public void AnUpgradeShortOfCoreOffersTheCorePageAndSendsNothing()
+    {
+        EnterLobby();
+        ToHangar();
+        Click("Button_Next");
+        RunUntil(() => false, 1f);
+        Click("UpgradeAndBuyButton");
+        Player.Core = 0;
+        Click("UpgradePartsItem0/UpgradeButton");
+        Assert.Equal(QGameDataMgr.Get.FindMessage(12).Context, GameObject.Find("MBMessageBox/Message").GetComponent<UILabel>().text);
+        Assert.DoesNotContain(Log, l => l.Contains("REQ_UPGRADE_MAIN"));
+    }
+
+    [Fact]
     public void AWingmanBoughtInTheHangarIsChosenInTheWingmanBoxByDragAndEquipped()
     {
         EnterLobby();
