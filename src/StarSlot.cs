@@ -47,13 +47,13 @@ public class StarSlot : MonoBehaviour {
 
 	public void DelAllItem()
 	{
-		int	ichild_count = transform.GetChildCount();
+		int	ichild_count = RootGrid.transform.GetChildCount();
 		if( ichild_count <= 0 ) return;
 		
 		// Walks backwards, because DestroyImmediate removes a child at once and shifts the indices
 		// after it.
 		for( int i = ichild_count - 1; i >= 0; i-- ) {
-			Transform	tr	=	transform.GetChild( i );
+			Transform	tr	=	RootGrid.transform.GetChild( i );
 			if(tr == null) { continue; }
 			
 			GameObject	go	=	tr.gameObject;
