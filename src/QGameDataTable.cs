@@ -66,7 +66,7 @@ public class QGameDataTable
 			for (int i = 1; i < fs.Length; i++)
 			{
 				ArrayList arrayList = SplitCsvLine(fs[i]);
-				if (0 < arrayList.Count)
+				if (0 < arrayList.Count && !(arrayList.Count == 1 && ((string)arrayList[0]).Length == 0))
 				{
 					// A non-numeric first cell throws here, and the outer catch then stops loading
 					// the rest of the table.
