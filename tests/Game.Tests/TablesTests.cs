@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,15 @@ public class TablesTests : GameTest
         Assert.Equal(101, data.FindSubAbilityData(101).SubID);
         Assert.Equal("Buy {0} x{1}?", data.FindMessage((int)eMessage.MSG_086_StoreBuyConfirm).Context);
         Assert.NotNull(data.FindUpgradeWeaponData(1002, 1));
+    }
+
+    [Fact]
+    public void DecimalCellsReadTheSameOnADeviceWithACommaDecimalSeparator()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Assert.Equal(1.5f, QGameDataMgr.Get.FindPlaneAbilityData(1002).RiskColliderSize); }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
