@@ -25,7 +25,7 @@ public class storyintroctrl : MonoBehaviour
 	/// been passed yet: the info box then shows the first-pass crystal award and disables the skip
 	/// button.
 	/// </summary>
-	public int[] m_nStoryGotStars = new int[31];
+	public int[] m_nStoryGotStars = new int[Global.MAX_STORY_STAGE];
 	public int m_nCurCGActionIDX;
 	public int m_nCurCGSum;
 	public UIWidget m_CurWidgets;
@@ -68,10 +68,10 @@ public class storyintroctrl : MonoBehaviour
 	public UISprite m_UILoadingSprite;
 	public UIButton m_BtnSkipCG;
 	public CapabilityIncreasePanel m_CapabilityIncreasePanel_Hint;
-	public float[] m_fRelativePosY = new float[31];
-	public GameObject[] m_StoryObjNode = new GameObject[31];
-	public StoryCGInfoNode[] m_StoryCGInfoNode = new StoryCGInfoNode[31];
-	public follow[] m_followCtrl = new follow[31];
+	public float[] m_fRelativePosY = new float[Global.MAX_STORY_STAGE];
+	public GameObject[] m_StoryObjNode = new GameObject[Global.MAX_STORY_STAGE];
+	public StoryCGInfoNode[] m_StoryCGInfoNode = new StoryCGInfoNode[Global.MAX_STORY_STAGE];
+	public follow[] m_followCtrl = new follow[Global.MAX_STORY_STAGE];
 	public float m_fWaittingTime;
 	public UILabel m_SkipNextText;
 	public UpgradeTutCtrl m_UpgradeTutCtrl;
@@ -169,9 +169,9 @@ public class storyintroctrl : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		m_nStoryGotStars = new int[31];
-		m_fRelativePosY = new float[31];
-		for (int i = 0; i < 31; i++)
+		m_nStoryGotStars = new int[Global.MAX_STORY_STAGE];
+		m_fRelativePosY = new float[Global.MAX_STORY_STAGE];
+		for (int i = 0; i < Global.MAX_STORY_STAGE; i++)
 		{
 			string empty = string.Empty;
 			// Names are two-digit and one-based. For example, i = 8 gives "story09" and i = 9
@@ -189,7 +189,7 @@ public class storyintroctrl : MonoBehaviour
 			// read it without this scene.
 			Global.PlayerInfo.fStageFlightNum[i] = m_StoryCGInfoNode[i].m_EnemyBattleVol;
 		}
-		for (int j = 0; j < 31; j++)
+		for (int j = 0; j < Global.MAX_STORY_STAGE; j++)
 		{
 			Vector3 localPosition = m_StoryObjNode[j].transform.localPosition;
 			// The Y offset is stored negated. It is the drag that brings a node to the panel
@@ -249,7 +249,7 @@ public class storyintroctrl : MonoBehaviour
 	/// </summary>
 	public void UpdateCurrentStageInfo()
 	{
-		for (int i = 0; i < 31; i++)
+		for (int i = 0; i < Global.MAX_STORY_STAGE; i++)
 		{
 			if (null == m_followCtrl[i])
 			{
@@ -277,7 +277,7 @@ public class storyintroctrl : MonoBehaviour
 			{
 				m_followCtrl[i].m_CB.gameObject.collider.enabled = false;
 				m_followCtrl[i].SetStoryStagePassed(false);
-				if (i != 31)
+				if (i != Global.MAX_STORY_STAGE)
 				{
 					m_followCtrl[i].m_bIsMaxStage = false;
 				}
@@ -1174,7 +1174,7 @@ public class storyintroctrl : MonoBehaviour
 	{
 		Debug.Log("checkbox name = " + obj.gameObject.transform.parent.name);
 		m_pHandarPanelObj.SetActive(false);
-		for (int i = 0; i < 31; i++)
+		for (int i = 0; i < Global.MAX_STORY_STAGE; i++)
 		{
 			if (m_StoryObjNode[i].name == obj.gameObject.transform.parent.name)
 			{
@@ -1250,9 +1250,9 @@ public class storyintroctrl : MonoBehaviour
 	{
 		m_pHandarPanelObj.SetActive(false);
 		m_CurrentStoryStage = Global.PlayerInfo.nPassMaxStoryStageID;
-		if (m_CurrentStoryStage > 31)
+		if (m_CurrentStoryStage > Global.MAX_STORY_STAGE)
 		{
-			m_CurrentStoryStage = 31;
+			m_CurrentStoryStage = Global.MAX_STORY_STAGE;
 		}
 		OnStoryReadyClick();
 	}
@@ -1390,7 +1390,7 @@ public class storyintroctrl : MonoBehaviour
 	/// </summary>
 	public bool SaveInfo()
 	{
-		for (int i = 0; i < 31; i++)
+		for (int i = 0; i < Global.MAX_STORY_STAGE; i++)
 		{
 			Global.PlayerInfo.m_StoryStage_AwardStarNum[i].StoryAwardStarNum_stage = m_nStoryGotStars[i];
 		}
@@ -1404,7 +1404,7 @@ public class storyintroctrl : MonoBehaviour
 	/// </summary>
 	private bool LoadInfo()
 	{
-		for (int i = 0; i < 31; i++)
+		for (int i = 0; i < Global.MAX_STORY_STAGE; i++)
 		{
 			m_nStoryGotStars[i] = Global.PlayerInfo.m_StoryStage_AwardStarNum[i].StoryAwardStarNum_stage;
 		}
