@@ -55,8 +55,8 @@ public static partial class Scenes
         Own("QDataStoryRewardItem_DataMgr", typeof(QDataStoryRewardItem), Make("DataRoot", null).transform);
         // The story rewards: one entry per stage, each 100 Gold (placeholder data: one item, the plainest kind).
         var rewards = (QDataStoryRewardItem)made[typeof(QDataStoryRewardItem)];
-        rewards.m_StoryRewardItem = new StoryRewardItem[31];
-        for (int i = 0; i < 31; i++)
+        rewards.m_StoryRewardItem = new StoryRewardItem[Global.MAX_STORY_STAGE];
+        for (int i = 0; i < Global.MAX_STORY_STAGE; i++)
         {
             rewards.m_StoryRewardItem[i] = Make("StoryReward" + i, rewards.transform, typeof(StoryRewardItem)).GetComponent<StoryRewardItem>();
             rewards.m_StoryRewardItem[i].Stroy_ID = i;
@@ -108,7 +108,7 @@ public static partial class Scenes
         // hooks the box's click to the map).
         Transform story = made[typeof(storyintroctrl)].transform;
         var follows = new List<follow>();
-        for (int i = 1; i <= 31; i++)
+        for (int i = 1; i <= Global.MAX_STORY_STAGE; i++)
         {
             GameObject node = Make("story" + i.ToString("00"), story, typeof(StoryCGInfoNode));
             // The Crystal its first win pays (InGameOverResultHandler's amounts by stage).
