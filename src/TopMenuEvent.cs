@@ -100,13 +100,13 @@ public class TopMenuEvent : MonoBehaviour
 		this.EventDic.Add(TopMenuEvent.TopMenuPanelType.Panel_HurntingMode, this.HurntingModeEventTab);
 		this.EventDic.Add(TopMenuEvent.TopMenuPanelType.Panel_StoryMode, this.StoryModeEventTab);
 		this.EventDic.Add(TopMenuEvent.TopMenuPanelType.Panel_EndLessMode, this.EndlessModeEventTab);
-		bool flag = false;
+		bool anySaleEnabled = false;
 		// Sale categories 2 through 10 are scanned. The result is not used after the loop.
 		for (int i = 2; i < 11; i++)
 		{
 			if (Global.PlayerInfo.Inventory.IsEnableSale((Inventory.SALE_CATEGORY)i))
 			{
-				flag = true;
+				anySaleEnabled = true;
 				break;
 			}
 		}
@@ -352,17 +352,17 @@ public class TopMenuEvent : MonoBehaviour
 	/// </summary>
 	private bool isHaveSecondForQueueTut()
 	{
-		int num = 0;
+		int filledSlotCount = 0;
 		int[] dataArr = Global.FavorDataMng.GetDataArr();
 		for (int i = 0; i < dataArr.Length; i++)
 		{
-			int num2 = dataArr[i];
-			if (num2 != -1)
+			int planeIndex = dataArr[i];
+			if (planeIndex != -1)
 			{
-				num++;
+				filledSlotCount++;
 			}
 		}
-		return num >= 2;
+		return filledSlotCount >= 2;
 	}
 	public void OnDemonstrationTut()
 	{
@@ -427,16 +427,16 @@ public class TopMenuEvent : MonoBehaviour
 	/// </summary>
 	private void CheckWakeUpRewards(string name, bool isSelect)
 	{
-		bool flag = false;
+		bool rankingOrHangerSelected = false;
 		string tabName = name;
 		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
 		{
 			if (isSelect)
 			{
-				flag = true;
+				rankingOrHangerSelected = true;
 			}
 		}
-		if (flag && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
+		if (rankingOrHangerSelected && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
 		{
 			REQ_WAKEUPCHECK request = new REQ_WAKEUPCHECK();
 			request.userid = Global.PlayerInfo.UserID;
@@ -446,16 +446,16 @@ public class TopMenuEvent : MonoBehaviour
 	}
 	private void SendWeekRankReward(string name, bool isSelect)
 	{
-		bool flag = false;
+		bool rankingOrHangerSelected = false;
 		string tabName = name;
 		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
 		{
 			if (isSelect)
 			{
-				flag = true;
+				rankingOrHangerSelected = true;
 			}
 		}
-		if (flag && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay && Global.PlayerInfo.GradeReward)
+		if (rankingOrHangerSelected && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay && Global.PlayerInfo.GradeReward)
 		{
 			REQ_GRADEREWARD request = new REQ_GRADEREWARD();
 			request.accesstoken = Global.AccountInfo.AccessToken;
@@ -467,16 +467,16 @@ public class TopMenuEvent : MonoBehaviour
 	}
 	private void SendCheckMissionCheck(string name, bool isSelect)
 	{
-		bool flag = false;
+		bool rankingOrHangerSelected = false;
 		string tabName = name;
 		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
 		{
 			if (isSelect)
 			{
-				flag = true;
+				rankingOrHangerSelected = true;
 			}
 		}
-		if (flag && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
+		if (rankingOrHangerSelected && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
 		{
 			REQ_MISSIONCHECK_V31 request = new REQ_MISSIONCHECK_V31();
 			request.accesstoken = Global.AccountInfo.AccessToken;
@@ -486,16 +486,16 @@ public class TopMenuEvent : MonoBehaviour
 	}
 	private void PackageItemCheck(string name, bool isSelect)
 	{
-		bool flag = false;
+		bool rankingOrHangerSelected = false;
 		string tabName = name;
 		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
 		{
 			if (isSelect)
 			{
-				flag = true;
+				rankingOrHangerSelected = true;
 			}
 		}
-		if (flag && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
+		if (rankingOrHangerSelected && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
 		{
 			REQ_PACKAGEITEM_V31 request = new REQ_PACKAGEITEM_V31();
 			request.accesstoken = Global.AccountInfo.AccessToken;
@@ -524,31 +524,31 @@ public class TopMenuEvent : MonoBehaviour
 	}
 	private void SendDispayADCheck(string name, bool isSelect)
 	{
-		bool flag = false;
+		bool rankingSelected = false;
 		string tabName = name;
 		if (tabName != null && tabName == "00_Ranking")
 		{
 			if (isSelect)
 			{
-				flag = true;
+				rankingSelected = true;
 			}
 		}
-		if (flag && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
+		if (rankingSelected && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
 		{
 		}
 	}
 	private void LobbyTutorialCheck(string name, bool isSelect)
 	{
-		bool flag = false;
+		bool rankingOrHangerSelected = false;
 		string tabName = name;
 		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
 		{
 			if (isSelect)
 			{
-				flag = true;
+				rankingOrHangerSelected = true;
 			}
 		}
-		if (flag && this.IsPlaneTutorialOpen())
+		if (rankingOrHangerSelected && this.IsPlaneTutorialOpen())
 		{
 			CommonMessageBox.Get.SendMsg(eMessage.MSG_LobbyTutorialHelp4, -25f, CommonMessageBox.MessageType.Message_OK, new Action<bool>(this.OnPlaneTutorial));
 		}
@@ -581,16 +581,16 @@ public class TopMenuEvent : MonoBehaviour
 	}
 	private void SendEventCheck(string name, bool isSelect)
 	{
-		bool flag = false;
+		bool rankingOrHangerSelected = false;
 		string tabName = name;
 		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
 		{
 			if (isSelect)
 			{
-				flag = true;
+				rankingOrHangerSelected = true;
 			}
 		}
-		if (flag && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
+		if (rankingOrHangerSelected && Global.PlayerInfo.IsTutorialReward && !Global.PlayerInfo.IsTutorialPlay)
 		{
 			REQ_EVENTCHECK request = new REQ_EVENTCHECK();
 			request.userid = Global.PlayerInfo.UserID;
@@ -620,7 +620,7 @@ public class TopMenuEvent : MonoBehaviour
 	{
 		// Each shown popup sits further back on z by default_depth. With a depth of 5, the z
 		// values are -30, -35, -40 and so on.
-		float num = 0f;
+		float shownCount = 0f;
 		foreach (EventPopupInfo current in list_event)
 		{
 			if (this.IsCheck(current))
@@ -634,8 +634,8 @@ public class TopMenuEvent : MonoBehaviour
 						gameObject.transform.parent = commonPanel.transform;
 					}
 					gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-					gameObject.transform.localPosition = new Vector3(0f, 0f, -30f - num * default_depth);
-					num += 1f;
+					gameObject.transform.localPosition = new Vector3(0f, 0f, -30f - shownCount * default_depth);
+					shownCount += 1f;
 					this.SetEventContexts(gameObject, current);
 				}
 			}
