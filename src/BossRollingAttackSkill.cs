@@ -42,11 +42,11 @@ public class BossRollingAttackSkill : MonoBehaviour
         // The x and z parts always share sign and size, so after normalizing the start direction
         // is one of the two diagonals (1,0,1) or (-1,0,-1).
         float x = Random.Range(0.1f, 0.8f);
-        int flag = Random.Range(1, 3);
-        if (flag == 2)
-            flag = -1;
+        int sign = Random.Range(1, 3);
+        if (sign == 2)
+            sign = -1;
 
-        Vector3 vTemp = new Vector3(x * flag, 0.0f, x * flag);
+        Vector3 vTemp = new Vector3(x * sign, 0.0f, x * sign);
         m_Dir = vTemp.normalized;
     }
 

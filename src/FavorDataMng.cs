@@ -210,9 +210,9 @@ public class FavorDataMng
         {
             string key = string.Format("FavorList_{0}", i);
             // Reads saved data with default -1, so an unsaved key matches no plane index.
-            int num = DataSerializeMgr.GetInt(key, -1);
+            int savedPlaneIndex = DataSerializeMgr.GetInt(key, -1);
 
-            if (num == index)
+            if (savedPlaneIndex == index)
                 return i;
         }
 
@@ -237,8 +237,8 @@ public class FavorDataMng
         for (int i=0; i<1; i++)
         {
             string key = string.Format("FavorList_{0}", i);
-            int num = DataSerializeMgr.GetInt(key, 0);
-            if (num != 0 && num != -1)
+            int savedPlaneIndex = DataSerializeMgr.GetInt(key, 0);
+            if (savedPlaneIndex != 0 && savedPlaneIndex != -1)
                 return true;
         }
 

@@ -1063,26 +1063,26 @@ public class Plane3D : MonoBehaviour {
         if (null == prefabPlane)
             return;
 
-        GameObject obj = Instantiate(prefabPlane) as GameObject;
+        GameObject leftSubPlane = Instantiate(prefabPlane) as GameObject;
 
         // The same prefab is instantiated twice, once under each wing holder, each with its own
         // idle clip.
-        obj.transform.parent = SubPlaneObject_L.transform;
-        obj.transform.localPosition = Vector3.zero;
-        obj.transform.localRotation = Quaternion.identity;
+        leftSubPlane.transform.parent = SubPlaneObject_L.transform;
+        leftSubPlane.transform.localPosition = Vector3.zero;
+        leftSubPlane.transform.localRotation = Quaternion.identity;
 
         ////add  
-        obj.GetComponent<Animation>().AddClip(SubLIdle, "SubLIdle");
-        obj.GetComponent<Animation>().Play("SubLIdle"); 
+        leftSubPlane.GetComponent<Animation>().AddClip(SubLIdle, "SubLIdle");
+        leftSubPlane.GetComponent<Animation>().Play("SubLIdle"); 
 
-        GameObject obj2 = Instantiate(prefabPlane) as GameObject;
-        obj2.transform.parent = SubPlaneObject_R.transform;
-        obj2.transform.localPosition = Vector3.zero;
-        obj2.transform.localRotation = Quaternion.identity;
+        GameObject rightSubPlane = Instantiate(prefabPlane) as GameObject;
+        rightSubPlane.transform.parent = SubPlaneObject_R.transform;
+        rightSubPlane.transform.localPosition = Vector3.zero;
+        rightSubPlane.transform.localRotation = Quaternion.identity;
 
         ////add  
-        obj2.GetComponent<Animation>().AddClip(SubRIdle, "SubRIdle");
-        obj2.GetComponent<Animation>().Play("SubRIdle");
+        rightSubPlane.GetComponent<Animation>().AddClip(SubRIdle, "SubRIdle");
+        rightSubPlane.GetComponent<Animation>().Play("SubRIdle");
 
         DisplayEnemy(false);
         // As with the main plane, wing guns are added now only in top view.

@@ -580,9 +580,9 @@ public class SelectModeLevel : MonoBehaviour
 			return;
 		}
 		int nTemp = 0;
-		int flag = -1;
+		int step = -1;
 		// Any target not named "RightDragButton" steps one level left.
-		flag = (Target.name == "RightDragButton") ? 1 : -1;
+		step = (Target.name == "RightDragButton") ? 1 : -1;
 		UICenterOnChild centerdObj = HellModeGrid.GetComponent<UICenterOnChild>();
 		GameObject centerObj = null;
 		if (centerdObj != null)
@@ -595,7 +595,7 @@ public class SelectModeLevel : MonoBehaviour
 				if (centerObjInfo != null)
 				{
 					//선택된 객체					
-					nTemp = centerObjInfo.m_iHellStageLevel + flag;
+					nTemp = centerObjInfo.m_iHellStageLevel + step;
 					MoveCenter(nTemp);
 					
 				}
