@@ -46,8 +46,8 @@ public class BoomGauge : MonoBehaviour
             {
                 // Maps the 0 to 1 charge onto sprite steps 0 to 18; only a full charge would reach
                 // 19, and that case goes to FullGauge instead.
-                int num = (int)Mathf.Floor(boomTimer.Percentage * 19.0f);
-                ChangeUI(num);
+                int spriteNum = (int)Mathf.Floor(boomTimer.Percentage * 19.0f);
+                ChangeUI(spriteNum);
 
                 // 타겟버튼이 존재하면 비활성화
                 if (null != targetButton)

@@ -79,7 +79,7 @@ public class RewardInfo : MonoBehaviour {
 			pos.z = (pos.z < 150.0f) ? 150.0f : pos.z;
 		}
 		
-		for(int num=0; num < lootCount; num++)
+		for(int i=0; i < lootCount; i++)
 		{
 			// Random.Range with ints excludes the max, so rand is 0..98. A rate of 99 or more
 			// therefore always passes.
