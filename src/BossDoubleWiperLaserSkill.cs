@@ -174,7 +174,7 @@ public class BossDoubleWiperLaserSkill : MonoBehaviour
                 }
                 
                 DamageInfo laserDmg = gob.GetComponentInChildren<DamageInfo>();
-                if ((bool)laserDmg) 
+                if (laserDmg) 
                 {
                     laserDmg.damage = (int)m_BossSkill.Damage;        
                 }

@@ -375,7 +375,7 @@ public class HangarUIManager : MonoBehaviour
 		if(Global.PlayerInfo.isCompUpgradeTutorial == false)
 		{
 			GameObject objTopMenu = Global.UtilFunction.GetChild_AtLobby("CommonTopMenuPrefab");
-			if( (bool)objTopMenu )
+			if( objTopMenu )
 			{
 				TopMenuEvent topMenu = objTopMenu.GetComponent<TopMenuEvent>();
 				if( null != topMenu )
@@ -472,7 +472,7 @@ public class HangarUIManager : MonoBehaviour
 		if(Global.PlayerInfo.isCompUpgradeTutorial == false)
 		{
 			GameObject objTopMenu = Global.UtilFunction.GetChild_AtLobby("CommonTopMenuPrefab");
-			if( (bool)objTopMenu )
+			if( objTopMenu )
 			{
 				TopMenuEvent topMenu = objTopMenu.GetComponent<TopMenuEvent>();
 				if( null != topMenu )
@@ -2766,7 +2766,7 @@ public class HangarUIManager : MonoBehaviour
 	
 	public void OnChangeStoryMode()
 	{
-        if( (bool)TopMenu ) 
+        if( TopMenu ) 
             TopMenu.SendMessage( "OnTabChangeRequest", TopMenuEvent.TopMenuPanelType.Panel_StoryMode );
 	}
 }
