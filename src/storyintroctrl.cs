@@ -173,11 +173,11 @@ public class storyintroctrl : MonoBehaviour
 		m_fRelativePosY = new float[Global.MAX_STORY_STAGE];
 		for (int i = 0; i < Global.MAX_STORY_STAGE; i++)
 		{
-			string empty = string.Empty;
+			string nodeName = string.Empty;
 			// Names are two-digit and one-based. For example, i = 8 gives "story09" and i = 9
 			// gives "story10".
-			empty = ((i >= 9) ? $"story{i + 1}" : $"story0{i + 1}");
-			m_StoryObjNode[i] = GameObject.Find(empty);
+			nodeName = ((i >= 9) ? $"story{i + 1}" : $"story0{i + 1}");
+			m_StoryObjNode[i] = GameObject.Find(nodeName);
 			m_StoryCGInfoNode[i] = m_StoryObjNode[i].GetComponent<StoryCGInfoNode>();
 			Transform transform = m_StoryObjNode[i].transform.Find("Cube_1");
 			GameObject gameObject = transform.gameObject;
