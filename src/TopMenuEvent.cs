@@ -428,8 +428,7 @@ public class TopMenuEvent : MonoBehaviour
 	private void CheckWakeUpRewards(string name, bool isSelect)
 	{
 		bool rankingOrHangerSelected = false;
-		string tabName = name;
-		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
+		if (name != null && (name == "00_Ranking" || name == "01_Hanger"))
 		{
 			if (isSelect)
 			{
@@ -447,8 +446,7 @@ public class TopMenuEvent : MonoBehaviour
 	private void SendWeekRankReward(string name, bool isSelect)
 	{
 		bool rankingOrHangerSelected = false;
-		string tabName = name;
-		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
+		if (name != null && (name == "00_Ranking" || name == "01_Hanger"))
 		{
 			if (isSelect)
 			{
@@ -468,8 +466,7 @@ public class TopMenuEvent : MonoBehaviour
 	private void SendCheckMissionCheck(string name, bool isSelect)
 	{
 		bool rankingOrHangerSelected = false;
-		string tabName = name;
-		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
+		if (name != null && (name == "00_Ranking" || name == "01_Hanger"))
 		{
 			if (isSelect)
 			{
@@ -487,8 +484,7 @@ public class TopMenuEvent : MonoBehaviour
 	private void PackageItemCheck(string name, bool isSelect)
 	{
 		bool rankingOrHangerSelected = false;
-		string tabName = name;
-		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
+		if (name != null && (name == "00_Ranking" || name == "01_Hanger"))
 		{
 			if (isSelect)
 			{
@@ -525,8 +521,7 @@ public class TopMenuEvent : MonoBehaviour
 	private void SendDispayADCheck(string name, bool isSelect)
 	{
 		bool rankingSelected = false;
-		string tabName = name;
-		if (tabName != null && tabName == "00_Ranking")
+		if (name != null && name == "00_Ranking")
 		{
 			if (isSelect)
 			{
@@ -540,8 +535,7 @@ public class TopMenuEvent : MonoBehaviour
 	private void LobbyTutorialCheck(string name, bool isSelect)
 	{
 		bool rankingOrHangerSelected = false;
-		string tabName = name;
-		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
+		if (name != null && (name == "00_Ranking" || name == "01_Hanger"))
 		{
 			if (isSelect)
 			{
@@ -582,8 +576,7 @@ public class TopMenuEvent : MonoBehaviour
 	private void SendEventCheck(string name, bool isSelect)
 	{
 		bool rankingOrHangerSelected = false;
-		string tabName = name;
-		if (tabName != null && (tabName == "00_Ranking" || tabName == "01_Hanger"))
+		if (name != null && (name == "00_Ranking" || name == "01_Hanger"))
 		{
 			if (isSelect)
 			{
