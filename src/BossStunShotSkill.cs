@@ -71,11 +71,10 @@ public class BossStunShotSkill : MonoBehaviour
 			GameObject Playerobj = GameObject.FindGameObjectWithTag("Player");
 			if(null != Playerobj)
 			{
-				// Local name hides the component's own transform; only the bullet turns here.
-				Transform transform = StunBullet.transform;
-				transform.Rotate(new Vector3(0.0f, 1.0f, 0.0f), m_fAngle);
+				Transform bulletTransform = StunBullet.transform;
+				bulletTransform.Rotate(new Vector3(0.0f, 1.0f, 0.0f), m_fAngle);
 				// Bullet travels along its negative forward after turning by m_fAngle.
-				bossStun.dir = -transform.forward;
+				bossStun.dir = -bulletTransform.forward;
 			}
 			else
 			{

@@ -10,7 +10,7 @@ public class PetBehavior : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Searched by tag every frame; if no Player exists the next line throws.
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-        base.gameObject.transform.position = gameObject.transform.position;
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        base.gameObject.transform.position = player.transform.position;
 	}
 }

@@ -398,13 +398,13 @@ public class TopMenuEvent : MonoBehaviour
 		yield return new WaitForSeconds(ftime);
 		// FindChild returns null when the child is missing, so the skip button is simply left
 		// untouched in that case.
-		Transform transform = this.Panel_DemonstrationMsg.transform.FindChild("BtnSkipPanel");
-		if (null != transform)
+		Transform skipPanel = this.Panel_DemonstrationMsg.transform.FindChild("BtnSkipPanel");
+		if (null != skipPanel)
 		{
-			GameObject gameObject = transform.gameObject;
-			if (null != gameObject)
+			GameObject skipPanelObject = skipPanel.gameObject;
+			if (null != skipPanelObject)
 			{
-				gameObject.GetComponent<UIButtonMessage>().enabled = btnActive;
+				skipPanelObject.GetComponent<UIButtonMessage>().enabled = btnActive;
 			}
 		}
 		yield break;
@@ -618,18 +618,18 @@ public class TopMenuEvent : MonoBehaviour
 		{
 			if (this.IsCheck(current))
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab_name, typeof(GameObject)));
-				if (gameObject != null)
+				GameObject popup = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab_name, typeof(GameObject)));
+				if (popup != null)
 				{
 					GameObject commonPanel = GameObject.FindWithTag("CommonPanel");
 					if (commonPanel != null)
 					{
-						gameObject.transform.parent = commonPanel.transform;
+						popup.transform.parent = commonPanel.transform;
 					}
-					gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-					gameObject.transform.localPosition = new Vector3(0f, 0f, -30f - shownCount * default_depth);
+					popup.transform.localScale = new Vector3(1f, 1f, 1f);
+					popup.transform.localPosition = new Vector3(0f, 0f, -30f - shownCount * default_depth);
 					shownCount += 1f;
-					this.SetEventContexts(gameObject, current);
+					this.SetEventContexts(popup, current);
 				}
 			}
 		}
@@ -670,37 +670,37 @@ public class TopMenuEvent : MonoBehaviour
 	/// </summary>
 	private void OnTabChangeRequest(TopMenuEvent.TopMenuPanelType activeType)
 	{
-		GameObject gameObject = null;
-		Transform transform = base.gameObject.transform.FindChild("ControlGrid");
+		GameObject tabButton = null;
+		Transform controlGrid = base.gameObject.transform.FindChild("ControlGrid");
 		switch (activeType)
 		{
 		case TopMenuEvent.TopMenuPanelType.Panel_Ranking:
-			gameObject = transform.FindChild("00_Ranking").gameObject;
+			tabButton = controlGrid.FindChild("00_Ranking").gameObject;
 			break;
 		case TopMenuEvent.TopMenuPanelType.Panel_Hanger:
-			gameObject = transform.FindChild("01_Hanger").gameObject;
+			tabButton = controlGrid.FindChild("01_Hanger").gameObject;
 			break;
 		case TopMenuEvent.TopMenuPanelType.Panel_Store:
-			gameObject = transform.FindChild("02_Store").gameObject;
+			tabButton = controlGrid.FindChild("02_Store").gameObject;
 			break;
 		case TopMenuEvent.TopMenuPanelType.Panel_Community:
-			gameObject = transform.FindChild("03_Community").gameObject;
+			tabButton = controlGrid.FindChild("03_Community").gameObject;
 			break;
 		case TopMenuEvent.TopMenuPanelType.Panel_Formation:
-			gameObject = transform.FindChild("04_Formation").gameObject;
+			tabButton = controlGrid.FindChild("04_Formation").gameObject;
 			break;
 		case TopMenuEvent.TopMenuPanelType.Panel_StoryMode:
-			gameObject = transform.FindChild("StoryModeButton").gameObject;
+			tabButton = controlGrid.FindChild("StoryModeButton").gameObject;
 			break;
 		case TopMenuEvent.TopMenuPanelType.Panel_HurntingMode:
-			gameObject = transform.FindChild("HurntingModeButton").gameObject;
+			tabButton = controlGrid.FindChild("HurntingModeButton").gameObject;
 			break;
 		case TopMenuEvent.TopMenuPanelType.Panel_EndLessMode:
 			break;
 		}
-		if (null != gameObject)
+		if (null != tabButton)
 		{
-			UICheckbox component = gameObject.GetComponent<UICheckbox>();
+			UICheckbox component = tabButton.GetComponent<UICheckbox>();
 			if (null != component)
 			{
 				component.isChecked = true;

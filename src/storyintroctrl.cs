@@ -179,11 +179,11 @@ public class storyintroctrl : MonoBehaviour
 			nodeName = ((i >= 9) ? $"story{i + 1}" : $"story0{i + 1}");
 			m_StoryObjNode[i] = GameObject.Find(nodeName);
 			m_StoryCGInfoNode[i] = m_StoryObjNode[i].GetComponent<StoryCGInfoNode>();
-			Transform transform = m_StoryObjNode[i].transform.Find("Cube_1");
-			GameObject gameObject = transform.gameObject;
-			if (null != gameObject)
+			Transform cube = m_StoryObjNode[i].transform.Find("Cube_1");
+			GameObject cubeObject = cube.gameObject;
+			if (null != cubeObject)
 			{
-				m_followCtrl[i] = gameObject.GetComponent<follow>();
+				m_followCtrl[i] = cubeObject.GetComponent<follow>();
 			}
 			// Each stage's enemy battle value is copied into player info so that other screens can
 			// read it without this scene.
@@ -1213,10 +1213,10 @@ public class storyintroctrl : MonoBehaviour
 	{
 		if (null == CS_QDataStoryRewardItem)
 		{
-			GameObject gameObject = GameObject.Find("QDataStoryRewardItem_DataMgr");
-			if (null != gameObject)
+			GameObject dataMgrObject = GameObject.Find("QDataStoryRewardItem_DataMgr");
+			if (null != dataMgrObject)
 			{
-				CS_QDataStoryRewardItem = gameObject.GetComponent<QDataStoryRewardItem>();
+				CS_QDataStoryRewardItem = dataMgrObject.GetComponent<QDataStoryRewardItem>();
 			}
 		}
 	}
