@@ -565,7 +565,6 @@ public class EnemyBaseBehavior : MonoBehaviour
 	public void SetMissileAbility( QDataEnemyAbility data )
 	{
 		missileAbility = data;
-		hasMissileAbility = true;
 		
 		if(data.AttackStart == 0.0f)
 		{
@@ -580,11 +579,10 @@ public class EnemyBaseBehavior : MonoBehaviour
 	}
 
 	private QDataEnemyAbility missileAbility;
-	private bool hasMissileAbility = false;
 
 	protected void ApplyMissileSpeed(GameObject missile)
 	{
-		if (hasMissileAbility)
+		if (null != missileAbility)
 		{
 			missile.GetComponent<EnemyMissileBehavior>().missileSpeed = missileAbility.ShotSpeed;
 		}
