@@ -175,26 +175,14 @@ public class LobbyTests : GameTest
         Click("UpgradePartsItem0/UpgradeButton");
         Assert.Equal(weapon, Player.CurrentMainShip.Weapon.Id);
         Assert.Equal(0, Player.Core);
+        Assert.Equal(QGameDataMgr.Get.FindMessage(12).Context, GameObject.Find("MBMessageBox/Message").GetComponent<UILabel>().text);   // the Core page is offered
+        Assert.DoesNotContain(Log, l => l.Contains("REQ_UPGRADE_MAIN"));
         Player.Core = 100000;
         Click("UpgradePartsItem0/UpgradeButton");
         Assert.Equal(weapon + 1, Player.CurrentMainShip.Weapon.Id);
         Assert.True(Player.Core < 100000);
         int left = Player.Core;
         Assert.Equal(left, SavedCore());
-    }
-
-    [Fact]
-    public void AnUpgradeShortOfCoreOffersTheCorePageAndSendsNothing()
-    {
-        EnterLobby();
-        ToHangar();
-        Click("Button_Next");
-        RunUntil(() => false, 1f);
-        Click("UpgradeAndBuyButton");
-        Player.Core = 0;
-        Click("UpgradePartsItem0/UpgradeButton");
-        Assert.Equal(QGameDataMgr.Get.FindMessage(12).Context, GameObject.Find("MBMessageBox/Message").GetComponent<UILabel>().text);
-        Assert.DoesNotContain(Log, l => l.Contains("REQ_UPGRADE_MAIN"));
     }
 
     [Fact]
