@@ -131,7 +131,10 @@ public class BossCrescendoShotSkill : MonoBehaviour
 
             GameObject tPos = Global.UtilFunction.GetChild(m_ParentObj, tTarget);
 
-            tPos.transform.position = new Vector3(tPos.transform.position.x, 0, tPos.transform.position.z);
+            if (tPos != null)
+            {
+                tPos.transform.position = new Vector3(tPos.transform.position.x, 0, tPos.transform.position.z);
+            }
 
 			for (int j = -HflBullet; j <= HflBullet; j++)
 			{

@@ -58,9 +58,9 @@ public class BossMultiCrescendoShotSkill : MonoBehaviour
 			
 			GameObject shotPos = Global.UtilFunction.GetChild(m_ParentObj,POINT);			
 			
-			shotPos.transform.position = new Vector3(shotPos.transform.position.x,0f,shotPos.transform.position.z);
 			if (null != shotPos)
 			{
+				shotPos.transform.position = new Vector3(shotPos.transform.position.x,0f,shotPos.transform.position.z);
 				crescendo.transform.position = shotPos.transform.position;
 			}
 			else
