@@ -102,13 +102,18 @@ public class BossSkillFire : MonoBehaviour {
 
     /// <summary>
     /// Stops every pending Invoke on this component, including a scheduled EndFire, and marks the
-    /// attack as ended. It resets the step counter so the next skill counts from zero.
+    /// attack as ended, taking back the speed bonus of a skill that had not ended yet. It resets
+    /// the step counter so the next skill counts from zero.
     /// </summary>
     public void CancelInvokeSkill()
     {
         CancelInvoke();
 
         m_nCurrentStep = 0;
+        if (m_bEndFire == false && m_SkillTable != null)
+        {
+            EndFire();
+        }
         m_bEndFire = true;
     }
 
@@ -118,8 +123,8 @@ public class BossSkillFire : MonoBehaviour {
     }
 
     /// <summary>
-    /// The only place the speed bonus from FireSkill is taken back. It depends on m_SkillTable
-    /// still holding the same skill's data.
+    /// The only place the speed bonus from FireSkill is taken back, when the skill ends or is
+    /// cancelled. It depends on m_SkillTable still holding the same skill's data.
     /// </summary>
     void EndFire()
     {
@@ -147,7 +152,10 @@ public class BossSkillFire : MonoBehaviour {
 
         m_currentBulletObj = Laser;
 
-        Invoke("EndFire", 4.5f);
+        if (IsEndSkillInvoke() == true)
+        {
+            Invoke("EndFire", 4.5f);
+        }
     }
 
     /// <summary>
@@ -236,6 +244,9 @@ public class BossSkillFire : MonoBehaviour {
 
             return;
         }
+
+        // A repeated step replaces the handler of the step before.
+        destroy_boss_movement();
 
          m_boss_movement = Global.PrefabMgr.Spawn(
            Global.PrefabMgr.preloader.m_boss_movement.transform );
@@ -906,10 +917,14 @@ public class BossSkillFire : MonoBehaviour {
     void FlameShield()
     {
         BossAttackBehavior aBehavior = gameObject.GetComponent<BossAttackBehavior>();
-        // If the boss already has a shield, the attack ends immediately without spawning another.
-        // This path does not count a step.
+        // If the boss already has a shield, the attack ends immediately without spawning another,
+        // and its repetition stops.
         if((aBehavior != null) && (aBehavior.m_bShield == true))
         {
+            CancelInvoke(InvokeSkillName);
+
+            m_nCurrentStep = 0;
+
             EndFire();
 
             return;
