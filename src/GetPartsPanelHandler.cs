@@ -52,12 +52,12 @@ public class GetPartsPanelHandler : UnityEngine.MonoBehaviour {
 			int id = int.Parse(item.Key);
 			int count = item.Value;
 
-			UnityEngine.GameObject objItem = UnityEngine.Object.Instantiate(m_objItem) as UnityEngine.GameObject;
 			QDataPartsAbility specAbility = QGameDataMgr.Get.FindPartsAbilityItem(id);
 			// Ids with no ability data are skipped, and the row index is not advanced for them.
 			if (null == specAbility)
 				continue;
 
+			UnityEngine.GameObject objItem = UnityEngine.Object.Instantiate(m_objItem) as UnityEngine.GameObject;
 			objItem.transform.parent = m_objGrid.transform;
 			// Rows step 103 units downward from y 435, so the third shown row sits at 435 - 2*103
 			// = 229.
