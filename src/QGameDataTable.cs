@@ -69,7 +69,7 @@ public class QGameDataTable
 				if (0 < arrayList.Count && !(arrayList.Count == 1 && ((string)arrayList[0]).Length == 0))
 				{
 					// A non-numeric first cell throws here, and the outer catch then stops loading
-					// the rest of the table.
+					// the rest of the table and reports the load as failed.
 					int nRow = System.Convert.ToInt32(arrayList[0]);
 					// With a duplicate key, the first row wins and later ones are only warned
 					// about.
@@ -100,14 +100,12 @@ public class QGameDataTable
 				}
 			}
 		}
-		catch (System.Exception)
+		catch (System.Exception e)
 	  	{
-			Debug.LogError(eType.ToString());
-
+			Debug.LogError(string.Format("Error on loading {0}: {1}", eType, e));
+			return false;
 		}
 		
-		// Returns true even after the outer catch, so a partly loaded table still counts as
-		// loaded.
 		return true;
 	}
 	

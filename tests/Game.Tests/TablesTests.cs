@@ -46,6 +46,9 @@ public class TablesTests : GameTest
         var table = new QGameDataTable(GAME_DATA_TYPE.eMessage, header + "1,A,1,a,OK,,\nX,B,1,b,OK,,\n3,C,1,c,OK,,\n");
         Assert.Single(table.m_containerData);
         Assert.True(table.m_containerData.ContainsKey(1));
+        // The stop is reported with its cause, and a load that stops so fails.
+        Assert.Contains(Log, l => l.StartsWith("Error") && l.Contains("FormatException"));
+        Assert.False(table.Load(GAME_DATA_TYPE.eMessage, header + "X,B,1,b,OK,,\n"));
 
         var noType = new QGameDataTable(GAME_DATA_TYPE.eMessage, "MID,IDName,Context\n1,A,a\n");
         Assert.Empty(noType.m_containerData);
